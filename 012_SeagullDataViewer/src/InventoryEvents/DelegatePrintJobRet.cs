@@ -1,0 +1,8 @@
+using Seagull.DataViewer.DataAccess;
+
+namespace Seagull.DataViewer.InventoryEvents {
+	///  <summary>
+	/// A delegate type for hooking up a method that returns a <see cref="PrintJob"/> object.
+	/// </summary>
+	internal delegate PrintJob DelegatePrintJobRet();
+}

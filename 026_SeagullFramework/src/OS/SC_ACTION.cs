@@ -1,0 +1,3 @@
+namespace Seagull.Framework.OS
+{
+}
