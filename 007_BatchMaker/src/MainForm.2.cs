@@ -1,18 +1,13 @@
 namespace BatchMaker {
     using Seagull.Framework.About;
-    using Seagull.Framework.Database;
     using Seagull.BtSystem.BtStringResources;
     using Seagull.BtSystem.UI;
     using DevExpress.XtraEditors;
     using Seagull.Framework.Utility;
-    using Seagull.Framework.Version;
-    using Seagull.BtSystem.ReprintSupport;
-    using Seagull.BtSystem.Localization;
-    using BtSystem.Support;
+    using Seagull.BtSystem.Support;
     
     using DevExpress.XtraGrid;
     using DevExpress.XtraGrid.Columns;
-    using DevExpress.XtraGrid.Views.Control;
     using DevExpress.XtraGrid.Views.Grid;
     using DevExpress.XtraGrid.Views.Base;
     using System;
@@ -25,7 +20,7 @@ namespace BatchMaker {
     using System.Windows.Forms;
     using Seagull.Librarian;
     using Seagull.Librarian.LocationSetup;
-    using Seagull.BartenderSupport;
+    using Seagull.BarTender.Print;
     
     
     /// <summary>
@@ -890,7 +885,7 @@ namespace BatchMaker {
             {
                 return fileName;
             }
-            if (Seagull.Librarian.RepositoryClientSupport.GetPathType(fileName) == Seagull.Librarian.RepositoryClientSupport.PathType.Absolute)
+            if (Seagull.Librarian.RepositoryClientSupport.GetPathType(fileName) == Seagull.Librarian.RepositoryClientSupport.PathType.File)
             {
                 return fileName;
             }

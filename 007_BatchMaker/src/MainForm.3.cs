@@ -409,7 +409,7 @@ namespace BatchMaker
 		// is not allowed. When the user tries to add an item, we flip the script
 		// from "read only" to "editable" mode. 
 		//
-		public bool PreFilterMessage(ref Message m)
+		public bool PreFilterMessage(ref System.Windows.Forms.Message m)
 		{
 			// Runs for every message in the application while the filter is installed, so each
 			// early return lets the message through unchanged. Only mouse activity inside the
@@ -622,7 +622,7 @@ namespace BatchMaker
 			string InitialDirectory = null;
 
 			// valut direcroty should not be sorted when the file is saved
-			if (RepositoryClientSupport.PathType.FileSystem == RepositoryClientSupport.GetPathType(OpenFileDialog.FileName))
+			if (RepositoryClientSupport.PathType.File == RepositoryClientSupport.GetPathType(OpenFileDialog.FileName))
 				InitialDirectory = Path.GetDirectoryName(OpenFileDialog.FileName);
 			else
 			{
@@ -673,7 +673,7 @@ namespace BatchMaker
 			string InitialDirectory = null;
 
 			// valut direcroty should not be sorted when the file is saved
-			if (RepositoryClientSupport.PathType.FileSystem == RepositoryClientSupport.GetPathType(OpenBtFileDialog.FileName))
+			if (RepositoryClientSupport.PathType.File == RepositoryClientSupport.GetPathType(OpenBtFileDialog.FileName))
 				InitialDirectory = Path.GetDirectoryName(OpenBtFileDialog.FileName);
 			else
 			{

@@ -14,18 +14,15 @@ using Seagull.Framework.About;
 using Seagull.Framework.Utility;
 
 using Seagull.Librarian;
-using Seagull.Librarian.BtwSupport;
 using Seagull.Librarian.LocationSetup;
 
 using Seagull.BarTender.PrintServer;
 using Seagull.BarTender.PrintServer.Tasks;
-using Seagull.BarTender.PrintServer.ProcessingServers;
 using Seagull.BarTender.Print;
 using Seagull.BarTender;
 
 using Seagull.BtSystem.Support;
 using Seagull.BtSystem.UI;
-using Seagull.BatchMaker;
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;

@@ -13,15 +13,12 @@ using System.Xml.Serialization;
 using DevExpress.XtraGrid.Views.Base;
 
 using Seagull.BarTender.Print;
-using BatchMaker.Support;
 using Seagull.BarTender.Print.Database;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using Seagull.BtSystem.UI;
 using Seagull.BtSystem.DevExpressUtil;
-using Seagull.BtSystem.Reprint.Support;
 
-using Seagull.Librarian.Templates;
 
 namespace BatchMaker
 {

@@ -5,6 +5,7 @@ using Seagull.Framework.Controls;
 using Seagull.Librarian;
 using Seagull.Librarian.LocationSetup;
 using Seagull.BtSystem.UI;
+using Seagull.BarTender.Print;
 
 namespace BatchMaker
 {
@@ -256,7 +257,7 @@ namespace BatchMaker
 		/// entries. Reading a missing key with the indexer throws KeyNotFoundException, so use
 		/// TryGetValue or ContainsKey for lookups that may miss.
 		/// </summary>
-		private Dictionary<string, PaperSources> m_paperTrayCache;
+		private Dictionary<string, PaperSources> m_paperTrayCache = new Dictionary<string, PaperSources>();
 		private bool m_modifyingPrinter;
 		private bool m_modifyingGridCell;
 		/// <summary>

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Xml.Serialization;
 using ServiceProperties = Seagull.BtSystem.Server.Properties;
 using BtStringResources = Seagull.BtSystem.BtStringResources.BtStrings;
-using Seagull.BtSystem.BarTender;
 using Seagull.BtSystem.DataAccess;
 using Seagull.BtSystem.Diagnostics;
 using Seagull.BtSystem.Support;

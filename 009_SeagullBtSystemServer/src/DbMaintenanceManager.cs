@@ -8,6 +8,7 @@ using Seagull.Framework.Threading;
 using Seagull.BtSystem.Diagnostics;
 using Seagull.BtSystem.Support;			
 using Seagull.BtSystem.BtStringResources;
+using Seagull.Librarian.Core;
 
 namespace Seagull.BtSystem.Server
 {

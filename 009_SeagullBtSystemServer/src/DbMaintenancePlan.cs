@@ -3,6 +3,7 @@ using System.Text;
 using Seagull.BtSystem.Interfaces;
 using Seagull.BtSystem.DataAccess;
 using Seagull.BtSystem.Support;
+using Seagull.Librarian.Core;
 
 namespace Seagull.BtSystem.Server
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 using Seagull.BtSystem;
-using Seagull.BtSystem.Strings;
 using Seagull.BtSystem.Support;
 using Seagull.BtSystem.DataAccess;
 using Seagull.BarTender.Print;

@@ -8,10 +8,8 @@ using System.Xml;
 using Seagull.BtSystem;
 using Seagull.BtSystem.DataAccess;
 using Seagull.BtSystem.Diagnostics;
-using Seagull.BtSystem.ExceptionManagement;
 using Seagull.BtSystem.Support;
 using Seagull.BtSystem.BtStringResources;
-using Seagull.BtSystem.Logging;
 using System.Net;
 using System.Net.Sockets;
 
@@ -642,6 +640,8 @@ namespace Seagull.BtSystem.Server
             if (string.IsNullOrEmpty(m_serverName))
             {
                 //can't use dns get host by name, need server name and dns domain
+                try
+                {
                 using (System.Management.ManagementObject computer = new System.Management.ManagementObject(string.Format(@"Win32_ComputerSystem.Name='{0}'", Environment.MachineName)))
                 {
                     // WMI returns the workgroup name in this field when the machine is not in a
@@ -669,6 +669,14 @@ namespace Seagull.BtSystem.Server
                     //4 - back up domain controller
                     //5 - primary domain controller
                     m_partOfDomain = ((domainRole != 0) && (domainRole != 2));
+                }
+                }
+                catch (NotImplementedException)
+                {
+                    // Mono has no WMI: the name and DNS domain come from the network properties.
+                    m_serverDomain = Utils.ResolveDomainAlias(System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().DomainName);
+                    m_serverName = Utils.LocalMachineName;
+                    m_partOfDomain = !string.IsNullOrEmpty(m_serverDomain);
                 }
             }
         }

@@ -108,6 +108,8 @@ namespace Seagull.Security
             Logging = 1,
             DigitalSignatures = 2,
             Encryption = 3,
+            // The security center (configuration) is the configuration and enforcement feature.
+            SecurityCenter = ConfigAndEnforcement,
         }
         
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.DirectoryServices;
 using Microsoft.Win32;
+using Seagull.BtSystem.Support;
 
 namespace Seagull.Security
 {

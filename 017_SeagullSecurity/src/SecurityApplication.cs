@@ -22,6 +22,9 @@ namespace Seagull.Security
         BatchMaker = 9,
         Librarian = 10,
         Librarian_FileStates = 11,
-        PrintStation = 12
+        PrintStation = 12,
+
+        // Spelling used by the document library callers.
+        LibrarianStates = Librarian_FileStates
     }
 }

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Seagull.Framework;
 using Seagull.Security.Properties;
-using BtSystem.Client;
+using Seagull.BarTender.Security.Interop;
 using System.DirectoryServices;
 
 namespace Seagull.Security

@@ -260,6 +260,17 @@ namespace Seagull.Security
         /// <summary>
         /// Controls whether the user can exit full screen mode (<i>kiosk mode</i>).
         /// </summary>
-        PrintStation_ExitFullScreen = 786434
+        PrintStation_ExitFullScreen = 786434,
+
+        // Spellings used by the document library and print station callers.
+        ReadFile = Librarian_OpenPublishedFiles,
+        ReadWorkingFile = Librarian_EditFiles,
+        VaultAccess = Librarian_OpenPublishedFiles,
+        VaultEdit = Librarian_EditFiles,
+        VaultAdd = Librarian_EditFiles,
+        DeleteFile = Librarian_FullFileControl,
+        ApplicationRun = PrintStation_Run,
+        ApplicationAdministerSecurity = PrintStation_Administer,
+        ApplicationExitFullscreen = PrintStation_ExitFullScreen
     }
 }

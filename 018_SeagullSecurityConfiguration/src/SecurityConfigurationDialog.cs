@@ -9,7 +9,6 @@ using Microsoft.Win32;
 using System.Security.Principal;
 using System.Security.Permissions;
 using System.Security.AccessControl;
-using Seagull.Framework.Data;
 using Seagull.Framework;
 using Seagull.Security;
 

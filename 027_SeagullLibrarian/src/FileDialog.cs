@@ -470,10 +470,10 @@ namespace Seagull.Librarian
 
                 // Only drive paths are passed to the system dialog. Other path types are dropped,
                 // so the dialog opens at its own default location.
-                if (!string.IsNullOrEmpty(_fileName) && (RepositoryClientSupport.GetPathType(_fileName) == PathType.DrivePath))
+                if (!string.IsNullOrEmpty(_fileName) && (RepositoryClientSupport.GetPathType(_fileName) == RepositoryClientSupport.PathType.File))
                     dlg.FileName = _fileName;
 
-                if (! string.IsNullOrEmpty(_initialDirectory) && (RepositoryClientSupport.GetPathType(_initialDirectory) == PathType.DrivePath))
+                if (! string.IsNullOrEmpty(_initialDirectory) && (RepositoryClientSupport.GetPathType(_initialDirectory) == RepositoryClientSupport.PathType.File))
                     dlg.InitialDirectory = _initialDirectory;
 
                 // The cast matches the type created above, which _saveMode decided.

@@ -34,12 +34,12 @@ namespace Seagull.Librarian
             VaultItem.Property.Path,
             VaultItem.Property.Name,
             VaultItem.Property.ConnectionString,
-            VaultItem.Property.ID,
+            VaultItem.Property.ItemID,
             VaultItem.Property.Revision,
             VaultItem.Property.HeadRevision,
             VaultItem.Property.IsDeleted,
             VaultItem.Property.IsPublished,
-            VaultItem.Property.Description
+            VaultItem.Property.Comment
         };
 
         private IFileRepository _vault;
@@ -1104,7 +1104,7 @@ namespace Seagull.Librarian
         /// </summary>
         internal string GetLockUser(string path, IFileRepository repository)
         {
-            return repository.Get(path, VaultItem.Property.LockUser).LockUser;
+            return repository.Get(path, VaultItem.Property.LockedByUser).LockUser;
         }
 
         internal bool CopyToDraft(string librarianPath, IFileRepository repository)
@@ -1177,8 +1177,8 @@ namespace Seagull.Librarian
 
             VaultItem item = new VaultItem();
             item[VaultItem.Property.IsInDraft] = null;
-            item[VaultItem.Property.ID] = null;
-            item[VaultItem.Property.LockUser] = null;
+            item[VaultItem.Property.ItemID] = null;
+            item[VaultItem.Property.LockedByUser] = null;
             item = repository.Get(librarianPath, item.Keys);
 
             // Generate the location of the draft.
@@ -1347,7 +1347,7 @@ namespace Seagull.Librarian
             // revision 4 gives ".../a.doc?r4". FileMode.Create truncates any earlier content of
             // the temp file.
             string path = item.Path + "?r" + item.Revision;
-            VaultItem searchedItem = repository.Get(path, VaultItem.Property.FileData);
+            VaultItem searchedItem = repository.Get(path, VaultItem.Property.Bytes);
 
             // Create a temporary file on the disk.
             string fileSystemPath = _fileSystemPaths[librarianPath];

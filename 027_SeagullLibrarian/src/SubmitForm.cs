@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using Seagull.Librarian.Core;
+using Seagull.Framework.Utility;
 
 namespace Seagull.Librarian {
 	public partial class SubmitForm : Form {

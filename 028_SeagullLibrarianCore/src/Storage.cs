@@ -1,8 +1,5 @@
 using Microsoft.Win32;
-using Seagull.Framework.Data;
-using Seagull.Framework.Security;
 using Seagull.Framework.Utility;
-using Seagull.Framework.Systems;
 
 
 namespace Seagull.Librarian.Core

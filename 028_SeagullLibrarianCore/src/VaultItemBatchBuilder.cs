@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Seagull.Extensions;
-using Seagull.Framework.Util;
 using Seagull.Framework;
 
 namespace Seagull.Librarian.Core

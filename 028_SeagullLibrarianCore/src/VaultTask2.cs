@@ -7,13 +7,6 @@ using System.Windows.Forms.Design;
 using System.Xml;
 using System.Xml.XPath;
 using Seagull.Framework;
-using Seagull.Framework.XmlConfig;
-using Seagull.Framework.Generic;
-using Seagull.Advanced;
-using Seagull.Librarian.Config;
-using Seagull.ServiceProcess;
-using Seagull.Shared.Reporting;
-using Seagull.Shared.Reporting.Channels;
 
 namespace Seagull.Librarian.Core
 {

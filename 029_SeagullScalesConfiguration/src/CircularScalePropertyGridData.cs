@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using Seagull.Controls;
-using Seagull.BarTender.Print;
 
 namespace Seagull.Scales.Configuration
 {

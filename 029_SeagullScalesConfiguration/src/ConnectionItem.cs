@@ -11,7 +11,7 @@ namespace Seagull.Scales.Configuration
         {
             // Only SerialPort gets its own label; every other connection type, including any added
             // later, falls through to the TCP/IP text.
-            if (connectionType == ScaleDefinition.ConnectionType.SerialPort)
+            if (connectionType == ScaleDefinition.ConnectionType.Serial)
             {
                 return Properties.Resources.IdsSerialPort ;
             }

@@ -3,9 +3,6 @@ using System.Windows.Forms;
 using System.IO.Ports;
 using System.Drawing;
 using Seagull.Controls;
-using Seagull.Scales.IO;
-using Seagull.BarTender.Print;
-using Seagull.TrueType;
 
 namespace Seagull.Scales.Configuration
 {
@@ -539,7 +536,7 @@ namespace Seagull.Scales.Configuration
                 // we'll only enable the clear tare button when the emulate tare method
                 // is enabled.
                 _scaleInput.ClearTareWeightButton.Enabled = gaugeVisible && _externalTareWeight == null && _scaleCommunicator != null &&
-                    (_scaleCommunicator.TareMethod == TareMethod.Emulate || _scaleCommunicator.Protocol.HasClearTareWeightCommand);
+                    (_scaleCommunicator.TareMethod == TareMethod.Simulate || _scaleCommunicator.Protocol.HasClearTareWeightCommand);
             }
         }
 
@@ -552,7 +549,7 @@ namespace Seagull.Scales.Configuration
             // Tare is allowed when no external tare is set and either the protocol has a tare
             // command or the tare is emulated.
             return (_externalTareWeight == null && _scaleCommunicator != null &&
-                (_scaleCommunicator.Protocol.HasTareCommand || _scaleCommunicator.TareMethod == TareMethod.Emulate));
+                (_scaleCommunicator.Protocol.HasTareCommand || _scaleCommunicator.TareMethod == TareMethod.Simulate));
         }
 
         private string GetDisplayedWeight(double weightValue)
@@ -690,7 +687,7 @@ namespace Seagull.Scales.Configuration
                 _scaleInput.TareButton.Click += new EventHandler(tareButton_Click);
                 _scaleInput.ClearTareWeightButton.Click += new EventHandler(clearTareWeightButton_Click);
                 _scaleInput.TareButton.Enabled = CanSetTare();
-                _scaleInput.ClearTareWeightButton.Enabled = (scaleTareMethod == TareMethod.Emulate || protocol.HasClearTareWeightCommand);
+                _scaleInput.ClearTareWeightButton.Enabled = (scaleTareMethod == TareMethod.Simulate || protocol.HasClearTareWeightCommand);
                 _scaleCommunicator.WeightUpdated += new EventHandler<WeightUpdatedEvendArgs>(OnWeightUpdated);
             }
 

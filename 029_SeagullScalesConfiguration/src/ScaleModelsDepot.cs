@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using Seagull.Scales.IO;
-using Seagull.Scales.Keyence.Io;
 
 namespace Seagull.Scales.Configuration
 {

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Seagull.Scales;
 using Seagull.Controls;
-using Seagull.Scales.IO;
-using Seagull.Scales.Protocols;
 using Seagull.Framework.Utility;
 
 namespace Seagull.Scales.Configuration
@@ -553,7 +551,7 @@ namespace Seagull.Scales.Configuration
                     bool populateIt = true;
                     // Scale tare is listed only when the protocol supports it. All other tare
                     // methods are always listed.
-                    if (item == TareMethod.ScaleTare)
+                    if (item == TareMethod.UseScale)
                     {
                         populateIt = selectedScaleProtocol.CanUseScaleTare();
                     }

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO.Ports;
 using System.Windows.Forms;
-using Seagull.Controls.ScaleInput;
 using Seagull.Framework.Utility;
 using Seagull.Framework.Weights;
 using Seagull.Scales.Configuration.Properties;
-using Seagull.Scales.Definition;
-using Seagull.Scales.IO;
 
 namespace Seagull.Scales.Configuration
 {
@@ -28,8 +25,8 @@ namespace Seagull.Scales.Configuration
         /// does not refresh visibility or overwrite the serial port name.
         /// </summary>
         private bool _initializingControls = false;
-        private ConnectionItem _serialConnectionItem = new ConnectionItem(ScaleDefinition.ConnectionType.SerialPort);
-        private ConnectionItem _tcpIpConnectionItem = new ConnectionItem(ScaleDefinition.ConnectionType.Tcp);
+        private ConnectionItem _serialConnectionItem = new ConnectionItem(ScaleDefinition.ConnectionType.Serial);
+        private ConnectionItem _tcpIpConnectionItem = new ConnectionItem(ScaleDefinition.ConnectionType.TcpIp);
         #endregion
 
         #region Designer Member Variables
@@ -74,7 +71,7 @@ namespace Seagull.Scales.Configuration
             {
                 // Returns the settings for the selected type only. This can be null when
                 // Initialize had neither passed-in nor default settings for that type.
-                if (SelectedConnectionType == ScaleDefinition.ConnectionType.SerialPort)
+                if (SelectedConnectionType == ScaleDefinition.ConnectionType.Serial)
                 {
                     return _serialPortSettings;
                 }
@@ -196,7 +193,7 @@ namespace Seagull.Scales.Configuration
             if (connection != null)
             {
                 #region Specify serial port settings
-                if (connection.PortType == ScaleDefinition.ConnectionType.SerialPort)
+                if (connection.PortType == ScaleDefinition.ConnectionType.Serial)
                 {
                     // The list is a drop-down list, so a string item means one of the enumerated
                     // ports is selected.

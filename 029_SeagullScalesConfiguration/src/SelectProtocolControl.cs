@@ -2,8 +2,6 @@ using System.ComponentModel;
 using System.Text;
 using System.Windows.Forms;
 using Seagull.Scales.Configuration.Properties;
-using Seagull.Scales.Definition;
-using Seagull.Scales.IO;
 
 namespace Seagull.Scales.Configuration
 {

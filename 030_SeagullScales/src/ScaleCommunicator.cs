@@ -176,7 +176,7 @@ namespace Seagull.Scales
                         // Auto-capture asks the scale for a stable weight unless stability is
                         // judged on the PC or no stable command exists, in which case immediate
                         // readings feed the tracker.
-                        if (m_protocolSettings.StableWeightMethod == StableWeightMethod.UsePC || !m_protocol.HasStableWeightCommand)
+                        if (m_protocolSettings.StableWeightMethod == StableWeightMethod.ImmediateWeight || !m_protocol.HasStableWeightCommand)
                         {
                             m_getWeightCommand = m_protocol.ImmediateWeightCommand;
                             m_getWeightCommandResponseType = ExpectedScaleResponseType.ImmediateWeight;

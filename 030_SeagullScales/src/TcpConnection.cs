@@ -48,9 +48,8 @@ namespace Seagull.Scales
 							if(_dataReceivedEvent != null){
 								foreach (Delegate d in _dataReceivedEvent.GetInvocationList()){
 									EventHandler<ScaleDataReceivedEventArgs> del=(EventHandler<ScaleDataReceivedEventArgs>)d;
-									// Handlers run asynchronously while this loop keeps reusing
-									// the same buffer. A handler that reads the buffer late may
-									// see bytes from a later Receive.
+									// Handlers run asynchronously; the event args copy the
+									// bytes, so this loop can reuse its buffer.
 									del.BeginInvoke(this, new ScaleDataReceivedEventArgs(buffer, bytesCount), null, null);
 								}
 							}

@@ -15,7 +15,7 @@ namespace Seagull.Framework.Utility
         /// <param name="string1">String to verify.</param>
         /// <param name="string2">String to verify.</param>
         /// <returns>True if the two strings are equal, false otherwise.</returns>
-        public static bool EqualInvariantCultureIgnoreCase(string string1, string string2)
+        public static bool EqualInvariantCultureIgnoreCase(this string string1, string string2)
         {
             // Null compares equal only to null, so two nulls return true and null against an empty
             // string returns false.

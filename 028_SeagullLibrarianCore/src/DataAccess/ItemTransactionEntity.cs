@@ -1,5 +1,4 @@
 using Seagull.Librarian.Core.DataAccess;
-using Seagull.BarTender.Security;
 
 namespace Seagull.Librarian.Core.DataAccess
 {

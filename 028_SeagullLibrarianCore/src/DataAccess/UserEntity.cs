@@ -1,5 +1,4 @@
 using Seagull.Framework;
-using Seagull.Framework.Systems;
 
 
 namespace Seagull.Librarian.Core.DataAccess

@@ -12,5 +12,21 @@ namespace SupportCollector.Properties {
                 return defaultInstance;
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8333")]
+        public string SupportUploadServiceUrl {
+            get {
+                return ((string)(this["SupportUploadServiceUrl"]));
+            }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("support-files")]
+        public string SupportUploadBucket {
+            get {
+                return ((string)(this["SupportUploadBucket"]));
+            }
+        }
     }
 }

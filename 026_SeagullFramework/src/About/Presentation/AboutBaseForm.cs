@@ -659,40 +659,6 @@ namespace Seagull.Framework.About.Presentation
 			FadeOut
 		};
 		
-		/// <summary>
-		/// Set what kind of display to use.  Default is to use from the default
-		/// image properties, which is a .jpg resource located in the same directory
-		/// as the main executable.  Other methods are to not display anything at all
-        /// or to use a custom control to perform the drawing.
-		/// </summary>
-		protected enum GraphicSupportMethods
-		{
-			/// <summary/>
-			Default,
-			
-			/// <summary/>
-			None,
-			
-			/// <summary/>
-			Custom
-		}
-				
-		/// <summary>
-		/// There is a textPanel that holds all the text in the Form.  This text can be laid out
-        /// in several locations depending on the type of layout the derived 
-        /// class has requested.
-		/// </summary>
-		protected enum TextPanelLayoutMethods
-		{
-			/// <summary/>
-			BottomOfImage,
-			
-			/// <summary/>
-			RightOfImage,
-			
-			/// <summary/>
-			Custom
-		}
 		#endregion
 
 		/// <summary>

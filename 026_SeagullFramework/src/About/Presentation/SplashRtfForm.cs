@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Seagull.Framework.About.Library;
+using Seagull.Framework.Integration.About;
 
 namespace Seagull.Framework.About.Presentation
 {

@@ -31,7 +31,8 @@ namespace Seagull.Framework.IPC.NamedPipes
         Disconnecting,
         Disconnected,
         Closing,
-        Closed
+        Closed,
+        Broken
     }
     #endregion // InterProcessConnectionState Enumeration
 }

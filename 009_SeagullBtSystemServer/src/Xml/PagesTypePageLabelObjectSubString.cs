@@ -1,0 +1,10 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Seagull.BtSystem.Server
+{
+	[Serializable]
+	public class PagesTypePageLabelObjectSubString
+	{
+	}
+}

@@ -1,0 +1,55 @@
+using System;
+
+namespace Seagull.BtSystem.DataAccess
+{
+	public class BtFormatsEntity : BaseDataEntity
+	{
+		private DbField<int> m_formatID = new DbField<int>("FormatID", -2147483648, 1);
+		private DbField<Guid> m_gUID = new DbField<Guid>("GUID", 0);
+		private DbField<int> m_checksumAll = new DbField<int>("ChecksumAll", 0);
+		private DbField<int> m_fileNameID = new DbField<int>("FileNameID", 0);
+		private DbField<int> m_baseFileNameID = new DbField<int>("BaseFileNameID", 0);
+		private DbBlob m_formatBlob = new DbBlob("FormatBlob", 0);
+
+		public BtFormatsEntity() : base("BtFormats")
+		{
+			m_dbFields = new IDbField[] {
+				m_formatID, m_gUID, m_checksumAll, m_fileNameID, m_baseFileNameID, m_formatBlob };
+		}
+
+		public int FormatID { get { return m_formatID.Val; } set { m_formatID.Val = value; } }
+		public Guid GUID { get { return m_gUID.Val; } set { m_gUID.Val = value; } }
+		public int ChecksumAll { get { return m_checksumAll.Val; } set { m_checksumAll.Val = value; } }
+		public int FileNameID { get { return m_fileNameID.Val; } set { m_fileNameID.Val = value; } }
+		public int BaseFileNameID { get { return m_baseFileNameID.Val; } set { m_baseFileNameID.Val = value; } }
+		public byte[] FormatBlob { get { return m_formatBlob.Val; } set { m_formatBlob.Val = value; } }
+
+		public int LookupKey(bool bTransactional, bool bUseLock)
+		{
+			m_formatID.Val = FindKey(bTransactional, bUseLock, false);
+			return m_formatID.Val;
+		}
+
+		public int Save()
+		{
+			m_formatID.Val = Insert(true);
+			return m_formatID.Val;
+		}
+
+		public int SaveUnique(out bool bExisted)
+		{
+			m_formatID.Val = InsertIfNotFound(true, 3, out bExisted);
+			return m_formatID.Val;
+		}
+
+		public override void SaveEntity()
+		{
+			m_formatID.Val = Insert(true);
+		}
+
+		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
+		{
+			m_formatID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
+		}
+	}
+}

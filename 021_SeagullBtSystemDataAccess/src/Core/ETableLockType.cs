@@ -1,0 +1,10 @@
+namespace Seagull.BtSystem.DataAccess
+{
+	public enum ETableLockType
+	{
+		Undefined,
+		None,
+		Read,
+		Write
+	}
+}

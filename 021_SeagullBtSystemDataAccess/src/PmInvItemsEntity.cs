@@ -1,0 +1,59 @@
+using System;
+
+namespace Seagull.BtSystem.DataAccess
+{
+	public class PmInvItemsEntity : BaseDataEntity
+	{
+		private DbField<int> m_id = new DbField<int>("Id", -2147483648, 1);
+		private DbField<Guid> m_guid = new DbField<Guid>("Guid", 0);
+		private DbField<int> m_typeId = new DbField<int>("TypeId", 0);
+		private DbField<int> m_categoryId = new DbField<int>("CategoryId", 0);
+		private DbField<int> m_descriptionId = new DbField<int>("DescriptionId", 0);
+		private DbField<int> m_partNumberId = new DbField<int>("PartNumberId", 0);
+		private DbField<int> m_notesId = new DbField<int>("NotesId", 0);
+		private DbField<int> m_totalQuantity = new DbField<int>("TotalQuantity", 0);
+
+		public PmInvItemsEntity() : base("PmInvItems")
+		{
+			m_dbFields = new IDbField[] {
+				m_id, m_guid, m_typeId, m_categoryId, m_descriptionId, m_partNumberId, m_notesId, m_totalQuantity };
+		}
+
+		public int Id { get { return m_id.Val; } set { m_id.Val = value; } }
+		public Guid Guid { get { return m_guid.Val; } set { m_guid.Val = value; } }
+		public int TypeId { get { return m_typeId.Val; } set { m_typeId.Val = value; } }
+		public int CategoryId { get { return m_categoryId.Val; } set { m_categoryId.Val = value; } }
+		public int DescriptionId { get { return m_descriptionId.Val; } set { m_descriptionId.Val = value; } }
+		public int PartNumberId { get { return m_partNumberId.Val; } set { m_partNumberId.Val = value; } }
+		public int NotesId { get { return m_notesId.Val; } set { m_notesId.Val = value; } }
+		public int TotalQuantity { get { return m_totalQuantity.Val; } set { m_totalQuantity.Val = value; } }
+
+		public int LookupKey(bool bTransactional, bool bUseLock)
+		{
+			m_id.Val = FindKey(bTransactional, bUseLock, false);
+			return m_id.Val;
+		}
+
+		public int Save()
+		{
+			m_id.Val = Insert(true);
+			return m_id.Val;
+		}
+
+		public int SaveUnique(out bool bExisted)
+		{
+			m_id.Val = InsertIfNotFound(true, 3, out bExisted);
+			return m_id.Val;
+		}
+
+		public override void SaveEntity()
+		{
+			m_id.Val = Insert(true);
+		}
+
+		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
+		{
+			m_id.Val = InsertIfNotFound(true, keyFlag, out bExisted);
+		}
+	}
+}

@@ -1,0 +1,51 @@
+using System;
+
+namespace Seagull.BtSystem.DataAccess
+{
+	public class ServersEntity : BaseDataEntity
+	{
+		private DbField<int> m_serverID = new DbField<int>("ServerID", -2147483648, 1);
+		private DbField<string> m_name = new DbField<string>("Name", 0);
+		private DbField<string> m_domain = new DbField<string>("Domain", 0);
+		private DbField<string> m_workgroup = new DbField<string>("Workgroup", 0);
+
+		public ServersEntity() : base("Servers")
+		{
+			m_dbFields = new IDbField[] {
+				m_serverID, m_name, m_domain, m_workgroup };
+		}
+
+		public int ServerID { get { return m_serverID.Val; } set { m_serverID.Val = value; } }
+		public string Name { get { return m_name.Val; } set { m_name.Val = value; } }
+		public string Domain { get { return m_domain.Val; } set { m_domain.Val = value; } }
+		public string Workgroup { get { return m_workgroup.Val; } set { m_workgroup.Val = value; } }
+
+		public int LookupKey(bool bTransactional, bool bUseLock)
+		{
+			m_serverID.Val = FindKey(bTransactional, bUseLock, false);
+			return m_serverID.Val;
+		}
+
+		public int Save()
+		{
+			m_serverID.Val = Insert(true);
+			return m_serverID.Val;
+		}
+
+		public int SaveUnique(out bool bExisted)
+		{
+			m_serverID.Val = InsertIfNotFound(true, 3, out bExisted);
+			return m_serverID.Val;
+		}
+
+		public override void SaveEntity()
+		{
+			m_serverID.Val = Insert(true);
+		}
+
+		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
+		{
+			m_serverID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
+		}
+	}
+}

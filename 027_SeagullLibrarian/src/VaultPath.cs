@@ -1,0 +1,17 @@
+namespace Seagull.Librarian
+{
+    /// <summary>
+    /// Joins library paths, which always use '/'.
+    /// </summary>
+    public static class VaultPath
+    {
+        public static string Combine(string path1, string path2)
+        {
+            if (string.IsNullOrEmpty(path1))
+                return path2;
+            if (string.IsNullOrEmpty(path2))
+                return path1;
+            return path1.TrimEnd('/') + (path1 == Constants.VaultRootString ? string.Empty : "/") + path2.TrimStart('/');
+        }
+    }
+}

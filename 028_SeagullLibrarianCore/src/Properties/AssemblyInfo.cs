@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("Seagull.Librarian")]
+[assembly: InternalsVisibleTo("Seagull.Tests")]

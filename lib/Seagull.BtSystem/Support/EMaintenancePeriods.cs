@@ -1,0 +1,9 @@
+namespace Seagull.BtSystem.Support
+{
+    public enum EMaintenancePeriods
+    {
+        Day,
+        Week,
+        Month
+    }
+}

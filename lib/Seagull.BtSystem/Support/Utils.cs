@@ -1,0 +1,56 @@
+using System;
+using System.Globalization;
+
+namespace Seagull.BtSystem.Support
+{
+    /// <summary>
+    /// Small helpers shared by the system programs.
+    /// </summary>
+    public static class Utils
+    {
+        public static string LocalMachineName
+        {
+            get { return Environment.MachineName; }
+        }
+
+        /// <summary>
+        /// Database ids are positive; int.MinValue and 0 mean "none".
+        /// </summary>
+        public static bool IsValidID(int id)
+        {
+            return id > 0;
+        }
+
+        public static bool EqualInvariantCulture(string a, string b, bool bIgnoreCase)
+        {
+            return string.Compare(a, b, bIgnoreCase, CultureInfo.InvariantCulture) == 0;
+        }
+
+        /// <summary>
+        /// The plan name shown for a maintenance plan type.
+        /// </summary>
+        public static string NameFromPlanType(EMaintenanceTypes type)
+        {
+            switch (type)
+            {
+                case EMaintenanceTypes.TYPE_BACKUPONLY: return "Backup";
+                case EMaintenanceTypes.TYPE_BACKUPPURGE: return "Backup and Purge";
+                case EMaintenanceTypes.TYPE_PURGEONLY: return "Purge";
+                case EMaintenanceTypes.TYPE_FORCE_PURGE: return "Purge All";
+                case EMaintenanceTypes.TYPE_RESTORE: return "Restore";
+                default: return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// The NetBIOS form of a DNS domain name (its first label, upper case); empty stays empty.
+        /// </summary>
+        public static string ResolveDomainAlias(string domain)
+        {
+            if (string.IsNullOrEmpty(domain))
+                return string.Empty;
+            int dot = domain.IndexOf('.');
+            return (dot > 0 ? domain.Substring(0, dot) : domain).ToUpperInvariant();
+        }
+    }
+}
