@@ -886,7 +886,7 @@ namespace BatchMaker
 				// Sorted with a natural comparer, so numbered printer names order by number rather
 				// than character by character.
 				string[] installedPrinters = new String[PrinterSettings.InstalledPrinters.Count];
-				PrinterSettings.InstalledPrinters.CopyTo(installedPrinters, 0);
+				((System.Collections.ICollection)PrinterSettings.InstalledPrinters).CopyTo(installedPrinters, 0);
 				Array.Sort(installedPrinters, new NaturalStringComparer());
 				foreach (string printer in installedPrinters)
 					specifyPrinterComboBox.Items.Add(printer);

@@ -18,6 +18,7 @@ using System.IO;
 using Seagull.Librarian;
 using System.Threading;
 using Seagull.BtSystem;
+using ServiceProperties = Seagull.BtSystem.Server.Properties;
 
 namespace Seagull.BtSystem.Server
 {

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Xml.Serialization;
 using ServiceProperties = Seagull.BtSystem.Server.Properties;
-using BtStringResources = Seagull.BtSystem.BtStringResources.BtStrings;
 using Seagull.BtSystem.DataAccess;
 using Seagull.BtSystem.Diagnostics;
 using Seagull.BtSystem.Support;
@@ -11,6 +10,8 @@ using Seagull.Framework.Threading;
 
 namespace Seagull.BtSystem.Server
 {
+	using BtStringResources = Seagull.BtSystem.BtStringResources.BtStrings;
+
 	/// <summary>
 	/// Singleton resources for the BartenderSystem server.
 	/// </summary>

@@ -9,6 +9,7 @@ using Seagull.BtSystem.Diagnostics;
 using Seagull.BtSystem.Support;			
 using Seagull.BtSystem.BtStringResources;
 using Seagull.Librarian.Core;
+using ServiceProperties = Seagull.BtSystem.Server.Properties;
 
 namespace Seagull.BtSystem.Server
 {

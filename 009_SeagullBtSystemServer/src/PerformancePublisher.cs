@@ -3,6 +3,7 @@ namespace Seagull.BtSystem.Server {
     using System.Collections.Generic;
     using System.Diagnostics;
     using Seagull.Framework.Threading;
+    using ServiceProperties = Seagull.BtSystem.Server.Properties;
 
     /// <summary>
     /// this object is intended to be a singleton

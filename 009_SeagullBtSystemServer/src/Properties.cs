@@ -90,7 +90,7 @@ namespace Seagull.BtSystem.Server
 			public static string AutoPreviewType { get { return Str("AutoPreviewType", "png"); } }
 			public static string AutoPreviewColors { get { return Str("AutoPreviewColors", "24"); } }
 			public static string AutoPreviewDpi { get { return Str("AutoPreviewDpi", "96"); } }
-			public static string AutoPreviewBackgroundColor { get { return Str("AutoPreviewBackgroundColor", "White"); } }
+			public static int AutoPreviewBackgroundColor { get { return Int("AutoPreviewBackgroundColor", 0xFFFFFF); } }
 			public static string XmlRequestDirectory { get { return Str("XmlRequestDirectory", Path.Combine(Path.GetTempPath(), "DataServiceRequests")); } }
 
 			private static string Str(string key, string defaultValue)

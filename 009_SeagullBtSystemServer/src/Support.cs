@@ -10,7 +10,7 @@ namespace Seagull.BtSystem.Server
 	/// <summary>
 	/// Summary description for Support.
 	/// </summary>
-	internal class Support
+	internal partial class Support
 	{
 		/// <summary>
 		/// Builds an error message stamped with the data service name, this machine and the service

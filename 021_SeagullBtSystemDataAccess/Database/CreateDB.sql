@@ -251,7 +251,7 @@ CREATE TABLE JobStates (
 GO
 CREATE TABLE LsCheckResults (
     `CheckResultID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-    `Result` TEXT NULL
+    `Result` TINYINT(1) NULL
 )
 GO
 CREATE TABLE LsLicenseServers (
@@ -489,4 +489,6 @@ BEGIN
         SET id = -2147483648;
     END IF;
 END
+GO
+INSERT INTO BtObjectNames (ObjectNameID, Name) VALUES (1, 'ObjectString'), (2, 'HumanReadableValue'), (3, 'HexEncodedValue')
 GO

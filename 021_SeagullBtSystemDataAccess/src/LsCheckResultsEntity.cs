@@ -5,7 +5,7 @@ namespace Seagull.BtSystem.DataAccess
 	public class LsCheckResultsEntity : BaseDataEntity
 	{
 		private DbField<int> m_checkResultID = new DbField<int>("CheckResultID", -2147483648, 1);
-		private DbField<string> m_result = new DbField<string>("Result", 0);
+		private DbBit m_result = new DbBit("Result", 0);
 
 		public LsCheckResultsEntity() : base("LsCheckResults")
 		{
@@ -14,7 +14,7 @@ namespace Seagull.BtSystem.DataAccess
 		}
 
 		public int CheckResultID { get { return m_checkResultID.Val; } set { m_checkResultID.Val = value; } }
-		public string Result { get { return m_result.Val; } set { m_result.Val = value; } }
+		public bool Result { get { return m_result.Val; } set { m_result.Val = value; } }
 
 		public int LookupKey(bool bTransactional, bool bUseLock)
 		{

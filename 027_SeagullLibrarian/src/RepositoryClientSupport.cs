@@ -24,6 +24,7 @@ namespace Seagull.Librarian
         {
             File,
             Vault,
+            Librarian = Vault,
             Unknown,
         }
 

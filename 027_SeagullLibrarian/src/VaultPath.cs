@@ -11,7 +11,7 @@ namespace Seagull.Librarian
                 return path2;
             if (string.IsNullOrEmpty(path2))
                 return path1;
-            return path1.TrimEnd('/') + (path1 == Constants.VaultRootString ? string.Empty : "/") + path2.TrimStart('/');
+            return (path1.EndsWith("/") ? path1 : path1 + "/") + path2.TrimStart('/');
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Seagull.Scales.Configuration
         // methods
         private static string GetConnectionName(ScaleDefinition.ConnectionType connectionType)
         {
-            // Only SerialPort gets its own label; every other connection type, including any added
+            // Only Serial gets its own label; every other connection type, including any added
             // later, falls through to the TCP/IP text.
             if (connectionType == ScaleDefinition.ConnectionType.Serial)
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
-using System.Diagnostics.Eventing.Reader;
+using System.IO;
+using Microsoft.Win32;
 
 namespace SupportCollector
 {
@@ -10,12 +11,24 @@ namespace SupportCollector
     /// </summary>
     static class EventLogCollector
     {
+        /// <summary>
+        /// The size of the log's file, found through the event log service's registry entry
+        /// (default: %SystemRoot%\System32\Winevt\Logs\name.evtx).
+        /// </summary>
         public static long GetEventLogSize(string logName)
         {
             try
             {
-                using (EventLogSession session = new EventLogSession())
-                    return session.GetLogInformation(logName, PathType.LogName).FileSize ?? 0;
+                string file = null;
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\EventLog\" + logName))
+                {
+                    if (key != null)
+                        file = key.GetValue("File") as string;
+                }
+                if (string.IsNullOrEmpty(file))
+                    file = @"%SystemRoot%\System32\Winevt\Logs\" + logName + ".evtx";
+                FileInfo info = new FileInfo(Environment.ExpandEnvironmentVariables(file));
+                return info.Exists ? info.Length : 0;
             }
             catch (Exception)
             {

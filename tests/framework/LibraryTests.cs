@@ -23,7 +23,7 @@ namespace Seagull.Tests.Framework
             {
                 domain.DoCallBack(WriteTrace);
                 string log = (string)domain.GetData("log");
-                Assert.Equal(Path.Combine(Storage.Directory.Logs, "Application"), Path.GetDirectoryName(log));
+                Assert.Equal(Path.Combine(Storage.Directory.Logs, "Application"), Path.GetDirectoryName(log).Replace('\\', Path.DirectorySeparatorChar));
                 Assert.StartsWith("Application_", Path.GetFileName(log));
                 Assert.Contains("trace control test", File.ReadAllText(log));
                 Assert.Equal(TraceLevel.Verbose, (TraceLevel)domain.GetData("level"));

@@ -83,7 +83,10 @@ namespace BatchMaker.Properties
 
         private static Bitmap Placeholder()
         {
-            return new Bitmap(16, 16);
+            Bitmap bitmap = new Bitmap(16, 16);
+            using (Graphics g = Graphics.FromImage(bitmap))
+                g.DrawRectangle(Pens.Gray, 2, 2, 11, 11);
+            return bitmap;
         }
 
         private static Icon PlaceholderIcon()

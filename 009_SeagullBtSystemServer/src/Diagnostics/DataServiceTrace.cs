@@ -34,6 +34,16 @@ namespace Seagull.BtSystem.Diagnostics
 			Write(TraceEventType.Error, number, category, message, false);
 		}
 
+		public static void TraceErrorNoDb(MsgNum number, string message)
+		{
+			Write(TraceEventType.Error, number, CategoryBtSystemService, message, false);
+		}
+
+		public static void TraceErrorNoDb(MsgNum number, string message, Exception ex)
+		{
+			Write(TraceEventType.Error, number, CategoryBtSystemService, message + ": " + ExceptionCompositeMessage(ex), false);
+		}
+
 		public static void TraceInformation(MsgNum number, string category, string message)
 		{
 			Write(TraceEventType.Information, number, category, message, true);

@@ -3,8 +3,13 @@ using System.Xml.Serialization;
 
 namespace Seagull.BtSystem.Server
 {
+	/// <summary>
+	/// Part of the engine's XML script and response documents.
+	/// </summary>
 	[Serializable]
 	public class ObjectPropertyType
 	{
+		public string Name { get; set; }
+		public string Value { get; set; }
 	}
 }

@@ -3,8 +3,12 @@ using System.Xml.Serialization;
 
 namespace Seagull.BtSystem.Server
 {
+	/// <summary>
+	/// Part of the engine's XML script and response documents.
+	/// </summary>
 	[Serializable]
 	public class PrintSetupBasicType
 	{
+		public string Printer { get; set; }
 	}
 }

@@ -3,8 +3,12 @@ using System.Xml.Serialization;
 
 namespace Seagull.BtSystem.Server
 {
+	/// <summary>
+	/// Part of the engine's XML script and response documents.
+	/// </summary>
 	[Serializable]
 	public class ResubmitPrintJobLabelsLabel
 	{
+		[XmlText] public int Value { get; set; }
 	}
 }

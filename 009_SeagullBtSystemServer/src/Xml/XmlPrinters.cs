@@ -3,8 +3,13 @@ using System.Xml.Serialization;
 
 namespace Seagull.BtSystem.Server
 {
+	/// <summary>
+	/// The printers installed on the service's machine.
+	/// </summary>
 	[Serializable]
-	public class XmlPrinters
+	[XmlRoot("Printers")]
+	public class XmlPrinters : XmlDocumentBase<XmlPrinters>
 	{
+		[XmlElement("PrintersList")] public PrintersPrintersList[] PrintersList { get; set; }
 	}
 }

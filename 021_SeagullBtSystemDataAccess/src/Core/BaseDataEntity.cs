@@ -107,7 +107,7 @@ namespace Seagull.BtSystem.DataAccess
 		/// Looks up the key of the row matching the fields set; int.MinValue when none matches.
 		/// With bLoad the row's other columns are loaded too.
 		/// </summary>
-		protected int FindKey(bool bTransactional, bool bUseLock, bool bLoad)
+		public int FindKey(bool bTransactional, bool bUseLock, bool bLoad)
 		{
 			return FindKeyBy(Flagged(cnSelectedFlag), bUseLock, bLoad);
 		}

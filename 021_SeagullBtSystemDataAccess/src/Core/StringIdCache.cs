@@ -34,11 +34,14 @@ namespace Seagull.BtSystem.DataAccess
 		}
 
 		/// <summary>
-		/// The id of the text, from the cache or the table (inserted when missing and writable).
+		/// The id of the text, from the cache or the table (inserted when missing and writable);
+		/// int.MinValue for no text.
 		/// </summary>
 		public int FindId(string sText, IDataEntity entity)
 		{
-			StringKeyInfo key = new StringKeyInfo(sText ?? string.Empty);
+			if (string.IsNullOrEmpty(sText))
+				return int.MinValue;
+			StringKeyInfo key = new StringKeyInfo(sText);
 			ItemToEntity(key, key.Text, entity);
 			StringKeyInfo item = Find(key.MatchKey, entity, SearchType.Secondary, m_loadMethod != ECacheLoadMethod.DynamicReadOnly, ETableLockType.Read);
 			return item == null ? int.MinValue : item.ID;

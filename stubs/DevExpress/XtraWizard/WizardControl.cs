@@ -287,6 +287,13 @@ namespace DevExpress.XtraWizard
                 _selectedPage.SetBounds(0, HeaderHeight + 1, width, Math.Max(0, ClientSize.Height - HeaderHeight - FooterHeight - 2));
         }
 
+        // Designer code sets the size while layout is suspended and resumes without layout.
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            PerformLayout();
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);

@@ -41,6 +41,7 @@ namespace Seagull.Framework.About.Controller
         /// </summary>
         public void StartFormInThread(FormIDs formId, CultureInfo culture)
         {
+            Exception error = null;
             using (ManualResetEvent created = new ManualResetEvent(false))
             {
                 Thread thread = new Thread(delegate()
@@ -49,18 +50,35 @@ namespace Seagull.Framework.About.Controller
                     {
                         Thread.CurrentThread.CurrentUICulture = culture;
                     }
-                    IControllerForm form = CreateForm(formId);
-                    IntPtr handle = form.Form.Handle;
-                    form.Form.FormClosed += delegate { Application.ExitThread(); };
-                    Attach(form);
-                    created.Set();
-                    Application.Run();
+                    IControllerForm form;
+                    try
+                    {
+                        form = CreateForm(formId);
+                        IntPtr handle = form.Form.Handle;
+                        Attach(form);
+                    }
+                    catch (Exception ex)
+                    {
+                        error = ex;
+                        return;
+                    }
+                    finally
+                    {
+                        created.Set();
+                    }
+                    // The form is the loop's main form, so closing it ends this loop only (on Mono,
+                    // a loop without a main form is ended through the first UI thread's window).
+                    Application.Run(form.Form);
                 });
                 thread.Name = formId.ToString();
                 thread.IsBackground = true;
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.Start();
                 created.WaitOne();
+            }
+            if (error != null)
+            {
+                throw new InvalidOperationException("The " + formId + " form could not be created.", error);
             }
         }
 

@@ -1,0 +1,15 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Seagull.BtSystem.Server
+{
+	/// <summary>
+	/// Part of the engine's XML script and response documents.
+	/// </summary>
+	[Serializable]
+	public class PagesTypePageLabelObjectFile
+	{
+		public string Name { get; set; }
+		public string Type { get; set; }
+	}
+}

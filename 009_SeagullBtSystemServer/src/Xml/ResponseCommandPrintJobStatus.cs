@@ -1,0 +1,14 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Seagull.BtSystem.Server
+{
+	/// <summary>
+	/// Part of the engine's XML script and response documents.
+	/// </summary>
+	[Serializable]
+	public class ResponseCommandPrintJobStatus
+	{
+		public DateTime TimeJobQueued { get; set; }
+	}
+}
