@@ -1,3 +1,4 @@
+using BarTenderLicenseDetection = Seagull.BtSystem.Support;
 /// <summary>
 /// Task that reports whether the engine is connected to its license server.
 /// </summary>

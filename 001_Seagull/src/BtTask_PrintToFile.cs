@@ -45,7 +45,7 @@ public class BtTask_PrintToFile : BtTask
 			btFormat.EnablePrompting = false;
 			btFormat.Printer = m_sPrinterName;
 			btFormat.PrinterFile = m_sPrinterFile;
-			btFormat.PrintToFile = true;
+			btFormat.PrintToFile = m_sPrinterFile != null;
 			btFormat.PrintToFileLicense = m_sPrinterLicense;
 			Messages btMessages = null;
 			string errorHtml = "";

@@ -10,8 +10,6 @@ using System.IO;
 using Resources;
 
 using Seagull.BarTender.Print;
-using Seagull.BarTender.Print.PivotCommands;
-using Seagull.BarTender.Print.XMLBehavior;
 
 namespace ASP
 {

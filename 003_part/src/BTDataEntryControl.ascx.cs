@@ -8,11 +8,7 @@ using System.IO;
 using System.Web.Profile;
 
 using Seagull.BarTender.Print;
-using Seagull.BarTender.WebPrintClient;
 
-using Common = Seagull.PrintForm.Data.Common;
-using Config = Seagull.PrintForm.Data.Config;
-using FormatData = Seagull.PrintForm.Data.FormatData;
 
 public partial class BTDataEntryControl : UserControl {
     protected string m_sFileName = "";
@@ -71,10 +67,10 @@ public partial class BTDataEntryControl : UserControl {
     protected void Page_Load(object sender, EventArgs e)
     {
         // Demo page is enabled or disabled via config file setting
-        lblDemoMode.Visible = ConfigurationManager.AppSettings["demoAdmin"] == System.Boolean.TrueString.ToLower();
+        lblDemoMode.Visible = ConfigurationManager.AppSettings["demoAdmin"] == "on";
 
-        // (Seagull.PrintForm.Data.Config is a strongly-typed wrapper around the Session object.)
-        Config config = (Config) Session["Config"];
+        // (The site configuration, kept in application state.)
+        Config config = (Config) Application["Config"];
         ResourcePath = Server.MapPath(config.ResourceFolder);
         SessionPath = Server.MapPath(config.SessionFolder);
 
@@ -184,7 +180,7 @@ public partial class BTDataEntryControl : UserControl {
         if (printingControl.IsPrintButtonPressed)
         {
             string bcType = "";
-            Minimum minimum = formatData.CheckMinimums(ref bcType);
+            Minimum minimum = formatData.CheckMinimums(out bcType);
             if (minimum != null)
             {
                  this.Page.MaintainScrollPositionOnPostBack = false;

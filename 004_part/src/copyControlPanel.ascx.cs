@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using BarTender;
-using WPS;
 
 public partial class CopyControlPanel : PanelControl
 {

@@ -231,7 +231,7 @@ public partial class PrintOptionsControl : System.Web.UI.UserControl
         if (config != null)
         {
             PrintClientType clientType = PrintClientSupport.GetPrintClientType(config, Request);
-            useCOMPorts = clientType == PrintClientType.WPS;
+            useCOMPorts = clientType == PrintClientType.ActiveX;
 
             bCOMPrintingEnabled = config.COMPrintingEnabled;
             bTCPPrintingEnabled = config.TCPPrintingEnabled;

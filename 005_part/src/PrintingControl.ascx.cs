@@ -44,9 +44,9 @@ public partial class PrintingControl : PanelControl
         // These parameters control what we show on the form.
         PrintClientType printClientType = PrintClientSupport.GetPrintClientType(m_config, Request);
 
-        bool bCanActiveXPrint = (printClientType == PrintClientType.ActiveXClient && Request.Browser.ActiveXControls == true);
+        bool bCanActiveXPrint = (printClientType == PrintClientType.ActiveX && Request.Browser.ActiveXControls == true);
 
-        bool bCanJavaPrint = (printClientType == PrintClientType.JavaClient && Request.Browser.JavaApplets == true);
+        bool bCanJavaPrint = (printClientType == PrintClientType.PureJava && Request.Browser.JavaApplets == true);
 
         bool bIsMobileDevice = Request.Browser.IsMobileDevice || Request.UserAgent.Contains("BlackBerry");
 
@@ -89,11 +89,11 @@ public partial class PrintingControl : PanelControl
 		{
 			StringBuilder startupScript = new StringBuilder();
             
-            if (printClientType == PrintClientType.ActiveXClient)
+            if (printClientType == PrintClientType.ActiveX)
             {
                 Page.ClientScript.RegisterClientScriptInclude(GetType(), "IncludeClientPrintActiveX", "./javascript/ClientPrintActiveX.js");
             }
-            else if (printClientType == PrintClientType.JavaClient)
+            else if (printClientType == PrintClientType.PureJava)
             {
                 Page.ClientScript.RegisterClientScriptInclude(GetType(), "IncludeClientPrintJava", "./javascript/ClientPrintJava.js");
             }
@@ -153,7 +153,7 @@ public partial class PrintingControl : PanelControl
 			hfLastPrinter.Value = m_formatPrinter;
 
 			//Detect the last printer queue used for direct printing
-			if (canClientPrint && printClientType == PrintClientType.JavaClient)
+			if (canClientPrint && printClientType == PrintClientType.PureJava)
 			{
 				Common.CreateJavaScriptControlName(Page, GetType(), this.hfLastPrintQueue);
 				string printerQueue = _printOptionsControl.QueueCookie;
@@ -169,7 +169,7 @@ public partial class PrintingControl : PanelControl
 			
 			bool bAddServerPrinters = m_config.IsServerPrintEnabled;
             bool bAddDirectPrinters = canClientPrint && bCanDirectToPort;
-            bool bAddClientPrinters = canClientPrint && bIsClientPrintingEnabled && printClientType == PrintClientType.JavaClient;
+            bool bAddClientPrinters = canClientPrint && bIsClientPrintingEnabled && printClientType == PrintClientType.PureJava;
             bool bAddDistillerPrinter = canClientPrint && bIsClientPrintingEnabled;
             bool bAddPDFPrinters = m_config.IsPDFEnabled && !bIsMobileDevice;
             
@@ -342,7 +342,7 @@ public partial class PrintingControl : PanelControl
         if (printerItem.PrintToPort == true)
         {
 		    errorMessage = String.Empty;
-		    if (!_printOptionsControl.Validate(ref errorMessage))
+		    if (!_printOptionsControl.Validate(out errorMessage))
 		    {
 			    _printOptionsControl.ShowPanel(true);
 			    SetPrintError(errorMessage + "<BR /> <BR />", false);
@@ -367,7 +367,7 @@ public partial class PrintingControl : PanelControl
 
         switch (printerItem.PrintMethod)
         {
-            case PrintMethod.AsynchronousServer:
+            case PrintMethod.Server_Asynchronous:
                 _printOptionsControl.OnPrint(false, false);
                 BtTask_AsynchServerPrint task_PrintAsynch = new BtTask_AsynchServerPrint(m_formatData, resourcePath + this.m_sFileName, printerItem.PrinterName, config);
                 task_PrintAsynch.EventTaskComplete += new TaskCompleteEventHandler(AsynchPrintTaskComplete);
@@ -381,7 +381,7 @@ public partial class PrintingControl : PanelControl
                 }
                 WriteOnPagePrintStub();
                 break;
-            case PrintMethod.SynchronousServer:
+            case PrintMethod.Server_Synchronous:
                 _printOptionsControl.OnPrint(false, false);
                 BtTask_SynchServerPrint task_PrintSynch = new BtTask_SynchServerPrint(m_formatData, resourcePath + this.m_sFileName, printerItem.PrinterName, config);
                 task_PrintSynch.EventTaskComplete += new TaskCompleteEventHandler(PrintTaskComplete);
@@ -414,7 +414,7 @@ public partial class PrintingControl : PanelControl
                 //Print the file and generate the control.
                 PrintToClient(bPrintToPort, clientSelectorName, clientPrinterName, clientPrinterQueueName, serverPrinterName, config, sessionPath, resourcePath);
                 break;
-            case PrintMethod.AdobePDF:
+            case PrintMethod.Client_PDF:
                 _printOptionsControl.OnPrint(true, false);
                 string serverPrinter = this.GetServerPrinterName(config, printerItem.PrintToPort, printerItem.ServerPrinter);
                 PrintPDF(config, serverPrinter, sessionPath, resourcePath);
@@ -546,7 +546,7 @@ public partial class PrintingControl : PanelControl
 
 		// A BarTender error is checked before the timeout, so it reports the more specific
 		// message.
-		if (task_PrintToFile.Status == BtTask.TaskStatus.ErrorBarTender)
+		if (task_PrintToFile.Status == BtTask.TaskError)
 		{
 			SetPrintError(Resources.resource.Error_PrintFailed + "<BR /> <BR />", false);
 			WriteOnPagePrintStub();
@@ -575,7 +575,7 @@ public partial class PrintingControl : PanelControl
 			File.Delete(sessionPath + sPrintFileName);
 
             PrintClientType printClientType = PrintClientSupport.GetPrintClientType(config, Request);
-            if (printClientType == PrintClientType.ActiveXClient || printClientType == PrintClientType.JavaClient)
+            if (printClientType == PrintClientType.ActiveX || printClientType == PrintClientType.PureJava)
             {
                 // Doubled braces yield literal braces under string.Format. Each argument is
                 // escaped because it is placed inside a quoted JavaScript string.
@@ -626,7 +626,7 @@ public partial class PrintingControl : PanelControl
 		int nTimeout = Int32.Parse(ConfigurationManager.AppSettings["PrintTaskTimeout"]);
 		bool bPrintToFileComplete = Common.BtPool.SubmitTaskAsyncWait(task_PrintToFile, nTimeout);
 		
-		if (task_PrintToFile.Status == BtTask.TaskStatus.ErrorBarTender)
+		if (task_PrintToFile.Status == BtTask.TaskError)
 		{
 			SetPrintError(Resources.resource.Error_PrintFailed + "<BR /> <BR />", false);
 			return;
@@ -706,7 +706,7 @@ public partial class PrintingControl : PanelControl
 
         // BtException is read only when the status is not Complete. PrinterErrors may still be set
         // after a successful run.
-        if (task.Status != BtTask.TaskStatus.Complete)
+        if (task.Status != BtTask.TaskOK)
         {
             SetPrintError(task.BtException.Message + "<BR />" +Resources.resource.Error_PrintFailed +
                               "<BR /> <BR />", false);
@@ -725,7 +725,7 @@ public partial class PrintingControl : PanelControl
         // Output Exception to screen
         BtTask_AsynchServerPrint task = (BtTask_AsynchServerPrint)sender;
 
-        if (task.Status != BtTask.TaskStatus.Complete)
+        if (task.Status != BtTask.TaskOK)
         {
             SetPrintError(task.BtException.Message + "<BR />" + Resources.resource.Error_PrintFailed +
                           "<BR /> <BR />", false);
@@ -751,13 +751,13 @@ public partial class PrintingControl : PanelControl
     {
         String serverPrinter = string.Empty;
         PrintClientType printClientType = PrintClientSupport.GetPrintClientType(config, Request);
-        if (printClientType == PrintClientType.ActiveXClient)
+        if (printClientType == PrintClientType.ActiveX)
         {
 	        // ActiveX printing maps the model to a server printer only for port targets. Java
 	        // always maps through the session list.
 	        serverPrinter = bPrintToPort ? GetSessionPrinterName(serverPrinterName) : serverPrinterName;
         }
-        else if (printClientType == PrintClientType.JavaClient)
+        else if (printClientType == PrintClientType.PureJava)
         {
             serverPrinter = GetSessionPrinterName(serverPrinterName);
         }
@@ -799,7 +799,7 @@ public partial class PrintingControl : PanelControl
         {
             strPrinterNameCookieValue += "client" + "\n";
         }
-        else if (printerItem.PrintMethod == PrintMethod.AdobePDF)
+        else if (printerItem.PrintMethod == PrintMethod.Client_PDF)
         {
             strPrinterNameCookieValue += "pdf";
         }
@@ -932,23 +932,23 @@ public partial class PrintingControl : PanelControl
                 {
                     switch (printerItem.PrintMethod)
                     {
-                        case PrintMethod.AdobePDF:
-                            _printOptionsControl.ShowOptions(PrintOptionsControl.OptionVisibility.PDF);
+                        case PrintMethod.Client_PDF:
+                            _printOptionsControl.ShowOptions(PrintOptionsControl.OptionVisibility.Client_Pdf);
                             break;
-                        case PrintMethod.AsynchronousServer:
-                        case PrintMethod.SynchronousServer:
-                            _printOptionsControl.ShowOptions(PrintOptionsControl.OptionVisibility.None);
+                        case PrintMethod.Server_Asynchronous:
+                        case PrintMethod.Server_Synchronous:
+                            _printOptionsControl.ShowOptions(PrintOptionsControl.OptionVisibility.Server);
                             break;
                         case PrintMethod.Client:
                             if (printerItem.PrintToPort)
                             {
                                 // The option names are swapped: a port target shows queue options,
                                 // while a client printer shows port options.
-                                _printOptionsControl.ShowOptions(PrintOptionsControl.OptionVisibility.QueuesOnly);
+                                _printOptionsControl.ShowOptions(PrintOptionsControl.OptionVisibility.Client_Queue);
                             }
                             else
                             {
-                                _printOptionsControl.ShowOptions(PrintOptionsControl.OptionVisibility.Port);
+                                _printOptionsControl.ShowOptions(PrintOptionsControl.OptionVisibility.Client_DiretToPort);
                             }
                             break;
                     }

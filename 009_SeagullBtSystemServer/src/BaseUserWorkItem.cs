@@ -52,7 +52,7 @@ namespace Seagull.BtSystem.Server
 			m_bRetryMode = false;
 		}
 
-		protected void LogErrorMessage(string message)
+		protected virtual void LogErrorMessage(string message)
 		{
 			DataServiceTrace.TraceError(MsgNum.IDS_A_MESSAGE_COULD_NOT_BE_LOGGED_DUE_TO_THE_FOLLOWING_ERROR,
 				DataServiceTrace.CategoryBtSystemService, message);

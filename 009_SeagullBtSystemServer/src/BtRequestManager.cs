@@ -43,7 +43,7 @@ namespace Seagull.BtSystem.Server
 				pmt.Severity = message.Severity.ToString();
 				pmt.Type = message.Category;
 				pmt.Text = message.Text;
-				pmt.Server = Support.Utils.LocalMachineName;
+				pmt.Server = Seagull.BtSystem.Support.Utils.LocalMachineName;
 				messages.Add(pmt);
 			}
 			if (messages.Count > 0)

@@ -64,7 +64,7 @@ namespace Seagull.BtSystem.Server
 			m_entity.ToggleAllSelected(false);
 			m_entity.FileNameID = FormatFileNameID;
 			m_entity.BaseFileNameID = BaseFormatFileNameID;
-			if (Support.Utils.IsValidID(id))
+			if (Seagull.BtSystem.Support.Utils.IsValidID(id))
 			{
 				m_entity.FormatID = id;
 				m_entity.Update(true, true);
@@ -76,7 +76,7 @@ namespace Seagull.BtSystem.Server
 				id = m_entity.Save();
 			}
 			FormatID = id;
-			return Support.Utils.IsValidID(id);
+			return Seagull.BtSystem.Support.Utils.IsValidID(id);
 		}
 
 		/// <summary>
@@ -159,7 +159,7 @@ namespace Seagull.BtSystem.Server
 
 		private string FileName(int fileNameID)
 		{
-			if (!Support.Utils.IsValidID(fileNameID))
+			if (!Seagull.BtSystem.Support.Utils.IsValidID(fileNameID))
 				return null;
 			BtFormatFileNamesEntity name = EntityFactory.CreateEntity<BtFormatFileNamesEntity>(Connection);
 			name.FileNameID = fileNameID;

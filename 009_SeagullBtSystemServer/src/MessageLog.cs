@@ -61,6 +61,14 @@ namespace Seagull.BtSystem.Server
 				return true;
 			}
 
+			/// <summary>
+			/// A message that cannot be logged is traced off the database, so it is not queued again.
+			/// </summary>
+			protected override void LogErrorMessage(string message)
+			{
+				Seagull.BtSystem.Diagnostics.DataServiceTrace.TraceErrorNoDb(Seagull.BtSystem.Support.MsgNum.IDS_A_MESSAGE_COULD_NOT_BE_LOGGED_DUE_TO_THE_FOLLOWING_ERROR, message);
+			}
+
 			public override string MessagePrefix
 			{
 				get { return BtStrings.IDS_A_MESSAGE_COULD_NOT_BE_LOGGED_DUE_TO_THE_FOLLOWING_ERROR + ": "; }

@@ -5,7 +5,11 @@ namespace Seagull.Librarian
     {
         Revision,
         Draft,
-        Prompt
+        Prompt,
+        /// <summary>The batch maker's names: plain Save asks, Save and Check In submits.</summary>
+        ToCheckOut = Prompt,
+        ToCheckin = Revision,
+        ToOverwriteAndCheckin = Revision
     }
 
     /// <summary>Answer to "which revision should be opened".</summary>

@@ -25,6 +25,9 @@ namespace SupportCollector
                 ServiceURL = settings.SupportUploadServiceUrl,
                 ForcePathStyle = true,
                 MaxErrorRetry = 1,
+                // A plain body with its length; the checksum trailer that the SDK adds by default is
+                // written as a chunked body that Mono's HTTP client sends under a plain length.
+                RequestChecksumCalculation = RequestChecksumCalculation.WHEN_REQUIRED,
             };
             _client = new Amazon.S3.AmazonS3Client(new AnonymousAWSCredentials(), config);
         }

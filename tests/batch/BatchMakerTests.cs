@@ -12,6 +12,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using Seagull.BarTender;
 using Seagull.BtSystem.UI;
+using Seagull.Framework.Controls;
 using Xunit;
 
 namespace Seagull.Tests.Batch
@@ -171,7 +172,7 @@ namespace Seagull.Tests.Batch
             Drop(shipping, pallet, Path.Combine(_dir, "notes.txt"));
             Assert.Equal(new[] { shipping, pallet }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
             WaitFor(() => Get<PreviewControl>("previewControl").Image != null);
-            Assert.NotNull(Get<PreviewControl>("previewControl").Image);
+            Assert.True(Get<PreviewControl>("previewControl").Image != null, Get<PreviewControl>("previewControl").StatusText);
 
             Select(1);
             Click("moveUpToolStripMenuItem_Click");
@@ -254,9 +255,8 @@ namespace Seagull.Tests.Batch
             ShowTab("labelTabPage");
             Open(script);
             Select(0);
-            List<string> shown = Messages(() => ShowTab("queryPromptsTabPage"));
-            Assert.Single(shown);
-            Assert.StartsWith(SeagullMessage.GetText(SeagullMessage.MsgNum.IdsErrorOpeningFile, "", "").Trim(), shown[0]);
+            Assert.Equal(new[] { SeagullMessage.GetText(SeagullMessage.MsgNum.IdsErrorOpeningFile, _dir, new FileNotFoundException().Message) },
+                Messages(() => ShowTab("queryPromptsTabPage")));
         }
 
         [Fact]
@@ -280,20 +280,22 @@ namespace Seagull.Tests.Batch
         }
 
         [Fact]
-        public void Choosing_a_printer_fills_the_tray_list_without_failing()
+        public void Choosing_a_printer_shows_its_trays_from_the_tray_cache()
         {
             Drop(Pallet());
-            ComboBox printers = Get<ComboBox>("specifyPrinterComboBox");
-            printers.Items.Add("No Such Printer");
-            printers.SelectedIndex = printers.Items.Count - 1;
-            Call("specifyPrinterComboBox_SelectionChangeCommitted", printers, EventArgs.Empty);
-            Assert.Equal(Properties_UsePrinterSettings(), Get<string>("m_defaultPaperSource"));
-        }
+            Type paperSources = typeof(MainForm).GetNestedType("PaperSources", BindingFlags.NonPublic);
+            object trays = Activator.CreateInstance(paperSources, true);
+            List<string> sources = (List<string>)paperSources.GetProperty("Sources").GetValue(trays);
+            sources.AddRange(new[] { "Tray 1", "Tray 2" });
+            paperSources.GetProperty("DefaultSource").SetValue(trays, "Tray 2");
+            ((System.Collections.IDictionary)Get<object>("m_paperTrayCache"))["Label Printer"] = trays;
 
-        private static string Properties_UsePrinterSettings()
-        {
-            return (string)typeof(MainForm).Assembly.GetType("BatchMaker.Properties.Resources")
-                .GetProperty("IdsUsePrinterSettings", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            ComboBox printers = Get<ComboBox>("specifyPrinterComboBox");
+            printers.Items.Add("Label Printer");
+            printers.SelectedItem = "Label Printer";
+            Call("specifyPrinterComboBox_SelectionChangeCommitted", printers, EventArgs.Empty);
+            Assert.Equal(new[] { "Tray 1", "Tray 2" }, Get<ComboBox>("specifyPaperTrayComboBox").Items.Cast<string>());
+            Assert.Equal("Tray 2", Get<string>("m_defaultPaperSource"));
         }
     }
 }

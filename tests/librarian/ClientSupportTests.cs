@@ -31,6 +31,12 @@ namespace Seagull.Tests.Librarian
                     Assert.True(support.CheckOutIfNeeded("lib://batch.txt"));
                     Assert.True(support.IsCheckedOut("lib://batch.txt"));
 
+                    File.WriteAllText(local, "draft");
+                    bool kept = false;
+                    Assert.True(support.Submit("lib://batch.txt", local, System.IntPtr.Zero, SubmitType.Draft, ref kept));
+                    Assert.True(kept);
+                    Assert.True(support.DraftExists("lib://batch.txt"));
+
                     File.WriteAllText(local, "two");
                     bool checkedOut = true;
                     bool submitted = false;
@@ -46,6 +52,7 @@ namespace Seagull.Tests.Librarian
                     });
                     Assert.True(submitted);
                     Assert.False(checkedOut);
+                    Assert.False(support.DraftExists("lib://batch.txt"));
                 }
 
                 using (Vault vault = new Vault())

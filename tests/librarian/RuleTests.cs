@@ -101,7 +101,12 @@ namespace Seagull.Tests.Librarian
                 Assert.Equal(TransactionType.Rollback, head.TransactionType);
 
                 using (VaultConnection cn = new VaultConnection(db.ConnectionString))
+                {
                     Assert.True(new Seagull.Librarian.Core.Diagnostics.TestItems().Run(cn));
+                    vault.Purge("lib://Old/b.txt");
+                    Assert.Empty(ItemBlobEntity.Create(cn).FindAll());
+                    Assert.Empty(ItemRevisionEntity.Create(cn).FindAll());
+                }
             }
         }
 
@@ -119,6 +124,20 @@ namespace Seagull.Tests.Librarian
         }
 
         [Fact]
+        public void FileStrategyMovesAndCreatesWithoutTruncating()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "librarian-strategy")).FullName;
+            string source = Path.Combine(dir, "a.xml"), destination = Path.Combine(dir, "b.xml");
+            File.Delete(destination);
+            File.WriteAllText(source, "settings");
+            FileStrategy strategy = new FileStrategy("Pick", "Settings", "xml");
+            Assert.True(strategy.Move(source, null, destination));
+            Assert.False(strategy.Exists(source));
+            Assert.True(strategy.Create(destination));
+            Assert.Equal("settings", File.ReadAllText(destination));
+        }
+
+        [Fact]
         public void LocationManagerKeepsChangedPathUntilReset()
         {
             string file = Path.Combine(Path.GetTempPath(), "librarian-locations.xml");
@@ -133,7 +152,7 @@ namespace Seagull.Tests.Librarian
             Assert.Equal("/data/other", reread.GetLocation("Batch Maker", "Batch Files"));
             Assert.False(reread.IsDefault("Batch Maker", "Batch Files"));
             reread.ResetToDefault("Batch Maker", "Batch Files");
-            Assert.Equal("/data/default", new LocationManager(file).GetLocation("Batch Maker", "Batch Files") ?? "/data/default");
+            Assert.Equal("/data/default", new LocationManager(file).GetLocation("Batch Maker", "Batch Files"));
             Assert.Null(reread.GetLocation("Batch Maker", "Unknown"));
         }
     }

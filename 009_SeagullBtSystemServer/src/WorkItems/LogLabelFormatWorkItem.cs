@@ -27,7 +27,7 @@ namespace Seagull.BtSystem.Server
 			int id = format.LookupKey(true, true);
 			format.ToggleAllSelected(false);
 			format.FormatBlob = FormatBlob;
-			if (Support.Utils.IsValidID(id))
+			if (Seagull.BtSystem.Support.Utils.IsValidID(id))
 			{
 				format.FormatID = id;
 				format.Update(true, true);

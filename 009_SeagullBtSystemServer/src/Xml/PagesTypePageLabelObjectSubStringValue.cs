@@ -9,6 +9,7 @@ namespace Seagull.BtSystem.Server
 	[Serializable]
 	public class PagesTypePageLabelObjectSubStringValue
 	{
+		[XmlAttribute] public string Type { get; set; }
 		[XmlText] public string Text { get; set; }
 	}
 }

@@ -51,6 +51,35 @@ namespace Seagull.Framework.Threading
         }
 
         /// <summary>
+        /// Gets whether the thread runs (same as <see cref="IsRunning"/>).
+        /// </summary>
+        public bool IsAlive
+        {
+            get { return IsRunning; }
+        }
+
+        /// <summary>
+        /// Gets or sets the name the thread gets when it starts (the worker's type name when unset).
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Sets a handle shared by several threads whose signal ends this one too.
+        /// </summary>
+        public WaitHandle GlobalShutdownEvent
+        {
+            set { _syncroSet.Add(value, true); }
+        }
+
+        /// <summary>
+        /// True once the thread has been asked to end (Stop or a set shutdown handle).
+        /// </summary>
+        public bool ShutdownSignaled()
+        {
+            return _shutdownEvent.WaitOne(0);
+        }
+
+        /// <summary>
         /// Adds a handle whose signal wakes the worker; a shutdown handle ends the thread.
         /// </summary>
         public void AddWaitHandle(WaitHandle handle, bool isShutdown)
@@ -67,7 +96,7 @@ namespace Seagull.Framework.Threading
             _shutdownEvent.Reset();
             _thread = new Thread(Run);
             _thread.IsBackground = true;
-            _thread.Name = _worker.GetType().Name;
+            _thread.Name = Name ?? _worker.GetType().Name;
             _thread.Start();
             return true;
         }

@@ -1,0 +1,116 @@
+using System;
+using System.Collections;
+using System.Configuration;
+using System.IO;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Ipc;
+using System.Runtime.Serialization.Formatters;
+using System.ServiceProcess;
+using Seagull.BtSystem.Client;
+using Seagull.BtSystem.DataAccess;
+using Seagull.Librarian.Core;
+
+namespace Seagull.BtSystem.Server
+{
+	/// <summary>
+	/// The system database service: points the data access at the database of its settings,
+	/// publishes the data service object over IPC and runs DataServiceSingleton; stop, pause and
+	/// continue come from the service controller (or, in console mode, from standard input).
+	/// </summary>
+	public class DataServiceHost : ServiceBase
+	{
+		private IpcServerChannel m_channel;
+		private ObjRef m_published;
+
+		public DataServiceHost()
+		{
+			ServiceName = "SeagullSystemDataService";
+			CanStop = true;
+			CanPauseAndContinue = true;
+		}
+
+		public static int Main(string[] args)
+		{
+			DataServiceHost host = new DataServiceHost();
+			if (Array.IndexOf(args, "--console") < 0)
+			{
+				Run(host);
+				return 0;
+			}
+			host.OnStart(args);
+			Console.WriteLine("started");
+			string line;
+			while ((line = Console.ReadLine()) != null && line.Trim() != "exit")
+			{
+				switch (line.Trim())
+				{
+					case "stop": host.OnStop(); break;
+					case "start": host.OnStart(args); break;
+					case "pause": host.OnPause(); break;
+					case "continue": host.OnContinue(); break;
+					default: continue;
+				}
+				Console.WriteLine(ServerState.State.ToString().ToLowerInvariant());
+			}
+			host.OnStop();
+			return 0;
+		}
+
+		protected override void OnStart(string[] args)
+		{
+			if (ServerState.State != ServerState.States.Stopped)
+				return;
+			ConnectionStringSettings cs = ConfigurationManager.ConnectionStrings["SystemDatabase"];
+			EntityFactory.ProviderName = ConfigurationManager.AppSettings["ProviderName"] ?? cs.ProviderName;
+			DbProviderProperties.Instance.ConnectionString = cs.ConnectionString;
+			XmlDataService options = Properties.DataServiceOptions;
+			if (options.Database.ConnectionString == null || string.IsNullOrEmpty(options.Database.ConnectionString.Value))
+			{
+				options.Database.ConnectionString = new DataServiceDatabaseConnectionString();
+				options.Database.ConnectionString.Value = cs.ConnectionString;
+				options.Settings.SystemDbIsSetup = true;
+			}
+
+			if (m_channel == null)
+			{
+				BinaryServerFormatterSinkProvider formatter = new BinaryServerFormatterSinkProvider();
+				formatter.TypeFilterLevel = TypeFilterLevel.Full;
+				IDictionary properties = new Hashtable();
+				properties["portName"] = ServerStatelessConnection.IpcPortName;
+				m_channel = new IpcServerChannel(properties, formatter);
+				ChannelServices.RegisterChannel(m_channel, false);
+			}
+			if (m_published == null)
+				m_published = RemotingServices.Marshal(new DataService(), ServerStatelessConnection.ObjectUri, typeof(IDataServices));
+			DataServiceSingleton.Start();
+		}
+
+		protected override void OnStop()
+		{
+			if (ServerState.State == ServerState.States.Stopped)
+				return;
+			if (ServerState.State == ServerState.States.Paused)
+				DataServiceSingleton.ResumeAllThreads();
+			ServerState.State = ServerState.States.Stopping;
+			DataServiceSingleton.Stop();
+			ServerState.State = ServerState.States.Stopped;
+		}
+
+		protected override void OnPause()
+		{
+			if (ServerState.State != ServerState.States.Running)
+				return;
+			DataServiceSingleton.SuspendAllThreads();
+			ServerState.State = ServerState.States.Paused;
+		}
+
+		protected override void OnContinue()
+		{
+			if (ServerState.State != ServerState.States.Paused)
+				return;
+			DataServiceSingleton.ResumeAllThreads();
+			ServerState.State = ServerState.States.Running;
+		}
+	}
+}

@@ -1,0 +1,41 @@
+using System;
+using Seagull.Librarian.Core;
+
+namespace Seagull.BtSystem.Server
+{
+	/// <summary>
+	/// Remote access to the service's options document (database, settings, maintenance).
+	/// </summary>
+	public class ServerProperties : MarshalByRefObject, IServerProperties
+	{
+		public string GetSettings()
+		{
+			return Serialize(Properties.DataServiceOptions);
+		}
+
+		/// <summary>
+		/// Replaces the options, saves them and reloads the maintenance plans.
+		/// </summary>
+		public void SetSettings(string xml)
+		{
+			using (System.IO.StringReader reader = new System.IO.StringReader(xml))
+				Properties.DataServiceOptions = (XmlDataService)new System.Xml.Serialization.XmlSerializer(typeof(XmlDataService)).Deserialize(reader);
+			Properties.SaveDataServiceOptions();
+			DbMaintenanceManager.Instance.RefreshPlans();
+		}
+
+		public bool IsRunning
+		{
+			get { return ServerState.State == ServerState.States.Running; }
+		}
+
+		private static string Serialize(XmlDataService options)
+		{
+			using (System.IO.StringWriter writer = new System.IO.StringWriter())
+			{
+				new System.Xml.Serialization.XmlSerializer(typeof(XmlDataService)).Serialize(writer, options);
+				return writer.ToString();
+			}
+		}
+	}
+}
