@@ -143,7 +143,7 @@ else if (Session["SearchString"] != null)
             {
                 // The match is case-insensitive on the bare file name, without folder or
                 // extension.
-                String name = m_sFileNames[i].Substring(m_sFileNames[i].LastIndexOf("\\") + 1);
+                String name = Path.GetFileName(m_sFileNames[i]);
                 name = name.Substring(0, name.LastIndexOf(".")); // cut off the format too!
 
                 if (name.ToUpper().Contains(search))
@@ -204,7 +204,7 @@ else if (Session["SearchString"] != null)
     /// </summary>
     protected Panel getHyperlinkPanelForFormat(int index)
     {
-        String nodeName = m_sFileNames[index].Substring(m_sFileNames[index].LastIndexOf("\\") + 1);
+        String nodeName = Path.GetFileName(m_sFileNames[index]);
         String file = nodeName.Substring(0, nodeName.LastIndexOf("."));
 
         Config config = (Config)Application["Config"];

@@ -33,9 +33,9 @@ namespace Seagull.BarTender
 
 namespace Seagull.BarTender.PrintServer
 {
-    public enum TaskStatus { Created, Running, Succeeded, Failed, Timeout }
+    public enum TaskStatus { Created, Running, Succeeded, Failed, Timeout, Aborted, Error, Completed = Succeeded }
 
-    public class TaskManager : IDisposable
+    public partial class TaskManager : IDisposable
     {
         private TaskQueue _queue;
 
@@ -58,6 +58,7 @@ namespace Seagull.BarTender.PrintServer
             if (numberOfTaskEngines < 1)
                 throw new ArgumentOutOfRangeException("numberOfTaskEngines");
             _queue = new TaskQueue();
+            StartEngines(numberOfTaskEngines);
         }
 
         public void Stop() { _queue = null; }
@@ -65,14 +66,15 @@ namespace Seagull.BarTender.PrintServer
         public void Dispose() { Stop(); }
     }
 
-    public class TaskQueue
+    public partial class TaskQueue
     {
         private readonly object _lock = new object();
 
         /// <summary>Runs the task on a worker thread and waits up to timeout milliseconds (-1: no limit).</summary>
         public TaskStatus QueueTaskAndWait(Task task, int timeout)
         {
-            Thread worker = new Thread(() => { lock (_lock) task.Run(); });
+            Enqueue(task);
+            Thread worker = new Thread(() => { lock (_lock) Run(task); });
             worker.IsBackground = true;
             worker.Start();
             if (!worker.Join(timeout < 0 ? Timeout.Infinite : timeout))
@@ -82,7 +84,8 @@ namespace Seagull.BarTender.PrintServer
 
         public void QueueTask(Task task)
         {
-            ThreadPool.QueueUserWorkItem(_ => { lock (_lock) task.Run(); });
+            Enqueue(task);
+            ThreadPool.QueueUserWorkItem(_ => { lock (_lock) Run(task); });
         }
     }
 }
@@ -91,7 +94,7 @@ namespace Seagull.BarTender.PrintServer.Tasks
 {
     using Seagull.BarTender.PrintServer;
 
-    public abstract class Task
+    public abstract partial class Task
     {
         private readonly Messages _messages = new Messages();
 
@@ -112,9 +115,14 @@ namespace Seagull.BarTender.PrintServer.Tasks
                 _messages.Add(new Message(ex.Message, 0, MessageSeverity.Error, GetType().Name));
                 Status = TaskStatus.Failed;
             }
+            RaiseCompleted();
         }
 
-        protected abstract void Execute();
+        protected virtual void Execute()
+        {
+            if (!OnRun())
+                throw new InvalidOperationException(GetType().Name + " did not run.");
+        }
     }
 
     /// <summary>Reads a label format's data (setup, substrings, prompts, fields).</summary>

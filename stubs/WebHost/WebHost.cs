@@ -25,7 +25,9 @@ namespace WebHost
             // ASP.NET loads the host's type from the site's bin folder.
             string self = typeof(Program).Assembly.Location;
             Directory.CreateDirectory(Path.Combine(site, "bin"));
-            File.Copy(self, Path.Combine(site, "bin", Path.GetFileName(self)), true);
+            string copy = Path.Combine(site, "bin", Path.GetFileName(self));
+            if (!string.Equals(Path.GetFullPath(self), copy))
+                File.Copy(self, copy, true);
             Host host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", site);
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");

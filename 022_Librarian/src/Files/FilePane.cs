@@ -648,7 +648,7 @@ namespace Librarian.Files
         public void ClearFiles(bool showProgressMessage)
         {
             _reportHelper.DeleteAllRecords(showProgressMessage);
-            DataManager.Clear(ItemType.Item);
+            DataManager.Clear(ItemType.File);
             VaultManagerForm.Instance.HistoryPane.ClearHistory(false);
         }
 
@@ -1627,7 +1627,7 @@ namespace Librarian.Files
             VaultManagerForm main = VaultManagerForm.Instance;
             if (main != null)
             {
-                main.RefreshView(ItemType.Item);
+                main.RefreshView(ItemType.File);
             }
         }
 
@@ -2415,7 +2415,7 @@ namespace Librarian.Files
                 requestItem[VaultItem.Property.Comment] = null;
             }
 
-            DataManager.SetRequestedProperties(ItemType.Item, requestItem);
+            DataManager.SetRequestedProperties(ItemType.File, requestItem);
         }
 
         private void fileReportControl_ColumnOrderChangedEx(object sender, AxXtremeReportControl._DReportControlEvents_ColumnOrderChangedExEvent e)

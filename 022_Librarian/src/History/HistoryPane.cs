@@ -311,7 +311,7 @@ namespace Librarian.History
         public void ClearHistory(bool showProgressMessage)
         {
             _reportHelper.DeleteAllRecords(showProgressMessage);
-            DataManager.Clear(ItemType.History);
+            DataManager.Clear(ItemType.Transaction);
             historyPaneToolStrip_FileText.Text = "";
             _lastModified = DateTime.MinValue;
             _latestRevision = 0;
@@ -329,7 +329,7 @@ namespace Librarian.History
             // Does nothing before the main form instance exists.
             VaultManagerForm mgrForm = VaultManagerForm.Instance;
             if (mgrForm != null)
-                mgrForm.RefreshView(ItemType.History);
+                mgrForm.RefreshView(ItemType.Transaction);
         }
 
         /// <summary>
@@ -436,7 +436,7 @@ namespace Librarian.History
             // The form lists this path, but the update below is sent to the newest path from
             // GetCurrentPath.
             string[] files = { item.Path };
-            SubmitForm mycomment = new SubmitForm(files, SubmitForm.SubmitMode.AddComments)
+            SubmitForm mycomment = new SubmitForm(files, SubmitForm.SubmitMode.AddComment)
             {
                 Comments = string.Empty,
             };
@@ -473,7 +473,7 @@ namespace Librarian.History
 
             VaultItem item = CurrentSelection;
             string[] files = { item.Path };
-            SubmitForm mycomment = new SubmitForm(files, SubmitForm.SubmitMode.EditComments)
+            SubmitForm mycomment = new SubmitForm(files, SubmitForm.SubmitMode.EditComment)
             {
                 Comments = item.Comment,
             };
@@ -777,7 +777,7 @@ namespace Librarian.History
                 refreshProperties[VaultItem.Property.Computer] = null;
             }
 
-            DataManager.SetRequestedProperties(ItemType.History, refreshProperties);
+            DataManager.SetRequestedProperties(ItemType.Transaction, refreshProperties);
         }
         #endregion  // Private support methods
 

@@ -1,0 +1,35 @@
+using System.IO;
+
+namespace PrintStation.Controls.LabelBrowser.Core
+{
+    /// <summary>An entry of the browser.</summary>
+    public class BrowserItem
+    {
+        public BrowserItem(FileInfo fileInfo, IFileType fileType)
+        {
+            FileInfo = fileInfo;
+            FileType = fileType;
+        }
+
+        public FileInfo FileInfo { get; private set; }
+        public IFileType FileType { get; private set; }
+
+        /// <summary>True while the file still exists and its type has a command.</summary>
+        public bool IsPrintable
+        {
+            get
+            {
+                FileInfo.Refresh();
+                return FileInfo.Exists && FileType.ExecuteCommand != null;
+            }
+        }
+    }
+
+    /// <summary>A file of the site folder.</summary>
+    public class FileItem : BrowserItem
+    {
+        public FileItem(FileInfo fileInfo, IFileType fileType) : base(fileInfo, fileType) { }
+
+        public string FullPath { get { return FileInfo.FullName; } }
+    }
+}
