@@ -171,13 +171,16 @@ public static class Common
             string tmp = m_image + ".tmp";
             btFormat.ExportToFile(tmp, m_config.ImageType, m_config.ImageColors, BtResolution.btFormatResolution, BtSaveOptions.btDoNotSaveChanges);
             btFormat.Close(BtSaveOptions.btDoNotSaveChanges);
-            using (System.Drawing.Image full = System.Drawing.Image.FromFile(tmp))
+            // Through streams, so that the site's backslash paths go through the runtime's file mapping.
+            using (FileStream input = File.OpenRead(tmp))
+            using (System.Drawing.Image full = System.Drawing.Image.FromStream(input))
+            using (FileStream output = File.Create(m_image))
             {
                 double sx = m_config.AutoWidth ? double.MaxValue : (double)m_config.Width / full.Width;
                 double sy = m_config.AutoHeight ? double.MaxValue : (double)m_config.Height / full.Height;
                 double scale = Math.Min(sx, sy) == double.MaxValue ? 1 : Math.Min(sx, sy);
                 using (Bitmap thumb = new Bitmap(full, Math.Max(1, (int)(full.Width * scale)), Math.Max(1, (int)(full.Height * scale))))
-                    thumb.Save(m_image, full.RawFormat);
+                    thumb.Save(output, full.RawFormat);
             }
             File.Delete(tmp);
             return base.OnRun();

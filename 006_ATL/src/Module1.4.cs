@@ -17,7 +17,7 @@ using BarTender.Managed;
 using BarTender.Managed.DataTypes;
 using BarTender.Managed.FillOptions;
 using Seagull.Scales.Configuration;
-using Seagull.Controls.ScaleInput;
+using Microsoft.VisualC.MFC;
 
 unsafe internal partial class Module1
 {

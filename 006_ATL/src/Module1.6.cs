@@ -160,7 +160,7 @@ internal partial class Module1
     internal unsafe static bool IsSystemDbSetup()
     {
         byte _Else;
-        Seagull.BtSystem.XmlDataService _Data_5;
+        Seagull.Librarian.Core.XmlDataService _Data_5;
 
         try
         {

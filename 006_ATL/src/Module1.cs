@@ -1,4 +1,5 @@
 using System;
+using ATL;
 
 internal partial class Module1
 {

@@ -11,6 +11,7 @@ using System.Runtime.InteropServices;
 
 
 using Seagull.BtSystem;
+using XmlDataService = Seagull.Librarian.Core.XmlDataService;
 
 /// <summary>
 /// Controls registration and lifetime of channels.
@@ -337,7 +338,7 @@ internal class SDSInterfaceHelper : IDisposable
   }
 }
 
-internal unsafe class SMsgDataServices : IDisposable
+internal unsafe partial class SMsgDataServices : IDisposable
 {
   // static initialization
 

@@ -15,14 +15,13 @@ namespace Seagull.BtSystem.Server
 {
 	/// <summary>
 	/// The system database service: points the data access at the database of its settings,
-	/// publishes the data service object over IPC and runs DataServiceSingleton; stop, pause and
-	/// continue come from the service controller (or, in console mode, from standard input).
+	/// publishes the data service object over IPC and runs DataServiceSingleton. Stop, pause and
+	/// continue come from the service controller (mono-service: SIGTERM, SIGUSR1, SIGUSR2) or, with
+	/// --console, from the lines "stop", "pause", "continue" on standard input; a stopped service
+	/// ends its process and is started again as a new one.
 	/// </summary>
 	public class DataServiceHost : ServiceBase
 	{
-		private IpcServerChannel m_channel;
-		private ObjRef m_published;
-
 		public DataServiceHost()
 		{
 			ServiceName = "SeagullSystemDataService";
@@ -41,26 +40,23 @@ namespace Seagull.BtSystem.Server
 			host.OnStart(args);
 			Console.WriteLine("started");
 			string line;
-			while ((line = Console.ReadLine()) != null && line.Trim() != "exit")
+			while ((line = Console.ReadLine()) != null && line.Trim() != "stop")
 			{
-				switch (line.Trim())
-				{
-					case "stop": host.OnStop(); break;
-					case "start": host.OnStart(args); break;
-					case "pause": host.OnPause(); break;
-					case "continue": host.OnContinue(); break;
-					default: continue;
-				}
+				if (line.Trim() == "pause")
+					host.OnPause();
+				else if (line.Trim() == "continue")
+					host.OnContinue();
+				else
+					continue;
 				Console.WriteLine(ServerState.State.ToString().ToLowerInvariant());
 			}
 			host.OnStop();
+			Console.WriteLine("stopped");
 			return 0;
 		}
 
 		protected override void OnStart(string[] args)
 		{
-			if (ServerState.State != ServerState.States.Stopped)
-				return;
 			ConnectionStringSettings cs = ConfigurationManager.ConnectionStrings["SystemDatabase"];
 			EntityFactory.ProviderName = ConfigurationManager.AppSettings["ProviderName"] ?? cs.ProviderName;
 			DbProviderProperties.Instance.ConnectionString = cs.ConnectionString;
@@ -70,26 +66,20 @@ namespace Seagull.BtSystem.Server
 				options.Database.ConnectionString = new DataServiceDatabaseConnectionString();
 				options.Database.ConnectionString.Value = cs.ConnectionString;
 				options.Settings.SystemDbIsSetup = true;
+				options.Settings.SystemDbIsSetupSpecified = true;
 			}
 
-			if (m_channel == null)
-			{
-				BinaryServerFormatterSinkProvider formatter = new BinaryServerFormatterSinkProvider();
-				formatter.TypeFilterLevel = TypeFilterLevel.Full;
-				IDictionary properties = new Hashtable();
-				properties["portName"] = ServerStatelessConnection.IpcPortName;
-				m_channel = new IpcServerChannel(properties, formatter);
-				ChannelServices.RegisterChannel(m_channel, false);
-			}
-			if (m_published == null)
-				m_published = RemotingServices.Marshal(new DataService(), ServerStatelessConnection.ObjectUri, typeof(IDataServices));
+			BinaryServerFormatterSinkProvider formatter = new BinaryServerFormatterSinkProvider();
+			formatter.TypeFilterLevel = TypeFilterLevel.Full;
+			IDictionary properties = new Hashtable();
+			properties["portName"] = ServerStatelessConnection.IpcPortName;
+			ChannelServices.RegisterChannel(new IpcServerChannel(properties, formatter), false);
+			RemotingServices.Marshal(new DataService(), ServerStatelessConnection.ObjectUri, typeof(IDataServices));
 			DataServiceSingleton.Start();
 		}
 
 		protected override void OnStop()
 		{
-			if (ServerState.State == ServerState.States.Stopped)
-				return;
 			if (ServerState.State == ServerState.States.Paused)
 				DataServiceSingleton.ResumeAllThreads();
 			ServerState.State = ServerState.States.Stopping;

@@ -144,19 +144,49 @@ namespace Seagull.BtSystem.Server
 			{
 				HeldJob held = GetHeldJob(job);
 				held.Releases++;
+				List<IUserWorkItem> ready = new List<IUserWorkItem>();
 				foreach (KeyValuePair<IUserWorkItem, int> pair in held.Items.ToArray())
 				{
 					if (pair.Value <= held.Releases)
 					{
 						held.Items.Remove(pair);
-						QueueUserWorkItem(pair.Key);
+						ready.Add(pair.Key);
 					}
 				}
+				if (ready.Count > 0)
+					QueueUserWorkItem(new JobSequence(ready));
 				List<Guid> old = new List<Guid>();
 				foreach (KeyValuePair<Guid, HeldJob> pair in m_held)
 					if (pair.Value.Items.Count == 0 && DateTime.Now - pair.Value.LastUse > cnHeldJobLifetime)
 						old.Add(pair.Key);
 				old.ForEach(g => m_held.Remove(g));
+			}
+		}
+
+		/// <summary>
+		/// The released items of one job, run one after the other on one thread.
+		/// </summary>
+		private class JobSequence : IUserWorkItem
+		{
+			private readonly List<IUserWorkItem> m_items;
+
+			public JobSequence(List<IUserWorkItem> items)
+			{
+				m_items = items;
+			}
+
+			public int DataSize { get { return 0; } }
+			public bool Complete { get { return m_items.TrueForAll(i => i.Complete); } }
+			public bool IsInRetryMode { get { return false; } }
+			public int RetryCount { get { return 0; } }
+			public TimeSpan RetryTimeout { get; set; }
+			public int RetryLimit { get; set; }
+			public bool RetryLimitExceeded { get { return false; } }
+			public Exception OpException { get { return null; } }
+
+			public WaitCallback GetCallback()
+			{
+				return state => m_items.ForEach(i => i.GetCallback()(i));
 			}
 		}
 

@@ -13,10 +13,8 @@ using System.Windows.Forms;
 using Seagull.Framework.About;
 using Seagull.Framework;
 using Seagull.Framework.Utility;
-using Seagull.Framework.UI.Windows;
 using Seagull.Framework.UI.Wpf;
 using Seagull.BarTender.PrintServer;
-using Seagull.BarTender.PrintServer.IO;
 using Seagull.BtSystem.Support;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Interop;
@@ -355,7 +353,7 @@ namespace PrintStation
 
 			// LastSavedOption reuses the view the user last picked. The other options map directly
 			// to thumbnails or tiles.
-			if( this._appData.DefaultSiteView == AppData.SiteView.LastSavedOption )
+			if( this._appData.DefaultSiteView == AppData.SiteView.LastSetting )
 			{
 				this._labelBrowser.View = this._appData.LastSiteView;
 			}

@@ -44,50 +44,50 @@ internal partial class Module1
 		[STAThread]
 		public static extern uint _wWinMainCRTStartup();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern char* SimpleStringGetString(at* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int SimpleStringGetLength(at* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		[return: MarshalAs(UnmanagedType.U1)]
 		unsafe public static extern bool SimpleStringIsEmpty(at* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* StringConstruct(aj* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* StringConstruct(aj* p0, aj* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* StringConstruct(aj* p0, char* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void StringDestruct(aj* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* StringAssign(aj* p0, aj* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int StringCompare(aj* p0, char* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int StringCompareNoCase(aj* p0, char* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* StringTrim(aj* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int StringLength(char* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void SimpleStringConcatenate(at* p0, char* p1, int p2, char* p3, int p4);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* StringConstruct(aj* p0, IAtlStringMgr* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern IAtlStringMgr* StringGetManager(aj* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -96,7 +96,7 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern CRuntimeClass* GetViewRuntimeClass();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void* @new(uint p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -113,37 +113,37 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern SWinVer* WinVerConstruct(SWinVer* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void* LocalFree(void* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern uint ArchiveRead(CArchive* p0, void* p1, uint p2);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void ArchiveWrite(CArchive* p0, void* p1, uint p2);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern uint ArchiveReadCount(CArchive* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void ArchiveWriteCount(CArchive* p0, uint p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern char* _wcsdup(char* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int __CxxQueryExceptionSize();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern long _time64(long* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int __CxxDetectRethrow(void* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void AfxThrowInvalidArgException();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int CloseHandle(void* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -159,31 +159,31 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void LicenseServerManagerDisconnect(LicenseServerManager* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern CWnd* WindowFromHandle(HWND__* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern CWnd* GetSafeOwner(CWnd* p0, HWND__** p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int WindowShow(CWnd* p0, int p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int WindowEnable(CWnd* p0, int p1);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* CreateConnectionString(aj* p0, aj* p1, int p2);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int ReleaseMutex(void* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern char* GetCompanyName();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern uint GetShortPathNameW(char* p0, char* p1, uint p2);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void DeleteCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -195,7 +195,7 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int RegReadString(SReg* p0, char* p1, aj* p2);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern uint RegisterWindowMessageW(char* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -229,17 +229,17 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void MainFrameShowStatus(MainFrame* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void SysFreeString(char* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int PostMessageW(HWND__* p0, uint p1, uint p2, int p3);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		[return: MarshalAs(UnmanagedType.U1)]
 		unsafe public static extern bool InitWinsock();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void AfxThrowOleException(int p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -319,7 +319,7 @@ internal partial class Module1
 		[return: MarshalAs(UnmanagedType.U1)]
 		unsafe public static extern bool CommandLineInfoHasOption(CommandLineInfo* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern CWinThread* AfxGetThread();
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -340,7 +340,7 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern SCrashDump* CrashDumpConstruct(SCrashDump* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern AFX_MODULE_STATE* AfxGetModuleState();
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -355,7 +355,7 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void GeneralOptionsDialogGetData(GeneralOptionsDialog* p0, GeneralOptionsData* p1, LanguageMgr* p2);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void EnterCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -364,16 +364,16 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int GetLSCommonAppDataDir(aj* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void __CxxUnregisterExceptionObject(void* p0, int p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void delete(void* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern CPlex* PlexCreate(CPlex** p0, uint p1, uint p2);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void PlexFreeDataChain(CPlex* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -388,22 +388,22 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int KeyGetStatus(LSKey* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int DialogCreate(CDialog* p0, char* p1, CWnd* p2);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int DialogDoModal(CDialog* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void DialogDestruct(CDialog* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern uint GetLastError();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void srand(uint p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void* OpenMutexW(uint p0, int p1, char* p2);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -412,10 +412,10 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern LicenseServerDoc* GetCurrentDoc();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void AfxEnableControlContainer(COccManager* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -427,7 +427,7 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int RegistryReadValue(SRegistry* p0, char* p1, uint* p2, uint* p3);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void DeleteArray(void* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -442,7 +442,7 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void ServiceAdminDialogGetResult(SServiceAdminDlg* p0, bool* p1, uint* p2);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int CoInitialize(void* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -506,7 +506,7 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern OemStringData* GetOemStringData(OemStringData.AppID p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int AfxInitRichEdit2();
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -524,7 +524,7 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern HWND__* HtmlHelpW(HWND__* p0, char* p1, uint p2, uint p3);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void LeaveCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -533,10 +533,10 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void RecipientDestruct(MRecipient* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern uint FormatMessageW(uint p0, void* p1, uint p2, uint p3, char* p4, uint p5, sbyte** p6);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int ShellExecuteExW(_SHELLEXECUTEINFOW* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -596,19 +596,19 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* GetAppRegKey(aj* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int SystemTimeToVariantTime(_SYSTEMTIME* p0, double* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int* _errno();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void AfxThrowMemoryException();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void InitializeCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int AfxMessageBox(char* p0, uint p1, uint p2);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -620,55 +620,55 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		public static extern void LibSDeleteInstance();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int __CxxRegisterExceptionObject(void* p0, void* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void AfxThrowArchiveException(int p0, char* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void* __RTDynamicCast(void* p0, int p1, void* p2, void* p3, int p4);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		public static extern void LibMail_Initialize();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern CWinApp* WinAppConstruct(CWinApp* p0, char* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void WinAppLoadStdProfileSettings(CWinApp* p0, uint p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void WinAppSetRegistryKey(CWinApp* p0, char* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void WinAppAddDocTemplate(CWinApp* p0, CDocTemplate* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern __POSITION* WinAppGetFirstDocTemplatePosition(CWinApp* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern CDocTemplate* WinAppGetNextDocTemplate(CWinApp* p0, __POSITION** p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void WinAppParseCommandLine(CWinApp* p0, CCommandLineInfo* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int WinAppDoMessageBox(CWinApp* p0, char* p1, uint p2, uint p3);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void WinAppEnableShellOpen(CWinApp* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int WinAppExitInstance(CWinApp* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void WinAppOnAppExit(CWinApp* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void WinAppDestruct(CWinApp* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern HWND__* GetActiveWindow();
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -707,16 +707,16 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void RemoteConnectionSave(RemoteConnectionData* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int VariantTimeToSystemTime(double p0, _SYSTEMTIME* p1);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		public static extern int StartServer([MarshalAs(UnmanagedType.U1)] bool p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void free(void* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int InterlockedDecrement(int* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -768,10 +768,10 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void ShowErrorMessage(char* p0, char* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int SendMessageW(HWND__* p0, uint p1, uint p2, int p3);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void* NewArray(uint p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -792,19 +792,19 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void DocRefresh(LicenseServerDoc* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void CmdTargetBeginWaitCursor(CCmdTarget* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void CmdTargetEndWaitCursor(CCmdTarget* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern uint CmdTargetInternalRelease(CCmdTarget* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		public static extern void RefreshViews();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int CoCreateInstance(_GUID* p0, IUnknown* p1, uint p2, _GUID* p3, void** p4);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -834,10 +834,10 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		public static extern void LibMail_Uninitialize();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern std.exception* ExceptionCopy(std.exception* p0, std.exception* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void ExceptionDestruct(std.exception* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -846,7 +846,7 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* GetServerFromString(aj* p0, char* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void* CreateMutexW(_SECURITY_ATTRIBUTES* p0, int p1, char* p2);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -894,28 +894,28 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern char* GetHelpFilePath();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern char* SysAllocString(char* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* StringAssign(aj* p0, char* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern at* SimpleStringConstruct(at* p0, IAtlStringMgr* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void SimpleStringDestruct(at* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* StringConstruct(aj* p0, sbyte* p1, IAtlStringMgr* p2);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int StringToInt(aj* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int GetClientRect(HWND__* p0, tagRECT* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern IAtlStringMgr* AfxGetStringManager();
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -934,7 +934,7 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* XmlStringGetValue(SXmlString* p0, aj* p1, char* p2);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* StringAppend(aj* p0, at* p1);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -946,7 +946,7 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern SXmlString* XmlStringConstruct(SXmlString* p0, char* p1, aj* p2);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern uint GetCurrentProcessId();
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -955,7 +955,7 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern aj* GeneralValuesGetValue(SGeneralValues* p0, aj* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int StringFromGUID2(_GUID* p0, char* p1, int p2);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -973,16 +973,16 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern SXmlString* XmlStringConstruct(SXmlString* p0, char* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int CoCreateGuid(_GUID* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void ArchiveWriteUInt(CArchive* p0, uint p1);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void ArchiveReadUInt(SArchive* p0, uint* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void ArchiveClose(CArchive* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -1000,10 +1000,10 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern SMsgTarget* MsgTargetConstruct(SMsgTarget* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern CObject* ArchiveReadObject(CArchive* p0, CRuntimeClass* p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void AfxClassInit(CRuntimeClass* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -1025,52 +1025,52 @@ internal partial class Module1
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void* _getFiberPtrId();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void _amsg_exit(int p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		public static extern void __security_init_cookie();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.StdCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void Sleep(uint p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void ThrowModuleLoadException(string p0, Exception p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void ThrowModuleLoadException(string p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void ModuleLoadFailed();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void ThrowNestedModuleLoadException(Exception p0, Exception p1);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void RegisterModuleUninitializer(EventHandler p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void _cexit();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void terminate();
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void* _encode_pointer(void* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void* _decode_pointer(void* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void* _encoded_null();
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void StringRelease(aj* p0);
 
-		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
+		[MethodImpl(MethodImplOptions.Unmanaged), DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.ThisCall), SuppressUnmanagedCodeSecurity]
 		unsafe public static extern void StdObjectDestruct(std.ao* p0);
 
 

@@ -28,6 +28,7 @@ namespace PrintStation.Controls.LabelBrowser
         private string _labelFolder;
         private int _tileViewColumns = 3;
         private DateTime _lastExecute = DateTime.MinValue;
+        private readonly System.Collections.Generic.Dictionary<string, ImageSource> _images = new System.Collections.Generic.Dictionary<string, ImageSource>();
 
         public LabelBrowser()
         {
@@ -84,7 +85,9 @@ namespace PrintStation.Controls.LabelBrowser
         /// <summary>Reads the folder again and rebuilds the items for the current view, zoom and order.</summary>
         public void Invalidate()
         {
-            _site.Load(_labelFolder);
+            // Nothing is read (and no error shown) until a folder has been set.
+            if (_labelFolder != null)
+                _site.Load(_labelFolder);
             _errorText.Text = _site.Error;
             _errorText.Visibility = HasError ? Visibility.Visible : Visibility.Collapsed;
 
@@ -101,13 +104,17 @@ namespace PrintStation.Controls.LabelBrowser
         public void Shutdown()
         {
             _scrollViewer.Content = null;
+            _images.Clear();
             _documentCacheInfo.Clear();
         }
 
         private Button CreateItemButton(FileItem item)
         {
             StackPanel content = new StackPanel { Width = Zoom };
-            ImageSource image = item.FileType.GetImage(item.FileInfo);
+            string imageKey = item.FullPath + "|" + item.FileInfo.LastWriteTimeUtc.Ticks;
+            ImageSource image;
+            if (!_images.TryGetValue(imageKey, out image))
+                _images[imageKey] = image = item.FileType.GetImage(item.FileInfo);
             if (image != null)
                 content.Children.Add(new Image { Source = image, Width = Zoom, Stretch = Stretch.Uniform });
             content.Children.Add(new TextBlock { Text = item.FileInfo.Name, TextWrapping = TextWrapping.Wrap, FontWeight = FontWeights.Bold });

@@ -198,7 +198,8 @@ namespace BarTender
         {
             int lines = 2 + _format.SubStrings.Count + _format.QueryPrompts.Count;
             using (Bitmap image = _format.ExportImage(new Size(300, Math.Max(100, 10 + lines * 15))))
-                image.Save(fileName, string.Equals(imageType, "BMP", StringComparison.OrdinalIgnoreCase) ? ImageFormat.Bmp : ImageFormat.Jpeg);
+            using (FileStream file = File.Create(fileName))
+                image.Save(file, string.Equals(imageType, "BMP", StringComparison.OrdinalIgnoreCase) ? ImageFormat.Bmp : ImageFormat.Jpeg);
         }
 
         /// <summary>Writes the resolved job as text: to PrinterFile when printing to file, else into the job folder.</summary>

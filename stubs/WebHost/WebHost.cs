@@ -126,6 +126,9 @@ namespace WebHost
 
         public override string GetUriPath() { return _data.Path; }
         public override string GetQueryString() { return _data.Query; }
+        public override string GetFilePath() { return _data.Path; }
+        public override string GetPathInfo() { return ""; }
+        public override string GetFilePathTranslated() { return Path.Combine(HttpRuntime.AppDomainAppPath, _data.Path.TrimStart('/')); }
         public override string GetRawUrl() { return _data.Query.Length > 0 ? _data.Path + "?" + _data.Query : _data.Path; }
         public override string GetHttpVerbName() { return _data.Verb; }
         public override string GetRemoteAddress() { return _data.RemoteAddress; }

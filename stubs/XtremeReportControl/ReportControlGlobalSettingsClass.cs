@@ -10,5 +10,8 @@ namespace XtremeReportControl
             get { return _license; }
             set { _license = value; }
         }
+
+        /// <summary>A new, empty layout exchange.</summary>
+        public PropExchange CreatePropExchange() { return new PropExchange(); }
     }
 }

@@ -26,7 +26,7 @@ namespace Seagull.BtSystem.Diagnostics
 
 		public static void TraceError(MsgNum number, string message, Exception ex)
 		{
-			Write(TraceEventType.Error, number, CategoryBtSystemService, message + ": " + ExceptionCompositeMessage(ex) + ex.StackTrace, true);
+			Write(TraceEventType.Error, number, CategoryBtSystemService, message + ": " + ExceptionCompositeMessage(ex), true);
 		}
 
 		public static void TraceErrorNoDb(MsgNum number, string category, string message)

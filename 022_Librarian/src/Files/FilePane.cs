@@ -6,7 +6,6 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Seagull.BtSystem.Support;
-using Seagull.Framework.Collections;
 using Seagull.Framework.Utility;
 using Seagull.Librarian;
 using Seagull.Librarian.Core;

@@ -7,7 +7,6 @@ using System.Threading;
 using Seagull.Librarian;
 using Seagull.Librarian.Core;
 using Seagull.Librarian.Refresh;
-using Seagull.BtSystem.Controls;
 using Seagull.Security;
 using Seagull.BtSystem.Support;
 using XtremeReportControl;

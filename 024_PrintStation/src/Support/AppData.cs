@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows;
 using System.Configuration;
 
-using Seagull.Librarian.ConfigStore;
 using Seagull.Librarian.LocationSetup;
 using PrintStation.UI.Windows;
 using PrintStation.Controls;
@@ -355,7 +354,7 @@ namespace PrintStation.Support
         }
 
         [UserScopedSettingAttribute()]
-        [DefaultSettingValueAttribute("Thumbnail")]
+        [DefaultSettingValueAttribute("Thumbnails")]
         public PrintStation.Controls.LabelBrowser.LabelBrowser.BrowserView LastSiteView
         {
             get { return (PrintStation.Controls.LabelBrowser.LabelBrowser.BrowserView)this["LastSiteView"]; }

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Resources;
 using System.Windows;
 using Microsoft.Win32;
-using PrintStation.Localization;
 using Seagull.Framework.Localization;
 using Seagull.Framework.Utility;
 

@@ -1,7 +1,6 @@
 using System.Security.Principal;
 using System.Windows;
 using System.Windows.Interop;
-using PrintStation.Localization;
 using Seagull.BtSystem.BtStringResources;
 using Seagull.Security;
 using SecurityManager = Seagull.Security.SecurityManager;

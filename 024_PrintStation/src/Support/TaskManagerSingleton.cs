@@ -1,5 +1,4 @@
 using System;
-using PrintStation.Localization;
 using PrintStation.UI;
 using Seagull.Interop;
 using Seagull.BarTender.Print;

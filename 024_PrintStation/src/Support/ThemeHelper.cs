@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Reflection;
-using Seagull.Librarian.ConfigStore;
 using System.Windows.Markup;
 using System.Xml.Serialization;
 

@@ -6,14 +6,14 @@ namespace Seagull.Framework.Controls
     using System.Windows.Forms;
 
     /// <summary>
-    /// A list view that reports a selection change once after it settles, and moves or removes
-    /// its selected items.
+    /// A list view that moves or removes its selected items, reporting the selection change of
+    /// such a move or removal once, when it is done.
     /// </summary>
     public class ListViewEx : ListView
     {
-        private bool _selectionChangePending;
+        private bool _updatingItems;
 
-        /// <summary>Raised once after the selection has changed, however many items changed.</summary>
+        /// <summary>Raised when the selection changes; once for a whole move or removal.</summary>
         public event EventHandler SelectedIndexChangedEx;
 
         /// <summary>Raised after items were moved or removed.</summary>
@@ -44,10 +44,12 @@ namespace Seagull.Framework.Controls
             if (minIndex < 0)
                 return;
             BeginUpdate();
+            _updatingItems = true;
             foreach (ListViewItem item in SelectedItems.Cast<ListViewItem>().ToList())
                 Items.Remove(item);
             if (selectNext && Items.Count > 0)
                 Items[Math.Min(minIndex, Items.Count - 1)].Selected = true;
+            _updatingItems = false;
             EndUpdate();
             OnSelectedIndexChangedEx();
             OnOrderChanged();
@@ -64,6 +66,7 @@ namespace Seagull.Framework.Controls
             if (offset > 0)
                 selected.Reverse();
             BeginUpdate();
+            _updatingItems = true;
             foreach (ListViewItem item in selected)
             {
                 int index = item.Index;
@@ -71,6 +74,7 @@ namespace Seagull.Framework.Controls
                 Items.Insert(index + offset, item);
                 item.Selected = true;
             }
+            _updatingItems = false;
             EndUpdate();
             OnOrderChanged();
         }
@@ -78,20 +82,8 @@ namespace Seagull.Framework.Controls
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
-            if (!IsHandleCreated)
-            {
+            if (!_updatingItems)
                 OnSelectedIndexChangedEx();
-                return;
-            }
-            if (!_selectionChangePending)
-            {
-                _selectionChangePending = true;
-                BeginInvoke(new MethodInvoker(delegate
-                {
-                    _selectionChangePending = false;
-                    OnSelectedIndexChangedEx();
-                }));
-            }
         }
 
         protected virtual void OnSelectedIndexChangedEx()

@@ -138,17 +138,17 @@ namespace DevExpress.XtraGrid
                 View.RaiseCellValueChanging(CurrentCell.RowIndex, (GridColumn)Columns[CurrentCell.ColumnIndex].Tag, ((Control)sender).Text);
         }
 
-        protected override void OnCurrentCellDirtyStateChanged(EventArgs e)
+        protected override void OnCellContentClick(DataGridViewCellEventArgs e)
         {
-            base.OnCurrentCellDirtyStateChanged(e);
+            base.OnCellContentClick(e);
             // A check box is committed as soon as it is clicked.
-            if (IsCurrentCellDirty && CurrentCell is DataGridViewCheckBoxCell)
+            if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)
             {
                 foreach (RepositoryItem item in _owner.RepositoryItems)
                     if (item is RepositoryItemCheckEdit)
                         ((RepositoryItemCheckEdit)item).OnCheckedChanged();
-                if (IsCurrentCellDirty)
-                    CommitEdit(DataGridViewDataErrorContexts.Commit);
+                if (IsCurrentCellInEditMode)
+                    EndEdit();
             }
         }
 

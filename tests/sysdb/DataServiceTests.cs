@@ -1,0 +1,143 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+using Seagull.BtSystem;
+using Seagull.BtSystem.Server;
+using Xunit;
+
+namespace Seagull.Tests.SysDb
+{
+    [Collection("sysdb")]
+    public class DataServiceTests
+    {
+        readonly SysDbService _db;
+
+        public DataServiceTests(SysDbService db)
+        {
+            _db = db;
+        }
+
+        static string PrinterEvent(Guid job, string message, string status)
+        {
+            return "<Event><Id>5</Id><Guid>" + Guid.NewGuid() + "</Guid><AppName>Monitor</AppName><Severity>Warning</Severity>"
+                + "<Category>Printer</Category><Computer><Name>PC1</Name><Workgroup>WG</Workgroup><Message>" + message + "</Message>"
+                + "<Printer><Name>Zebra 1</Name><Model>ZM400</Model><Port>LPT1</Port><Status>Ready</Status><Job><Id>7</Id><Guid>" + job
+                + "</Guid><Status>" + status + "</Status><User>bob</User><Computer>\\\\PC2</Computer><Document>doc</Document>"
+                + "<TotalPages>3</TotalPages><SubmittedTime>2024-01-01T10:00:00</SubmittedTime><ScheduleStartTime>2024-01-01T00:00:00</ScheduleStartTime>"
+                + "<ScheduleUntilTime>2024-01-01T00:00:00</ScheduleUntilTime></Job></Printer></Computer></Event>";
+        }
+
+        static string InventoryEvent(Guid item, string color)
+        {
+            return "<Event><Id>6</Id><Guid>" + Guid.NewGuid() + "</Guid><AppName>Monitor</AppName><Severity>Information</Severity>"
+                + "<Category>Inventory</Category><Computer><Name>PC1</Name><Workgroup>WG</Workgroup><User>bob</User><Message>Ribbon used</Message>"
+                + "<InventoryItem><Guid>" + item + "</Guid><Type>Ribbon</Type><Description>Wax ribbon</Description><QuantityDelta>-1</QuantityDelta>"
+                + "<TotalQuantity>9</TotalQuantity><Attribute><Name>Color</Name><Value>" + color + "</Value></Attribute></InventoryItem></Computer></Event>";
+        }
+
+        static byte[] Deflate(string xml)
+        {
+            MemoryStream output = new MemoryStream();
+            using (DeflateStream deflate = new DeflateStream(output, CompressionMode.Compress))
+            {
+                byte[] bytes = Encoding.UTF8.GetBytes(xml);
+                deflate.Write(bytes, 0, bytes.Length);
+            }
+            return output.ToArray();
+        }
+
+        [Fact]
+        public void PrintResponseIsLoggedAndFoundBySpoolerId()
+        {
+            Guid job = Guid.NewGuid();
+            DateTime date = DateTime.Now;
+            IBtPrintJob printJob = _db.Services.GetBtPrintJob();
+            XmlStartPrintJobMonitor start = new XmlStartPrintJobMonitor
+            {
+                PrintJobGuid = job, SpoolerId = 4711, PrinterName = "Zebra 1", ModelName = "ZM400", FormatPath = "/labels/a.btw", PrintToFile = true
+            };
+            printJob.StartPrintJobMonitor(XmlStartPrintJobMonitor.Serialize(start), job);
+            string response = "<Response><AppName>Designer</AppName><AppVersion>1.0</AppVersion><User>alice</User><Command><Print><GUID>" + job
+                + "</GUID><JobName>Job A</JobName><JobCompleted>true</JobCompleted><Message><Id>1750</Id><Severity>Information</Severity>"
+                + "<Category>Print</Category><Guid>" + Guid.NewGuid() + "</Guid><Text>Job sent</Text></Message><PrintData><Summary><Date>"
+                + date.ToString("s") + "</Date><Printer>Zebra 1</Printer><FormatName>/labels/a.btw</FormatName><TotalLabels>2</TotalLabels>"
+                + "<TotalPages>1</TotalPages></Summary><Pages><Page><PrintedPageNumber>1</PrintedPageNumber>"
+                + "<Label><Position>1</Position><TemplateName>T</TemplateName><Object><Name>Text1</Name><Type>Text</Type><DatasourceValue>Hello</DatasourceValue>"
+                + "<SubString><Position>1</Position><Type>Screen Data</Type><Value>Hello</Value></SubString></Object></Label>"
+                + "<Label><Position>2</Position><IdenticalCopy>true</IdenticalCopy></Label></Page></Pages></PrintData></Print></Command></Response>";
+            printJob.LogPrintResponse(Deflate(response), true, job);
+            // Nothing is written before the client completes the job's logging.
+            System.Threading.Thread.Sleep(500);
+            Assert.Null(_db.Scalar("SELECT PrintJobID FROM BtPrintJobs WHERE GUID = '" + job + "'"));
+            printJob.CompleteLogging(job, null);
+
+            string where = " FROM BtPrintJobs j WHERE j.GUID = '" + job + "'";
+            _db.WaitFor("SELECT (SELECT COUNT(*) FROM BtObjects o JOIN BtPrintedLabels l ON l.PrintedLabelID = o.PrintedLabelID WHERE l.PrintJobID = j.PrintJobID)" + where, "2");
+            Assert.Equal("1", _db.Scalar("SELECT COUNT(*)" + where));
+            Assert.Equal("4711\t2\t1", _db.Sql("SELECT j.SpoolerID, j.TotalLabels, (SELECT COUNT(*) FROM BtPrintJobMessages m WHERE m.PrintJobID = j.PrintJobID)" + where, _db.Database));
+            Assert.Equal("Job A", _db.Scalar("SELECT n.Name FROM BtPrintJobNames n JOIN BtPrintJobs j ON j.NameID = n.PrintJobNameID WHERE j.GUID = '" + job + "'"));
+
+            string id = _db.Scalar("SELECT j.PrintJobID" + where);
+            bool partOfDomain = _db.Scalar("SELECT Domain FROM Servers WHERE Name = '" + Environment.MachineName + "' LIMIT 1") != "NULL";
+            string domain = _db.Scalar("SELECT " + (partOfDomain ? "Domain" : "Workgroup") + " FROM Servers WHERE Name = '" + Environment.MachineName + "' LIMIT 1");
+            IBtReprintJob reprint = _db.Services.GetReprintJob();
+            Assert.Equal(int.Parse(id), reprint.FindPrintJobId(4711, "Zebra 1", Environment.MachineName, domain, partOfDomain, date, null));
+            Assert.Equal(int.MinValue, reprint.FindPrintJobId(4712, "Zebra 1", Environment.MachineName, domain, partOfDomain, date, null));
+        }
+
+        [Fact]
+        public void PrinterEventIsLoggedWithSharedStrings()
+        {
+            Guid job = Guid.NewGuid();
+            IPrintService service = _db.Services.GetPrintService();
+            service.LogPrinterEvent(PrinterEvent(job, "Paper low " + job, "Printing"), null);
+            service.LogPrinterEvent(PrinterEvent(job, "Paper low " + job, "Paused"), null);
+
+            _db.WaitFor("SELECT COUNT(*) FROM PmPrinterEvents e JOIN PmPrintJob j ON j.Id = e.PrintJobId WHERE j.Guid = '" + job + "'", "2");
+            Assert.Equal("PC2\t3\tPaused", _db.Sql("SELECT j.Client, j.TotalPages, s.Description FROM PmPrintJob j JOIN JobStates s ON s.JobStateID = j.CurrentStateId WHERE j.Guid = '" + job + "'", _db.Database));
+            // The same message text is stored once and shared by both events.
+            Assert.Equal("1", _db.Scalar("SELECT COUNT(*) FROM PmStrings WHERE Text = 'Paper low " + job + "'"));
+        }
+
+        [Fact]
+        public void InventoryEventReplacesTheItemAttributes()
+        {
+            Guid item = Guid.NewGuid();
+            IPrintService service = _db.Services.GetPrintService();
+            service.LogInventoryEvent(InventoryEvent(item, "Black"), null);
+            _db.WaitFor("SELECT COUNT(*) FROM PmInvItems WHERE Guid = '" + item + "'", "1");
+            service.LogInventoryEvent(InventoryEvent(item, "Red"), null);
+
+            string items = " FROM PmInvEvents e JOIN PmInvItems i ON i.Id = e.ItemId WHERE i.Guid = '" + item + "'";
+            _db.WaitFor("SELECT COUNT(*)" + items, "2");
+            Assert.Equal("Red", _db.Scalar("SELECT a.Value FROM PmInvItemAttributes a JOIN PmInvItems i ON i.Id = a.ItemId WHERE i.Guid = '" + item + "'"));
+            Assert.Equal("1", _db.Scalar("SELECT COUNT(*) FROM PmInvItemAttributes a JOIN PmInvItems i ON i.Id = a.ItemId WHERE i.Guid = '" + item + "'"));
+            Assert.Equal("Wax ribbon", _db.Scalar("SELECT s.Text FROM PmInvItemStrings s JOIN PmInvItems i ON i.DescriptionId = s.Id WHERE i.Guid = '" + item + "'"));
+        }
+
+        [Fact]
+        public void SecurityEventAndMessageAreLogged()
+        {
+            string user = "user" + Guid.NewGuid().ToString("N");
+            _db.Services.GetSecurityLog().LogSecurityEvent(12, 3, user, false, false, null, false, false, null);
+            PmtMessage message = new PmtMessage { Application = "Tester", Id = 42, Severity = "Error", Type = "Test", Text = "Message " + user };
+            _db.Services.GetMessageLog().LogMessageXml(PmtMessage.Serialize(message), null);
+
+            _db.WaitFor("SELECT r.String FROM ScSecurityEvents e JOIN Users u ON u.UserID = e.UserID JOIN StringResources r ON r.StringID = e.EventTypeID WHERE u.Name = '" + user + "'", "Denied");
+            _db.WaitFor("SELECT m.Number FROM MessageLog m JOIN MessageStrings s ON s.MessageStringID = m.MessageStringID WHERE s.String = 'Message " + user + "'", "42");
+        }
+
+        [Fact]
+        public void SystemDataIsKeptByName()
+        {
+            ISystemData data = _db.Services.GetSystemData();
+            data.SaveData("Security", Encoding.Unicode.GetBytes("<a/>"), null);
+            data.SaveData("Security", Encoding.Unicode.GetBytes("<b/>"), null);
+            Assert.Equal("<b/>", Encoding.Unicode.GetString(data.GetData("Security", null)));
+            Assert.Null(data.GetData("Missing", null));
+            bool? configured;
+            Assert.Contains(_db.Database, data.GetConnectionString(out configured));
+        }
+    }
+}

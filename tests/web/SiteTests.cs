@@ -1,0 +1,153 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UglyToad.PdfPig;
+using Xunit;
+
+namespace Seagull.Tests.Web
+{
+    [CollectionDefinition("web site")]
+    public class SiteCollection : ICollectionFixture<Site> { }
+
+    /// <summary>The site's jobs, through the pages as a browser uses them.</summary>
+    [Collection("web site")]
+    public class SiteTests
+    {
+        private const string Print = "dataEntry$printingControl$btnPrint", Pressed = "dataEntry$printingControl$hfPrintButtonPressed",
+            Printer = "dataEntry$printingControl$lstPrinter", Copies = "dataEntry$copyControlPanel$txtNumCopies";
+        private readonly Site _site;
+
+        public SiteTests(Site site) { _site = site; }
+
+        private string PrintAndReadJob(Client c, string printer, params string[] fields)
+        {
+            int before = _site.JobFiles().Length;
+            c.Post(fields.Concat(new[] { Printer, printer, Pressed, "true", Print, "Print" }).ToArray());
+            string[] jobs = _site.JobFiles();
+            Assert.Equal(before + 1, jobs.Length);
+            return File.ReadAllText(jobs.Last());
+        }
+
+        [Fact]
+        public void FormatSelectListsSearchesAndPages()
+        {
+            Client c = new Client(_site);
+            string page = c.Get("BTFormatSelect.aspx");
+            Assert.Contains("fileName=Address.btw", page);
+            Assert.DoesNotContain("fileName=Shipping.btw", page);
+            Assert.Contains("lblTotal\">4<", page);
+            Assert.Contains("fileName=Shipping.btw", c.Get("BTFormatSelect.aspx?page=2&search="));
+            page = c.Post("formatSelector$txtSearch", "SHIP");
+            Assert.Contains("lblTotal\">1<", page);
+            Assert.Contains("fileName=Shipping.btw", page);
+            Assert.Equal(0xFF, c.GetBytes("Formats/Shipping.JPG")[0]);
+        }
+
+        [Fact]
+        public void DataEntryChangesPromptsAndSubstringsPreviewsAndPrintsSynchronously()
+        {
+            Client c = new Client(_site);
+            string page = c.Get("Default.aspx?fileName=Shipping.btw");
+            Assert.Contains("value=\"ACME Corp\"", page);
+            string preview = Regex.Match(page, "src=\"./(Sessions/[^\"]+)\"").Groups[1].Value;
+            page = c.Post("promptControl0", "Bob", "Product", "Gadget", "Order", "555", Copies, "3", "dataEntry$previewControl$btnUpdate", "Update preview");
+            Assert.Contains("name=\"promptControl0\" value=\"Bob\"", page);
+            Assert.Contains("value='Gadget'", page);
+            string updated = Regex.Match(page, "src=\"./(Sessions/[^\"]+)\"").Groups[1].Value;
+            Assert.NotEqual(preview, updated);
+            Assert.True(c.GetBytes(updated).Length > 100);
+
+            string job = PrintAndReadJob(c, "Label Printer\nsynch\n");
+            Assert.Contains("Printer: Label Printer", job);
+            Assert.Contains("Copies: 3", job);
+            Assert.Contains("SubString: xCustomer = Bob", job);
+            Assert.Contains("SubString: Product = Gadget", job);
+            Assert.Contains("Prompt: Order = 555", job);
+            Assert.Contains("Printed Shipping.btw to Label Printer.", c.Page);
+        }
+
+        [Fact]
+        public void PrintsAsynchronouslyWithTheTextDatabase()
+        {
+            Client c = new Client(_site);
+            Assert.Contains("value='Product.txt'", c.Get("Default.aspx?fileName=Product.btw"));
+            string job = PrintAndReadJob(c, "Label Printer\nasynch\n", "Price", "1.50");
+            Assert.Contains("Database: Product.txt", job);
+            Assert.Contains("SubString: Price = 1.50", job);
+            Assert.Contains("OnNotifyServerPrint(\"Label Printer\")", c.Page);
+        }
+
+        [Fact]
+        public void EmptyCopiesKeepTheLastAcceptedNumber()
+        {
+            Client c = new Client(_site);
+            c.Get("Default.aspx?fileName=Pallet.btw");
+            PrintAndReadJob(c, "Label Printer\nsynch\n", Copies, "2");
+            string job = PrintAndReadJob(c, "Label Printer\nsynch\n", Copies, "");
+            Assert.Contains("Copies: 2", job);
+            Assert.Contains("txtNumCopies\" type=\"text\" size=\"5\" value=\"2\"", c.Page);
+        }
+
+        [Fact]
+        public void PrintsToPdf()
+        {
+            Client c = new Client(_site);
+            c.Get("Default.aspx?fileName=Product.btw");
+            c.Post("Price", "2.50", Printer, "AdobePS Acrobat Distiller\npdf\nPDF Printer", Pressed, "true", Print, "Print");
+            string url = Regex.Match(c.Page, "hfPDFRedirectURL\" value=\"([^\"]+)\"").Groups[1].Value;
+            using (PdfDocument pdf = PdfDocument.Open(c.GetBytes(url)))
+                Assert.Contains("Price = 2.50", pdf.GetPage(1).Text);
+        }
+
+        [Fact]
+        public void ClientPrintHandsThePrintFileToTheBrowser()
+        {
+            Client c = new Client(_site);
+            c.Get("Default.aspx?fileName=Address.btw");
+            c.Post("Name", "Client Co", Printer, "Label Printer Model\nclient\nLabel Printer", Pressed, "true", Print, "Print");
+            Assert.Matches("hfPrinterCode\" value=\"[^\"]*Printer: Label Printer\nCopies: 1\nSerialized: 1\nSubString: Name = Client Co", c.Page);
+            Assert.Contains("OnDoClientPrint('Label Printer Model','client','Label Printer Model','')", c.Page);
+            Assert.Empty(Directory.GetFiles(Path.Combine(_site.Root, "Sessions"), "*.prn"));
+        }
+
+        [Fact]
+        public void PrintersEndpointMatchesClientPrintersToServerModels()
+        {
+            Client c = new Client(_site);
+            c.Get("BTFormatSelect.aspx");
+            c.Url = new Uri(_site.Base, "printers.aspx").ToString();
+            c.Page = "";
+            Assert.Equal("My Printer,Label Printer Model,Label Printer\n", c.Post("clientPrinterString", "My Printer,Label Printer Model\nOther,Unknown\n"));
+        }
+
+        [Fact]
+        public void AdminSavesToConfigAndLocksOutASecondAdmin()
+        {
+            Client a = new Client(_site), b = new Client(_site);
+            Assert.Contains("txtPDFName", a.Get("BTAdmin.aspx"));
+            Assert.Contains("Another administrator", b.Get("BTAdmin.aspx"));
+            a.Post("adminControl$txtPDFName", "pdfout", "adminControl$btnLeaveSave", "Save");
+            Assert.EndsWith("BTFormatSelect.aspx", a.Url);
+            Assert.Contains("<PDF_FILE>pdfout</PDF_FILE>", File.ReadAllText(Path.Combine(_site.Root, "config.xml")));
+
+            Assert.DoesNotContain("Another administrator", b.Get("BTAdmin.aspx"));
+            Assert.Contains("Another administrator", a.Get("BTAdmin.aspx"));
+            b.Get("AdminLogoff.aspx");
+            Assert.DoesNotContain("Another administrator", a.Get("BTAdmin.aspx"));
+            a.Get("AdminLogoff.aspx");
+        }
+
+        [Fact]
+        public void ErrorPageShowsTheErrorOnce()
+        {
+            Client c = new Client(_site);
+            string page = c.Get("Default.aspx?fileName=Missing.btw");
+            Assert.EndsWith("Error.aspx", c.Url);
+            Assert.Contains("The format file 'Missing.btw' cannot be found.", page);
+            page = c.Get("Error.aspx?showLink=false");
+            Assert.Contains("No Errors.", page);
+            Assert.DoesNotContain("hlReturn", page);
+        }
+    }
+}
