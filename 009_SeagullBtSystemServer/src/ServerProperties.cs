@@ -13,6 +13,11 @@ namespace Seagull.BtSystem.Server
 			return Serialize(Properties.DataServiceOptions);
 		}
 
+		public string GetServiceProperties(bool reserved, int version, object data)
+		{
+			return GetSettings();
+		}
+
 		/// <summary>
 		/// Replaces the options, saves them and reloads the maintenance plans.
 		/// </summary>

@@ -40,7 +40,20 @@ namespace Seagull.Librarian.Core
 			IsPublished,
             ItemID,
             IsInDraft,
-            ConnectionString
+            ConnectionString,
+            // Other names of the properties above, as the program's panes spell them.
+            FileData = Bytes,
+            Published = IsPublished,
+            DeletedFlag = IsDeleted,
+            ItemType = IsDirectory,
+            DomainName = DomainUserName,
+            User = UserName,
+            UserFullName = UserDisplayName,
+            UserDomain = DomainUserName,
+            UserDomainName = DomainUserName,
+            StateId = State,
+            RepositoryPath = Path,
+            ActionCode = TransactionType
         }
 
 		/// <summary>

@@ -237,7 +237,7 @@ namespace Seagull.BarTender.PrintServer.Tasks
 
             string path = Path.Combine(LabelEngineSettings.JobFolder,
                 string.Format("job-{0:yyyyMMdd-HHmmss}-{1:D4}.txt", DateTime.Now, Interlocked.Increment(ref _jobNumber)));
-            File.WriteAllText(path, job.ToString(), Encoding.UTF8);
+            File.WriteAllText(path, job.ToString(), new UTF8Encoding(false));
             _jobFiles.Add(path);
         }
     }

@@ -2,11 +2,15 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+
 using ATL;
 using Microsoft.VisualC.MFC;
 using BarTender.Managed;
 using BarTender.Managed.DataTypes;
 using BarTender.Managed.FillOptions;
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Seagull.Tests")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Seagull.LicenseServer.Native")]
 
 namespace c
 {
@@ -77,19 +81,57 @@ public unsafe struct _GUID { public uint Data1; public ushort Data2, Data3; publ
 public unsafe partial struct ObjectData { public enum SizeSupport { } }
 internal unsafe partial class Module1
 {
-	internal static extern char* jng(StringSource* p0);
-	internal static extern char* jng(ATL.ba* p0);
-	internal static extern void CString_Assign(NativeValue* p0, char* p1);
-	internal static extern void CString_Assign(NativeValue* p0, NativeValue* p1);
-	internal static extern PromptEntryControlData* kfa(TextControlData* p0);
-	internal static extern void* kfa(uint p0);
-	internal static extern int kft(ControlStringData* p0);
-	internal static extern int kft(uint p0);
-	internal static extern PerformancePublisher* htu();
-	internal static extern _GUID* jro(XMLReturnPrintDataSingleton* p0);
-	internal static extern int SendMessageW(HWND__* p0, uint p1, uint p2, int p3);
-	internal static extern int SendMessageW(int p0, uint p1, uint p2, int p3);
-	internal static extern ATL.an* GetString(uint p0);
+	// A native string here is a pointer to its null-terminated UTF-16 text.
+	internal static char* jng(StringSource* p0) => p0 == null ? null : *(char**)p0;
+	internal static char* jng(ATL.ba* p0) => p0 == null ? null : *(char**)p0;
+	internal static void CString_Assign(NativeValue* p0, char* p1) { *(IntPtr*)p0 = Marshal.StringToHGlobalUni(new string(p1)); }
+	internal static void CString_Assign(NativeValue* p0, NativeValue* p1) => CString_Assign(p0, *(char**)p1);
+	// The format data the stand-in lays out: 32-bit slots. FormatData: 0 culture id. NumericFormatDataBase: 1 group
+	// separator, 2 leading zero, 3 negative pattern, 4 native digits, 5 decimal places. NumberFormatData: 6 lowercase,
+	// 7 hex length, 8 precision. Currency and percentage: 6 positive pattern; percentage 7 default precision.
+	// FractionFormatData: 1 native digits, 2 substitute composite characters, 3 precision, 4 improper fraction type.
+	static int* Slot(void* data, int index) => (int*)data + index;
+	internal static int GetCultureId(FormatData* p0) => *Slot(p0, 0);
+	internal static void SetCultureId(FormatData* p0, int p1) => *Slot(p0, 0) = p1;
+	internal static bool GetGroupSeparator(NumericFormatDataBase* p0) => *Slot(p0, 1) != 0;
+	internal static void SetGroupSeparator(NumericFormatDataBase* p0, bool p1) => *Slot(p0, 1) = p1 ? 1 : 0;
+	internal static bool GetLeadingZero(NumericFormatDataBase* p0) => *Slot(p0, 2) != 0;
+	internal static void SetLeadingZero(NumericFormatDataBase* p0, bool p1) => *Slot(p0, 2) = p1 ? 1 : 0;
+	internal static int GetNegativePattern(NumericFormatDataBase* p0) => *Slot(p0, 3);
+	internal static void SetNegativePattern(NumericFormatDataBase* p0, int p1) => *Slot(p0, 3) = p1;
+	internal static bool GetNativeDigits(NumericFormatDataBase* p0) => *Slot(p0, 4) != 0;
+	internal static void SetNativeDigits(NumericFormatDataBase* p0, bool p1) => *Slot(p0, 4) = p1 ? 1 : 0;
+	internal static int GetDecimalPlaces(NumericFormatDataBase* p0) => *Slot(p0, 5);
+	internal static void SetDecimalPlaces(NumericFormatDataBase* p0, int p1) => *Slot(p0, 5) = p1;
+	internal static bool GetLowercase(NumberFormatData* p0) => *Slot(p0, 6) != 0;
+	internal static void SetLowercase(NumberFormatData* p0, bool p1) => *Slot(p0, 6) = p1 ? 1 : 0;
+	internal static int GetHexLength(NumberFormatData* p0) => *Slot(p0, 7);
+	internal static void SetHexLength(NumberFormatData* p0, int p1) => *Slot(p0, 7) = p1;
+	internal static NumericPrecisionType GetPrecision(NumberFormatData* p0) => (NumericPrecisionType)(*Slot(p0, 8));
+	internal static void SetPrecision(NumberFormatData* p0, NumericPrecisionType p1) => *Slot(p0, 8) = (int)p1;
+	internal static int GetCurrencyPositivePattern(CurrencyFormatData* p0) => *Slot(p0, 6);
+	internal static void SetCurrencyPositivePattern(CurrencyFormatData* p0, int p1) => *Slot(p0, 6) = p1;
+	internal static void SetPercentPositivePattern(PercentageFormatData* p0, int p1) => *Slot(p0, 6) = p1;
+	internal static void SetPercentDefaultPrecision(PercentageFormatData* p0, bool p1) => *Slot(p0, 7) = p1 ? 1 : 0;
+	internal static bool GetFractionNativeDigits(FractionFormatData* p0) => *Slot(p0, 1) != 0;
+	internal static void SetFractionNativeDigits(FractionFormatData* p0, bool p1) => *Slot(p0, 1) = p1 ? 1 : 0;
+	internal static bool GetSubstituteCompositeCharacters(FractionFormatData* p0) => *Slot(p0, 2) != 0;
+	internal static void SetSubstituteCompositeCharacters(FractionFormatData* p0, bool p1) => *Slot(p0, 2) = p1 ? 1 : 0;
+	internal static int GetFractionPrecision(FractionFormatData* p0) => *Slot(p0, 3);
+	internal static void SetFractionPrecision(FractionFormatData* p0, int p1) => *Slot(p0, 3) = p1;
+	internal static int GetImproperFractionType(FractionFormatData* p0) => *Slot(p0, 4);
+	internal static void SetImproperFractionType(FractionFormatData* p0, int p1) => *Slot(p0, 4) = p1;
+	// An SDecimal holds its DECIMAL (tagDEC layout) at its start.
+	internal static tagDEC* GetDecimalValue(SDecimal* p0) => (tagDEC*)p0;
+	internal static PromptEntryControlData* kfa(TextControlData* p0) { return default; }
+	internal static void* kfa(uint p0) { return default; }
+	internal static int kft(ControlStringData* p0) { return default; }
+	internal static int kft(uint p0) { return default; }
+	internal static PerformancePublisher* htu() { return default; }
+	internal static _GUID* jro(XMLReturnPrintDataSingleton* p0) { return default; }
+	internal static int SendMessageW(HWND__* p0, uint p1, uint p2, int p3) { return default; }
+	internal static int SendMessageW(int p0, uint p1, uint p2, int p3) { return default; }
+	internal static ATL.an* GetString(uint p0) { return default; }
 	internal static delegate*<void>* __onexitbegin_app_domain, __onexitend_app_domain;
 	internal static object s_lockObject;
 	internal static object jmn() => s_lockObject;
@@ -457,32 +499,17 @@ internal unsafe partial class Module1
 	internal static void GetAllFeatures(System.Collections.Generic.List<BarTender.Managed.FeatureInfo> p0) { }
 	internal static int GetAsyncKeyState(int p0) { return default; }
 	internal static Seagull.Librarian.UnmanagedClientSupport GetClientSupport() { return default; }
-	internal static int GetCultureId(FormatData* p0) { return default; }
-	internal static int GetCurrencyPositivePattern(CurrencyFormatData* p0) { return default; }
 	internal static FormatDoc* GetCurrentFormatDoc(bool p0) { return default; }
 	internal static int GetDC(HWND__* p0) { return default; }
-	internal static int GetDecimalPlaces(NumericFormatDataBase* p0) { return default; }
-	internal static tagDEC* GetDecimalValue(SDecimal* p0) { return default; }
 	internal static int GetDeviceCaps(HDC__* p0, int p1) { return default; }
 	internal static CWnd* GetDialogItem(CWnd* p0, int p1) { return default; }
 	internal static int GetFocus() { return default; }
-	internal static bool GetFractionNativeDigits(FractionFormatData* p0) { return default; }
-	internal static BarTender.Managed.DataTypes.FractionPrecisionType GetFractionPrecision(FractionFormatData* p0) { return default; }
-	internal static bool GetGroupSeparator(NumericFormatDataBase* p0) { return default; }
-	internal static int GetHexLength(NumberFormatData* p0) { return default; }
 	internal static char* GetImageCaptureSettingsXml(ImageCaptureControlData* p0) { return default; }
 	internal static AFX_MSGMAP* GetImageCaptureThisMessageMap() { return default; }
-	internal static BarTender.Managed.DataTypes.ImproperFractionType GetImproperFractionType(FractionFormatData* p0) { return default; }
-	internal static bool GetLeadingZero(NumericFormatDataBase* p0) { return default; }
-	internal static bool GetLowercase(NumberFormatData* p0) { return default; }
-	internal static bool GetNativeDigits(NumericFormatDataBase* p0) { return default; }
-	internal static int GetNegativePattern(NumericFormatDataBase* p0) { return default; }
 	internal static int GetParent(int p0) { return default; }
 	internal static PerformancePublisher* GetPerformancePublisher() { return default; }
-	internal static BarTender.Managed.DataTypes.NumericPrecisionType GetPrecision(NumberFormatData* p0) { return default; }
 	internal static AFX_MSGMAP* GetRevisionLogThisMessageMap() { return default; }
 	internal static void* GetStringPointer(StringSource* p0) { return default; }
-	internal static bool GetSubstituteCompositeCharacters(FractionFormatData* p0) { return default; }
 	internal static StringSource* GetUnitString() { return default; }
 	internal static int GetUnits() { return default; }
 	internal static void GetWindowRect(HWND__* p0, tagRECT* p1) { }
@@ -510,24 +537,8 @@ internal unsafe partial class Module1
 	internal static void RichTextDotNetView_UpdateViewData(RichTextDotNetView* p0) { }
 	internal static void SFormatDocSupport_SetCurrentRecord(FormatDoc* p0, int p1, int p2) { }
 	internal static SRepositorySupport.PathType SRepositorySupport_FilePathType(char* p0) { return default; }
-	internal static void SetCultureId(FormatData* p0, int p1) { }
-	internal static void SetCurrencyPositivePattern(CurrencyFormatData* p0, int p1) { }
-	internal static void SetDecimalPlaces(NumericFormatDataBase* p0, int p1) { }
-	internal static void SetFractionNativeDigits(FractionFormatData* p0, bool p1) { }
-	internal static void SetFractionPrecision(FractionFormatData* p0, int p1) { }
-	internal static void SetGroupSeparator(NumericFormatDataBase* p0, bool p1) { }
-	internal static void SetHexLength(NumberFormatData* p0, int p1) { }
-	internal static void SetImproperFractionType(FractionFormatData* p0, int p1) { }
-	internal static void SetLeadingZero(NumericFormatDataBase* p0, bool p1) { }
-	internal static void SetLowercase(NumberFormatData* p0, bool p1) { }
-	internal static void SetNativeDigits(NumericFormatDataBase* p0, bool p1) { }
-	internal static void SetNegativePattern(NumericFormatDataBase* p0, int p1) { }
-	internal static void SetPercentDefaultPrecision(PercentageFormatData* p0, bool p1) { }
-	internal static void SetPercentPositivePattern(PercentageFormatData* p0, int p1) { }
-	internal static void SetPrecision(NumberFormatData* p0, BarTender.Managed.DataTypes.NumericPrecisionType p1) { }
 	internal static void SetStringArraySize(CStringArray* p0, int p1, int p2) { }
 	internal static void SetStringAtGrow(CStringArray* p0, int p1, ATL.NativeValue* p2) { }
-	internal static void SetSubstituteCompositeCharacters(FractionFormatData* p0, bool p1) { }
 	internal static void ShowChildWindow(CWnd* p0, int p1) { }
 	internal static int ShowDialogBox(SDialog* p0) { return default; }
 	internal static int ShowEditionDialog(System.Collections.Generic.List<BarTender.Managed.EditionInfo> p0, int p1, HWND__* p2, int* p3, int p4) { return default; }

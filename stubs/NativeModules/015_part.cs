@@ -1,7 +1,10 @@
 // Stand-in for the native half of the commander's mixed-mode module (015_part): opaque native types, the C++/CLI runtime helpers and the native functions the managed half calls but does not declare. Generated from the compiler errors; the native program is not rebuilt.
 using System;
 using System.Runtime.InteropServices;
+
 using Commander.Managed;
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Seagull.Tests")]
 
 namespace c
 {

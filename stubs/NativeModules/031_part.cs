@@ -95,7 +95,7 @@ public unsafe partial struct SCrashDump { }
 public unsafe partial struct SDbUpgradeAdvisorHelper { }
 public unsafe partial struct SDialog { }
 public unsafe partial struct SGeneralValues { }
-namespace SLanguageManager
+public unsafe partial struct SLanguageManager
 {
 	public unsafe partial struct FileTypes { }
 }

@@ -38,6 +38,7 @@ namespace Seagull.Tests.Batch
             // The thumbnail events are static: the next test's window must be their only listener.
             foreach (string name in new[] { "Generated", "Error" })
                 typeof(LabelFormatThumbnail).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Directory.Delete(_dir, true);
             Pump();
         }
 
@@ -160,6 +161,7 @@ namespace Seagull.Tests.Batch
 
             Assert.Equal(2, List.Items.Count);
             Assert.Equal("daily.btbat - Batch Maker", _form.Text);
+            Assert.False(Get<bool>("m_modified"));
             Select(1);
             Select(0);
             Assert.True(Get<CheckBox>("specifyPrinterCheck").Checked);

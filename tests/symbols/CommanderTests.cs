@@ -17,6 +17,8 @@ namespace Seagull.Tests.Symbols
         {
             SerialPortMonitor monitor = new SerialPortMonitor(IntPtr.Zero);
             monitor.MonitorType = type;
+            // Open drops what was received before it; none of this reaches a trigger.
+            pty.SendStale();
             Assert.True(monitor.Open(pty.PortA, 9600, 8, Parity.None, StopBits.One, Handshake.None));
             pty.Pump(monitor);
             return monitor;
@@ -36,11 +38,12 @@ namespace Seagull.Tests.Symbols
                 using (FileStream b = new FileStream(pty.PortB, FileMode.Open, FileAccess.Read))
                 {
                     byte[] buffer = new byte[16];
-                    int n = b.ReadAsync(buffer, 0, buffer.Length).Wait(3000) ? 6 : 0;
+                    int n = b.Read(buffer, 0, buffer.Length);
                     Assert.Equal("PING\r\n", System.Text.Encoding.ASCII.GetString(buffer, 0, n));
                 }
                 monitor.Close();
                 Assert.False(monitor.Isopened);
+                pty.SendStale();
                 Assert.True(monitor.Open());
                 monitor.Close();
             }

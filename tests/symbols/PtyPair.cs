@@ -11,7 +11,8 @@ namespace Seagull.Tests.Symbols
     /// A pseudo-terminal pair made by socat: what is written to one end is read at the other.
     /// Mono's SerialPort needs LD_PRELOAD=libptymodem.so (stubs/PtyModem, built by .ci/run) to open a
     /// pseudo-terminal, and it never raises DataReceived; Pump raises it while bytes are waiting,
-    /// as the .NET Framework's event thread does.
+    /// as the .NET Framework's event thread does. Its ReadExisting waits while nothing is buffered,
+    /// so SendStale puts a byte there before SerialPortMonitor.Open drops it.
     /// </summary>
     internal sealed class PtyPair : IDisposable
     {
@@ -42,6 +43,12 @@ namespace Seagull.Tests.Symbols
                 byte[] bytes = System.Text.Encoding.ASCII.GetBytes(text);
                 b.Write(bytes, 0, bytes.Length);
             }
+        }
+
+        public void SendStale()
+        {
+            SendFromB("~");
+            Thread.Sleep(100);
         }
 
         public void Pump(object monitor)

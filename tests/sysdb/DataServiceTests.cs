@@ -67,6 +67,7 @@ namespace Seagull.Tests.SysDb
                 + "<SubString><Position>1</Position><Type>Screen Data</Type><Value>Hello</Value></SubString></Object></Label>"
                 + "<Label><Position>2</Position><IdenticalCopy>true</IdenticalCopy></Label></Page></Pages></PrintData></Print></Command></Response>";
             printJob.LogPrintResponse(Deflate(response), true, job);
+            printJob.LogLabelImage(job, new byte[] { 1, 2, 3 }, "png", 1, 2, false, null);
             // Nothing is written before the client completes the job's logging.
             System.Threading.Thread.Sleep(500);
             Assert.Null(_db.Scalar("SELECT PrintJobID FROM BtPrintJobs WHERE GUID = '" + job + "'"));
@@ -76,6 +77,7 @@ namespace Seagull.Tests.SysDb
             _db.WaitFor("SELECT (SELECT COUNT(*) FROM BtObjects o JOIN BtPrintedLabels l ON l.PrintedLabelID = o.PrintedLabelID WHERE l.PrintJobID = j.PrintJobID)" + where, "2");
             Assert.Equal("1", _db.Scalar("SELECT COUNT(*)" + where));
             Assert.Equal("4711\t2\t1", _db.Sql("SELECT j.SpoolerID, j.TotalLabels, (SELECT COUNT(*) FROM BtPrintJobMessages m WHERE m.PrintJobID = j.PrintJobID)" + where, _db.Database));
+            Assert.Equal("png\t2", _db.Sql("SELECT i.ImageType, l.LabelNumber FROM BtPrintedLabelImages i JOIN BtPrintedLabels l ON l.PrintedLabelID = i.PrintedLabelID JOIN BtPrintJobs j ON j.PrintJobID = l.PrintJobID WHERE j.GUID = '" + job + "'", _db.Database));
             Assert.Equal("Job A", _db.Scalar("SELECT n.Name FROM BtPrintJobNames n JOIN BtPrintJobs j ON j.NameID = n.PrintJobNameID WHERE j.GUID = '" + job + "'"));
 
             string id = _db.Scalar("SELECT j.PrintJobID" + where);

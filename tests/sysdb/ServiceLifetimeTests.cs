@@ -68,7 +68,7 @@ namespace Seagull.Tests.SysDb
             int plan = 0;
             for (int i = 0; i < 100 && plan <= 0; i++, Thread.Sleep(100))
                 plan = maintenance.RunImmediately();
-            Assert.True(plan > 0);
+            Assert.True(plan > 0, _db.Sql("SELECT String FROM MessageStrings", _db.Database));
             _db.WaitFor(count + oldUser + "'", "0");
             Assert.Equal("1", _db.Scalar(count + newUser + "'"));
             Assert.False(string.IsNullOrEmpty(maintenance.GetBackupPath(null)));

@@ -112,6 +112,21 @@ namespace Seagull.Tests.Web
         }
 
         [Fact]
+        public void DirectToPortChecksAndKeepsANewTcpAddress()
+        {
+            const string Options = "dataEntry$printingControl$_printOptionsControl$";
+            Client c = new Client(_site);
+            c.Get("Default.aspx?fileName=Address.btw");
+            string[] port = { Printer, "Label Printer Model\nclient\nport", Pressed, "true", Print, "Print",
+                Options + "_printerPortList", "newtcp", Options + "_newTCPAddressInput", "127.0.0.1" };
+            c.Post(port.Concat(new[] { Options + "_newTCPPortInput", "x" }).ToArray());
+            Assert.Contains("Enter a TCP/IP port number.", c.Page);
+            c.Post(port.Concat(new[] { Options + "_newTCPPortInput", "9100" }).ToArray());
+            Assert.Contains("OnDoClientPrint('tcp:127.0.0.1:9100','port','Label Printer Model','')", c.Page);
+            Assert.Matches("<option [^>]*value=\"tcp:127.0.0.1:9100\">127.0.0.1:9100</option>", c.Page);
+        }
+
+        [Fact]
         public void PrintersEndpointMatchesClientPrintersToServerModels()
         {
             Client c = new Client(_site);

@@ -37,10 +37,10 @@ namespace Librarian
             FilesPane = new FilePane { Dock = DockStyle.Fill };
             HistoryPane = new HistoryPane { Dock = DockStyle.Fill };
 
-            SplitContainer right = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, SplitterDistance = 330 };
+            SplitContainer right = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
             right.Panel1.Controls.Add(FilesPane);
             right.Panel2.Controls.Add(HistoryPane);
-            SplitContainer main = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 220 };
+            SplitContainer main = new SplitContainer { Dock = DockStyle.Fill };
             main.Panel1.Controls.Add(DirectoryPane);
             main.Panel2.Controls.Add(right);
 
@@ -66,6 +66,11 @@ namespace Librarian
             status.Items.Add(_status);
 
             Controls.Add(main);
+            Load += delegate
+            {
+                main.SplitterDistance = 220;
+                right.SplitterDistance = right.Height * 11 / 20;
+            };
             Controls.Add(_mainMenu);
             Controls.Add(status);
             MainMenuStrip = _mainMenu;

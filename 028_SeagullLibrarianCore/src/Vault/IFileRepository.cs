@@ -29,7 +29,7 @@ namespace Seagull.Librarian
         void Undelete(string path, string comment);
         void Purge(string path);
         void Rename(string path, string newPath, string comment);
-        void Rollback(string path, string comment, int stateId);
+        void Rollback(string path, string comment, int? stateId);
         int EnableDraft(string path);
     }
 }

@@ -485,9 +485,10 @@ namespace Seagull.Librarian
         }
 
         /// <summary>
-        /// Makes the revision the path names the content of a new head revision.
+        /// Makes the revision the path names the content of a new head revision, in the given state
+        /// (null: the state the file is in).
         /// </summary>
-        public void Rollback(string path, string comment, int stateId)
+        public void Rollback(string path, string comment, int? stateId)
         {
             Change(delegate
             {
@@ -497,7 +498,7 @@ namespace Seagull.Librarian
                 RepositoryItem item = GetItem(GetNode(vs.Item));
                 RepositoryRevision revision = GetRevision(item, vs.Revision);
                 ItemBlobEntity blob = GenericEntity<ItemBlobEntity>.FindByID(Connection, revision.Entity.BlobID);
-                FileStateEntity state = GenericEntity<FileStateEntity>.FindByID(Connection, stateId) ?? GetState(null);
+                FileStateEntity state = GenericEntity<FileStateEntity>.FindByID(Connection, stateId ?? item.Entity.StateID) ?? GetState(null);
                 CheckIn(item, blob.Data ?? new byte[0], comment, state, item.Entity.LockUserID == UserID, TransactionType.Rollback);
             });
         }

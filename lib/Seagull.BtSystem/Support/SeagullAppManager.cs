@@ -41,7 +41,17 @@ namespace Seagull.BtSystem.Support
         }
 
         public static void LaunchBarTender(string[] args) { Launch("BarTend.exe", args); }
-        public static void LaunchCommander(string[] args) { Launch("Cmdr.exe", args); }
+        public static void LaunchCommander(params string[] args) { Launch("Cmdr.exe", args); }
+        public static void LaunchBatchMaker(params string[] args) { Launch("BatchMaker.exe", args); }
+
+        /// <summary>
+        /// Starts the label designer and waits until it exits.
+        /// </summary>
+        public static void LaunchBarTenderAndWait(string[] args)
+        {
+            using (Process process = Launch("BarTend.exe", args))
+                process.WaitForExit();
+        }
         public static void LaunchPrinterMaestro() { Launch("Maestro.exe", null); }
         public static void LaunchReprintConsole() { Launch("ReprintConsole.exe", null); }
         public static void LaunchHistoryExplorer() { Launch("HistoryExplorer.exe", null); }

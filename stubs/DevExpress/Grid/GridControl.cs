@@ -162,6 +162,13 @@ namespace DevExpress.XtraGrid
             }
         }
 
+        protected override void OnCurrentCellChanged(EventArgs e)
+        {
+            base.OnCurrentCellChanged(e);
+            if (View != null)
+                View.RaiseFocusedRowChanged();
+        }
+
         protected override void OnRowValidated(DataGridViewCellEventArgs e)
         {
             base.OnRowValidated(e);

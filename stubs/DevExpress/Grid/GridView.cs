@@ -45,6 +45,15 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool Handled { get; set; }
     }
 
+    public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
+
+    public class FocusedRowChangedEventArgs : EventArgs
+    {
+        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { PrevFocusedRowHandle = prevFocusedRowHandle; FocusedRowHandle = focusedRowHandle; }
+        public int PrevFocusedRowHandle { get; private set; }
+        public int FocusedRowHandle { get; private set; }
+    }
+
     public abstract class BaseView : Component, ISupportInitialize
     {
         public string Name { get; set; }
@@ -105,6 +114,22 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridColumn FocusedColumn
         {
             get { return Grid == null || Grid.CurrentCell == null ? null : Grid.Columns[Grid.CurrentCell.ColumnIndex].Tag as GridColumn; }
+        }
+
+        public event FocusedRowChangedEventHandler FocusedRowChanged;
+
+        public int RowCount { get { return Grid == null ? 0 : Grid.Rows.Count; } }
+
+        /// <summary>The object shown in the row (a DataRowView or a bound object).</summary>
+        public object GetRow(int rowHandle)
+        {
+            return Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count ? Grid.Rows[rowHandle].DataBoundItem : null;
+        }
+
+        internal void RaiseFocusedRowChanged()
+        {
+            if (FocusedRowChanged != null)
+                FocusedRowChanged(this, new FocusedRowChangedEventArgs(-1, FocusedRowHandle));
         }
 
         public DataRow GetDataRow(int rowHandle)

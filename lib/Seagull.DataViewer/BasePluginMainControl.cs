@@ -1,0 +1,132 @@
+using System;
+using System.Drawing;
+using System.Text;
+using System.Windows.Forms;
+using DevExpress.Data.Filtering;
+using DevExpress.Xpo;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
+using Seagull.XpoDataAccess;
+
+namespace Seagull.DataViewer
+{
+    /// <summary>
+    /// The main pane of a plug-in: a grid of one persistent class, loaded with the criteria of the
+    /// current filter and time span, and a filter panel where a custom criteria is typed and applied.
+    /// </summary>
+    public class BasePluginMainControl : UserControl
+    {
+        protected readonly GridControl m_grid = new GridControl { Dock = DockStyle.Fill };
+        protected readonly GridView m_view = new GridView();
+        protected readonly Panel m_filterPanel = new Panel { Dock = DockStyle.Top, Height = 30, Visible = false };
+        protected readonly TextBox m_filterText = new TextBox { Location = new Point(4, 4), Width = 400, Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right };
+        protected readonly Button m_applyFilter = new Button { Text = "Apply", Width = 80, Anchor = AnchorStyles.Top | AnchorStyles.Right };
+        private readonly Type _objectType;
+        private readonly string _registryPath;
+
+        public event EventHandler AfterPopulate;
+
+        protected BasePluginMainControl() { }
+
+        protected BasePluginMainControl(IViewerPlugin plugin, Type objectType, string registryPath, string timeField, params string[] fields)
+        {
+            Plugin = plugin;
+            _objectType = objectType;
+            _registryPath = registryPath;
+            TimeField = timeField;
+            m_grid.MainView = m_view;
+            foreach (string field in fields)
+                m_view.Columns.Add(new GridColumn { Name = field, FieldName = field, Caption = field, VisibleIndex = m_view.Columns.Count });
+            m_view.FocusedRowChanged += (s, e) => OnFocusedRowChanged(FocusedRow);
+            m_applyFilter.Location = new Point(m_filterPanel.Width - 84, 3);
+            m_applyFilter.Click += (s, e) => PopulateGrid();
+            m_filterPanel.Controls.Add(m_filterText);
+            m_filterPanel.Controls.Add(m_applyFilter);
+            m_filterPanel.Resize += (s, e) => { m_applyFilter.Left = m_filterPanel.Width - 84; m_filterText.Width = m_filterPanel.Width - 96; };
+            Controls.Add(m_grid);
+            Controls.Add(m_filterPanel);
+        }
+
+        public IViewerPlugin Plugin { get; private set; }
+        public string TimeField { get; private set; }
+
+        /// <summary>The criteria the grid was last loaded with.</summary>
+        public string CurrentCriteria { get; private set; }
+
+        /// <summary>The custom criteria typed in the filter panel.</summary>
+        public string CustomFilter { get { return m_filterText.Text; } set { m_filterText.Text = value; } }
+
+        public int RowCount { get { XPCollection rows = m_grid.DataSource as XPCollection; return rows == null ? 0 : rows.Count; } }
+        public object GetRow(int index) { return ((XPCollection)m_grid.DataSource)[index]; }
+        public object FocusedRow { get { return m_view.GetRow(m_view.FocusedRowHandle); } }
+
+        /// <summary>The criteria of the current filter (without the time span); "" for all rows.</summary>
+        protected virtual string GetFilterString() { return string.Empty; }
+        /// <summary>True when the current filter is the custom one (criteria from the filter panel).</summary>
+        protected virtual bool IsCustomFilter { get { return false; } }
+        /// <summary>The field the rows are sorted by (grouping filters sort by their field).</summary>
+        protected virtual string SortField { get { return TimeField + " DESC"; } }
+
+        protected virtual void OnFocusedRowChanged(object row) { }
+
+        public void PopulateGrid()
+        {
+            m_filterPanel.Visible = IsCustomFilter;
+            string criteria = IsCustomFilter ? m_filterText.Text
+                : ViewerPluginHelper.And(GetFilterString(), ViewerPluginHelper.CreateFilterString(Plugin.CurrentTimeSpan, TimeField));
+            CurrentCriteria = criteria;
+            XpoDatabaseConnection connection = XpoDatabaseConnection.Instance;
+            if (!connection.IsConnected)
+                return;
+            XPCollection rows = new XPCollection(connection.Session, _objectType, CriteriaOperator.Parse(criteria)) { Sorting = SortField };
+            try
+            {
+                rows.Load();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, Plugin.Name, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            m_grid.DataSource = rows;
+            if (Plugin.MyPluginControl != null)
+                Plugin.MyPluginControl.UpdatePanelNames();
+            OnFocusedRowChanged(FocusedRow);
+            if (AfterPopulate != null)
+                AfterPopulate(this, EventArgs.Empty);
+        }
+
+        public void RefreshGrid()
+        {
+            PopulateGrid();
+        }
+
+        public void SaveState()
+        {
+            try { m_view.SaveLayoutToRegistry(_registryPath); } catch { }
+        }
+
+        public void LoadState()
+        {
+            try { m_view.RestoreLayoutFromRegistry(_registryPath); } catch { }
+        }
+
+        /// <summary>The rows shown, tab separated, with a header line.</summary>
+        public string ExportText()
+        {
+            StringBuilder text = new StringBuilder();
+            foreach (GridColumn column in m_view.Columns)
+                text.Append(column.Caption).Append('\t');
+            text.AppendLine();
+            for (int i = 0; i < RowCount; i++)
+            {
+                object row = GetRow(i);
+                foreach (GridColumn column in m_view.Columns)
+                    text.Append(row.GetType().GetProperty(column.FieldName).GetValue(row, null)).Append('\t');
+                text.AppendLine();
+            }
+            return text.ToString();
+        }
+    }
+}

@@ -1,0 +1,157 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Seagull.Librarian.Core;
+using XtremeReportControl;
+using Xunit;
+
+namespace Seagull.Tests.LibraryApp
+{
+    [Collection("librarian")]
+    public class MainWindowTests
+    {
+        [Fact]
+        public void StartsOnLibraryAndAddsTwoFiles()
+        {
+            App.Run(new[] { "lib://Labels/shipping.txt" }, app =>
+            {
+                app.OpenFolder("lib://Labels");
+                Assert.Equal(new[] { "shipping.txt" }, app.FileNames);
+
+                File.WriteAllText(Path.Combine(app.LocalDir, "a.txt"), "a");
+                File.WriteAllText(Path.Combine(app.LocalDir, "b.txt"), "b");
+                App.PickFiles(app.LocalDir, "a.txt", "b.txt");
+                App.Submit("two new files");
+                app.FileCommand("fileMenu_Add");
+                App.Shot("added");
+
+                Assert.Equal(new[] { "a.txt", "b.txt", "shipping.txt" }, app.FileNames);
+                app.Select(app.Files, app.FileRow("b.txt"));
+                Assert.Equal("two new files", app.Rows(app.History).Single().Record.PreviewText);
+            });
+        }
+    
+        [Fact]
+        public void ChecksOutAndInWithComment()
+        {
+            App.Run(new[] { "lib://Labels/shipping.txt" }, app =>
+            {
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("shipping.txt"));
+                string local = Path.Combine(app.LocalDir, "shipping.txt");
+                File.Delete(local);
+                App.PickFiles(app.LocalDir);
+                app.FileCommand("fileMenu_CheckOut");
+                Assert.Equal("r1 lib://Labels/shipping.txt", File.ReadAllText(local));
+                Assert.StartsWith("Checked out by", app.FileRow("shipping.txt").Record[0].Tooltip);
+
+                File.WriteAllText(local, "new address");
+                App.PickFiles(app.LocalDir, "shipping.txt");
+                App.Submit("new address");
+                app.FileCommand("fileMenu_CheckIn");
+                App.Shot("checked-in");
+
+                ReportRow row = app.FileRow("shipping.txt");
+                Assert.Equal("2", App.Cell(row, 1));
+                Assert.Equal("", row.Record[0].Tooltip);
+                ReportRow newest = app.Rows(app.History).First();
+                Assert.Equal("CheckIn", App.Cell(newest, 1));
+                Assert.Equal("new address", newest.Record.PreviewText);
+            });
+        }
+
+        [Fact]
+        public void RenameRefusesEmptyNameThenRenames()
+        {
+            App.Run(new[] { "lib://Labels/a.txt" }, app =>
+            {
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("a.txt"));
+                string warning = null;
+                App.When<Form>(f => f.GetType().Name.Contains("MessageBox"), box =>
+                {
+                    warning = box.Controls.OfType<Label>().Select(l => l.Text).FirstOrDefault() ?? box.Text;
+                    box.Controls.OfType<Button>().First().PerformClick();
+                });
+                app.FileCommand("fileMenu_Rename");
+                app.Files.Editor.Text = "  ";
+                app.Files.EndEdit(true);
+                app.Pump(300);
+                Assert.NotNull(warning);
+                Assert.Equal(new[] { "a.txt" }, app.FileNames);
+
+                app.FileCommand("fileMenu_Rename");
+                app.Files.Editor.Text = "c.txt";
+                app.Files.EndEdit(true);
+                app.Pump(300);
+                App.Shot("renamed");
+                Assert.Equal(new[] { "c.txt" }, app.FileNames);
+                Assert.True(app.Form.Interface.Exists("lib://Labels/c.txt"));
+                Assert.False(app.Form.Interface.Exists("lib://Labels/a.txt"));
+            });
+        }
+
+        [Fact]
+        public void DeletesAndUndeletes()
+        {
+            App.Run(new[] { "lib://Labels/b.txt" }, app =>
+            {
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("b.txt"));
+                int plain = app.FileRow("b.txt").Record[0].Icon;
+                app.FileCommand("fileMenu_Delete");
+                App.Shot("deleted");
+                Assert.NotEqual(plain, app.FileRow("b.txt").Record[0].Icon);
+                Assert.Equal("Delete", App.Cell(app.Rows(app.History).First(), 1));
+
+                app.FileCommand("fileMenu_Undelete");
+                Assert.Equal(plain, app.FileRow("b.txt").Record[0].Icon);
+                Assert.Equal("Undelete", App.Cell(app.Rows(app.History).First(), 1));
+                Assert.False(app.Form.Interface.Get("lib://Labels/b.txt", VaultItem.Property.IsDeleted).IsDeleted);
+            });
+        }
+
+        [Fact]
+        public void ChangesState()
+        {
+            App.Run(new[] { "lib://Labels/shipping.txt" }, app =>
+            {
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("shipping.txt"));
+                Assert.Equal("In Progress", App.Cell(app.FileRow("shipping.txt"), 3));
+                App.Submit("ready", "Released");
+                app.FileCommand("fileMenu_ChangeState");
+                App.Shot("state-changed");
+                Assert.Equal("Released", App.Cell(app.FileRow("shipping.txt"), 3));
+                Assert.Equal("ChangeState", App.Cell(app.Rows(app.History).First(), 1));
+            });
+        }
+
+        [Fact]
+        public void HistoryRollsBackToOlderRevision()
+        {
+            App.Run(new[] { "lib://Labels/shipping.txt" }, app =>
+            {
+                VaultItem second = new VaultItem();
+                second.FileData = Encoding.UTF8.GetBytes("r2");
+                second.Comment = "second";
+                app.Form.Interface.Put("lib://Labels/shipping.txt", second);
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("shipping.txt"));
+                Assert.Equal(new[] { "2", "1" }, app.Rows(app.History).Select(r => App.Cell(r, 3)).ToArray());
+
+                app.Select(app.History, app.Rows(app.History).Last());
+                App.Submit("back to the first");
+                app.HistoryCommand("historyMenu_Rollback");
+                App.Shot("rolled-back");
+
+                ReportRow newest = app.Rows(app.History).First();
+                Assert.Equal("Rollback", App.Cell(newest, 1));
+                Assert.Equal("3", App.Cell(newest, 3));
+                Assert.Equal("3", App.Cell(app.FileRow("shipping.txt"), 1));
+                Assert.Equal("r1 lib://Labels/shipping.txt", Encoding.UTF8.GetString(app.Form.Interface.Get("lib://Labels/shipping.txt", VaultItem.Property.Bytes).FileData));
+            });
+        }
+    }
+}

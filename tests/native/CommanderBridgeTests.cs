@@ -1,0 +1,76 @@
+using System;
+using System.IO.Ports;
+using Commander.Managed;
+using Xunit;
+
+namespace Seagull.Tests.Native
+{
+    public unsafe class CommanderBridgeTests
+    {
+        [Fact]
+        public void ConfigurePortMapsNativeSettingsOntoPooledMonitor()
+        {
+            NativeHost.Load();
+            IntPtr bridge = NativeHost.Alloc(16);
+            SerialPortMonitor monitor = new SerialPortMonitor(bridge, true);
+            try
+            {
+                Module1.ConfigurePort((CSerialPortMonitorBridge*)bridge, (ATL.f*)NativeHost.String("/dev/ttyS7"), 19200,
+                    SerialPortDataBits.Seven, SerialPortParity.Even, SerialPortStopBits.Two, SerialPortFlowControl.Hardware);
+                Assert.Equal("/dev/ttyS7", monitor.PortName);
+                Assert.Equal(19200, monitor.BaudRate);
+                Assert.Equal(7, monitor.DataBits);
+                Assert.Equal(Parity.Even, monitor.Parity);
+                Assert.Equal(StopBits.Two, monitor.StopBits);
+                Assert.Equal(Handshake.RequestToSend, monitor.Handshake);
+
+                Module1.ConfigurePort((CSerialPortMonitorBridge*)bridge, (ATL.f*)NativeHost.String("/dev/ttyS8"), 9600,
+                    SerialPortDataBits.Eight, SerialPortParity.Mark, SerialPortStopBits.One5, SerialPortFlowControl.XonXoff);
+                Assert.Equal(Parity.Mark, monitor.Parity);
+                Assert.Equal(StopBits.OnePointFive, monitor.StopBits);
+                Assert.Equal(Handshake.XOnXOff, monitor.Handshake);
+            }
+            finally
+            {
+                monitor.RemoveFromObjectPool();
+            }
+        }
+
+        [Fact]
+        public void UnknownBridgeIsSkipped()
+        {
+            NativeHost.Load();
+            IntPtr bridge = NativeHost.Alloc(16);
+            // Nothing is pooled under this address, so nothing is read or set and no exception is raised.
+            Module1.ConfigurePort((CSerialPortMonitorBridge*)bridge, null, 9600,
+                SerialPortDataBits.Eight, SerialPortParity.None, SerialPortStopBits.One, SerialPortFlowControl.None);
+            Module1.SetTriggerEvent((CSerialPortMonitorBridge*)bridge, SerialPortTriggerEventType.MatchCount, 3);
+            Assert.Null(SerialPortMonitor.GetItemFromObjectPool(bridge));
+        }
+
+        [Fact]
+        public void TriggerEventsSetMonitorRule()
+        {
+            NativeHost.Load();
+            IntPtr bridge = NativeHost.Alloc(16);
+            SerialPortMonitor monitor = new SerialPortMonitor(bridge, true);
+            try
+            {
+                Module1.SetTriggerEvent((CSerialPortMonitorBridge*)bridge, SerialPortTriggerEventType.MatchCount, 12);
+                Assert.Equal(SerialPortMonitorType.MonitorType.NumberOfCharactersReceived, monitor.MonitorType.type);
+                Assert.Equal(12, monitor.MonitorType.numberOfCharacterExpecting);
+
+                Module1.SetTriggerEvent((CSerialPortMonitorBridge*)bridge, SerialPortTriggerEventType.Character, (ATL.f*)NativeHost.String("\r\n"), false);
+                Assert.Equal(SerialPortMonitorType.MonitorType.SequenceOfCharacterReceivedExcluded, monitor.MonitorType.type);
+                Assert.Equal("\r\n", monitor.MonitorType.sequenceOfCharacter);
+
+                Module1.SetTriggerEvent((CSerialPortMonitorBridge*)bridge, SerialPortTriggerEventType.Character, (ATL.f*)NativeHost.String("#"), true);
+                Assert.Equal(SerialPortMonitorType.MonitorType.SequenceOfCharacterReceivedIncluded, monitor.MonitorType.type);
+            }
+            finally
+            {
+                monitor.RemoveFromObjectPool();
+            }
+        }
+    }
+}
