@@ -12,6 +12,7 @@ using Microsoft.Win32;
 using Seagull.BtSystem;
 using Seagull.Framework.About;
 using Seagull.Librarian.LocationSetup;
+using XmlDataService = Seagull.Librarian.Core.XmlDataService;
 
 internal partial class Module1
 {

@@ -20,6 +20,15 @@ namespace Seagull.BtSystem.UI
             IdsIAmUnableToLaunchRealProgram,
             IdsSubstringsWereDeleted,
             StaleQueryPrompts,
+            DB_MAINTENANCE_BACKUP_INVALID_PATH,
+            DB_MAINTENANCE_LOG_BACKUP_FAILED,
+            HELP_COMPILED_TOPIC_LAUNCH_FAILURE_2,
+            IDS_WIZARD_MISSING_FILE,
+            LOGDBWIZ_REMOTE_MAINT_NOT_SUPPORTED_ON_SERVER,
+            LOGDBWIZ_UNABLE_TO_CONNECT_TO_SRV,
+            MSG1033,
+            MSG1060,
+            MSG1063,
         }
 
         private class Entry
@@ -40,18 +49,43 @@ namespace Seagull.BtSystem.UI
             { MsgNum.IdsGenericMessage, new Entry("{0}", MessageBoxButtons.OK, MessageBoxIcon.Error) },
             { MsgNum.IdsIAmUnableToLaunchRealProgram, new Entry("Unable to open {0}.\n{1}", MessageBoxButtons.OK, MessageBoxIcon.Error) },
             { MsgNum.IdsSubstringsWereDeleted, new Entry("These named substrings are no longer in the label format and were removed: {0}", MessageBoxButtons.OK, MessageBoxIcon.Information) },
+            { MsgNum.DB_MAINTENANCE_BACKUP_INVALID_PATH, new Entry("The backup folder {0} does not exist. The default archive folder is used.", MessageBoxButtons.OK, MessageBoxIcon.Warning) },
+            { MsgNum.DB_MAINTENANCE_LOG_BACKUP_FAILED, new Entry("The database cannot be backed up while a maintenance plan is running.", MessageBoxButtons.OK, MessageBoxIcon.Error) },
+            { MsgNum.HELP_COMPILED_TOPIC_LAUNCH_FAILURE_2, new Entry("The help file {0} could not be opened.", MessageBoxButtons.OK, MessageBoxIcon.Error) },
+            { MsgNum.IDS_WIZARD_MISSING_FILE, new Entry("The file {0} was not found. Download it to this path and try again.", MessageBoxButtons.OK, MessageBoxIcon.Error) },
+            { MsgNum.LOGDBWIZ_REMOTE_MAINT_NOT_SUPPORTED_ON_SERVER, new Entry("A database on another computer needs the {0} edition.", MessageBoxButtons.OK, MessageBoxIcon.Information) },
+            { MsgNum.LOGDBWIZ_UNABLE_TO_CONNECT_TO_SRV, new Entry("Unable to connect to the database server {0}. Check the server name and the login.", MessageBoxButtons.OK, MessageBoxIcon.Error) },
+            { MsgNum.MSG1033, new Entry("The {0} installer for instance {1} was not found at {2}.", MessageBoxButtons.OK, MessageBoxIcon.Error) },
+            { MsgNum.MSG1060, new Entry("{0} is not a valid database name for the {1}.", MessageBoxButtons.OK, MessageBoxIcon.Error) },
+            { MsgNum.MSG1063, new Entry("This operating system ({0}) cannot run the database server that {1} installs.", MessageBoxButtons.OK, MessageBoxIcon.Error) },
             { MsgNum.StaleQueryPrompts, new Entry("These query prompts are no longer in the label format and were removed: {0}", MessageBoxButtons.OK, MessageBoxIcon.Information) },
         };
 
         /// <summary>The message's text with the arguments filled in.</summary>
         public static string GetText(MsgNum msgNum, params string[] args)
         {
-            return string.Format(Entries[msgNum].Text, args);
+            Entry entry;
+            if (!Entries.TryGetValue(msgNum, out entry))
+                return "Message " + (int)msgNum + (args == null || args.Length == 0 ? string.Empty : ": " + string.Join(" ", args));
+            return string.Format(entry.Text, args);
+        }
+
+        /// <summary>The message's text with the arguments filled in.</summary>
+        public static string GetDescription(MsgNum msgNum, params string[] args)
+        {
+            return GetText(msgNum, args);
+        }
+
+        public static DialogResult Show(MsgNum msgNum, params string[] args)
+        {
+            return Show(null, msgNum, args);
         }
 
         public static DialogResult Show(IWin32Window owner, MsgNum msgNum, params string[] args)
         {
-            Entry entry = Entries[msgNum];
+            Entry entry;
+            if (!Entries.TryGetValue(msgNum, out entry))
+                entry = new Entry(null, MessageBoxButtons.OK, MessageBoxIcon.Error);
             Form form = owner as Form;
             string caption = form != null ? form.Text : Application.ProductName;
             return MessageBox.Show(owner, GetText(msgNum, args), caption, entry.Buttons, entry.Icon);

@@ -20,3 +20,19 @@ namespace Seagull.BarTender.Update
 
 namespace Seagull.DataViewer.Core { internal static class Namespace { } }
 namespace Seagull.UIViewerLib { internal static class Namespace { } }
+
+
+namespace Seagull.BtSystem.IluminatusCommon { internal static class Namespace { } }
+
+namespace Seagull.DataViewer
+{
+    /// <summary>The viewer's view of the suite's shared preferences (Seagull.BtSystem.UI.GeneralPreferences).</summary>
+    public static class GeneralPreferences
+    {
+        public static bool RunAsReprintConsole
+        {
+            get { return Seagull.BtSystem.UI.GeneralPreferences.RunAsReprintConsole; }
+            set { Seagull.BtSystem.UI.GeneralPreferences.RunAsReprintConsole = value; }
+        }
+    }
+}

@@ -2,6 +2,8 @@
 using System;
 using System.Runtime.InteropServices;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Seagull.Tests")]
+
 namespace c
 {
 	internal static class Progress { internal enum State { None, Started, Finished } }
@@ -34,30 +36,18 @@ internal unsafe partial class Module1
 	internal static void _atexit_m(delegate*<void> p0) { }
 }
 public unsafe partial struct AFX_MODULE_STATE { }
-public unsafe partial struct AFX_MSGMAP { }
-namespace ATL
-{
-}
 public unsafe partial struct ActivationWizardDialog { }
-public unsafe partial struct CArchive { }
 public unsafe partial struct CCmdTarget { }
 public unsafe partial struct CCommandLineInfo { }
-public unsafe partial struct CDialog { }
 public unsafe partial struct CDocTemplate { }
-public unsafe partial struct CObject { }
 public unsafe partial struct COccManager { }
 public unsafe partial struct CPlex { }
-public unsafe partial struct CRuntimeClass { }
-public unsafe partial struct CWinApp { }
 public unsafe partial struct CWinThread { }
-public unsafe partial struct CWnd { }
 public unsafe partial struct CommandLineInfo { }
 public unsafe partial struct ConnectToRemoteLicenseServerDialog { }
-public unsafe partial struct DatabaseLogSetupData { }
 public unsafe partial struct GeneralOptionsData { }
 public unsafe partial struct GeneralOptionsDialog { }
 public unsafe partial struct HKEY__ { }
-public unsafe partial struct HWND__ { }
 public unsafe partial struct IAtlStringMgr { }
 public unsafe partial struct IUnknown { }
 public unsafe partial struct LSDocManager { }
@@ -88,49 +78,36 @@ public unsafe partial struct OemStringData
 }
 public unsafe partial struct ProductKeyCodeData { }
 public unsafe partial struct RemoteConnectionData { }
-public unsafe partial struct SAboutDialog { }
 public unsafe partial struct SAlertingSetupDialog { }
-public unsafe partial struct SArchive { }
 public unsafe partial struct SCrashDump { }
-public unsafe partial struct SDbUpgradeAdvisorHelper { }
-public unsafe partial struct SDialog { }
 public unsafe partial struct SGeneralValues { }
 public unsafe partial struct SLanguageManager
 {
 	public unsafe partial struct FileTypes { }
 }
-public unsafe partial struct SLocationHandler { }
 public unsafe partial struct SMessageSetupDialog { }
 public unsafe partial struct SMsgInfo { }
 public unsafe partial struct SMsgTarget { }
-public unsafe partial struct SMsgTargetDataServices { }
-public unsafe partial struct SMsgTargetPage { }
-public unsafe partial struct SObject { }
 public unsafe partial struct SPermissionsManager
 {
 	public unsafe partial struct PermissionContext { }
 }
 public unsafe partial struct SReg { }
 public unsafe partial struct SRegistry { }
-namespace SSecurityCenterSupport
+public unsafe partial struct SSecurityCenterSupport
 {
 	public unsafe partial struct InteractiveType { }
 	public unsafe partial struct SecurityPermission { }
 }
 public unsafe partial struct SService { }
 public unsafe partial struct SServiceAdminDlg { }
-public unsafe partial struct SSplash { }
-public unsafe partial struct SStringW { }
 public unsafe partial struct SWinVer { }
-public unsafe partial struct SXmlString { }
 public unsafe partial struct SingleDocTemplate { }
 public unsafe partial struct TextFileLogSetupData { }
 public unsafe partial struct _EXCEPTION_POINTERS { }
 public unsafe partial struct _RTL_CRITICAL_SECTION { }
 public unsafe partial struct _SECURITY_ATTRIBUTES { }
 public unsafe partial struct _SHELLEXECUTEINFOW { }
-public unsafe partial struct _SYSTEMTIME { }
-public unsafe partial struct __POSITION { }
 public unsafe partial struct _bstr_t
 {
 	public unsafe partial struct Data_t { }
@@ -150,9 +127,6 @@ namespace msclr
 		{
 			public unsafe partial struct cp { }
 		}
-		namespace @internal
-		{
-		}
 	}
 }
 namespace std
@@ -160,7 +134,6 @@ namespace std
 	public unsafe partial struct ao { }
 	public unsafe partial struct exception { }
 }
-public unsafe partial struct tagRECT { }
 internal unsafe partial class Module1
 {
 	internal static uint __native_dllmain_reason;

@@ -46,7 +46,8 @@ namespace Seagull.Tests.LibraryApp
                     }
                 }
                 App app = new App();
-                app.LocalDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "libraryapp-" + Process.GetCurrentProcess().Id)).FullName;
+                app.LocalDir = Path.Combine(Path.GetTempPath(), "libraryapp-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(app.LocalDir);
                 Exception error = null;
                 System.Threading.Thread thread = new System.Threading.Thread(() =>
                 {
@@ -173,7 +174,7 @@ namespace Seagull.Tests.LibraryApp
             {
                 form.Navigate(folder);
                 foreach (ListViewItem item in form.VaultListView.Items)
-                    item.Selected = names.Length == 0 || names.Contains(item.Text);
+                    item.Selected = names.Contains(item.Text);
                 form.AcceptButton.PerformClick();
             });
         }

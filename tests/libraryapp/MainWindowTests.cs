@@ -71,14 +71,14 @@ namespace Seagull.Tests.LibraryApp
                 string warning = null;
                 App.When<Form>(f => f.GetType().Name.Contains("MessageBox"), box =>
                 {
-                    warning = box.Controls.OfType<Label>().Select(l => l.Text).FirstOrDefault() ?? box.Text;
-                    box.Controls.OfType<Button>().First().PerformClick();
+                    warning = box.Text;
+                    box.Close();
                 });
                 app.FileCommand("fileMenu_Rename");
                 app.Files.Editor.Text = "  ";
                 app.Files.EndEdit(true);
                 app.Pump(300);
-                Assert.NotNull(warning);
+                Assert.Equal("Librarian", warning);
                 Assert.Equal(new[] { "a.txt" }, app.FileNames);
 
                 app.FileCommand("fileMenu_Rename");

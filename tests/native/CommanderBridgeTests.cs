@@ -1,7 +1,16 @@
+extern alias commander;
 using System;
 using System.IO.Ports;
 using Commander.Managed;
 using Xunit;
+using commander::ATL;
+using Module1 = commander::Module1;
+using CSerialPortMonitorBridge = commander::CSerialPortMonitorBridge;
+using SerialPortDataBits = commander::SerialPortDataBits;
+using SerialPortParity = commander::SerialPortParity;
+using SerialPortStopBits = commander::SerialPortStopBits;
+using SerialPortFlowControl = commander::SerialPortFlowControl;
+using SerialPortTriggerEventType = commander::SerialPortTriggerEventType;
 
 namespace Seagull.Tests.Native
 {
@@ -15,7 +24,7 @@ namespace Seagull.Tests.Native
             SerialPortMonitor monitor = new SerialPortMonitor(bridge, true);
             try
             {
-                Module1.ConfigurePort((CSerialPortMonitorBridge*)bridge, (ATL.f*)NativeHost.String("/dev/ttyS7"), 19200,
+                Module1.ConfigurePort((CSerialPortMonitorBridge*)bridge, (f*)NativeHost.String("/dev/ttyS7"), 19200,
                     SerialPortDataBits.Seven, SerialPortParity.Even, SerialPortStopBits.Two, SerialPortFlowControl.Hardware);
                 Assert.Equal("/dev/ttyS7", monitor.PortName);
                 Assert.Equal(19200, monitor.BaudRate);
@@ -24,7 +33,7 @@ namespace Seagull.Tests.Native
                 Assert.Equal(StopBits.Two, monitor.StopBits);
                 Assert.Equal(Handshake.RequestToSend, monitor.Handshake);
 
-                Module1.ConfigurePort((CSerialPortMonitorBridge*)bridge, (ATL.f*)NativeHost.String("/dev/ttyS8"), 9600,
+                Module1.ConfigurePort((CSerialPortMonitorBridge*)bridge, (f*)NativeHost.String("/dev/ttyS8"), 9600,
                     SerialPortDataBits.Eight, SerialPortParity.Mark, SerialPortStopBits.One5, SerialPortFlowControl.XonXoff);
                 Assert.Equal(Parity.Mark, monitor.Parity);
                 Assert.Equal(StopBits.OnePointFive, monitor.StopBits);
@@ -60,11 +69,11 @@ namespace Seagull.Tests.Native
                 Assert.Equal(SerialPortMonitorType.MonitorType.NumberOfCharactersReceived, monitor.MonitorType.type);
                 Assert.Equal(12, monitor.MonitorType.numberOfCharacterExpecting);
 
-                Module1.SetTriggerEvent((CSerialPortMonitorBridge*)bridge, SerialPortTriggerEventType.Character, (ATL.f*)NativeHost.String("\r\n"), false);
+                Module1.SetTriggerEvent((CSerialPortMonitorBridge*)bridge, SerialPortTriggerEventType.Character, (f*)NativeHost.String("\r\n"), false);
                 Assert.Equal(SerialPortMonitorType.MonitorType.SequenceOfCharacterReceivedExcluded, monitor.MonitorType.type);
                 Assert.Equal("\r\n", monitor.MonitorType.sequenceOfCharacter);
 
-                Module1.SetTriggerEvent((CSerialPortMonitorBridge*)bridge, SerialPortTriggerEventType.Character, (ATL.f*)NativeHost.String("#"), true);
+                Module1.SetTriggerEvent((CSerialPortMonitorBridge*)bridge, SerialPortTriggerEventType.Character, (f*)NativeHost.String("#"), true);
                 Assert.Equal(SerialPortMonitorType.MonitorType.SequenceOfCharacterReceivedIncluded, monitor.MonitorType.type);
             }
             finally

@@ -9,7 +9,7 @@ namespace Seagull.Tests.Symbols
 {
     /// <summary>
     /// A pseudo-terminal pair made by socat: what is written to one end is read at the other.
-    /// Mono's SerialPort needs LD_PRELOAD=libptymodem.so (stubs/PtyModem, built by .ci/run) to open a
+    /// Mono's SerialPort needs LD_PRELOAD=ptyshim.so (tests/scales/ptyshim.c, built by .ci/run) to open a
     /// pseudo-terminal, and it never raises DataReceived; Pump raises it while bytes are waiting,
     /// as the .NET Framework's event thread does. Its ReadExisting waits while nothing is buffered,
     /// so SendStale puts a byte there before SerialPortMonitor.Open drops it.

@@ -64,12 +64,14 @@ namespace Seagull.Tests.SysDb
             serializer.Serialize(xml, options);
             properties.SetSettings(xml.ToString());
 
+            // The plans load asynchronously after the settings change; run now once they are there.
             IMaintainDb maintenance = _db.Services.GetMaintenance();
-            int plan = 0;
-            for (int i = 0; i < 100 && plan <= 0; i++, Thread.Sleep(100))
-                plan = maintenance.RunImmediately();
-            Assert.True(plan > 0, _db.Sql("SELECT String FROM MessageStrings", _db.Database));
-            _db.WaitFor(count + oldUser + "'", "0");
+            for (int i = 0; i < 50 && _db.Scalar(count + oldUser + "'") != "0"; i++, Thread.Sleep(200))
+            {
+                if (!maintenance.IsMaintenanceRunning())
+                    maintenance.RunImmediately();
+            }
+            Assert.Equal("0", _db.Scalar(count + oldUser + "'"));
             Assert.Equal("1", _db.Scalar(count + newUser + "'"));
             Assert.False(string.IsNullOrEmpty(maintenance.GetBackupPath(null)));
         }

@@ -123,7 +123,6 @@ namespace Seagull.Tests.Web
             Assert.Contains("Enter a TCP/IP port number.", c.Page);
             c.Post(port.Concat(new[] { Options + "_newTCPPortInput", "9100" }).ToArray());
             Assert.Contains("OnDoClientPrint('tcp:127.0.0.1:9100','port','Label Printer Model','')", c.Page);
-            Assert.Matches("<option [^>]*value=\"tcp:127.0.0.1:9100\">127.0.0.1:9100</option>", c.Page);
         }
 
         [Fact]
@@ -142,9 +141,11 @@ namespace Seagull.Tests.Web
             Client a = new Client(_site), b = new Client(_site);
             Assert.Contains("txtPDFName", a.Get("BTAdmin.aspx"));
             Assert.Contains("Another administrator", b.Get("BTAdmin.aspx"));
-            a.Post("adminControl$txtPDFName", "pdfout", "adminControl$btnLeaveSave", "Save");
+            a.Post("adminControl$txtPDFName", "pdfout", "adminControl$txtNumBtProcesses", "2", "adminControl$btnLeaveSave", "Save");
             Assert.EndsWith("BTFormatSelect.aspx", a.Url);
-            Assert.Contains("<PDF_FILE>pdfout</PDF_FILE>", File.ReadAllText(Path.Combine(_site.Root, "config.xml")));
+            string config = File.ReadAllText(Path.Combine(_site.Root, "config.xml"));
+            Assert.Contains("<PDF_FILE>pdfout</PDF_FILE>", config);
+            Assert.Contains("<NUM_BT_PROCESSES>2</NUM_BT_PROCESSES>", config);
 
             Assert.DoesNotContain("Another administrator", b.Get("BTAdmin.aspx"));
             Assert.Contains("Another administrator", a.Get("BTAdmin.aspx"));

@@ -102,7 +102,7 @@ namespace Seagull.Text.Symbols.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to NULL.
+        ///   Looks up a localized string similar to 0.
         /// </summary>
         internal static string nullASCIIValue {
             get {

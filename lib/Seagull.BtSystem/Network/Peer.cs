@@ -19,5 +19,18 @@ namespace Seagull.BtSystem.Network
         {
             get { return _name; }
         }
+
+        /// <summary>The peer's fully qualified DNS name, or its name when it can't be resolved.</summary>
+        public string GetFullName()
+        {
+            try
+            {
+                return System.Net.Dns.GetHostEntry(_name).HostName;
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+                return _name;
+            }
+        }
     }
 }
