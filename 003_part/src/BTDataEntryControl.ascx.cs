@@ -30,7 +30,7 @@ public partial class BTDataEntryControl : UserControl {
     // Handlers
     protected void btnReturn_Click(object sender, EventArgs e)
     {
-        Response.Redirect(@".\Default.aspx");
+        Response.Redirect(@".\BTFormatSelect.aspx");
     }
     protected void TimeoutRedirect()
     {

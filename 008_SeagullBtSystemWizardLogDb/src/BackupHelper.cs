@@ -6,6 +6,7 @@ using Seagull.BtSystem.BtStringResources;
 using Seagull.BtSystem.UI;
 using Seagull.BtSystem.Support;
 using Seagull.BtSystem.Client;
+using Seagull.BtSystem.DataAccess.SqlClient;
 
 namespace Seagull.BtSystem.Wizard.LogDb
 {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 
 using Seagull.BtSystem.BtStringResources;
 using Seagull.BtSystem.UI;
+using Seagull.Librarian.Core;
 
 namespace Seagull.BtSystem.Wizard.LogDb
 {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using Seagull.BtSystem.BtStringResources;
 using Seagull.BtSystem.UI;
+using Seagull.BtSystem.DataAccess.SqlClient;
 
 namespace Seagull.BtSystem.Wizard.LogDb
 {

@@ -1,4 +1,5 @@
 using Seagull.BtSystem.BtStringResources;
+using Seagull.BtSystem.DataAccess;
 using Seagull.BtSystem.DataAccess.SqlClient;
 using Seagull.BtSystem.UI;
 

@@ -8,7 +8,8 @@ using System.Net;
 
 using Seagull.Framework.Utility;
 using Seagull.BtSystem.BtStringResources;
-using Seagull.BtSystem.Security;
+using Seagull.BtSystem.DataAccess;
+using Seagull.Librarian.Core;
 using Seagull.BtSystem.UI;
 using Seagull.BtSystem.DataAccess.SqlClient;
 using Seagull.BtSystem.Support;

@@ -18,6 +18,7 @@ using Seagull.BtSystem.DataAccess.SqlClient;
 using Seagull.BtSystem.Framework;
 using Seagull.BtSystem.Support;
 using Seagull.BtSystem.UI;
+using Seagull.Librarian.Core;
 using Seagull.BtSystem.Wizard.LogDb.Common;
 
 namespace Seagull.BtSystem.Wizard.LogDb

@@ -7,8 +7,8 @@ using Seagull.BarTender.PrintServer.Tasks;
 namespace Seagull.BtSystem.Server
 {
 	/// <summary>
-	/// Runs XML script requests (reprints, previews) on the print engine and returns the engine's
-	/// messages and response document.
+	/// Runs XML script requests (reprints, previews) on the print engine, one at a time, and returns
+	/// the engine's messages and response document.
 	/// </summary>
 	internal class BtRequestManager
 	{
@@ -23,7 +23,7 @@ namespace Seagull.BtSystem.Server
 
 		public BtRequestResult Execute(string xmlRequest, Guid requestGuid)
 		{
-			XMLScriptTask task = new XMLScriptTask(xmlRequest, XMLSourceType.ScriptString);
+			XMLRequestTask task = new XMLRequestTask(xmlRequest);
 			lock (m_lock)
 			{
 				if (m_taskManager == null)
@@ -34,6 +34,7 @@ namespace Seagull.BtSystem.Server
 				m_taskManager.TaskQueue.QueueTaskAndWait(task, -1);
 			}
 			BtRequestResult result = new BtRequestResult();
+			result.Response = task.Response;
 			List<PmtMessage> messages = new List<PmtMessage>();
 			foreach (Message message in task.Messages)
 			{

@@ -44,6 +44,7 @@ namespace Seagull.Tests.LibraryApp
                 App.PickFiles(app.LocalDir);
                 app.FileCommand("fileMenu_CheckOut");
                 Assert.Equal("r1 lib://Labels/shipping.txt", File.ReadAllText(local));
+                App.Shot("checked-out");
                 Assert.StartsWith("Checked out by", app.FileRow("shipping.txt").Record[0].Tooltip);
 
                 File.WriteAllText(local, "new address");

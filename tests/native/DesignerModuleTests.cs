@@ -142,7 +142,8 @@ namespace Seagull.Tests.Native
             ScaleModelsDepot.FileName = Path.Combine(dir, "models.xml");
             ScaleModelsDepot.Instance = null;
             ScaleModelsDepot models = ScaleModelsDepot.Instance;
-            ScaleModel model = models.Models.First();
+            ScaleModel model = new ScaleModel { Name = "Bench" };
+            models.ModelsMap[model.Name] = model;
             string protocol = models.ScaleProtocolsMap.Keys.First();
             ScalesDepot depot = new ScalesDepot();
             depot.Scales.Add(new ScaleDefinition { ScaleName = "Dock", ScaleModel = model.Name, ProtocolName = protocol });

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Text;
 using Seagull.BtSystem;
 using Seagull.BtSystem.Server;
@@ -86,6 +87,35 @@ namespace Seagull.Tests.SysDb
             IBtReprintJob reprint = _db.Services.GetReprintJob();
             Assert.Equal(int.Parse(id), reprint.FindPrintJobId(4711, "Zebra 1", Environment.MachineName, domain, partOfDomain, date, null));
             Assert.Equal(int.MinValue, reprint.FindPrintJobId(4712, "Zebra 1", Environment.MachineName, domain, partOfDomain, date, null));
+        }
+
+        [Fact]
+        public void ReprintAndPreviewRunOnTheEngine()
+        {
+            string format = Path.Combine(Path.GetTempPath(), "sysdb-reprint.btw");
+            File.WriteAllText(format, "# label format\nPrinter: Dock\nSubString: Lot = L0\n");
+            Guid job = Guid.NewGuid();
+            string value = "V" + job.ToString("N");
+            string response = "<Response><AppName>Designer</AppName><Command><Print><GUID>" + job + "</GUID><JobCompleted>true</JobCompleted>"
+                + "<PrintData><Summary><Printer>Zebra 1</Printer><FormatName>" + format + "</FormatName><TotalPages>1</TotalPages></Summary>"
+                + "<Pages><Page><PrintedPageNumber>1</PrintedPageNumber><Label><Position>1</Position><Object><Name>Text1</Name><Type>Text</Type>"
+                + "<SubString><Position>1</Position><Sharename>Lot</Sharename><Type>Screen Data</Type><Value>" + value + "</Value></SubString>"
+                + "</Object></Label></Page></Pages></PrintData></Print></Command></Response>";
+            IBtPrintJob printJob = _db.Services.GetBtPrintJob();
+            printJob.LogPrintResponse(Encoding.UTF8.GetBytes(response), false, job);
+            printJob.CompleteLogging(job, null);
+            string labels = " FROM BtPrintedLabels l JOIN BtPrintJobs j ON j.PrintJobID = l.PrintJobID WHERE j.GUID = '" + job + "'";
+            _db.WaitFor("SELECT COUNT(*) FROM BtSubStrings s JOIN BtObjects o ON o.ObjectID = s.ObjectID JOIN BtPrintedLabels l ON l.PrintedLabelID = o.PrintedLabelID JOIN BtPrintJobs j ON j.PrintJobID = l.PrintJobID WHERE j.GUID = '" + job + "'", "1");
+
+            IBtReprintJob reprint = _db.Services.GetReprintJob();
+            XmlResubmitResult result = XmlResubmitResult.Deserialize(reprint.Resubmit(
+                "<Resubmit><PrintJob><Id>" + _db.Scalar("SELECT j.PrintJobID" + labels) + "</Id></PrintJob></Resubmit>", Guid.NewGuid(), null));
+            Assert.True(result.Request.Success);
+            Assert.True(result.Jobs[0].Success);
+            Assert.Contains(Directory.GetFiles(_db.JobFolder, "reprint-*"), f => File.ReadAllText(f).Contains("Lot = " + value));
+
+            PreviewResult preview = reprint.GeneratePreview(int.Parse(_db.Scalar("SELECT l.PrintedLabelID" + labels)), false, "", "", "", "", Guid.NewGuid(), null);
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, preview.ImageBlob.Take(4));
         }
 
         [Fact]

@@ -19,6 +19,14 @@ namespace Seagull.Tests.SysDb
     {
         public readonly string Database = "sysdb_test_" + Process.GetCurrentProcess().Id;
         readonly string _dir = Path.Combine(Path.GetTempPath(), "sysdb-host-" + Process.GetCurrentProcess().Id);
+
+        /// <summary>
+        /// Where the host's engine writes its jobs.
+        /// </summary>
+        public string JobFolder
+        {
+            get { return Path.Combine(_dir, "jobs"); }
+        }
         Process _host;
         readonly BlockingCollection<string> _output = new BlockingCollection<string>();
 
@@ -39,7 +47,8 @@ namespace Seagull.Tests.SysDb
                     File.Copy(file, Path.Combine(_dir, Path.GetFileName(file)), true);
             string config = File.ReadAllText(Path.Combine(bin, "Seagull.BtSystem.Service.exe.config"));
             File.WriteAllText(Path.Combine(_dir, "Seagull.BtSystem.Service.exe.config"),
-                config.Replace("Initial Catalog=sysdb;User ID=sysdb;Password=sysdb", "Initial Catalog=" + Database + ";User ID=sysdbtest;Password=sysdbtest"));
+                config.Replace("Initial Catalog=sysdb;User ID=sysdb;Password=sysdb", "Initial Catalog=" + Database + ";User ID=sysdbtest;Password=sysdbtest")
+                    .Replace("<appSettings>", "<appSettings><add key=\"LabelEngine.JobFolder\" value=\"" + JobFolder + "\" />"));
             Start();
         }
 

@@ -21,7 +21,7 @@ namespace Seagull.Tests.Web
         public Site()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "001_Seagull", "www", "bin", "Seagull.WebPrint.dll")))
+            while (!File.Exists(Path.Combine(dir, "001_Seagull", "www", "bin", "WebPrint.dll")))
                 dir = Path.GetDirectoryName(dir);
             Root = Path.Combine(Path.GetTempPath(), "website-" + Guid.NewGuid().ToString("N"));
             Copy(Path.Combine(dir, "001_Seagull", "www"), Root);
@@ -69,7 +69,7 @@ namespace Seagull.Tests.Web
                 Copy(sub, Path.Combine(to, Path.GetFileName(sub)));
         }
 
-        /// <summary>The job files the engine wrote since the given count, newest last.</summary>
+        /// <summary>The job files the engine wrote, oldest first.</summary>
         public string[] JobFiles()
         {
             return Directory.Exists(Jobs) ? Directory.GetFiles(Jobs).OrderBy(f => f).ToArray() : new string[0];

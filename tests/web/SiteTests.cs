@@ -87,6 +87,8 @@ namespace Seagull.Tests.Web
             string job = PrintAndReadJob(c, "Label Printer\nsynch\n", Copies, "");
             Assert.Contains("Copies: 2", job);
             Assert.Contains("txtNumCopies\" type=\"text\" size=\"5\" value=\"2\"", c.Page);
+            c.Post("dataEntry$btnReturn", "Return");
+            Assert.EndsWith("BTFormatSelect.aspx", c.Url);
         }
 
         [Fact]

@@ -8,7 +8,7 @@ namespace Seagull.DataViewer.MaestroJobs
     {
         private readonly MaestroJobsPlugin _plugin;
 
-        public new event MaestroJobHandler FocusedRowChanged;
+        public event MaestroJobHandler FocusedRowChanged;
 
         public PrintJobsMain(MaestroJobsPlugin plugin)
             : base(plugin, typeof(MaestroJob), MaestroJobsPlugin.RegistryPath, "CreatedTimeUTC",

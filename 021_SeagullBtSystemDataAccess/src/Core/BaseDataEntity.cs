@@ -95,11 +95,13 @@ namespace Seagull.BtSystem.DataAccess
 
 		/// <summary>
 		/// Loads the row found by the key, or by the fields set when the key is not valid.
-		/// Returns the row's key, 0 when none is found.
+		/// Returns the row's key, 0 when none is found or there is nothing to look for.
 		/// </summary>
 		public int Find(bool bTransactional = false, bool bUseLock = false, ETableLockType lockType = ETableLockType.Undefined)
 		{
 			IList<IDbField> where = KeyValue > 0 ? new[] { KeyField } : Flagged(cnSelectedFlag);
+			if (where.Count == 0)
+				return 0;
 			return Load(where, bUseLock) ? KeyValue : 0;
 		}
 

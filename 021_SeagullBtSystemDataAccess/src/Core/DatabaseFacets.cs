@@ -49,6 +49,10 @@ namespace Seagull.BtSystem.DataAccess
 				if (c.BtVersion > 0 && c.Rights == DbAccessRights.FullControl)
 					options |= UserOptions.Upgrade;
 			}
+			if (options == UserOptions.CreateDatabase)
+				options = m_characteristics.Count == 0 ? UserOptions.RequiredToCreateDatabase : UserOptions.CurrentUserCanCreateDatabase;
+			else if (options == UserOptions.None)
+				options = UserOptions.UnAuthorized;
 			Options = options;
 		}
 

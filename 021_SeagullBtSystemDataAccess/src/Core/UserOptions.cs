@@ -11,6 +11,13 @@ namespace Seagull.BtSystem.DataAccess
 		None = 0,
 		CreateDatabase = 1,
 		UseExisting = 2,
-		Upgrade = 4
+		Upgrade = 4,
+		/// <summary>No usable database and no right to create one.</summary>
+		UnAuthorized = 8,
+		/// <summary>No database of the system yet; the user can create one.</summary>
+		RequiredToCreateDatabase = 16,
+		DatabaseNotExists = 32,
+		/// <summary>Databases exist but none the user can use; the user can create one.</summary>
+		CurrentUserCanCreateDatabase = 64
 	}
 }

@@ -7,6 +7,13 @@ using System.Globalization;
 namespace Seagull.BtSystem.DataAccess.SqlClient
 {
 	/// <summary>
+	/// This is the delegate to notify errors encountered when retrieving the databases.
+	/// </summary>
+	/// <param name="errornum">error number</param>
+	/// <param name="message">provides informational message to supplement the error</param>
+	public delegate void ErrorMessageDelegate(int errornum, string message);
+
+	/// <summary>
 	/// This class retrieves the characteristics of the BlueTrack databases found
 	/// on a server and stores them in a DatabaseFacets object.
 	/// It does not retrieve the detailed attributes of the database (i.e., that is only
@@ -79,12 +86,6 @@ namespace Seagull.BtSystem.DataAccess.SqlClient
 
 		#region Notifications
 
-		/// <summary>
-		/// This is the delegate to notify errors encountered when retrieving the databases.
-		/// </summary>
-		/// <param name="errornum">error number</param>
-		/// <param name="message">provides informational message to supplement the error</param>
-		public delegate void ErrorMessageDelegate(int errornum, string message);
 
 		/// <summary>
 		/// Event to notify BlueTrack DB characteristics retrieval error
@@ -128,7 +129,7 @@ namespace Seagull.BtSystem.DataAccess.SqlClient
 
 			// We don't reuse this connection object, because we need to manipulate
 			// it (especially for timeout).
-			DbProviderFactory factory = DbProviderFactories.GetFactory("System.Data.SqlClient");
+			DbProviderFactory factory = DbProviderFactories.GetFactory(EntityFactory.ProviderName);
 			if (factory == null)
 			{
 				throw new NullReferenceException("Failed to get SQL Client");
@@ -570,10 +571,9 @@ namespace Seagull.BtSystem.DataAccess.SqlClient
 		#region DATA
 
 		/// <summary>
-		/// Created per instance from the SQL client provider, independent of EntityFactory's
-		/// current provider.
+		/// Created per instance from EntityFactory's current provider.
 		/// </summary>
-		private System.Data.Common.DbProviderFactory _factory = DbProviderFactories.GetFactory("System.Data.SqlClient");
+		private System.Data.Common.DbProviderFactory _factory = DbProviderFactories.GetFactory(EntityFactory.ProviderName);
 		private string _connectionString;
 		private DatabaseFacets _facets = new DatabaseFacets();
 		private string _databaseToTest;

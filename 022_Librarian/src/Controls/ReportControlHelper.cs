@@ -47,6 +47,8 @@ namespace Librarian.Controls
                 }
             };
             _headerMenu.Opening += delegate { FillFieldsMenu(_headerMenu.Items); };
+            foreach (KeyValuePair<int, Image> icon in ImageManager.Added)
+                _control.Icons[icon.Key] = icon.Value;
         }
 
         /// <summary>True between DeleteAllRecords and the next Populate.</summary>
@@ -204,7 +206,12 @@ namespace Librarian.Controls
         /// <summary>Adds a stock icon to the grid under its own index.</summary>
         public void AddIcon(int index)
         {
-            _control.Icons[index] = ImageManager.CreateIcon(index, ImageManager.Variant.Plain);
+            SetIcon(index, index, ImageManager.Variant.Plain);
+        }
+
+        private void SetIcon(int index, int image, ImageManager.Variant variant)
+        {
+            _control.Icons[index] = ImageManager.Added[index] = ImageManager.CreateIcon(image, variant);
         }
 
         /// <summary>
@@ -213,10 +220,10 @@ namespace Librarian.Controls
         /// </summary>
         public void AddSmallIcon(int original, int plain, int dimmed, int checkedOut)
         {
-            _control.Icons[original] = ImageManager.CreateIcon(original, ImageManager.Variant.Plain);
-            _control.Icons[plain] = ImageManager.CreateIcon(original, ImageManager.Variant.Plain);
-            _control.Icons[dimmed] = ImageManager.CreateIcon(original, ImageManager.Variant.Dimmed);
-            _control.Icons[checkedOut] = ImageManager.CreateIcon(original, ImageManager.Variant.CheckedOut);
+            SetIcon(original, original, ImageManager.Variant.Plain);
+            SetIcon(plain, original, ImageManager.Variant.Plain);
+            SetIcon(dimmed, original, ImageManager.Variant.Dimmed);
+            SetIcon(checkedOut, original, ImageManager.Variant.CheckedOut);
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Seagull.Librarian.Refresh
         private static readonly VaultItem.Property[] FileBase = {
             VaultItem.Property.Name, VaultItem.Property.Path, VaultItem.Property.IsDirectory, VaultItem.Property.IsDeleted,
             VaultItem.Property.Locked, VaultItem.Property.LockedByUser, VaultItem.Property.Revision, VaultItem.Property.IsPublished,
-            VaultItem.Property.Size, VaultItem.Property.State, VaultItem.Property.ModifiedTime };
+            VaultItem.Property.Size, VaultItem.Property.State, VaultItem.Property.ModifiedTime, VaultItem.Property.DomainUserName };
         private static readonly VaultItem.Property[] TransactionBase = {
             VaultItem.Property.Name, VaultItem.Property.Path, VaultItem.Property.Transaction, VaultItem.Property.TransactionID,
             VaultItem.Property.Revision, VaultItem.Property.State, VaultItem.Property.ModifiedTime, VaultItem.Property.Comment,

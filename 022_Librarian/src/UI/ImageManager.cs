@@ -20,6 +20,9 @@ namespace Seagull.Librarian.Core.Drawing
         private static readonly Dictionary<string, int> _indexes = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
         private static readonly Dictionary<int, int> _baseImages = new Dictionary<int, int>();
 
+        /// <summary>The icons handed to grids so far, by index; a grid made later gets them too.</summary>
+        public static readonly Dictionary<int, Image> Added = new Dictionary<int, Image>();
+
         /// <summary>
         /// The icon index of the extension, drawn from the stock image baseImage; wasAdded tells
         /// whether the extension had an index already.

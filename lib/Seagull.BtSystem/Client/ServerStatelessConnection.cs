@@ -122,5 +122,91 @@ namespace Seagull.BtSystem.Client
 
             return systemData.GetConnectionString(out configured);
         }
+    
+        /// <summary>Drops the connection; the next call needs Connect or ConnectLocal again.</summary>
+        public void Disconnect()
+        {
+            _url = null;
+        }
+
+        /// <summary>The service's options document (XML); null while the service is not running.</summary>
+        public string GetDataServiceOptions(bool reserved, int version, object data)
+        {
+            IServerProperties properties = DataServices.GetProperties();
+            return properties == null ? null : properties.GetServiceProperties(reserved, version, data);
+        }
+
+        public void RefreshMaintanancePlans(ref Exception exception)
+        {
+            try
+            {
+                Maintenance().RefreshPlans();
+            }
+            catch (Exception e)
+            {
+                exception = e;
+            }
+        }
+
+        /// <summary>Queues a backup plan on the service; int.MaxValue when it could not be queued.</summary>
+        public int Backup(string connectionString, string backupFile, bool differential, ref Exception exception)
+        {
+            try
+            {
+                return Maintenance().RunBackup(connectionString, backupFile, differential);
+            }
+            catch (Exception e)
+            {
+                exception = e;
+                return int.MaxValue;
+            }
+        }
+
+        public string GetBackupPath(string connectionString, ref Exception exception)
+        {
+            try
+            {
+                return Maintenance().GetBackupPath(connectionString) ?? string.Empty;
+            }
+            catch (Exception e)
+            {
+                exception = e;
+                return string.Empty;
+            }
+        }
+
+        public Support.DbMaintenanceInfo GetQueuedPlanInfo(int planId, ref Exception exception)
+        {
+            try
+            {
+                return Maintenance().GetQueuedPlanInfo(planId);
+            }
+            catch (Exception e)
+            {
+                exception = e;
+                return null;
+            }
+        }
+
+        public bool IsMaintenanceRunning(ref Exception exception)
+        {
+            try
+            {
+                return Maintenance().IsMaintenanceRunning();
+            }
+            catch (Exception e)
+            {
+                exception = e;
+                return false;
+            }
+        }
+
+        IMaintainDb Maintenance()
+        {
+            IMaintainDb maintenance = DataServices.GetMaintenance();
+            if (maintenance == null)
+                throw new InvalidOperationException("The system database service is not running.");
+            return maintenance;
+        }
     }
 }

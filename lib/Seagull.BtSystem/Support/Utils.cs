@@ -16,6 +16,16 @@ namespace Seagull.BtSystem.Support
         /// <summary>
         /// Database ids are positive; int.MinValue and 0 mean "none".
         /// </summary>
+        /// <summary>
+        /// The folder for archives and backups (created when missing), with a trailing separator.
+        /// </summary>
+        public static void GetArchivePath(out string path)
+        {
+            path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Seagull", "System", "Archives");
+            System.IO.Directory.CreateDirectory(path);
+            path += System.IO.Path.DirectorySeparatorChar;
+        }
+
         public static bool IsValidID(int id)
         {
             return id > 0;

@@ -30,9 +30,14 @@ namespace Seagull.XpoDataAccess
 
         public void Connect(string providerName, string connectionString)
         {
+            Connect(DbProviderFactories.GetFactory(providerName), connectionString);
+        }
+
+        public void Connect(DbProviderFactory factory, string connectionString)
+        {
             if (IsConnected)
                 Disconnect();
-            Session session = new Session(DbProviderFactories.GetFactory(providerName), connectionString);
+            Session session = new Session(factory, connectionString);
             session.Open().Dispose();
             Session = session;
             if (OnConnectionChanged != null)
