@@ -154,5 +154,29 @@ namespace Seagull.Tests.LibraryApp
                 Assert.Equal("r1 lib://Labels/shipping.txt", Encoding.UTF8.GetString(app.Form.Interface.Get("lib://Labels/shipping.txt", VaultItem.Property.Bytes).FileData));
             });
         }
+    
+        [Fact]
+        public void OpensBatchFileInBatchMaker()
+        {
+            App.Run(new[] { "lib://Batches/run.btbat" }, app =>
+            {
+                app.OpenFolder("lib://Batches");
+                app.Select(app.Files, app.FileRow("run.btbat"));
+                app.FileCommand("fileMenu_Open");
+                System.Diagnostics.Process batchMaker = null;
+                for (int i = 0; i < 50 && batchMaker == null; i++, app.Pump(200))
+                    batchMaker = System.Diagnostics.Process.GetProcesses().FirstOrDefault(p => CommandLine(p).Contains("BatchMaker.exe"));
+                Assert.NotNull(batchMaker);
+                Assert.Contains("lib://Batches/run.btbat?1", CommandLine(batchMaker));
+                App.Shot("batch-maker");
+                batchMaker.Kill();
+            });
+        }
+
+        private static string CommandLine(System.Diagnostics.Process p)
+        {
+            try { return File.ReadAllText("/proc/" + p.Id + "/cmdline").Replace('\0', ' '); }
+            catch (IOException) { return string.Empty; }
+        }
     }
 }

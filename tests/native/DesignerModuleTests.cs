@@ -117,6 +117,24 @@ namespace Seagull.Tests.Native
         }
 
         [Fact]
+        public void PrinterCapabilitiesComeFromSettingsFile()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "<Printers><Printer Model=\"TX200\" Type=\"Thermal\" CopyIncapable=\"true\"/><Printer Model=\"Office\" Type=\"Page\"/></Printers>");
+            fixed (char* db = "", settings = file, printer = "Office", model = "TX200", unknown = "Other")
+            {
+                Module1.InitializeBartenderData(db, settings);
+                Assert.True(Module1.IsThermalPrinter(printer, model));
+                Assert.True(Module1.IsCopyIncapablePrinter(printer, model));
+                Assert.False(Module1.IsPagePrinter(printer, model));
+                // An unknown model falls back to the printer name.
+                Assert.True(Module1.IsPagePrinter(printer, unknown));
+                Assert.False(Module1.IsRollPrinter(unknown, unknown));
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
         public void HasherIsOneSharedSha1()
         {
             Assert.Same(Hasher.Instance, Hasher.Instance);

@@ -112,7 +112,7 @@ namespace Seagull.Tests.SysDb
                 "<Resubmit><PrintJob><Id>" + _db.Scalar("SELECT j.PrintJobID" + labels) + "</Id></PrintJob></Resubmit>", Guid.NewGuid(), null));
             Assert.True(result.Request.Success);
             Assert.True(result.Jobs[0].Success);
-            Assert.Contains(Directory.GetFiles(_db.JobFolder, "reprint-*"), f => File.ReadAllText(f).Contains("Lot = " + value));
+            Assert.True(Directory.GetFiles(_db.JobFolder, "reprint-*").Any(f => File.ReadAllText(f).Contains("Lot = " + value)), File.ReadAllText(Directory.GetFiles(_db.JobFolder, "reprint-*")[0]));
 
             PreviewResult preview = reprint.GeneratePreview(int.Parse(_db.Scalar("SELECT l.PrintedLabelID" + labels)), false, "", "", "", "", Guid.NewGuid(), null);
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, preview.ImageBlob.Take(4));
