@@ -73,11 +73,13 @@ namespace Seagull.BtSystem.Wizard.LogDb
 		private void ShowStep(IWizardStep step)
 		{
 			Control page = step.Page as Control;
+			m_btnNext.Focus();
 			m_pagePanel.Controls.Clear();
 			if (page != null)
 			{
 				page.Dock = DockStyle.Fill;
 				m_pagePanel.Controls.Add(page);
+				page.SelectNextControl(null, true, true, true, true);
 			}
 			m_lblTitle.Text = step.Page != null ? step.Page.Title : string.Empty;
 			ResetNavigationButtons();
@@ -123,8 +125,7 @@ namespace Seagull.BtSystem.Wizard.LogDb
 
 		public void ResetNavigationButtons()
 		{
-			IWizardStep step = m_paginator.Current;
-			m_btnBack.Enabled = !m_paginator.AtStart && !m_paginator.AtEnd;
+			m_btnBack.Enabled = !m_paginator.AtStart && !m_paginator.AtEnd && !WizardConfiguration.Instance.SetupAttempted;
 			m_btnNext.Enabled = true;
 			m_btnNext.Text = m_paginator.AtEnd ? FinishText : NextText;
 			m_btnCancel.Enabled = !m_paginator.AtEnd;

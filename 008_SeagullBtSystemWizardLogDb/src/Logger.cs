@@ -76,14 +76,14 @@ namespace Seagull.BtSystem.Wizard.LogDb
 			};
 		}
 
-		/// <summary>Shows errors and warnings in a message box.</summary>
+		/// <summary>Shows errors, warnings and information (not the verbose entries) in a message box.</summary>
 		public MessageWriteHandler GetMessageBoxDelegator()
 		{
 			return delegate(TraceLevel level, string message)
 			{
-				if (level <= TraceLevel.Warning)
+				if (level <= TraceLevel.Info)
 					MessageBox.Show(Form.ActiveForm, message, Application.ProductName, MessageBoxButtons.OK,
-						level == TraceLevel.Error ? MessageBoxIcon.Error : MessageBoxIcon.Warning);
+						level == TraceLevel.Error ? MessageBoxIcon.Error : level == TraceLevel.Warning ? MessageBoxIcon.Warning : MessageBoxIcon.Information);
 			};
 		}
 	}

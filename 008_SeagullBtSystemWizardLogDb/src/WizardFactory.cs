@@ -34,11 +34,10 @@ namespace Seagull.BtSystem.Wizard.LogDb
 				case EWizardSteps.SQLConnectOrInstall:
 					return new SQLConnectOrInstallStep(new SQLConnectOrInstallPage(BtStrings.IDS_WIZARD_CONNECTION_TYPE, c, config));
 				case EWizardSteps.SQLDownload:
-					return new SQLDownloadStep(Info(Resources.IDS_WIZARD_DOWNLOAD, delegate
+					return new SQLDownloadStep(new InfoPage(Resources.IDS_WIZARD_DOWNLOAD, c, config, delegate
 						{
-							WizardEngine.Instance.DownloadSQLExpress();
 							return string.Format(Resources.IDS_WIZARD_DOWNLOAD_TEXT, config.SqlInstallerPath);
-						}));
+						}, Resources.IDS_WIZARD_DOWNLOAD_BUTTON, WizardEngine.Instance.DownloadSQLExpress));
 				case EWizardSteps.SQLInstallInstance:
 					return new SQLInstallInstanceStep(Info(Resources.IDS_WIZARD_INSTALL, delegate
 						{

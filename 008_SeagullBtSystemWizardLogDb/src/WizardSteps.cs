@@ -96,8 +96,16 @@ namespace Seagull.BtSystem.Wizard.LogDb
 		{
 			if (!base.OnEnter(direction, bRefresh))
 				return false;
+			IWizardController container = WizardFactory.Instance.Container;
 			if (direction == ENavigation.Forward && !m_config.SetupAttempted)
+			{
+				// The setup's messages go to the progress page, not to message boxes.
+				if (container != null)
+					container.EnableVisibleMessages(false);
 				WizardEngine.Instance.PerformSetup();
+				if (container != null)
+					container.EnableVisibleMessages(true);
+			}
 			return true;
 		}
 

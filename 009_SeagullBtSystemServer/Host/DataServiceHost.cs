@@ -68,11 +68,13 @@ namespace Seagull.BtSystem.Server
 				options.Settings.SystemDbIsSetup = true;
 				options.Settings.SystemDbIsSetupSpecified = true;
 			}
+			// A database the wizard set up (kept in the options document) takes the place of the .config's.
+			DbProviderProperties.Instance.ConnectionString = options.Database.ConnectionString.Value;
 
 			BinaryServerFormatterSinkProvider formatter = new BinaryServerFormatterSinkProvider();
 			formatter.TypeFilterLevel = TypeFilterLevel.Full;
 			IDictionary properties = new Hashtable();
-			properties["portName"] = ServerStatelessConnection.IpcPortName;
+			properties["portName"] = ConfigurationManager.AppSettings["IpcPortName"] ?? ServerStatelessConnection.IpcPortName;
 			ChannelServices.RegisterChannel(new IpcServerChannel(properties, formatter), false);
 			RemotingServices.Marshal(new DataService(), ServerStatelessConnection.ObjectUri, typeof(IDataServices));
 			DataServiceSingleton.Start();

@@ -19,13 +19,18 @@ namespace Seagull.BtSystem.Server
 		}
 
 		/// <summary>
-		/// Replaces the options, saves them and reloads the maintenance plans.
+		/// Replaces the options, saves them, switches to their database and reloads the
+		/// maintenance plans.
 		/// </summary>
 		public void SetSettings(string xml)
 		{
 			using (System.IO.StringReader reader = new System.IO.StringReader(xml))
 				Properties.DataServiceOptions = (XmlDataService)new System.Xml.Serialization.XmlSerializer(typeof(XmlDataService)).Deserialize(reader);
 			Properties.SaveDataServiceOptions();
+			// The service works on the database the options name from now on.
+			if (Properties.DataServiceOptions.Database != null && Properties.DataServiceOptions.Database.ConnectionString != null
+				&& !string.IsNullOrEmpty(Properties.DataServiceOptions.Database.ConnectionString.Value))
+				Seagull.BtSystem.DataAccess.DbProviderProperties.Instance.ConnectionString = Properties.DataServiceOptions.Database.ConnectionString.Value;
 			DbMaintenanceManager.Instance.RefreshPlans();
 		}
 

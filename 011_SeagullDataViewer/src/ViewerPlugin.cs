@@ -5,15 +5,12 @@ using System.Windows.Forms;
 using DevExpress.XtraNavBar;
 using DevExpress.XtraBars;
 using DevExpress.Utils;
-using DevExpress.XtraNavBar.Designer;
 using Seagull.DataViewer.BarTender;
 using Seagull.BtSystem.UI;
 using Seagull.BtSystem.BtStringResources;
 using Seagull.XpoDataAccess;
-using DatabaseTypes=Seagull.BtSystem.Support.Session.DatabaseTypes;
 using Seagull.BtSystem.Support;
 using Seagull.BtSystem.Interfaces;
-using Seagull.BtSystem.Support.Session;
 using Seagull.DataViewer.DataAccess;
 using Seagull.BtSystem.DevExpressUtil;
 

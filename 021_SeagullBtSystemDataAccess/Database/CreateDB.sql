@@ -1,7 +1,19 @@
 -- Schema of the system database (MariaDB): the tables of the data-access entities and of the
 -- system database service, the job states, and the service's stored procedures.
--- Batches are separated by GO lines; run it in an empty database.
-CREATE TABLE Applications (
+-- Batches are separated by GO lines. The system database wizard (008) runs it as
+-- Database\CreateDB.sql and as its upgrade script Database\UpgradeDB.sql, with the tokens
+-- $(dbname) and $(schemaOnly) replaced; "--@" lines are the wizard's directives (the block's
+-- progress message; run the block only when two values are equal). By hand, replace $(dbname):
+-- every statement can run again on an existing database.
+--@ message IDS_CREATESQL_PHYSICAL_FILE
+--@ enable $(schemaOnly) false
+CREATE DATABASE IF NOT EXISTS `$(dbname)`
+GO
+--@ message IDS_CREATESQL_SELECT
+USE `$(dbname)`
+GO
+--@ message IDS_CREATESQL_TABLES
+CREATE TABLE IF NOT EXISTS Applications (
     `ApplicationID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Name` TEXT NULL,
     `Version` TEXT NULL,
@@ -11,13 +23,13 @@ CREATE TABLE Applications (
     `VersionBuild` INT NULL
 )
 GO
-CREATE TABLE BtFormatFileNames (
+CREATE TABLE IF NOT EXISTS BtFormatFileNames (
     `FileNameID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Name` TEXT NULL,
     `SecondaryKey` VARBINARY(64) NULL
 )
 GO
-CREATE TABLE BtFormats (
+CREATE TABLE IF NOT EXISTS BtFormats (
     `FormatID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `GUID` CHAR(36) NULL,
     `ChecksumAll` INT NULL,
@@ -26,14 +38,14 @@ CREATE TABLE BtFormats (
     `FormatBlob` LONGBLOB NULL
 )
 GO
-CREATE TABLE BtImageBlobs (
+CREATE TABLE IF NOT EXISTS BtImageBlobs (
     `ImageBlobID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `SecondaryKey` VARBINARY(64) NULL,
     `Blob` LONGBLOB NULL,
     `Type` TEXT NULL
 )
 GO
-CREATE TABLE BtJobStatus (
+CREATE TABLE IF NOT EXISTS BtJobStatus (
     `JobStatusID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `ChangeDateTime` BIGINT NULL,
     `ChangeDaylightSavings` TINYINT(1) NULL,
@@ -44,12 +56,12 @@ CREATE TABLE BtJobStatus (
     `UTC` BIGINT NULL
 )
 GO
-CREATE TABLE BtLabelTemplateNames (
+CREATE TABLE IF NOT EXISTS BtLabelTemplateNames (
     `TemplateNameID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Name` TEXT NULL
 )
 GO
-CREATE TABLE BtLicenseServerCheck (
+CREATE TABLE IF NOT EXISTS BtLicenseServerCheck (
     `LicenseServerID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `PrintJobID` INT NULL,
     `AsyncCheck` TINYINT(1) NULL,
@@ -59,7 +71,7 @@ CREATE TABLE BtLicenseServerCheck (
     `Timout` INT NULL
 )
 GO
-CREATE TABLE BtObjectChecksums (
+CREATE TABLE IF NOT EXISTS BtObjectChecksums (
     `ChecksumID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `FormatID` INT NULL,
     `ObjectNameID` INT NULL,
@@ -67,26 +79,26 @@ CREATE TABLE BtObjectChecksums (
     `Value` INT NULL
 )
 GO
-CREATE TABLE BtObjectNames (
+CREATE TABLE IF NOT EXISTS BtObjectNames (
     `ObjectNameID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Name` TEXT NULL,
     `SecondaryKey` VARBINARY(64) NULL
 )
 GO
-CREATE TABLE BtObjectProperties (
+CREATE TABLE IF NOT EXISTS BtObjectProperties (
     `ObjectPropertyID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `ObjectID` INT NULL,
     `ObjectNameID` INT NULL,
     `ObjectPropertyValueID` INT NULL
 )
 GO
-CREATE TABLE BtObjectPropertyValues (
+CREATE TABLE IF NOT EXISTS BtObjectPropertyValues (
     `ObjectPropertyValueID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `SecondaryKey` VARBINARY(64) NULL,
     `String` TEXT NULL
 )
 GO
-CREATE TABLE BtObjects (
+CREATE TABLE IF NOT EXISTS BtObjects (
     `ObjectID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `ImageKey` VARBINARY(64) NULL,
     `ObjectNameID` INT NULL,
@@ -95,31 +107,31 @@ CREATE TABLE BtObjects (
     `PrintedLabelID` INT NULL
 )
 GO
-CREATE TABLE BtOutputFileNames (
+CREATE TABLE IF NOT EXISTS BtOutputFileNames (
     `FileNameID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Name` TEXT NULL,
     `SecondaryKey` VARBINARY(64) NULL
 )
 GO
-CREATE TABLE BtPrintJobCommandLines (
+CREATE TABLE IF NOT EXISTS BtPrintJobCommandLines (
     `CommandLineID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `CommandLine` TEXT NULL,
     `SecondaryKey` VARBINARY(64) NULL
 )
 GO
-CREATE TABLE BtPrintJobMessages (
+CREATE TABLE IF NOT EXISTS BtPrintJobMessages (
     `PrintJobMessageID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `MessageEventID` INT NULL,
     `PrintJobID` INT NULL
 )
 GO
-CREATE TABLE BtPrintJobNames (
+CREATE TABLE IF NOT EXISTS BtPrintJobNames (
     `PrintJobNameID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Name` TEXT NULL,
     `SecondaryKey` VARBINARY(64) NULL
 )
 GO
-CREATE TABLE BtPrintJobOptions (
+CREATE TABLE IF NOT EXISTS BtPrintJobOptions (
     `PrintJobOptionID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `PrintJobID` INT NULL,
     `AllowFormatCaching` TINYINT(1) NULL,
@@ -152,7 +164,7 @@ CREATE TABLE BtPrintJobOptions (
     `Unsupported2DBarCodesID` INT NULL
 )
 GO
-CREATE TABLE BtPrintJobs (
+CREATE TABLE IF NOT EXISTS BtPrintJobs (
     `PrintJobID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `GUID` CHAR(36) NULL,
     `ApplicationID` INT NULL,
@@ -184,14 +196,14 @@ CREATE TABLE BtPrintJobs (
     `LabelColumns` INT NULL
 )
 GO
-CREATE TABLE BtPrintedLabelImages (
+CREATE TABLE IF NOT EXISTS BtPrintedLabelImages (
     `LabelImageID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `ImageBlob` LONGBLOB NULL,
     `ImageType` TEXT NULL,
     `PrintedLabelID` INT NULL
 )
 GO
-CREATE TABLE BtPrintedLabels (
+CREATE TABLE IF NOT EXISTS BtPrintedLabels (
     `PrintedLabelID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `PrintJobID` INT NULL,
     `PrintedPageNumber` INT NULL,
@@ -202,13 +214,13 @@ CREATE TABLE BtPrintedLabels (
     `IsBack` TINYINT(1) NULL
 )
 GO
-CREATE TABLE BtSubStringValues (
+CREATE TABLE IF NOT EXISTS BtSubStringValues (
     `SubStringValueID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `String` TEXT NULL,
     `SecondaryKey` VARBINARY(64) NULL
 )
 GO
-CREATE TABLE BtSubStrings (
+CREATE TABLE IF NOT EXISTS BtSubStrings (
     `SubStringID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `ObjectID` INT NULL,
     `ObjectNameID` INT NULL,
@@ -219,7 +231,7 @@ CREATE TABLE BtSubStrings (
     `TypeStringID` INT NULL
 )
 GO
-CREATE TABLE DsMaintenancePlans (
+CREATE TABLE IF NOT EXISTS DsMaintenancePlans (
     `PlanID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Categories` TEXT NULL,
     `DeviceName` TEXT NULL,
@@ -229,7 +241,7 @@ CREATE TABLE DsMaintenancePlans (
     `OlderThanUnits` INT NULL
 )
 GO
-CREATE TABLE DsScheduledTasks (
+CREATE TABLE IF NOT EXISTS DsScheduledTasks (
     `TaskID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `PlanID` INT NULL,
     `Name` TEXT NULL,
@@ -243,24 +255,24 @@ CREATE TABLE DsScheduledTasks (
     `ScheduledTimeOfDay` DATETIME NULL
 )
 GO
-CREATE TABLE JobStates (
+CREATE TABLE IF NOT EXISTS JobStates (
     `JobStateID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Code` TEXT NULL,
     `Description` TEXT NULL
 )
 GO
-CREATE TABLE LsCheckResults (
+CREATE TABLE IF NOT EXISTS LsCheckResults (
     `CheckResultID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Result` TINYINT(1) NULL
 )
 GO
-CREATE TABLE LsLicenseServers (
+CREATE TABLE IF NOT EXISTS LsLicenseServers (
     `LicenseServerID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Address` TEXT NULL,
     `Port` TEXT NULL
 )
 GO
-CREATE TABLE MessageLog (
+CREATE TABLE IF NOT EXISTS MessageLog (
     `MessageEventID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `GUID` CHAR(36) NULL,
     `ApplicationID` INT NULL,
@@ -276,26 +288,26 @@ CREATE TABLE MessageLog (
     `UTC` BIGINT NULL
 )
 GO
-CREATE TABLE MessageStrings (
+CREATE TABLE IF NOT EXISTS MessageStrings (
     `MessageStringID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `String` TEXT NULL,
     `SecondaryKey` VARBINARY(64) NULL
 )
 GO
-CREATE TABLE PmInvAttributeStrings (
+CREATE TABLE IF NOT EXISTS PmInvAttributeStrings (
     `Id` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Text` TEXT NULL,
     `SecondaryKey` VARBINARY(64) NULL
 )
 GO
-CREATE TABLE PmInvEventAttributes (
+CREATE TABLE IF NOT EXISTS PmInvEventAttributes (
     `Id` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `EventId` INT NULL,
     `NameId` INT NULL,
     `ValueId` INT NULL
 )
 GO
-CREATE TABLE PmInvEvents (
+CREATE TABLE IF NOT EXISTS PmInvEvents (
     `Id` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Guid` CHAR(36) NULL,
     `EventId` INT NULL,
@@ -319,20 +331,20 @@ CREATE TABLE PmInvEvents (
     `UTC` BIGINT NULL
 )
 GO
-CREATE TABLE PmInvItemAttributes (
+CREATE TABLE IF NOT EXISTS PmInvItemAttributes (
     `Id` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `ItemId` INT NULL,
     `Name` TEXT NULL,
     `Value` TEXT NULL
 )
 GO
-CREATE TABLE PmInvItemStrings (
+CREATE TABLE IF NOT EXISTS PmInvItemStrings (
     `Id` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Text` TEXT NULL,
     `SecondaryKey` VARBINARY(64) NULL
 )
 GO
-CREATE TABLE PmInvItems (
+CREATE TABLE IF NOT EXISTS PmInvItems (
     `Id` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Guid` CHAR(36) NULL,
     `TypeId` INT NULL,
@@ -343,13 +355,13 @@ CREATE TABLE PmInvItems (
     `TotalQuantity` INT NULL
 )
 GO
-CREATE TABLE PmInvStrings (
+CREATE TABLE IF NOT EXISTS PmInvStrings (
     `Id` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Text` TEXT NULL,
     `SecondaryKey` VARBINARY(64) NULL
 )
 GO
-CREATE TABLE PmPrintJob (
+CREATE TABLE IF NOT EXISTS PmPrintJob (
     `Id` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Guid` CHAR(36) NULL,
     `ComputerId` INT NULL,
@@ -375,7 +387,7 @@ CREATE TABLE PmPrintJob (
     `CurrentStatusId` INT NULL
 )
 GO
-CREATE TABLE PmPrinterEvents (
+CREATE TABLE IF NOT EXISTS PmPrinterEvents (
     `Id` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Guid` CHAR(36) NULL,
     `EventId` INT NULL,
@@ -394,19 +406,19 @@ CREATE TABLE PmPrinterEvents (
     `UTC` BIGINT NULL
 )
 GO
-CREATE TABLE PmStrings (
+CREATE TABLE IF NOT EXISTS PmStrings (
     `Id` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Text` TEXT NULL,
     `SecondaryKey` VARBINARY(64) NULL
 )
 GO
-CREATE TABLE PrinterStatus (
+CREATE TABLE IF NOT EXISTS PrinterStatus (
     `PrinterStatusID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Status` TEXT NULL,
     `SecondaryKey` VARBINARY(64) NULL
 )
 GO
-CREATE TABLE Printers (
+CREATE TABLE IF NOT EXISTS Printers (
     `PrinterID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Name` TEXT NULL,
     `Model` TEXT NULL,
@@ -417,7 +429,7 @@ CREATE TABLE Printers (
     `ServerID` INT NULL
 )
 GO
-CREATE TABLE ScSecurityEvents (
+CREATE TABLE IF NOT EXISTS ScSecurityEvents (
     `SecurityEventID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Application` INT NULL,
     `Permission` INT NULL,
@@ -430,51 +442,52 @@ CREATE TABLE ScSecurityEvents (
     `EventUTC` BIGINT NULL
 )
 GO
-CREATE TABLE Servers (
+CREATE TABLE IF NOT EXISTS Servers (
     `ServerID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Name` TEXT NULL,
     `Domain` TEXT NULL,
     `Workgroup` TEXT NULL
 )
 GO
-CREATE TABLE StringResources (
+CREATE TABLE IF NOT EXISTS StringResources (
     `StringID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `CategoryID` INT NULL,
     `Enumeration` INT NULL,
     `String` TEXT NULL
 )
 GO
-CREATE TABLE SystemData (
+CREATE TABLE IF NOT EXISTS SystemData (
     `SystemDataID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Name` TEXT NULL,
     `Data` LONGBLOB NULL,
     `LastWriteTime` DATETIME NULL
 )
 GO
-CREATE TABLE Users (
+CREATE TABLE IF NOT EXISTS Users (
     `UserID` INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     `Name` TEXT NULL
 )
 GO
-INSERT INTO JobStates (Code, Description) VALUES
-    ('CREA', 'Created'), ('SENT', 'Sent'), ('CANC', 'Cancelled'), ('ERRO', 'Error'),
-    ('PAUS', 'Paused'), ('DELE', 'Deleting'), ('SPOO', 'Spooling'), ('PRIN', 'Printing'),
-    ('OFFL', 'Offline'), ('PAPR', 'Paper Out'), ('PRTD', 'Printed'), ('DELD', 'Deleted'),
-    ('BLOC', 'Blocked'), ('USER', 'User Intervention'), ('REST', 'Restarting'), ('COMP', 'Complete')
+INSERT IGNORE INTO JobStates (JobStateID, Code, Description) VALUES
+    (1, 'CREA', 'Created'), (2, 'SENT', 'Sent'), (3, 'CANC', 'Cancelled'), (4, 'ERRO', 'Error'),
+    (5, 'PAUS', 'Paused'), (6, 'DELE', 'Deleting'), (7, 'SPOO', 'Spooling'), (8, 'PRIN', 'Printing'),
+    (9, 'OFFL', 'Offline'), (10, 'PAPR', 'Paper Out'), (11, 'PRTD', 'Printed'), (12, 'DELD', 'Deleted'),
+    (13, 'BLOC', 'Blocked'), (14, 'USER', 'User Intervention'), (15, 'REST', 'Restarting'), (16, 'COMP', 'Complete')
 GO
-CREATE PROCEDURE SpGetDBVersion(OUT Version INT, OUT DbDescription VARCHAR(100))
+--@ message IDS_CREATESQL_PROCEDURES
+CREATE OR REPLACE PROCEDURE SpGetDBVersion(OUT Version INT, OUT DbDescription VARCHAR(100))
 BEGIN
     SET Version = 1;
     SET DbDescription = 'System database';
 END
 GO
-CREATE PROCEDURE SpGetBackupPath(OUT BackupPath VARCHAR(300), OUT returncode INT)
+CREATE OR REPLACE PROCEDURE SpGetBackupPath(OUT BackupPath VARCHAR(300), OUT returncode INT)
 BEGIN
     SET BackupPath = @@datadir;
     SET returncode = 1;
 END
 GO
-CREATE PROCEDURE SpFindPrintJobId(IN spoolerId INT, IN printerName TEXT, IN computerName TEXT, IN domain TEXT,
+CREATE OR REPLACE PROCEDURE SpFindPrintJobId(IN spoolerId INT, IN printerName TEXT, IN computerName TEXT, IN domain TEXT,
     IN partOfDomain TINYINT(1), IN submittedUtcTimeMin BIGINT, IN submittedUtcTimeMax BIGINT, OUT id INT)
 BEGIN
     SET id = NULL;
@@ -490,5 +503,5 @@ BEGIN
     END IF;
 END
 GO
-INSERT INTO BtObjectNames (ObjectNameID, Name) VALUES (1, 'ObjectString'), (2, 'HumanReadableValue'), (3, 'HexEncodedValue')
+INSERT IGNORE INTO BtObjectNames (ObjectNameID, Name) VALUES (1, 'ObjectString'), (2, 'HumanReadableValue'), (3, 'HexEncodedValue')
 GO

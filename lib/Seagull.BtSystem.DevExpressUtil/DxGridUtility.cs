@@ -8,7 +8,7 @@ using DevExpress.XtraGrid.Views.Grid;
 namespace Seagull.BtSystem.DevExpressUtil
 {
     /// <summary>Helpers for the grids of the system programs.</summary>
-    public static class DxGridUtility
+    public static partial class DxGridUtility
     {
         /// <summary>
         /// Applies the owner type's resources of the current UI culture to each column of the

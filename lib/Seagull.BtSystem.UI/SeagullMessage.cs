@@ -29,6 +29,12 @@ namespace Seagull.BtSystem.UI
             MSG1033,
             MSG1060,
             MSG1063,
+            FILTER_INVALID,
+            BTW_WITHOUT_PRINT_JOB,
+            FILTER_DIDNT_MATCH_TREE,
+            INF_NO_SEARCH_RESULTS,
+            ERR_DATABASE_VIOLATION,
+            ERR_EMPTY_SEARCH_CRITERIA,
         }
 
         private class Entry
@@ -57,6 +63,12 @@ namespace Seagull.BtSystem.UI
             { MsgNum.LOGDBWIZ_UNABLE_TO_CONNECT_TO_SRV, new Entry("Unable to connect to the database server {0}. Check the server name and the login.", MessageBoxButtons.OK, MessageBoxIcon.Error) },
             { MsgNum.MSG1033, new Entry("The {0} installer for instance {1} was not found at {2}.", MessageBoxButtons.OK, MessageBoxIcon.Error) },
             { MsgNum.MSG1060, new Entry("{0} is not a valid database name for the {1}.", MessageBoxButtons.OK, MessageBoxIcon.Error) },
+            { MsgNum.FILTER_INVALID, new Entry("The search text is not valid.", MessageBoxButtons.OK, MessageBoxIcon.Warning) },
+            { MsgNum.BTW_WITHOUT_PRINT_JOB, new Entry("No print job was logged with this label format.", MessageBoxButtons.OK, MessageBoxIcon.Information) },
+            { MsgNum.FILTER_DIDNT_MATCH_TREE, new Entry("No printed label matches the search.", MessageBoxButtons.OK, MessageBoxIcon.Information) },
+            { MsgNum.INF_NO_SEARCH_RESULTS, new Entry("No printed label matches the search.", MessageBoxButtons.OK, MessageBoxIcon.Information) },
+            { MsgNum.ERR_DATABASE_VIOLATION, new Entry("The system database could not be read.", MessageBoxButtons.OK, MessageBoxIcon.Error) },
+            { MsgNum.ERR_EMPTY_SEARCH_CRITERIA, new Entry("Type the text to search for.", MessageBoxButtons.OK, MessageBoxIcon.Information) },
             { MsgNum.MSG1063, new Entry("This operating system ({0}) cannot run the database server that {1} installs.", MessageBoxButtons.OK, MessageBoxIcon.Error) },
             { MsgNum.StaleQueryPrompts, new Entry("These query prompts are no longer in the label format and were removed: {0}", MessageBoxButtons.OK, MessageBoxIcon.Information) },
         };

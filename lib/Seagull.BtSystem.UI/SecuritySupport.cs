@@ -18,6 +18,12 @@ namespace Seagull.BtSystem.UI
             }
         }
 
+        /// <summary>The right to reprint: the reprint console's own when the viewer runs as the console.</summary>
+        public static bool HasReprintPermission()
+        {
+            return Manager.HasPermission(GeneralPreferences.RunAsReprintConsole ? SecurityPermission.ReprintConsole_Reprint : SecurityPermission.HistoryExplorer_Reprint);
+        }
+
         public static bool HasAdministerPermission()
         {
             return Manager.HasPermission(SecurityPermission.BatchMaker_Administer);

@@ -7,7 +7,7 @@ namespace Seagull.BtSystem
     /// </summary>
     public class Settings
     {
-        public string IpcPortDataService { get { return ServerStatelessConnection.IpcPortName; } }
+        public string IpcPortDataService { get { return ServerStatelessConnection.LocalPortName; } }
 
         public string DataServiceSingleton { get { return ServerStatelessConnection.ObjectUri; } }
 

@@ -15,13 +15,13 @@ namespace Seagull.DataViewer
     /// The main pane of a plug-in: a grid of one persistent class, loaded with the criteria of the
     /// current filter and time span, and a filter panel where a custom criteria is typed and applied.
     /// </summary>
-    public class BasePluginMainControl : UserControl
+    public partial class BasePluginMainControl : UserControl
     {
-        protected readonly GridControl m_grid = new GridControl { Dock = DockStyle.Fill };
-        protected readonly GridView m_view = new GridView();
-        protected readonly Panel m_filterPanel = new Panel { Dock = DockStyle.Top, Height = 30, Visible = false };
-        protected readonly TextBox m_filterText = new TextBox { Location = new Point(4, 4), Width = 400, Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right };
-        protected readonly Button m_applyFilter = new Button { Text = "Apply", Width = 80, Anchor = AnchorStyles.Top | AnchorStyles.Right };
+        protected readonly GridControl m_rowsGrid = new GridControl { Dock = DockStyle.Fill };
+        protected readonly GridView m_rowsView = new GridView();
+        protected readonly Panel m_customPanel = new Panel { Dock = DockStyle.Top, Height = 30, Visible = false };
+        protected readonly TextBox m_customText = new TextBox { Location = new Point(4, 4), Width = 400, Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right };
+        protected readonly Button m_customApply = new Button { Text = "Apply", Width = 80, Anchor = AnchorStyles.Top | AnchorStyles.Right };
         private readonly Type _objectType;
         private readonly string _registryPath;
 
@@ -31,35 +31,35 @@ namespace Seagull.DataViewer
 
         protected BasePluginMainControl(IViewerPlugin plugin, Type objectType, string registryPath, string timeField, params string[] fields)
         {
-            Plugin = plugin;
+            _plugin = plugin;
             _objectType = objectType;
             _registryPath = registryPath;
             TimeField = timeField;
-            m_grid.MainView = m_view;
+            m_rowsGrid.MainView = m_rowsView;
             foreach (string field in fields)
-                m_view.Columns.Add(new GridColumn { Name = field, FieldName = field, Caption = field, VisibleIndex = m_view.Columns.Count });
-            m_view.FocusedRowChanged += (s, e) => OnFocusedRowChanged(FocusedRow);
-            m_applyFilter.Location = new Point(m_filterPanel.Width - 84, 3);
-            m_applyFilter.Click += (s, e) => PopulateGrid();
-            m_filterPanel.Controls.Add(m_filterText);
-            m_filterPanel.Controls.Add(m_applyFilter);
-            m_filterPanel.Resize += (s, e) => { m_applyFilter.Left = m_filterPanel.Width - 84; m_filterText.Width = m_filterPanel.Width - 96; };
-            Controls.Add(m_grid);
-            Controls.Add(m_filterPanel);
+                m_rowsView.Columns.Add(new GridColumn { Name = field, FieldName = field, Caption = field, VisibleIndex = m_rowsView.Columns.Count });
+            m_rowsView.FocusedRowChanged += (s, e) => OnFocusedRowChanged(FocusedRow);
+            m_customApply.Location = new Point(m_customPanel.Width - 84, 3);
+            m_customApply.Click += (s, e) => PopulateGrid();
+            m_customPanel.Controls.Add(m_customText);
+            m_customPanel.Controls.Add(m_customApply);
+            m_customPanel.Resize += (s, e) => { m_customApply.Left = m_customPanel.Width - 84; m_customText.Width = m_customPanel.Width - 96; };
+            Controls.Add(m_rowsGrid);
+            Controls.Add(m_customPanel);
         }
 
-        public IViewerPlugin Plugin { get; private set; }
+        public IViewerPlugin Plugin { get { return _plugin; } }
         public string TimeField { get; private set; }
 
         /// <summary>The criteria the grid was last loaded with.</summary>
         public string CurrentCriteria { get; private set; }
 
         /// <summary>The custom criteria typed in the filter panel.</summary>
-        public string CustomFilter { get { return m_filterText.Text; } set { m_filterText.Text = value; } }
+        public string CustomFilter { get { return m_customText.Text; } set { m_customText.Text = value; } }
 
-        public int RowCount { get { XPCollection rows = m_grid.DataSource as XPCollection; return rows == null ? 0 : rows.Count; } }
-        public object GetRow(int index) { return ((XPCollection)m_grid.DataSource)[index]; }
-        public object FocusedRow { get { return m_view.GetRow(m_view.FocusedRowHandle); } }
+        public int RowCount { get { XPCollection rows = m_rowsGrid.DataSource as XPCollection; return rows == null ? 0 : rows.Count; } }
+        public object GetRow(int index) { return ((XPCollection)m_rowsGrid.DataSource)[index]; }
+        public object FocusedRow { get { return m_rowsView.GetRow(m_rowsView.FocusedRowHandle); } }
 
         /// <summary>The criteria of the current filter (without the time span); "" for all rows.</summary>
         protected virtual string GetFilterString() { return string.Empty; }
@@ -72,8 +72,8 @@ namespace Seagull.DataViewer
 
         public void PopulateGrid()
         {
-            m_filterPanel.Visible = IsCustomFilter;
-            string criteria = IsCustomFilter ? m_filterText.Text
+            m_customPanel.Visible = IsCustomFilter;
+            string criteria = IsCustomFilter ? m_customText.Text
                 : ViewerPluginHelper.And(GetFilterString(), ViewerPluginHelper.CreateFilterString(Plugin.CurrentTimeSpan, TimeField));
             CurrentCriteria = criteria;
             XpoDatabaseConnection connection = XpoDatabaseConnection.Instance;
@@ -89,7 +89,7 @@ namespace Seagull.DataViewer
                 MessageBox.Show(this, ex.Message, Plugin.Name, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            m_grid.DataSource = rows;
+            m_rowsGrid.DataSource = rows;
             if (Plugin.MyPluginControl != null)
                 Plugin.MyPluginControl.UpdatePanelNames();
             OnFocusedRowChanged(FocusedRow);
@@ -104,25 +104,25 @@ namespace Seagull.DataViewer
 
         public void SaveState()
         {
-            try { m_view.SaveLayoutToRegistry(_registryPath); } catch { }
+            try { m_rowsView.SaveLayoutToRegistry(_registryPath); } catch { }
         }
 
         public void LoadState()
         {
-            try { m_view.RestoreLayoutFromRegistry(_registryPath); } catch { }
+            try { m_rowsView.RestoreLayoutFromRegistry(_registryPath); } catch { }
         }
 
         /// <summary>The rows shown, tab separated, with a header line.</summary>
         public string ExportText()
         {
             StringBuilder text = new StringBuilder();
-            foreach (GridColumn column in m_view.Columns)
+            foreach (GridColumn column in m_rowsView.Columns)
                 text.Append(column.Caption).Append('\t');
             text.AppendLine();
             for (int i = 0; i < RowCount; i++)
             {
                 object row = GetRow(i);
-                foreach (GridColumn column in m_view.Columns)
+                foreach (GridColumn column in m_rowsView.Columns)
                     text.Append(row.GetType().GetProperty(column.FieldName).GetValue(row, null)).Append('\t');
                 text.AppendLine();
             }

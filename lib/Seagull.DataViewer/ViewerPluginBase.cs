@@ -22,7 +22,7 @@ namespace Seagull.DataViewer
         public event DelegateBool OnSetTimespanVisible;
 
         public abstract string Name { get; }
-        public abstract int DesiredIndex { get; }
+        public virtual int DesiredIndex { get { return 0; } }
         public abstract bool IsDataAvailable { get; }
         public abstract Control MainControl { get; }
 

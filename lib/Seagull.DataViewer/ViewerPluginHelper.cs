@@ -11,11 +11,9 @@ namespace Seagull.DataViewer
         {
             switch (span)
             {
-                case TimeSpans.LastHour: return nowUtc.AddHours(-1);
                 case TimeSpans.Today: return nowUtc.Date;
                 case TimeSpans.LastWeek: return nowUtc.AddDays(-7);
                 case TimeSpans.LastMonth: return nowUtc.AddMonths(-1);
-                case TimeSpans.LastYear: return nowUtc.AddYears(-1);
                 default: return null;
             }
         }
@@ -25,6 +23,16 @@ namespace Seagull.DataViewer
         {
             DateTime? start = GetStart(span, DateTime.UtcNow);
             return start == null ? string.Empty : "[" + field + "] >= #" + start.Value.ToString("yyyy-MM-dd HH:mm:ss") + "#";
+        }
+
+        /// <summary>Sets the plug-in's time span from the bar's time span combo (its items in TimeSpans order) and reloads it.</summary>
+        public static void UpdateTimeSpan(IViewerPlugin plugin, DevExpress.XtraEditors.Repository.RepositoryItemComboBox items, DevExpress.XtraBars.BarEditItem item)
+        {
+            int index = items.Items.IndexOf(item.EditValue);
+            if (index < 0 || !Enum.IsDefined(typeof(TimeSpans), index))
+                return;
+            plugin.CurrentTimeSpan = (TimeSpans)index;
+            plugin.Populate();
         }
 
         /// <summary>Joins two criteria strings with And, leaving out empty ones.</summary>

@@ -172,7 +172,28 @@ namespace AxXtremeReportControl
             LayoutRows();
         }
 
-        public void UpdateRecord(ReportRecord record, bool updateChildren) { Invalidate(); }
+        /// <summary>Redraws the record's row; a record without a row yet gets one.</summary>
+        public void UpdateRecord(ReportRecord record, bool updateChildren)
+        {
+            if (Records.List.Contains(record) && !Rows.List.Exists(r => r.Record == record))
+                Populate();
+            else
+                Invalidate();
+        }
+
+        /// <summary>Removes the record together with its row.</summary>
+        public void RemoveRecordEx(ReportRecord record)
+        {
+            Records.Remove(record);
+            ReportRow row = Rows.List.Find(r => r.Record == record);
+            if (row == null)
+                return;
+            SelectedRows.List.Remove(row);
+            if (_focused == row) _focused = null;
+            if (_anchor == row) _anchor = null;
+            Rows.List.Remove(row);
+            LayoutRows();
+        }
         public void Redraw() { Invalidate(); }
 
         internal void SetSelected(ReportRow row, bool selected)

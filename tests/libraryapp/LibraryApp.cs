@@ -62,7 +62,11 @@ namespace Seagull.Tests.LibraryApp
                 });
                 thread.SetApartmentState(System.Threading.ApartmentState.STA);
                 thread.Start();
-                Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "the window did not close");
+                if (!thread.Join(TimeSpan.FromSeconds(90)))
+                {
+                    Shot("timeout");
+                    Assert.Fail("the window did not close");
+                }
                 if (error != null)
                     throw new Exception("script failed", error);
             }

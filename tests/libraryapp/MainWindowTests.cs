@@ -88,6 +88,7 @@ namespace Seagull.Tests.LibraryApp
                 app.Pump(300);
                 App.Shot("renamed");
                 Assert.Equal(new[] { "c.txt" }, app.FileNames);
+                Assert.Equal("Rename", App.Cell(app.Rows(app.History).First(), 1));
                 Assert.True(app.Form.Interface.Exists("lib://Labels/c.txt"));
                 Assert.False(app.Form.Interface.Exists("lib://Labels/a.txt"));
             });
@@ -155,6 +156,84 @@ namespace Seagull.Tests.LibraryApp
             });
         }
     
+        [Fact]
+        public void UndoesCheckOutAndAddsComment()
+        {
+            App.Run(new[] { "lib://Labels/a.txt" }, app =>
+            {
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("a.txt"));
+                App.PickFiles(app.LocalDir);
+                app.FileCommand("fileMenu_CheckOut");
+                app.FileCommand("fileMenu_UndoCheckOut");
+                Assert.Equal("", app.FileRow("a.txt").Record[0].Tooltip);
+                Assert.Equal("UndoCheckOut", App.Cell(app.Rows(app.History).First(), 1));
+
+                App.Submit("a remark");
+                app.FileCommand("fileMenu_AddComment");
+                Assert.Equal("a remark", app.Rows(app.History).First().Record.PreviewText);
+            });
+        }
+
+        [Fact]
+        public void CopiesAndMovesBetweenFoldersAndPurges()
+        {
+            App.Run(new[] { "lib://Labels/a.txt", "lib://Labels/b.txt", "lib://Other/x.txt" }, app =>
+            {
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("a.txt"));
+                app.FileCommand("editMenu_Copy");
+                app.OpenFolder("lib://Other");
+                app.FileCommand("editMenu_Paste");
+                Assert.Equal(new[] { "a.txt", "x.txt" }, app.FileNames);
+
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("b.txt"));
+                app.FileCommand("editMenu_Cut");
+                app.OpenFolder("lib://Other");
+                app.FileCommand("editMenu_Paste");
+                Assert.Equal(new[] { "a.txt", "b.txt", "x.txt" }, app.FileNames);
+                app.OpenFolder("lib://Labels");
+                Assert.Equal(new[] { "a.txt" }, app.FileNames);
+
+                app.OpenFolder("lib://Other");
+                app.Select(app.Files, app.FileRow("x.txt"));
+                app.FileCommand("fileMenu_Delete");
+                app.FileCommand("fileMenu_Purge");
+                Assert.Equal(new[] { "a.txt", "b.txt" }, app.FileNames);
+                Assert.False(app.Form.Interface.Exists("lib://Other/x.txt"));
+            });
+        }
+
+        [Fact]
+        public void HistoryCommentsChangesStateAndGetsRevision()
+        {
+            App.Run(new[] { "lib://Labels/a.txt" }, app =>
+            {
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("a.txt"));
+                app.Select(app.History, app.Rows(app.History).Single());
+                App.Submit("history remark");
+                app.HistoryCommand("historyMenu_AddComment");
+                Assert.Equal("history remark", app.Rows(app.History).First().Record.PreviewText);
+
+                app.Select(app.History, app.Rows(app.History).First());
+                App.Submit("edited remark");
+                app.HistoryCommand("historyMenu_EditComment");
+                Assert.Equal(new[] { "edited remark", "first" }, app.Rows(app.History).Select(r => r.Record.PreviewText).ToArray());
+
+                app.Select(app.History, app.Rows(app.History).First());
+                App.Submit("released", "Released");
+                app.HistoryCommand("historyMenu_ChangeState");
+                Assert.Equal("Released", App.Cell(app.FileRow("a.txt"), 3));
+
+                app.Select(app.History, app.Rows(app.History).First());
+                App.PickFiles(app.LocalDir);
+                app.HistoryCommand("historyMenu_GetRevision");
+                Assert.Equal("r1 lib://Labels/a.txt", File.ReadAllText(Path.Combine(app.LocalDir, "a.txt")));
+            });
+        }
+
         [Fact]
         public void OpensBatchFileInBatchMaker()
         {

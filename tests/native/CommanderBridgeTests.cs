@@ -1,11 +1,15 @@
 extern alias commander;
 using System;
+using System.IO;
 using System.IO.Ports;
+using System.Runtime.InteropServices;
+using Seagull.Librarian.LocationSetup;
 using Commander.Managed;
 using Xunit;
 using commander::ATL;
 using Module1 = commander::Module1;
 using CSerialPortMonitorBridge = commander::CSerialPortMonitorBridge;
+using SLocationManager = commander::SLocationManager;
 using SerialPortDataBits = commander::SerialPortDataBits;
 using SerialPortParity = commander::SerialPortParity;
 using SerialPortStopBits = commander::SerialPortStopBits;
@@ -80,6 +84,29 @@ namespace Seagull.Tests.Native
             {
                 monitor.RemoveFromObjectPool();
             }
+        }
+    
+        [Fact]
+        public void LocationDefaultsGoThroughManagerHandle()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "native-locations-" + Guid.NewGuid().ToString("N") + ".xml");
+            LocationManager manager = new LocationManager(file);
+            manager.InitSetting("Commander", "Scripts", "/srv/default");
+            // The native location manager keeps the managed one behind a GC handle at offset 12.
+            IntPtr native = NativeHost.Alloc(32);
+            GCHandle handle = GCHandle.Alloc(manager);
+            Marshal.WriteInt32(native, 12, (int)GCHandle.ToIntPtr(handle));
+            fixed (char* app = "Commander", location = "Scripts")
+            {
+                Assert.True(Module1.IsDefaultLocation((SLocationManager*)native, app, location));
+                manager.SetLocation("Commander", "Scripts", "/srv/other");
+                Assert.False(Module1.IsDefaultLocation((SLocationManager*)native, app, location));
+                Module1.ResetLocationToDefault((SLocationManager*)native, app, location);
+                Assert.True(Module1.IsDefaultLocation((SLocationManager*)native, app, location));
+                Assert.Equal("/srv/default", manager.GetLocation("Commander", "Scripts"));
+            }
+            handle.Free();
+            File.Delete(file);
         }
     }
 }

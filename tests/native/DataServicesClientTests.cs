@@ -1,6 +1,8 @@
 extern alias designer;
 extern alias licenseserver;
 using System;
+using System.Reflection;
+using Seagull.BtSystem.Client;
 using Seagull.BtSystem.Server;
 using Seagull.Tests.SysDb;
 using Xunit;
@@ -12,13 +14,23 @@ namespace Seagull.Tests.Native
     /// The designer module's logging client against the running system data service (sysdb fixture).
     /// </summary>
     [Collection("sysdb")]
-    public unsafe class DataServicesClientTests
+    public unsafe class DataServicesClientTests : IDisposable
     {
         readonly SysDbService _db;
+        readonly string _localPort = ServerStatelessConnection.LocalPortName;
 
         public DataServicesClientTests(SysDbService db)
         {
             _db = db;
+            // The program's IPC port setting points at the fixture's service.
+            object port = typeof(SysDbService).GetField("_port", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(db);
+            if (port != null)
+                ServerStatelessConnection.LocalPortName = (string)port;
+        }
+
+        public void Dispose()
+        {
+            ServerStatelessConnection.LocalPortName = _localPort;
         }
 
         [Fact]

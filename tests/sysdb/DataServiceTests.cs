@@ -98,7 +98,7 @@ namespace Seagull.Tests.SysDb
             string value = "V" + job.ToString("N");
             string response = "<Response><AppName>Designer</AppName><Command><Print><GUID>" + job + "</GUID><JobCompleted>true</JobCompleted>"
                 + "<PrintData><Summary><Printer>Zebra 1</Printer><FormatName>" + format + "</FormatName><TotalPages>1</TotalPages></Summary>"
-                + "<Pages><Page><PrintedPageNumber>1</PrintedPageNumber><Label><Position>1</Position><Object><Name>Text1</Name><Type>Text</Type>"
+                + "<Pages><Page><PrintedPageNumber>1</PrintedPageNumber><Label><Position>1</Position><JobPosition>1</JobPosition><Object><Name>Text1</Name><Type>Text</Type>"
                 + "<SubString><Position>1</Position><Sharename>Lot</Sharename><Type>Screen Data</Type><Value>" + value + "</Value></SubString>"
                 + "</Object></Label></Page></Pages></PrintData></Print></Command></Response>";
             IBtPrintJob printJob = _db.Services.GetBtPrintJob();
@@ -112,7 +112,7 @@ namespace Seagull.Tests.SysDb
                 "<Resubmit><PrintJob><Id>" + _db.Scalar("SELECT j.PrintJobID" + labels) + "</Id></PrintJob></Resubmit>", Guid.NewGuid(), null));
             Assert.True(result.Request.Success);
             Assert.True(result.Jobs[0].Success);
-            Assert.True(Directory.GetFiles(_db.JobFolder, "reprint-*").Any(f => File.ReadAllText(f).Contains("Lot = " + value)), File.ReadAllText(Directory.GetFiles(_db.JobFolder, "reprint-*")[0]));
+            Assert.Contains(Directory.GetFiles(_db.JobFolder, "reprint-*"), f => File.ReadAllText(f).Contains("Lot = " + value));
 
             PreviewResult preview = reprint.GeneratePreview(int.Parse(_db.Scalar("SELECT l.PrintedLabelID" + labels)), false, "", "", "", "", Guid.NewGuid(), null);
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, preview.ImageBlob.Take(4));

@@ -1,12 +1,15 @@
 using System;
+using System.Collections;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Ipc;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Seagull.BtSystem;
 using Seagull.BtSystem.Client;
-using Seagull.BtSystem.Network;
 using Xunit;
 
 namespace Seagull.Tests.SysDb
@@ -28,7 +31,11 @@ namespace Seagull.Tests.SysDb
             get { return Path.Combine(_dir, "jobs"); }
         }
         Process _host;
+        static bool _channel;
         readonly BlockingCollection<string> _output = new BlockingCollection<string>();
+        readonly StringBuilder _errors = new StringBuilder();
+        // Its own IPC port, so another service on this machine does not get in the way.
+        readonly string _port = "SysDbTest" + Process.GetCurrentProcess().Id;
 
         public SysDbService()
         {
@@ -38,7 +45,7 @@ namespace Seagull.Tests.SysDb
                 + "; CREATE USER IF NOT EXISTS 'sysdbtest'@'localhost' IDENTIFIED BY 'sysdbtest'"
                 + "; GRANT ALL ON " + Database + ".* TO 'sysdbtest'@'localhost'", null);
             string bin = AppDomain.CurrentDomain.BaseDirectory;
-            string schema = File.ReadAllText(Path.Combine(bin, "Database", "CreateDB.sql"));
+            string schema = File.ReadAllText(Path.Combine(bin, "Database", "CreateDB.sql")).Replace("$(dbname)", Database);
             Sql("DELIMITER $$\n" + Regex.Replace(schema, @"^GO\r?$", "$$$$", RegexOptions.Multiline), Database);
 
             Directory.CreateDirectory(_dir);
@@ -48,8 +55,17 @@ namespace Seagull.Tests.SysDb
             string config = File.ReadAllText(Path.Combine(bin, "Seagull.BtSystem.Service.exe.config"));
             File.WriteAllText(Path.Combine(_dir, "Seagull.BtSystem.Service.exe.config"),
                 config.Replace("Initial Catalog=sysdb;User ID=sysdb;Password=sysdb", "Initial Catalog=" + Database + ";User ID=sysdbtest;Password=sysdbtest")
-                    .Replace("<appSettings>", "<appSettings><add key=\"LabelEngine.JobFolder\" value=\"" + JobFolder + "\" />"));
-            Start();
+                    .Replace("<appSettings>", "<appSettings><add key=\"LabelEngine.JobFolder\" value=\"" + JobFolder + "\" />")
+                    .Replace("value=\"SeagullSystemDataService\"", "value=\"" + _port + "\""));
+            try
+            {
+                Start();
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
         }
 
         public void Start()
@@ -58,11 +74,13 @@ namespace Seagull.Tests.SysDb
             _host.StartInfo = new ProcessStartInfo("mono", "Seagull.BtSystem.Service.exe --console")
             {
                 WorkingDirectory = _dir, UseShellExecute = false,
-                RedirectStandardInput = true, RedirectStandardOutput = true
+                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
             };
             _host.OutputDataReceived += (s, e) => { if (e.Data != null) _output.Add(e.Data); };
+            _host.ErrorDataReceived += (s, e) => { lock (_errors) _errors.AppendLine(e.Data); };
             _host.Start();
             _host.BeginOutputReadLine();
+            _host.BeginErrorReadLine();
             Assert.Equal("started", Next());
         }
 
@@ -84,7 +102,9 @@ namespace Seagull.Tests.SysDb
         string Next()
         {
             string line;
-            Assert.True(_output.TryTake(out line, 30000), "the host did not answer");
+            bool answered = _output.TryTake(out line, 30000);
+            lock (_errors)
+                Assert.True(answered, "the host did not answer: " + _errors);
             return line;
         }
 
@@ -92,9 +112,12 @@ namespace Seagull.Tests.SysDb
         {
             get
             {
-                ServerStatelessConnection connection = new ServerStatelessConnection(new Peer("localhost"));
-                connection.ConnectLocal();
-                return connection.DataServices;
+                if (!_channel)
+                {
+                    ChannelServices.RegisterChannel(new IpcClientChannel(new Hashtable { { "name", "sysdb test client" } }, null), false);
+                    _channel = true;
+                }
+                return (IDataServices)Activator.GetObject(typeof(IDataServices), "ipc://" + _port + "/" + ServerStatelessConnection.ObjectUri);
             }
         }
 
@@ -148,7 +171,7 @@ namespace Seagull.Tests.SysDb
 
         public void Dispose()
         {
-            if (!_host.HasExited)
+            if (_host != null && !_host.HasExited)
             {
                 _host.StandardInput.WriteLine("stop");
                 if (!_host.WaitForExit(20000))

@@ -6,7 +6,10 @@ using Seagull.BtSystem.UI;
 
 namespace Seagull.BtSystem.Wizard.LogDb.Forms
 {
-	/// <summary>A page that shows a text, worked out each time the page is entered.</summary>
+	/// <summary>
+	/// A page that shows a text, worked out each time the page is entered, and optionally a
+	/// button under it.
+	/// </summary>
 	public class InfoPage : BaseActionPage
 	{
 		private readonly Label m_text = new Label();
@@ -19,6 +22,22 @@ namespace Seagull.BtSystem.Wizard.LogDb.Forms
 			m_text.Name = "m_text";
 			m_text.Dock = DockStyle.Fill;
 			m_panelContent.Controls.Add(m_text);
+		}
+
+		internal InfoPage(string sTitle, IWizardController parent, WizardConfiguration config, Func<string> getText, string sButton, Action onClick)
+			: this(sTitle, parent, config, getText)
+		{
+			Button button = new Button();
+			button.Name = "m_btnAction";
+			button.Text = sButton;
+			button.Click += delegate { onClick(); };
+			Panel bar = new Panel();
+			bar.Dock = DockStyle.Bottom;
+			bar.Height = 30;
+			button.Dock = DockStyle.Left;
+			button.Width = 160;
+			bar.Controls.Add(button);
+			m_panelContent.Controls.Add(bar);
 		}
 
 		public override bool Activate(ENavigation direction, bool bRefresh)
@@ -41,7 +60,7 @@ namespace Seagull.BtSystem.Wizard.LogDb.Forms
 			control.Name = name;
 			if (text != null)
 				control.Text = text;
-			control.SetBounds(x, y, width, control is Label ? 20 : control.Height);
+			control.SetBounds(16 + x, 4 + y, width, control is Label ? 20 : control.Height);
 			m_panelContent.Controls.Add(control);
 			return control;
 		}

@@ -33,6 +33,7 @@ namespace BtSystem.Wizard.LogDb.Properties
 		internal static string IDS_WIZARD_NO_UPGRADE_RIGHTS { get { return "Your login cannot upgrade the database {0}. Ask the database administrator to run this wizard."; } }
 		internal static string IDS_WIZARD_DOWNLOAD { get { return "Download the Database Server"; } }
 		internal static string IDS_WIZARD_DOWNLOAD_TEXT { get { return "The installer of the database server was not found. Download it and save it as:\n\n{0}"; } }
+		internal static string IDS_WIZARD_DOWNLOAD_BUTTON { get { return "&Download..."; } }
 		internal static string IDS_WIZARD_INSTALL { get { return "Install the Database Server"; } }
 		internal static string IDS_WIZARD_INSTALL_TEXT { get { return "Click Next to install the database server instance {0} with {1}."; } }
 		internal static string IDS_WIZARD_INSTALL_FAIL_TEXT { get { return "The database server instance {0} could not be installed. The log file has the details."; } }

@@ -17,23 +17,19 @@ namespace Seagull.DataViewer.BarTender
 	using DevExpress.XtraGrid.Views.Base;
 	using DevExpress.XtraGrid.Views.Grid;
 	using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-	using DevExpress.XtraGrid.Views.Layout;
 	using DevExpress.Xpo;
 	using Microsoft.Win32;
 
 	using Seagull.XpoDataAccess;
 	using Seagull.Librarian;
+	using FileDialog = Seagull.Librarian.FileDialog;
 	using Seagull.DataViewer.DataAccess;
-	using Seagull.Framework.Server;
-	using Seagull.Framework.Security;
 	using Seagull.Framework.Utility;
 	using Seagull.BtSystem.DevExpressUtil;
-	using Seagull.BtSystem.DynamicDataViewer;
 	using Seagull.BtSystem.BtStringResources;
 	using Seagull.BtSystem.Support;
 	using Seagull.BtSystem.UI;
 
-	using SplashScreenManager = Seagull.BtSystem.UI.SplashScreenManager;
 
 	#region Main Class
 

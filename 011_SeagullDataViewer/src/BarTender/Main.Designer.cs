@@ -8,21 +8,11 @@ using DevExpress.XtraEditors;
 using DevExpress.Xpo;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraLayout;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraGrid.StyleFormatConditions;
-using DevExpress.Utils.Drawing;
 using DevExpress.Data.Filtering;
-using DevExpress.XtraBars.Helpers;
-using DevExpress.XtraPrinting.Drawing;
-using Seagull.BarTender.RuleEngine.Core;
-using Seagull.Reprint.Dal;
-using Seagull.BarTender.RuleEngine.Client.Reflection.ExpressionEditor.Converters;
 using Seagull.Framework;
 using Seagull.DataViewer.BarTender;
-using Seagull.DataViewer.BarTender.Other;
-using Seagull.Plugin.BarTender.Properties;
 
 
 namespace Seagull.DataViewer.BarTender

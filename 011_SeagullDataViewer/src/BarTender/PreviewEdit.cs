@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraEditors.ViewInfo;
 using Seagull.BtSystem.UI;
 using Seagull.BtSystem.BtStringResources;
 using Seagull.BtSystem.Server;

@@ -5,6 +5,7 @@ using Seagull.XpoDataAccess;
 using DevExpress.Xpo;
 using Seagull.DataViewer.DataAccess;
 using Seagull.BtSystem.Network;
+using Seagull.BtSystem.UI;
 using Label = Seagull.DataViewer.DataAccess.Label;
 
 namespace Seagull.DataViewer.BarTender

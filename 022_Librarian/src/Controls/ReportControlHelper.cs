@@ -104,7 +104,7 @@ namespace Librarian.Controls
             if (record == null)
                 return;
             _records.Remove(key);
-            _control.Records.Remove(record);
+            _control.RemoveRecordEx(record);
         }
 
         /// <summary>

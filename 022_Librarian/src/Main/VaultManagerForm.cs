@@ -45,15 +45,17 @@ namespace Librarian
             main.Panel2.Controls.Add(right);
 
             _fileMenu.Text = Properties.Resources.menuFile;
-            _fileMenu.DropDownItems.Add(new ToolStripSeparator());
+            ToolStripSeparator exitSeparator = new ToolStripSeparator();
+            ToolStripMenuItem exit = new ToolStripMenuItem(Properties.Resources.menuExit, null, delegate { Close(); });
+            _fileMenu.DropDownItems.Add(exit);
+            // The file commands are lent by the files pane while the menu is open.
             _fileMenu.DropDownOpening += delegate
             {
-                while (_fileMenu.DropDownItems.Count > 1)
-                    _fileMenu.DropDownItems.RemoveAt(0);
+                _fileMenu.DropDownItems.Clear();
                 FilesPane.AddMenuItems(_fileMenu);
-                _fileMenu.DropDownItems.Add(_fileMenu.DropDownItems[0]);
+                _fileMenu.DropDownItems.Add(exitSeparator);
+                _fileMenu.DropDownItems.Add(exit);
             };
-            _fileMenu.DropDownItems.Add(Properties.Resources.menuExit, null, delegate { Close(); });
             ToolStripMenuItem edit = new ToolStripMenuItem(Properties.Resources.menuEdit);
             edit.DropDownItems.Add(new ToolStripMenuItem("Cu&t", null, delegate { FilesPane.editMenu_Cut_Click(null, null); }, Keys.Control | Keys.X));
             edit.DropDownItems.Add(new ToolStripMenuItem("&Copy", null, delegate { FilesPane.editMenu_Copy_Click(null, null); }, Keys.Control | Keys.C));
@@ -143,7 +145,8 @@ namespace Librarian
             try
             {
                 change = DataManager.Refresh(type);
-                _status.Text = Interface.GetConnectionString().Split(';')[0];
+                if (change != null)
+                    _status.Text = Interface.GetConnectionString().Split(';')[0];
             }
             catch (Exception ex)
             {
@@ -169,11 +172,10 @@ namespace Librarian
                 FilesPane.ClearFiles(true);
             }
             RefreshView(ItemType.Directory);
-            if (DataManager.FilesPath == null)
-                FilesPane.SetCurrentDirectory(DirectoryPane.SelectedDirectory);
-            else
-                RefreshView(ItemType.File);
-            RefreshView(ItemType.Transaction);
+            // The panes follow the folder and file the data manager was pointed at (e.g. after a rename).
+            FilesPane.RefreshView(DataManager.FilesPath ?? DirectoryPane.SelectedDirectory);
+            if (DataManager.HistoryPath != null)
+                HistoryPane.RefreshView(DataManager.HistoryPath);
         }
 
         /// <summary>

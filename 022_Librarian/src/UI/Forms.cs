@@ -95,12 +95,14 @@ namespace Librarian
             ListView list = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HeaderStyle = ColumnHeaderStyle.Nonclickable };
             list.Columns.Add(Properties.Resources.property, 150);
             list.Columns.Add(Properties.Resources.value, 280);
-            foreach (VaultItem.Property key in Enum.GetValues(typeof(VaultItem.Property)))
+            // Names in declaration order, so a property shows under its first name, not an alias.
+            foreach (string name in Enum.GetNames(typeof(VaultItem.Property)))
             {
                 object value;
-                if (!item.TryGetValue(key, out value) || value is byte[] || list.Items.ContainsKey(key.ToString()))
+                VaultItem.Property key = (VaultItem.Property)Enum.Parse(typeof(VaultItem.Property), name);
+                if (!item.TryGetValue(key, out value) || value is byte[] || list.Items.ContainsKey(((int)key).ToString()))
                     continue;
-                list.Items.Add(key.ToString(), key.ToString(), 0).SubItems.Add(Convert.ToString(value));
+                list.Items.Add(((int)key).ToString(), name, 0).SubItems.Add(Convert.ToString(value));
             }
             Button close = new Button { Text = Properties.Resources.ok, DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
             Controls.Add(list);

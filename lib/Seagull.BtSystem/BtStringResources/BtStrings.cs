@@ -42,8 +42,8 @@ namespace Seagull.BtSystem.BtStringResources
 		public static string IDS_DENIED { get { return "Denied"; } }
 		public static string IDS_ENTERPRISE_AUTOMATION { get { return "Enterprise Automation"; } }
 		public static string IDS_ERROR { get { return "Error"; } }
-		public static string IDS_ERROR_MESSAGE { get { return "Error message"; } }
-		public static string IDS_FILEMISSING { get { return "Filemissing"; } }
+		public static string IDS_ERROR_MESSAGE { get { return "Error: {0}"; } }
+		public static string IDS_FILEMISSING { get { return "The file {0} is missing."; } }
 		public static string IDS_INVENTORY_EVENTS { get { return "Inventory events"; } }
 		public static string IDS_JOBSBYCOMPUTER { get { return "Jobsbycomputer"; } }
 		public static string IDS_JOBSBYTHISCOMPUTER { get { return "Jobsbythiscomputer"; } }
@@ -53,6 +53,7 @@ namespace Seagull.BtSystem.BtStringResources
 		public static string IDS_LABELIMAGE { get { return "Labelimage"; } }
 		public static string IDS_LABELS { get { return "Labels"; } }
 		public static string IDS_LABELS_MENU { get { return "Labels menu"; } }
+		public static string IDS_GENERATING { get { return "Generating..."; } }
 		public static string IDS_LABEL_IMAGE { get { return "Label image"; } }
 		public static string IDS_MAINTENANCETASKFAIL { get { return "Maintenancetaskfail"; } }
 		public static string IDS_MAINTENANCE_COMPLETE { get { return "Database maintenance completed at {0}. {1}"; } }
@@ -63,7 +64,7 @@ namespace Seagull.BtSystem.BtStringResources
 		public static string IDS_MESSAGES_UPPERCASE { get { return "Messages uppercase"; } }
 		public static string IDS_MESSAGE_TEXT_STRING_FORMAT { get { return "Message text string format"; } }
 		public static string IDS_MONTHS { get { return "months"; } }
-		public static string IDS_NEXT { get { return "Next"; } }
+		public static string IDS_NEXT { get { return "&Next >"; } }
 		public static string IDS_NODATA { get { return "Nodata"; } }
 		public static string IDS_NONE { get { return "None"; } }
 		public static string IDS_NOPRINTJOBSVIEW { get { return "Noprintjobsview"; } }
@@ -90,7 +91,7 @@ namespace Seagull.BtSystem.BtStringResources
 		public static string IDS_PRINTJOBDETAILS { get { return "Printjobdetails"; } }
 		public static string IDS_PRINT_JOBS { get { return "Print jobs"; } }
 		public static string IDS_PURGE_COMPLETE { get { return "All records were purged from database {0} on {1}."; } }
-		public static string IDS_READY_SETUP { get { return "Ready setup"; } }
+		public static string IDS_READY_SETUP { get { return "The {0} is ready to set up the system database. Click {1} to begin."; } }
 		public static string IDS_REPRINT_CONTEXT { get { return "Reprint context"; } }
 		public static string IDS_REPRINT_DENY { get { return "{0} does not allow reprint requests."; } }
 		public static string IDS_REPRINT_ERROR_NO_CONFIRMATION { get { return "Reprint error no confirmation"; } }
@@ -103,25 +104,25 @@ namespace Seagull.BtSystem.BtStringResources
 		public static string IDS_RESTORE_SUCCESS { get { return "Database {0} on {1} was restored from {2}."; } }
 		public static string IDS_SAVE_DOCUMENT { get { return "Save document"; } }
 		public static string IDS_SELECTED_PRINT_JOB_DETAILS { get { return "Selected print job details"; } }
-		public static string IDS_SERVICE_CANT_ACCESS { get { return "Service cant access"; } }
-		public static string IDS_SETPROPERTY { get { return "Setproperty"; } }
-		public static string IDS_SETPROPERTYFAIL { get { return "Setpropertyfail"; } }
-		public static string IDS_SETUP { get { return "Setup"; } }
-		public static string IDS_SETUPFAIL { get { return "Setupfail"; } }
-		public static string IDS_SETUPSUCCESS { get { return "Setupsuccess"; } }
+		public static string IDS_SERVICE_CANT_ACCESS { get { return "The {0} cannot open the database."; } }
+		public static string IDS_SETPROPERTY { get { return "Configuring the {0}..."; } }
+		public static string IDS_SETPROPERTYFAIL { get { return "The {0} could not configure the {1}."; } }
+		public static string IDS_SETUP { get { return "&Setup"; } }
+		public static string IDS_SETUPFAIL { get { return "The setup of the system database failed."; } }
+		public static string IDS_SETUPSUCCESS { get { return "The system database is set up."; } }
 		public static string IDS_SQLEXPRESS_REDIRECT_URL { get { return "http://localhost/"; } }
-		public static string IDS_SQLEXPRS { get { return "Sqlexprs"; } }
+		public static string IDS_SQLEXPRS { get { return "Database server"; } }
 		public static string IDS_STARTING_SERVER_ERROR { get { return "Starting server error"; } }
 		public static string IDS_STATUS_TEXT_STRING_FORMAT { get { return "Status text string format"; } }
 		public static string IDS_STOPPING_SERVER_ERROR { get { return "Stopping server error"; } }
 		public static string IDS_SUBMISSION_INFORMATION_IS_UNAVAILABLE { get { return "Submission information is unavailable"; } }
-		public static string IDS_SYSTEM_DATABASE_WIZARD_FULLNAME { get { return "System database wizard fullname"; } }
-		public static string IDS_SYSTEM_DATABASE_WIZARD_NAME { get { return "System database wizard name"; } }
-		public static string IDS_UPGRADE { get { return "Upgrade"; } }
+		public static string IDS_SYSTEM_DATABASE_WIZARD_FULLNAME { get { return "System Database Setup Wizard"; } }
+		public static string IDS_SYSTEM_DATABASE_WIZARD_NAME { get { return "System Database Wizard"; } }
+		public static string IDS_UPGRADE { get { return "&Upgrade"; } }
 		public static string IDS_WEEKS { get { return "weeks"; } }
-		public static string IDS_WIZARD_CONNECTION_TYPE { get { return "Wizard connection type"; } }
-		public static string IDS_WIZARD_DB_MAINTENANCE { get { return "Wizard db maintenance"; } }
-		public static string IDS_WIZARD_DB_REMOTE_MAINTENANCE { get { return "Wizard db remote maintenance"; } }
-		public static string IDS_WIZARD_READY_SETUP { get { return "Wizard ready setup"; } }
+		public static string IDS_WIZARD_CONNECTION_TYPE { get { return "Database Server Connection"; } }
+		public static string IDS_WIZARD_DB_MAINTENANCE { get { return "Database Maintenance"; } }
+		public static string IDS_WIZARD_DB_REMOTE_MAINTENANCE { get { return "Remote Database Maintenance"; } }
+		public static string IDS_WIZARD_READY_SETUP { get { return "Ready to Set Up"; } }
 	}
 }

@@ -18,6 +18,12 @@ namespace Seagull.BtSystem.Client
         public const string ObjectUri = "DataServices.rem";
         public const int TcpPort = 5170;
 
+        /// <summary>
+        /// IPC port of the service on this machine: the program's "IpcPortName" setting, as the
+        /// host reads it, else IpcPortName.
+        /// </summary>
+        public static string LocalPortName = System.Configuration.ConfigurationManager.AppSettings["IpcPortName"] ?? IpcPortName;
+
         static readonly object _channelLock = new object();
         static bool _ipcRegistered, _tcpRegistered;
 
@@ -49,7 +55,7 @@ namespace Seagull.BtSystem.Client
         public void ConnectLocal()
         {
             RegisterChannel(true);
-            _url = string.Format("ipc://{0}/{1}", IpcPortName, ObjectUri);
+            _url = string.Format("ipc://{0}/{1}", LocalPortName, ObjectUri);
         }
 
         static void RegisterChannel(bool ipc)

@@ -15,6 +15,18 @@ namespace Seagull.BtSystem.Network
             _name = name;
         }
 
+        /// <summary>A peer with its DNS domain or workgroup and the address it was found at (may be null).</summary>
+        public Peer(string name, string domain, bool partOfDomain, string address) : this(name)
+        {
+            Domain = domain;
+            PartOfDomain = partOfDomain;
+            Address = address;
+        }
+
+        public string Domain { get; private set; }
+        public bool PartOfDomain { get; private set; }
+        public string Address { get; private set; }
+
         public string Name
         {
             get { return _name; }

@@ -62,5 +62,32 @@ namespace Seagull.BtSystem.Support
             int dot = domain.IndexOf('.');
             return (dot > 0 ? domain.Substring(0, dot) : domain).ToUpperInvariant();
         }
+
+        /// <summary>This computer's DNS domain, and whether it is part of one (else the domain is empty).</summary>
+        public static void GetDomain(out string domain, out bool partOfDomain)
+        {
+            try
+            {
+                domain = ResolveDomainAlias(System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().DomainName) ?? string.Empty;
+            }
+            catch (System.Net.NetworkInformation.NetworkInformationException)
+            {
+                domain = string.Empty;
+            }
+            partOfDomain = domain.Length != 0;
+        }
+
+        /// <summary>Writes a stored document to the file, unpacking it when it is GZip compressed.</summary>
+        public static void DecompressBlobToFile(byte[] blob, string fileName)
+        {
+            if (blob.Length > 2 && blob[0] == 0x1F && blob[1] == 0x8B)
+            {
+                using (System.IO.Stream input = new System.IO.Compression.GZipStream(new System.IO.MemoryStream(blob), System.IO.Compression.CompressionMode.Decompress))
+                using (System.IO.FileStream output = System.IO.File.Create(fileName))
+                    input.CopyTo(output);
+            }
+            else
+                System.IO.File.WriteAllBytes(fileName, blob);
+        }
     }
 }

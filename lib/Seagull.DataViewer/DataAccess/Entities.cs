@@ -7,75 +7,14 @@ namespace Seagull.DataViewer.DataAccess
     public enum TimeSpans
     {
         All = 0,
-        LastHour,
         Today,
         LastWeek,
-        LastMonth,
-        LastYear
+        LastMonth
     }
 
-    /// <summary>A logged print job with its names resolved (view PrintJobSummary).</summary>
-    [Persistent("PrintJobSummary")]
-    public class PrintJobSummary : XPLiteObject
-    {
-        public PrintJobSummary(Session session) : base(session) { }
-        [Key] public int PrintJobID { get; set; }
-        public string JobName { get; set; }
-        public string Application { get; set; }
-        public string Computer { get; set; }
-        public string Printer { get; set; }
-        public string UserName { get; set; }
-        public string LabelFormat { get; set; }
-        public int TotalLabels { get; set; }
-        public int TotalPages { get; set; }
-        public bool ErrorOccurred { get; set; }
-        public bool Cancelled { get; set; }
-        public string JobState { get; set; }
-        public DateTime SpooledTimeUTC { get; set; }
-        public int SpoolerID { get; set; }
-    }
 
-    /// <summary>A message the service logged for a print job (view PrintJobMessage).</summary>
-    [Persistent("PrintJobMessage")]
-    public class PrintMessage : XPLiteObject
-    {
-        public PrintMessage(Session session) : base(session) { }
-        [Key] public int MessageEventID { get; set; }
-        public int PrintJobID { get; set; }
-        public int Number { get; set; }
-        public string Severity { get; set; }
-        public string Category { get; set; }
-        public string Message { get; set; }
-        public DateTime EventTimeUTC { get; set; }
-    }
 
-    /// <summary>One status change of a print job (view PrintJobStatus).</summary>
-    [Persistent("PrintJobStatus")]
-    public class JobStatus : XPLiteObject
-    {
-        public JobStatus(Session session) : base(session) { }
-        [Key] public int JobStatusID { get; set; }
-        public int PrintJobID { get; set; }
-        public string JobState { get; set; }
-        public string PrinterStatus { get; set; }
-        public DateTime ChangeTimeUTC { get; set; }
-    }
 
-    /// <summary>A printed label of a job with its data values and image (view PrintedLabel).</summary>
-    [Persistent("PrintedLabel")]
-    public class Label : XPLiteObject
-    {
-        public Label(Session session) : base(session) { }
-        [Key] public int PrintedLabelID { get; set; }
-        public int PrintJobID { get; set; }
-        public int PrintedPageNumber { get; set; }
-        public int LabelNumber { get; set; }
-        public int JobLabelNumber { get; set; }
-        public string TemplateName { get; set; }
-        public bool IsBack { get; set; }
-        public string DataValues { get; set; }
-        public byte[] Image { get; set; }
-    }
 
     /// <summary>An application message (view LogMessage).</summary>
     [Persistent("LogMessage")]
@@ -163,23 +102,3 @@ namespace Seagull.DataViewer.DataAccess
     }
 }
 
-namespace Seagull.DataViewer.DataAccess
-{
-    /// <summary>A logged print job row (table BtPrintJobs).</summary>
-    [Persistent("BtPrintJobs")]
-    public class PrintJob : XPLiteObject
-    {
-        public PrintJob(Session session) : base(session) { }
-        [Key] public int PrintJobID { get; set; }
-        public string GUID { get; set; }
-        public int FormatID { get; set; }
-        public int TotalLabels { get; set; }
-        public int TotalPages { get; set; }
-        public bool ErrorOccurred { get; set; }
-
-        public static PrintJob GetPrintJob(long id, Seagull.XpoDataAccess.XpoDatabaseConnection connection)
-        {
-            return connection.Session.GetObjectByKey<PrintJob>((int)id);
-        }
-    }
-}

@@ -1,34 +1,44 @@
 -- Views of the system database that the history viewer's persistent classes read (MariaDB).
 -- Run after CreateDB.sql; times are the service's UTC ticks shown as DATETIME.
 CREATE OR REPLACE VIEW PrintJobSummary AS
-SELECT j.PrintJobID, j.GUID AS JobGuid, n.Name AS JobName, a.Name AS Application, s.Name AS Computer,
-    p.Name AS Printer, u.Name AS UserName, f.Name AS LabelFormat, j.TotalLabels, j.TotalPages,
-    j.IdenticalCopies, j.SerializedCopies, j.SpoolerID, COALESCE(j.ErrorOccurred, 0) AS ErrorOccurred,
-    js.Description AS JobState, (js.Code = 'CANC') AS Cancelled, j.FormatID,
-    FROM_UNIXTIME((j.CreatedUTC - 621355968000000000) / 10000000) AS SpooledTimeUTC
+SELECT j.PrintJobID, j.ServerID, j.PrinterID, j.UserID, j.NameID, j.FormatFileNameID AS FormatNameID, j.FormatID,
+    j.CurrentJobStateID AS CurrentJobState, j.CurrentJobStatusID AS CurrentJobStatus, COALESCE(j.ErrorOccurred, 0) AS ErrorOccurred,
+    j.IdenticalCopies, j.SerializedCopies, j.TotalLabels, j.TotalPages, COALESCE(j.FormatBlobUsed, 0) AS FormatBlobUsed,
+    FROM_UNIXTIME((j.CreatedDateTime - 621355968000000000) / 10000000) AS SpooledTime,
+    FROM_UNIXTIME((j.CreatedUTC - 621355968000000000) / 10000000) AS SpooledTimeUTC, f.Name AS FormatPathString
+FROM BtPrintJobs j
+LEFT JOIN BtFormatFileNames f ON f.FileNameID = j.FormatFileNameID;
+
+CREATE OR REPLACE VIEW PrintJobDetails AS
+SELECT j.PrintJobID, n.Name AS JobName, p.Name AS PrinterName, s.Name AS ServerName, COALESCE(s.Domain, s.Workgroup) AS Domain,
+    COALESCE(o.PrintToFile, 0) AS PrintToFile, fn.Name AS PrintToFileFilename, j.TotalLabels
 FROM BtPrintJobs j
 LEFT JOIN BtPrintJobNames n ON n.PrintJobNameID = j.NameID
-LEFT JOIN Applications a ON a.ApplicationID = j.ApplicationID
-LEFT JOIN Servers s ON s.ServerID = j.ServerID
 LEFT JOIN Printers p ON p.PrinterID = j.PrinterID
-LEFT JOIN Users u ON u.UserID = j.UserID
-LEFT JOIN BtFormatFileNames f ON f.FileNameID = j.FormatFileNameID
-LEFT JOIN JobStates js ON js.JobStateID = j.CurrentJobStateID;
+LEFT JOIN Servers s ON s.ServerID = j.ServerID
+LEFT JOIN BtPrintJobOptions o ON o.PrintJobID = j.PrintJobID
+LEFT JOIN BtOutputFileNames fn ON fn.FileNameID = o.PrintToFilenameID;
+
+CREATE OR REPLACE VIEW LabelFormat AS
+SELECT f.FormatID, fn.Name AS FileName, bn.Name AS BaseFileName, (f.FormatBlob IS NOT NULL) AS HasBlob, f.GUID AS RevisionString
+FROM BtFormats f
+LEFT JOIN BtFormatFileNames fn ON fn.FileNameID = f.FileNameID
+LEFT JOIN BtFormatFileNames bn ON bn.FileNameID = f.BaseFileNameID;
 
 CREATE OR REPLACE VIEW PrintJobMessage AS
-SELECT m.MessageEventID, pm.PrintJobID, m.Number, ms.String AS Message, sv.String AS Severity, ct.String AS Category,
-    FROM_UNIXTIME((m.UTC - 621355968000000000) / 10000000) AS EventTimeUTC
+SELECT m.MessageEventID, pm.PrintJobID, m.SeverityStringID AS SeverityID, ms.String AS Text, m.Number,
+    m.CategoryStringID AS MessageTypeID, m.ResponseStringID AS ResponseID, m.ApplicationID, m.ServerID,
+    FROM_UNIXTIME((m.EventDateTime - 621355968000000000) / 10000000) AS EventDateTime,
+    FROM_UNIXTIME((m.UTC - 621355968000000000) / 10000000) AS UTC
 FROM BtPrintJobMessages pm
 JOIN MessageLog m ON m.MessageEventID = pm.MessageEventID
-LEFT JOIN MessageStrings ms ON ms.MessageStringID = m.MessageStringID
-LEFT JOIN StringResources sv ON sv.StringID = m.SeverityStringID
-LEFT JOIN StringResources ct ON ct.StringID = m.CategoryStringID;
+LEFT JOIN MessageStrings ms ON ms.MessageStringID = m.MessageStringID;
 
 CREATE OR REPLACE VIEW PrintJobStatus AS
-SELECT st.JobStatusID, st.PrintJobID, js.Description AS JobState, ps.Status AS PrinterStatus,
-    FROM_UNIXTIME((st.UTC - 621355968000000000) / 10000000) AS ChangeTimeUTC
+SELECT st.JobStatusID, st.PrintJobID, st.JobStateID, ps.Status AS Description,
+    FROM_UNIXTIME((st.ChangeDateTime - 621355968000000000) / 10000000) AS ChangeDateTime,
+    FROM_UNIXTIME((st.UTC - 621355968000000000) / 10000000) AS UTC
 FROM BtJobStatus st
-LEFT JOIN JobStates js ON js.JobStateID = st.JobStateID
 LEFT JOIN PrinterStatus ps ON ps.PrinterStatusID = st.PrinterStatusID;
 
 CREATE OR REPLACE VIEW PrintedLabel AS
@@ -38,10 +48,20 @@ SELECT l.PrintedLabelID, l.PrintJobID, l.PrintedPageNumber, l.LabelNumber, l.Job
         JOIN BtObjectNames o ON o.ObjectNameID = bo.ObjectNameID
         JOIN BtSubStrings ss ON ss.ObjectID = bo.ObjectID
         JOIN BtSubStringValues v ON v.SubStringValueID = ss.SubStringValueID
-        WHERE bo.PrintedLabelID = l.PrintedLabelID) AS DataValues,
-    (SELECT i.ImageBlob FROM BtPrintedLabelImages i WHERE i.PrintedLabelID = l.PrintedLabelID LIMIT 1) AS Image
+        WHERE bo.PrintedLabelID = l.PrintedLabelID) AS DataValues
 FROM BtPrintedLabels l
 LEFT JOIN BtLabelTemplateNames t ON t.TemplateNameID = l.TemplateNameID;
+
+CREATE OR REPLACE VIEW LabelObject AS
+SELECT bo.ObjectID, l.PrintedLabelID, l.PrintJobID, l.PrintedPageNumber, l.JobLabelNumber, COALESCE(l.IsBack, 0) AS Back,
+    t.Name AS TemplateName, o.Name AS ObjectName, ot.String AS ObjectType,
+    (SELECT GROUP_CONCAT(v.String ORDER BY ss.StringNumber SEPARATOR '') FROM BtSubStrings ss
+        JOIN BtSubStringValues v ON v.SubStringValueID = ss.SubStringValueID WHERE ss.ObjectID = bo.ObjectID) AS Value
+FROM BtObjects bo
+JOIN BtPrintedLabels l ON l.PrintedLabelID = bo.PrintedLabelID
+LEFT JOIN BtLabelTemplateNames t ON t.TemplateNameID = l.TemplateNameID
+LEFT JOIN BtObjectNames o ON o.ObjectNameID = bo.ObjectNameID
+LEFT JOIN StringResources ot ON ot.StringID = bo.ObjectTypeStringID;
 
 CREATE OR REPLACE VIEW LogMessage AS
 SELECT m.MessageEventID, a.Name AS Application, s.Name AS Computer, m.Number, ms.String AS Message,

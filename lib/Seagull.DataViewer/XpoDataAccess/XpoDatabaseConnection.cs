@@ -21,6 +21,8 @@ namespace Seagull.XpoDataAccess
         public Session Session { get; private set; }
         public bool Disconnecting { get; private set; }
         public bool IsConnected { get { return Session != null; } }
+        public bool Connected { get { return IsConnected; } }
+        public string ConnectionString { get { return Session == null ? string.Empty : Session.ConnectionString; } }
 
         /// <summary>Connects with the ProviderName setting and the SystemDatabase connection string.</summary>
         public void ConnectFromConfig()

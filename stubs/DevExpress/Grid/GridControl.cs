@@ -12,7 +12,7 @@ namespace DevExpress.XtraGrid
 {
     public enum ColumnSortMode { Default, Value, DisplayText, Custom }
 
-    public class GridControl : UserControl, ISupportInitialize
+    public partial class GridControl : UserControl, ISupportInitialize
     {
         internal readonly GridDataGridView Grid;
         private readonly RepositoryItemCollection _repositoryItems = new RepositoryItemCollection();
@@ -72,6 +72,7 @@ namespace DevExpress.XtraGrid
             GridView view = _mainView as GridView;
             if (view == null)
                 return;
+            BuildDetails();
             Grid.Columns.Clear();
             DataView data = DataView;
             foreach (GridColumn column in view.Columns.VisibleOrder())
@@ -80,7 +81,7 @@ namespace DevExpress.XtraGrid
                     && data.Table.Columns[column.FieldName].DataType == typeof(bool);
                 DataGridViewColumn gridColumn = isBool ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
                 gridColumn.Name = column.Name;
-                gridColumn.DataPropertyName = column.FieldName;
+                gridColumn.DataPropertyName = !string.IsNullOrEmpty(column.UnboundExpression) || (column.FieldName != null && column.FieldName.Contains(".")) ? "" : column.FieldName;
                 gridColumn.HeaderText = column.Caption;
                 gridColumn.ReadOnly = column.OptionsColumn.ReadOnly || !column.OptionsColumn.AllowEdit;
                 gridColumn.Tag = column;
@@ -106,7 +107,7 @@ namespace DevExpress.XtraGrid
     }
 
     /// <summary>The grid's DataGridView: hands keys to the owner first and reports cell edits to the view.</summary>
-    internal class GridDataGridView : DataGridView
+    internal partial class GridDataGridView : DataGridView
     {
         private readonly GridControl _owner;
         private bool _rowChanged;

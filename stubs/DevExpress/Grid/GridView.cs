@@ -54,7 +54,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public int FocusedRowHandle { get; private set; }
     }
 
-    public abstract class BaseView : Component, ISupportInitialize
+    public abstract partial class BaseView : Component, ISupportInitialize
     {
         public string Name { get; set; }
         public virtual GridControl GridControl { get; set; }
@@ -74,7 +74,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public class GridOptionsMenu { public bool EnableColumnMenu { get; set; } = true; public bool EnableFooterMenu { get; set; } = true; public bool EnableGroupPanelMenu { get; set; } = true; }
     public class GridOptionsView { public bool ShowGroupPanel { get; set; } = true; }
 
-    public class GridView : BaseView
+    public partial class GridView : BaseView
     {
         private readonly GridColumnCollection _columns;
         internal bool SettingValue;
@@ -101,7 +101,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridOptionsMenu OptionsMenu { get; private set; }
         public GridOptionsView OptionsView { get; private set; }
 
-        private DataGridView Grid { get { return GridControl == null ? null : GridControl.Grid; } }
+        private DataGridView Grid { get { return DetailGrid ?? (GridControl == null ? null : GridControl.Grid); } }
 
         /// <summary>The editor of the cell being edited, or null.</summary>
         public Control ActiveEditor { get { return Grid == null ? null : Grid.EditingControl; } }
@@ -178,7 +178,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>Stores each column's width and visible index under the registry key.</summary>
-        public void SaveLayoutToRegistry(string path)
+        public override void SaveLayoutToRegistry(string path)
         {
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(path))
             {
@@ -193,7 +193,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>Restores the column layout saved under the registry key, when its layout version matches.</summary>
-        public void RestoreLayoutFromRegistry(string path)
+        public override void RestoreLayoutFromRegistry(string path)
         {
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(path))
             {
@@ -244,7 +244,7 @@ namespace DevExpress.XtraGrid.Columns
     using DevExpress.Utils;
     using DevExpress.XtraGrid.Views.Grid;
 
-    public class OptionsColumn
+    public partial class OptionsColumn
     {
         public bool AllowEdit { get; set; } = true;
         public bool AllowMove { get; set; } = true;
@@ -252,13 +252,13 @@ namespace DevExpress.XtraGrid.Columns
         public DefaultBoolean AllowGroup { get; set; } = DefaultBoolean.Default;
     }
 
-    public class OptionsColumnFilter
+    public partial class OptionsColumnFilter
     {
         public bool AllowAutoFilter { get; set; } = true;
         public bool AllowFilter { get; set; } = true;
     }
 
-    public class GridColumn : Component
+    public partial class GridColumn : Component
     {
         private readonly AppearanceObject _appearanceHeader = new AppearanceObject();
         private readonly OptionsColumn _optionsColumn = new OptionsColumn();

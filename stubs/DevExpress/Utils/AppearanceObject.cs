@@ -5,7 +5,7 @@ namespace DevExpress.Utils
 {
     public enum FormatType { None, Numeric, DateTime, Custom }
 
-    public class AppearanceOptions
+    public partial class AppearanceOptions
     {
         public bool UseFont { get; set; }
         public bool UseForeColor { get; set; }
@@ -13,7 +13,7 @@ namespace DevExpress.Utils
         public bool UseTextOptions { get; set; }
     }
 
-    public class AppearanceObject
+    public partial class AppearanceObject
     {
         private readonly AppearanceOptions _options = new AppearanceOptions();
         public Font Font { get; set; }
@@ -36,5 +36,6 @@ namespace DevExpress.LookAndFeel
     {
         public bool UseDefaultLookAndFeel { get; set; } = true;
         public bool UseWindowsXPTheme { get; set; }
+        public string SkinName { get; set; }
     }
 }

@@ -31,7 +31,7 @@ namespace DevExpress.Data.Filtering
         public string ToSql(Func<string, string> column, List<object> parameters)
         {
             int next = 0;
-            string sql = Regex.Replace(_text, @"\[([^\]]+)\]|\?|#([^#]+)#|'(?:[^']|'')*'", m =>
+            string sql = Regex.Replace(_text, @"\[([^\]]+)\](?:\.\[[^\]]+\])*|\?|#([^#]+)#|'(?:[^']|'')*'", m =>
             {
                 if (m.Value.StartsWith("'"))
                     return m.Value;
@@ -45,7 +45,7 @@ namespace DevExpress.Data.Filtering
                     parameters.Add(DateTime.Parse(m.Groups[2].Value));
                     return "@p" + (parameters.Count - 1);
                 }
-                return "`" + column(m.Groups[1].Value) + "`";
+                return column(m.Value.Replace("[", "").Replace("]", ""));
             });
             return sql;
         }

@@ -48,6 +48,28 @@ namespace DevExpress.Xpo
             return table != null ? table.MapTo : type.Name;
         }
 
+        /// <summary>
+        /// The SQL of a property path: a column, or for Reference.Property (the referenced
+        /// object's property) the key column itself or a subquery on the referenced table.
+        /// </summary>
+        internal static string ColumnPath(Type type, string path)
+        {
+            string[] parts = path.Split('.');
+            string sql = "`" + ColumnOf(type, parts[0]) + "`";
+            Type current = type;
+            for (int i = 1; i < parts.Length; i++)
+            {
+                PropertyInfo reference = current.GetProperty(parts[i - 1]);
+                if (reference == null || !typeof(XPBaseObject).IsAssignableFrom(reference.PropertyType))
+                    break;
+                current = reference.PropertyType;
+                if (parts[i] == KeyOf(current))
+                    continue;
+                sql = "(SELECT r.`" + ColumnOf(current, parts[i]) + "` FROM `" + TableOf(current) + "` r WHERE r.`" + ColumnOf(current, KeyOf(current)) + "` = " + sql + ")";
+            }
+            return sql;
+        }
+
         internal static string ColumnOf(Type type, string property)
         {
             PropertyInfo info = type.GetProperty(property);
@@ -63,7 +85,7 @@ namespace DevExpress.Xpo
             using (DbCommand command = connection.CreateCommand())
             {
                 List<object> parameters = new List<object>();
-                string where = criteria == null ? null : criteria.ToSql(p => ColumnOf(type, p), parameters);
+                string where = criteria == null ? null : criteria.ToSql(p => ColumnPath(type, p), parameters);
                 command.CommandText = "SELECT * FROM `" + TableOf(type) + "`" + (where == null ? "" : " WHERE " + where)
                     + (string.IsNullOrEmpty(sorting) ? "" : " ORDER BY `" + ColumnOf(type, sorting.Split(' ')[0]) + "`" + (sorting.EndsWith(" DESC") ? " DESC" : ""))
                     + (top > 0 ? " LIMIT " + top : "");
@@ -74,21 +96,41 @@ namespace DevExpress.Xpo
                     parameter.Value = parameters[i] ?? DBNull.Value;
                     command.Parameters.Add(parameter);
                 }
+                List<object[]> rows = new List<object[]>();
+                Dictionary<string, int> columns = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
                 using (DbDataReader reader = command.ExecuteReader())
                 {
-                    Dictionary<string, int> columns = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
                     for (int i = 0; i < reader.FieldCount; i++)
                         columns[reader.GetName(i)] = i;
                     while (reader.Read())
+                    {
+                        object[] values = new object[reader.FieldCount];
+                        reader.GetValues(values);
+                        rows.Add(values);
+                    }
+                }
+                Dictionary<string, object> references = new Dictionary<string, object>();
+                {
+                    foreach (object[] row in rows)
                     {
                         object item = Activator.CreateInstance(type, this);
                         foreach (PropertyInfo property in type.GetProperties())
                         {
                             int index;
-                            if (!property.CanWrite || !columns.TryGetValue(ColumnOf(type, property.Name), out index) || reader.IsDBNull(index))
+                            if (!property.CanWrite || !columns.TryGetValue(ColumnOf(type, property.Name), out index) || row[index] is DBNull)
                                 continue;
                             Type target = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
-                            object value = reader.GetValue(index);
+                            object value = row[index];
+                            if (typeof(XPBaseObject).IsAssignableFrom(target))
+                            {
+                                // A reference column holds the key of the referenced object.
+                                string cacheKey = target.FullName + ":" + value;
+                                object referenced;
+                                if (!references.TryGetValue(cacheKey, out referenced))
+                                    references[cacheKey] = referenced = GetObjectByKey(target, value);
+                                property.SetValue(item, referenced, null);
+                                continue;
+                            }
                             property.SetValue(item, target.IsEnum ? Enum.ToObject(target, Convert.ToInt32(value)) : target.IsInstanceOfType(value) ? value : Convert.ChangeType(value, target), null);
                         }
                         result.Add(item);
@@ -100,15 +142,26 @@ namespace DevExpress.Xpo
 
         public T GetObjectByKey<T>(object key) where T : class
         {
-            PropertyInfo keyProperty = Array.Find(typeof(T).GetProperties(), p => Attribute.IsDefined(p, typeof(KeyAttribute)));
-            List<object> found = Load(typeof(T), CriteriaOperator.Parse("[" + keyProperty.Name + "] = ?", key), null, 1);
-            return found.Count == 0 ? null : (T)found[0];
+            return (T)GetObjectByKey(typeof(T), key);
+        }
+
+        public object GetObjectByKey(Type type, object key)
+        {
+            List<object> found = Load(type, CriteriaOperator.Parse("[" + KeyOf(type) + "] = ?", key), null, 1);
+            return found.Count == 0 ? null : found[0];
+        }
+
+        internal static string KeyOf(Type type)
+        {
+            PropertyInfo key = Array.Find(type.GetProperties(), p => Attribute.IsDefined(p, typeof(KeyAttribute)));
+            return key == null ? null : key.Name;
         }
     }
 
     /// <summary>Base of the persistent classes: knows the session it was loaded from.</summary>
     public class XPBaseObject
     {
+        public XPBaseObject() { }
         public XPBaseObject(Session session) { Session = session; }
         [Browsable(false)]
         public Session Session { get; private set; }
@@ -116,6 +169,7 @@ namespace DevExpress.Xpo
 
     public class XPLiteObject : XPBaseObject
     {
+        public XPLiteObject() { }
         public XPLiteObject(Session session) : base(session) { }
     }
 
@@ -175,6 +229,12 @@ namespace DevExpress.Xpo
         public new IEnumerator<T> GetEnumerator() { foreach (object item in (IEnumerable)this) yield return (T)item; }
     }
 
+    /// <summary>A grid data source that loads its rows in the background (here: as the server source does).</summary>
+    public class XPInstantFeedbackSource : XPServerCollectionSource
+    {
+        public XPInstantFeedbackSource(Session session, Type objectType, CriteriaOperator criteria) : base(session, objectType, criteria) { }
+    }
+
     /// <summary>A grid data source over a persistent class that loads the rows matching its criteria.</summary>
     public class XPServerCollectionSource : IListSource
     {
@@ -188,6 +248,7 @@ namespace DevExpress.Xpo
         }
 
         public CriteriaOperator FixedFilterCriteria { get { return _collection.Criteria; } set { _collection.Criteria = value; } }
+        public string Sorting { get { return _collection.Sorting; } set { _collection.Sorting = value; } }
         public Type ObjectType { get { return _collection.ObjectType; } }
         public Session Session { get { return _collection.Session; } }
         public void Reload() { _collection.Reload(); }

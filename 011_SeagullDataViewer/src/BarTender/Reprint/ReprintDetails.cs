@@ -6,13 +6,11 @@ using DevExpress.XtraGrid.Views.Grid;
 using Seagull.BtSystem.DevExpressUtil;
 
 using Seagull.BtSystem;
-using Seagull.BtSystem.Data;
 using Seagull.DataViewer.BarTender;
 using Seagull.DataViewer.DataAccess;
 using Seagull.XpoDataAccess;
 using Seagull.BtSystem.Support;
 using Seagull.BtSystem.UI;
-using Seagull.BtSystem.Utility;
 
 using System.Windows.Forms;
 using Seagull.BtSystem.BtStringResources;

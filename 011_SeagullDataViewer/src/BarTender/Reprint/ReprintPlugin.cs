@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows.Forms;
 
 using Seagull.BtSystem;
-using Seagull.BtSystem.Data;
 using Seagull.BtSystem.Support;
 using Seagull.BtSystem.UI;
 using Seagull.BtSystem.DevExpressUtil;

@@ -1,0 +1,59 @@
+using System;
+using DevExpress.Data.Filtering;
+using DevExpress.Xpo;
+using Seagull.DataViewer;
+using Seagull.XpoDataAccess;
+
+namespace Seagull.BtSystem.DevExpressUtil
+{
+    /// <summary>
+    /// Loads a plug-in's main grid: asks the control for its filter, binds a collection of its
+    /// data type with that criteria, and tells the control when the rows are in.
+    /// </summary>
+    public class GridPopulatorEngine
+    {
+        private readonly BasePluginMainControl _control;
+        private XPServerCollectionSource _source;
+
+        public GridPopulatorEngine(BasePluginMainControl control)
+        {
+            _control = control;
+        }
+
+        /// <summary>Builds the filter and (re)binds the grid to the rows it selects.</summary>
+        public void Execute()
+        {
+            if (!XpoDatabaseConnection.Instance.IsConnected)
+                return;
+            try { _control.UpdateFiltering();
+            Load(); } catch (Exception ex) { Console.Error.WriteLine("DEBUG " + ex); throw; }
+        }
+
+        /// <summary>Loads the rows again with the current filter; false when the grid was never bound.</summary>
+        public bool Refresh()
+        {
+            if (_source == null)
+                return false;
+            Execute();
+            return true;
+        }
+
+        private void Load()
+        {
+            XPServerCollectionSource source = new XPServerCollectionSource(XpoDatabaseConnection.Instance.Session, _control.MainDataType,
+                CriteriaOperator.Parse(_control.FilterString));
+            source.GetList().Count.ToString();
+            _source = source;
+            _control.BindMainGrid(source);
+            _control.PostUpdateFilterInternal();
+            SGridView view = _control.MainView as SGridView;
+            if (view != null)
+                view.RaiseAsyncCompleted();
+        }
+
+        public void OnAsyncDataLoadComplete(object sender, EventArgs e)
+        {
+            _control.OnPostAsyncLoadData();
+        }
+    }
+}

@@ -1,0 +1,491 @@
+// Stand-in for the control suite's grid (part 2): master-detail levels shown as tabs below the main rows, unbound and reference columns, image-combo cells, selection, grouping flags, popup menus and the embedded navigator.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.Utils.Menu;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Menu;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+namespace DevExpress.Data
+{
+    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
+}
+
+namespace DevExpress.Utils
+{
+    public partial class AppearanceOptions
+    {
+        public bool UseBorderColor { get; set; }
+    }
+
+    public partial class AppearanceObject
+    {
+        public Color BackColor2 { get; set; }
+        public Color BorderColor { get; set; }
+    }
+}
+
+namespace DevExpress.XtraGrid
+{
+    public enum ColumnFilterMode { Value, DisplayText }
+
+    public class GridLevelNode
+    {
+        public BaseView LevelTemplate { get; set; }
+        public string RelationName { get; set; }
+        public GridLevelNodeCollection Nodes { get; } = new GridLevelNodeCollection();
+    }
+
+    public class GridLevelNodeCollection : List<GridLevelNode>
+    {
+        public void AddRange(GridLevelNode[] nodes) { base.AddRange(nodes); }
+    }
+
+    public class NavigatorButton { public bool Visible { get; set; } = true; }
+
+    public class NavigatorButtons
+    {
+        public NavigatorButton Append { get; } = new NavigatorButton();
+        public NavigatorButton CancelEdit { get; } = new NavigatorButton();
+        public NavigatorButton Edit { get; } = new NavigatorButton();
+        public NavigatorButton EndEdit { get; } = new NavigatorButton();
+        public NavigatorButton Remove { get; } = new NavigatorButton();
+    }
+
+    /// <summary>The record navigator under the grid: shows "record {0} of {1}".</summary>
+    public class GridEmbeddedNavigator
+    {
+        internal Label Label;
+        private string _format = "Record {0} of {1}";
+        public NavigatorButtons Buttons { get; } = new NavigatorButtons();
+        public string TextStringFormat { get { return _format; } set { _format = value; } }
+        internal void Update(int position, int count)
+        {
+            if (Label != null)
+                try { Label.Text = string.Format(_format ?? "", position, count); } catch (FormatException) { Label.Text = _format; }
+        }
+    }
+
+    public partial class GridControl
+    {
+        private TabControl _details;
+        private Label _navigator;
+
+        public event ViewOperationEventHandler ViewRegistered;
+        public event ViewFocusEventHandler FocusedViewChanged;
+        public event KeyEventHandler EditorKeyDown;
+
+        public GridLevelNode LevelTree { get; } = new GridLevelNode();
+        public GridEmbeddedNavigator EmbeddedNavigator { get; } = new GridEmbeddedNavigator();
+        public bool ShowOnlyPredefinedDetails { get; set; }
+
+        private bool _useNavigator;
+        public bool UseEmbeddedNavigator
+        {
+            get { return _useNavigator; }
+            set
+            {
+                _useNavigator = value;
+                if (value && _navigator == null)
+                {
+                    _navigator = new Label { Dock = DockStyle.Bottom, Height = 18 };
+                    EmbeddedNavigator.Label = _navigator;
+                    Controls.Add(_navigator);
+                }
+            }
+        }
+
+        /// <summary>The detail levels: one tab each under the main rows, each with its own rows grid.</summary>
+        internal void BuildDetails()
+        {
+            if (_details != null || LevelTree.Nodes.Count == 0)
+                return;
+            _details = new TabControl { Dock = DockStyle.Bottom, Height = 150 };
+            foreach (GridLevelNode node in LevelTree.Nodes)
+            {
+                GridView view = node.LevelTemplate as GridView;
+                if (view == null)
+                    continue;
+                TabPage page = new TabPage(string.IsNullOrEmpty(view.ViewCaption) ? view.Name : view.ViewCaption);
+                view.GridControl = this;
+                view.DetailGrid = new GridDataGridView(this, view) { Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, ReadOnly = true, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, BackgroundColor = SystemColors.Window };
+                view.DetailGrid.Enter += (s, e) => RaiseFocusedViewChanged(view);
+                page.Controls.Add(view.DetailGrid);
+                _details.TabPages.Add(page);
+                view.RefreshDetailColumns();
+            }
+            Controls.Add(_details);
+            _details.SendToBack();
+            if (_navigator != null)
+                _navigator.SendToBack();
+        }
+
+        internal void RaiseViewRegistered(BaseView view)
+        {
+            if (ViewRegistered != null)
+                ViewRegistered(this, new ViewOperationEventArgs(view));
+        }
+
+        internal void RaiseFocusedViewChanged(BaseView view)
+        {
+            if (FocusedViewChanged != null)
+                FocusedViewChanged(this, new ViewFocusEventArgs(view));
+        }
+
+        internal void RaiseEditorKeyDown(KeyEventArgs e)
+        {
+            if (EditorKeyDown != null)
+                EditorKeyDown(this, e);
+        }
+
+        internal void UpdateNavigator()
+        {
+            GridView view = MainView as GridView;
+            if (view != null)
+                EmbeddedNavigator.Update(view.FocusedRowHandle + 1, view.RowCount);
+        }
+
+        /// <summary>The text a cell of the row shows.</summary>
+        public static string CellText(object row, GridColumn column)
+        {
+            object value = null;
+            if (row != null && string.IsNullOrEmpty(column.UnboundExpression) && column.FieldName != null && !column.FieldName.Contains("."))
+            {
+                System.Data.DataRowView data = row as System.Data.DataRowView;
+                PropertyInfo property = data == null ? row.GetType().GetProperty(column.FieldName) : null;
+                value = data != null ? data[column.FieldName] : property == null ? null : property.GetValue(row, null);
+            }
+            value = CellValue(row, column, value);
+            return value == null ? string.Empty : value.ToString();
+        }
+
+        /// <summary>The cell text of a column that is not a plain field: a reference path or an image-combo item.</summary>
+        internal static object CellValue(object row, GridColumn column, object value)
+        {
+            if (row == null)
+                return value;
+            string path = !string.IsNullOrEmpty(column.UnboundExpression) ? column.UnboundExpression.Replace("[", "").Replace("]", "")
+                : column.FieldName != null && column.FieldName.Contains(".") ? column.FieldName : null;
+            if (path != null)
+            {
+                value = row;
+                foreach (string part in path.Split('.'))
+                {
+                    if (value == null)
+                        break;
+                    PropertyInfo property = value.GetType().GetProperty(part);
+                    value = property == null ? null : property.GetValue(value, null);
+                }
+            }
+            RepositoryItemImageComboBox combo = column.ColumnEdit as RepositoryItemImageComboBox;
+            if (combo != null && value != null)
+            {
+                ImageComboBoxItem item = combo.Items.Find(i => i.Value != null && Convert.ToString(i.Value) == Convert.ToString(value));
+                if (item != null)
+                    value = item.Description;
+            }
+            return value;
+        }
+    }
+
+    internal partial class GridDataGridView
+    {
+        private readonly GridView _detailView;
+
+        public GridDataGridView(GridControl owner, GridView detailView) : this(owner)
+        {
+            _detailView = detailView;
+        }
+
+        protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
+        {
+            base.OnCellFormatting(e);
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+                return;
+            GridColumn column = Columns[e.ColumnIndex].Tag as GridColumn;
+            if (column == null)
+                return;
+            bool special = !string.IsNullOrEmpty(column.UnboundExpression) || (column.FieldName != null && column.FieldName.Contains(".")) || column.ColumnEdit is RepositoryItemImageComboBox;
+            if (!special)
+                return;
+            object value = GridControl.CellValue(Rows[e.RowIndex].DataBoundItem, column, e.Value);
+            e.Value = value == null ? "" : value.ToString();
+            e.FormattingApplied = true;
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (e.Button != MouseButtons.Right)
+                return;
+            HitTestInfo hit = HitTest(e.X, e.Y);
+            if (hit.RowIndex >= 0)
+            {
+                if (!Rows[hit.RowIndex].Selected)
+                {
+                    ClearSelection();
+                    CurrentCell = Rows[hit.RowIndex].Cells[Math.Max(0, hit.ColumnIndex)];
+                }
+            }
+            GridView view = _detailView ?? (_owner.MainView as GridView);
+            if (view == null)
+                return;
+            DXPopupMenu menu = view.RaisePopupMenuShowing(hit.RowIndex >= 0 ? GridMenuType.Row : GridMenuType.Column, hit.RowIndex);
+            if (menu != null && menu.Items.Count > 0)
+                menu.Show(this, e.Location);
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            _owner.RaiseEditorKeyDown(e);
+            base.OnKeyDown(e);
+        }
+
+        protected override void OnSelectionChanged(EventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            _owner.UpdateNavigator();
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid.Columns
+{
+    public class GridColumnSortInfo
+    {
+        public GridColumnSortInfo(GridColumn column, DevExpress.Data.ColumnSortOrder sortOrder) { Column = column; SortOrder = sortOrder; }
+        public GridColumn Column { get; private set; }
+        public DevExpress.Data.ColumnSortOrder SortOrder { get; private set; }
+    }
+
+    public class GridColumnSortInfoCollection : List<GridColumnSortInfo>
+    {
+        public void AddRange(GridColumnSortInfo[] items) { foreach (GridColumnSortInfo i in items) { i.Column.SortOrder = i.SortOrder; Add(i); } }
+    }
+
+    public partial class OptionsColumn
+    {
+        public DefaultBoolean AllowSort { get; set; } = DefaultBoolean.Default;
+        public bool AllowShowHide { get; set; } = true;
+        public bool ShowInCustomizationForm { get; set; } = true;
+        public bool ShowInExpressionEditor { get; set; } = true;
+        public bool AllowIncrementalSearch { get; set; } = true;
+        public DefaultBoolean AllowMerge { get; set; }
+    }
+
+    public partial class GridColumn
+    {
+        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
+        public RepositoryItem ColumnEdit { get; set; }
+        public DevExpress.Data.UnboundColumnType UnboundType { get; set; }
+        public string UnboundExpression { get; set; }
+        public int GroupIndex { get; set; } = -1;
+        public FormatInfo DisplayFormat { get; } = new FormatInfo();
+        public ShowButtonModeEnum ShowButtonMode { get; set; }
+        public ColumnFilterMode FilterMode { get; set; }
+        public object Tag { get; set; }
+        public string ToolTip { get; set; }
+        public int MinWidth { get; set; }
+    }
+}
+
+namespace DevExpress.XtraGrid.Menu
+{
+    using DevExpress.XtraGrid.Views.Grid;
+
+    public class GridViewMenu : DXPopupMenu
+    {
+        public GridViewMenu(GridView view, GridMenuType type) { View = view; MenuType = type; }
+        public GridView View { get; private set; }
+        public GridMenuType MenuType { get; private set; }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
+{
+    public class GridHitInfo
+    {
+        public int RowHandle { get; set; } = -1;
+        public bool InRow { get { return RowHandle >= 0; } }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
+
+    public delegate void RowEventHandler(object sender, RowEventArgs e);
+    public delegate void ViewOperationEventHandler(object sender, ViewOperationEventArgs e);
+    public delegate void ViewFocusEventHandler(object sender, ViewFocusEventArgs e);
+
+    public class RowEventArgs : EventArgs
+    {
+        public RowEventArgs(int rowHandle) { RowHandle = rowHandle; }
+        public int RowHandle { get; private set; }
+    }
+
+    public class ViewOperationEventArgs : EventArgs
+    {
+        public ViewOperationEventArgs(BaseView view) { View = view; }
+        public BaseView View { get; private set; }
+    }
+
+    public class ViewFocusEventArgs : EventArgs
+    {
+        public ViewFocusEventArgs(BaseView view) { View = view; }
+        public BaseView View { get; private set; }
+    }
+
+    public abstract partial class BaseView
+    {
+        public virtual void SaveLayoutToRegistry(string path) { }
+        public virtual void RestoreLayoutFromRegistry(string path) { }
+        public string ViewCaption { get; set; }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    using DevExpress.XtraGrid.Views.Base;
+
+    public enum GridMenuType { User, Summary, Column, Group, Row }
+    public enum DetailExpandButtonMode { Default, AlwaysEnabled, CheckAllDetails, CheckDefaultDetail }
+
+    public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
+
+    public class PopupMenuShowingEventArgs : EventArgs
+    {
+        public PopupMenuShowingEventArgs(GridViewMenu menu, GridHitInfo hitInfo) { Menu = menu; HitInfo = hitInfo; }
+        public GridViewMenu Menu { get; private set; }
+        public GridHitInfo HitInfo { get; private set; }
+        public GridMenuType MenuType { get { return Menu.MenuType; } }
+        public bool Allow { get; set; } = true;
+    }
+
+    public class GridOptionsDetail
+    {
+        public bool AllowExpandEmptyDetails { get; set; }
+        public DetailExpandButtonMode SmartDetailExpandButtonMode { get; set; }
+        public bool EnableMasterViewMode { get; set; } = true;
+        public bool ShowDetailTabs { get; set; } = true;
+    }
+
+    public class GridOptionsSelection
+    {
+        public bool MultiSelect { get; set; }
+        public bool EnableAppearanceFocusedCell { get; set; } = true;
+    }
+
+    public class GridOptionsPrint { public bool PrintDetails { get; set; } }
+
+    public class GridViewAppearances
+    {
+        public AppearanceObject Empty { get; } = new AppearanceObject();
+        public AppearanceObject FocusedRow { get; } = new AppearanceObject();
+        public AppearanceObject HideSelectionRow { get; } = new AppearanceObject();
+        public AppearanceObject Row { get; } = new AppearanceObject();
+    }
+
+    public partial class GridView
+    {
+        internal DataGridView DetailGrid;
+        private object _detailSource;
+
+        public event EventHandler StartSorting;
+        public event PopupMenuShowingEventHandler PopupMenuShowing;
+        public event RowEventHandler FocusedRowLoaded;
+
+        public GridOptionsDetail OptionsDetail { get; } = new GridOptionsDetail();
+        public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
+        public GridOptionsPrint OptionsPrint { get; } = new GridOptionsPrint();
+        public GridViewAppearances Appearance { get; } = new GridViewAppearances();
+        public GridColumnSortInfoCollection SortInfo { get; } = new GridColumnSortInfoCollection();
+        public string ActiveFilterString { get; set; }
+
+        public int GroupCount { get { return Columns.Count(c => c.GroupIndex >= 0); } }
+
+        public void ClearGrouping()
+        {
+            foreach (GridColumn column in Columns)
+                column.GroupIndex = -1;
+        }
+
+        /// <summary>Grouped rows are not shown apart here, so every row is at level 0.</summary>
+        public int GetRowLevel(int rowHandle) { return 0; }
+
+        public int[] GetSelectedRows()
+        {
+            if (Grid == null)
+                return new int[0];
+            int[] rows = Grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index)
+                .Union(Grid.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex)).Distinct().OrderBy(i => i).ToArray();
+            return rows.Length == 0 && FocusedRowHandle >= 0 ? new[] { FocusedRowHandle } : rows;
+        }
+
+        public void SelectRow(int rowHandle)
+        {
+            if (Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count)
+                Grid.Rows[rowHandle].Selected = true;
+        }
+
+        public void ClearSelection() { if (Grid != null) Grid.ClearSelection(); }
+
+        /// <summary>Moves the focus to the row (and selects it).</summary>
+        public void FocusRow(int rowHandle)
+        {
+            if (Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count && Grid.Columns.Count > 0)
+            {
+                int column = Grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index;
+                Grid.CurrentCell = Grid.Rows[rowHandle].Cells[column];
+                Grid.Rows[rowHandle].Selected = true;
+            }
+        }
+
+        /// <summary>The data of a detail level (the rows of the focused master row).</summary>
+        public object DetailDataSource
+        {
+            get { return _detailSource; }
+            set { _detailSource = value; if (DetailGrid != null) DetailGrid.DataSource = value; }
+        }
+
+        internal void RefreshDetailColumns()
+        {
+            DetailGrid.Columns.Clear();
+            foreach (GridColumn column in Columns.VisibleOrder())
+                DetailGrid.Columns.Add(new DataGridViewTextBoxColumn { Name = column.Name, DataPropertyName = column.FieldName, HeaderText = column.Caption, Tag = column });
+        }
+
+        protected void RaiseStartSorting() { if (StartSorting != null) StartSorting(this, EventArgs.Empty); }
+
+        internal void RaiseFocusedRowLoaded(int rowHandle)
+        {
+            if (FocusedRowLoaded != null)
+                FocusedRowLoaded(this, new RowEventArgs(rowHandle));
+        }
+
+        internal DXPopupMenu RaisePopupMenuShowing(GridMenuType type, int rowHandle)
+        {
+            GridViewMenu menu = new GridViewMenu(this, type);
+            PopupMenuShowingEventArgs e = new PopupMenuShowingEventArgs(menu, new GridHitInfo { RowHandle = rowHandle });
+            OnPopupMenuShowing(e);
+            return e.Allow ? menu : null;
+        }
+
+        protected virtual void OnPopupMenuShowing(PopupMenuShowingEventArgs e)
+        {
+            if (PopupMenuShowing != null)
+                PopupMenuShowing(this, e);
+        }
+    }
+}

@@ -1,0 +1,181 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using Seagull.BtSystem;
+using Seagull.BtSystem.Client;
+using Seagull.BtSystem.Reprint;
+using Seagull.BtSystem.UI;
+using Seagull.DataViewer;
+using Seagull.DataViewer.BarTender;
+using Seagull.DataViewer.DataAccess;
+using Seagull.DataViewer.Host;
+using Seagull.Tests.SysDb;
+using Seagull.XpoDataAccess;
+using Xunit;
+
+namespace Seagull.Tests.Viewer
+{
+    /// <summary>
+    /// The print jobs plug-in on print jobs that the service logged: the job grid and its
+    /// filters, the search, the job's label details and preview, and the reprint of a label
+    /// through the reprint dialog down to the engine's job file.
+    /// </summary>
+    [Collection("sysdb")]
+    public sealed class PrintJobsTests : IDisposable
+    {
+        readonly SysDbService _db;
+        readonly ViewerForm _form = new ViewerForm();
+        readonly string _id = Guid.NewGuid().ToString("N").Substring(0, 10);
+        readonly IViewerPlugin _plugin;
+
+        public PrintJobsTests(SysDbService db)
+        {
+            _db = db;
+            ServerStatelessConnection.LocalPortName = "SysDbTest" + Process.GetCurrentProcess().Id;
+            _db.Sql(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "ViewerViews.sql")), _db.Database);
+            XpoDatabaseConnection.Instance.Connect(MySqlConnector.MySqlConnectorFactory.Instance,
+                "Server=localhost;Database=" + _db.Database + ";User ID=sysdbtest;Password=sysdbtest");
+            Log("ok", false);
+            Log("bad", true);
+            _form.Show();
+            _form.LoadPlugins(AppDomain.CurrentDomain.BaseDirectory);
+            _plugin = _form.Plugins.Single(p => p.RegistryKey == "BarTender Print Jobs");
+        }
+
+        public void Dispose()
+        {
+            _form.Close();
+            _form.Dispose();
+        }
+
+        /// <summary>Logs a job of two labels (values Lot-{name}-{label}) through the service, with an error message when asked.</summary>
+        void Log(string name, bool error)
+        {
+            string format = Path.Combine(Path.GetTempPath(), "viewer-" + _id + ".btw");
+            File.WriteAllText(format, "# label format\nPrinter: Dock\nSubString: Lot = L0\n");
+            Guid job = Guid.NewGuid();
+            StringBuilder labels = new StringBuilder();
+            for (int l = 1; l <= 2; l++)
+                labels.Append("<Label><Position>" + l + "</Position><JobPosition>" + l + "</JobPosition><Object><Name>Text1</Name><Type>Text</Type>"
+                    + "<SubString><Position>1</Position><Sharename>Lot</Sharename><Type>Screen Data</Type><Value>Lot-" + _id + name + "-" + l + "</Value></SubString></Object></Label>");
+            string message = error ? "<Message><Id>3401</Id><Severity>Error</Severity><Category>Print</Category><Guid>" + Guid.NewGuid() + "</Guid><Text>Out of paper</Text></Message>" : "";
+            string response = "<Response><AppName>Designer</AppName><User>alice</User><Command><Print><GUID>" + job + "</GUID><JobName>" + name + _id + "</JobName><JobCompleted>true</JobCompleted>" + message
+                + "<PrintData><Summary><Printer>Zebra 1</Printer><FormatName>" + format + "</FormatName><TotalLabels>2</TotalLabels><TotalPages>1</TotalPages></Summary>"
+                + "<Pages><Page><PrintedPageNumber>1</PrintedPageNumber>" + labels + "</Page></Pages></PrintData></Print></Command></Response>";
+            IBtPrintJob printJob = _db.Services.GetBtPrintJob();
+            printJob.LogPrintResponse(Encoding.UTF8.GetBytes(response), false, job);
+            printJob.CompleteLogging(job, null);
+            _db.WaitFor("SELECT COUNT(*) FROM BtObjects o JOIN BtPrintedLabels l ON l.PrintedLabelID = o.PrintedLabelID JOIN BtPrintJobs j ON j.PrintJobID = l.PrintJobID WHERE j.GUID = '" + job + "'", "2");
+        }
+
+        static T Find<T>(Control control) where T : Control
+        {
+            foreach (Control child in control.Controls)
+            {
+                T found = child as T ?? Find<T>(child);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        static GridView View(Control pane) { return (GridView)Find<GridControl>(pane).MainView; }
+
+        static object[] Rows(GridView view) { return Enumerable.Range(0, view.RowCount).Select(view.GetRow).ToArray(); }
+
+        PrintJobSummary[] Show(string filter)
+        {
+            _plugin.NavGroup.ItemLinks.Single(l => l.Item.Tag.ToString() == filter).PerformClick();
+            Application.DoEvents();
+            return Rows(View(_plugin.MainControl)).Cast<PrintJobSummary>().ToArray();
+        }
+
+        PrintJobSummary Job(PrintJobSummary[] rows, string name)
+        {
+            return rows.SingleOrDefault(r => r.NameID != null && r.NameID.Name == name + _id);
+        }
+
+        [Fact]
+        public void JobGridShowsLoggedJobsAndErrorFilterNarrowsThem()
+        {
+            PrintJobSummary ok = Job(Show("All"), "ok");
+            Assert.NotNull(ok);
+            Assert.Equal("Zebra 1", ok.PrinterID.Name);
+            Assert.Equal(Environment.MachineName, ok.ServerID.Name);
+            Assert.Equal(2, ok.TotalLabels);
+            Assert.NotNull(Job(Show("All"), "bad"));
+
+            PrintJobSummary[] withErrors = Show("WithError");
+            Assert.All(withErrors, r => Assert.True(r.ErrorOccurred));
+            Assert.NotNull(Job(withErrors, "bad"));
+            Assert.Null(Job(withErrors, "ok"));
+        }
+
+        [Fact]
+        public void SearchFindsTheJobWithTheValueAndClearShowsAllAgain()
+        {
+            Show("All");
+            ISupportSearch search = (ISupportSearch)_plugin;
+            Assert.True(search.Search("Lot-" + _id + "bad-2"));
+            Application.DoEvents();
+            PrintJobSummary[] found = Rows(View(_plugin.MainControl)).Cast<PrintJobSummary>().ToArray();
+            Assert.Equal("bad" + _id, found.Single().NameID.Name);
+            search.ClearSearch();
+            Assert.NotNull(Job(Rows(View(_plugin.MainControl)).Cast<PrintJobSummary>().ToArray(), "ok"));
+        }
+
+        [Fact]
+        public void SelectedJobShowsItsLabelsMessagesAndPreview()
+        {
+            PrintJobSummary[] rows = Show("All");
+            GridView jobs = View(_plugin.MainControl);
+            jobs.FocusRow(Array.IndexOf(rows, Job(rows, "bad")));
+            Application.DoEvents();
+
+            LabelObject[] objects = Rows(View(_plugin.DetailControl)).Cast<LabelObject>().ToArray();
+            Assert.Equal(new[] { "Lot-" + _id + "bad-1", "Lot-" + _id + "bad-2" }, objects.Select(o => o.Value).ToArray());
+            PrintMessage message = Rows(Find<GridControl>(_plugin.MainControl).LevelTree.Nodes.Select(n => (GridView)n.LevelTemplate).Single(v => v.Name == "gridPrintMessages"))
+                .Cast<PrintMessage>().Single();
+            Assert.Equal("Out of paper", message.Text);
+            Assert.NotNull(Find<PreviewEdit>(_plugin.PreviewControl).Image);
+        }
+
+        [Fact]
+        public void ReprintOfALabelReachesTheEngine()
+        {
+            PrintJobSummary[] rows = Show("All");
+            View(_plugin.MainControl).FocusRow(Array.IndexOf(rows, Job(rows, "ok")));
+            Application.DoEvents();
+            ReprintGridView labels = (ReprintGridView)View(_plugin.DetailControl);
+            labels.FocusRow(1);
+
+            // The reprint dialog is modal: accept it, then close the results, once they are open.
+            Timer accept = new Timer { Interval = 200 };
+            accept.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+                    if (open is ReprintDialog)
+                        ((Button)open.AcceptButton).PerformClick();
+                    else if (open is MultiMessageDialog)
+                        open.Close();
+            };
+            accept.Start();
+            try
+            {
+                labels.Reprint(labels.GetSelectedFrontBacks());
+            }
+            finally
+            {
+                accept.Stop();
+            }
+            string file = Directory.GetFiles(_db.JobFolder, "reprint-*").Select(File.ReadAllText).Single(f => f.Contains(_id + "ok"));
+            Assert.Contains("Lot = Lot-" + _id + "ok-2", file);
+            Assert.DoesNotContain("ok-1", file);
+        }
+    }
+}
