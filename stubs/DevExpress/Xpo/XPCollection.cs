@@ -131,7 +131,7 @@ namespace DevExpress.Xpo
                                 property.SetValue(item, referenced, null);
                                 continue;
                             }
-                            property.SetValue(item, target.IsEnum ? Enum.ToObject(target, Convert.ToInt32(value)) : target.IsInstanceOfType(value) ? value : Convert.ChangeType(value, target), null);
+                            property.SetValue(item, target.IsEnum ? Enum.ToObject(target, Convert.ToInt32(value)) : target.IsInstanceOfType(value) ? value : target == typeof(string) ? Convert.ToString(value) : Convert.ChangeType(value, target), null);
                         }
                         result.Add(item);
                     }
