@@ -18,7 +18,7 @@ namespace Seagull.DataViewer.Host
     /// </summary>
     public class ViewerForm : Form
     {
-        private readonly NavBarControl _navBar = new NavBarControl { Dock = DockStyle.Left, Width = 230 };
+        private readonly NavBarControl _navBar = new NavBarControl { Dock = DockStyle.Left, Width = 270 };
         private readonly Panel _content = new Panel { Dock = DockStyle.Fill };
         private readonly ToolStrip _toolStrip = new ToolStrip();
         private readonly ToolStripComboBox _timeSpan = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };

@@ -58,6 +58,14 @@ namespace Seagull.DataViewer
         internal string FilterString { get { return _filterString; } }
         internal BaseView MainView { get { return _mainGrid == null ? null : _mainGrid.MainView; } }
         internal void PostUpdateFilterInternal() { PostUpdateFilter(); _previousFilterType = CurrentFilterType; }
+        internal void UpdateTitleInternal() { UpdateTitle(); }
+
+        /// <summary>Fills the image combo items (job states, severities) before the first query.</summary>
+        internal void PreQuery()
+        {
+            if (_imageComboHelper != null)
+                _imageComboHelper.PopulateSync();
+        }
 
         /// <summary>Binds the main grid to the rows, sorted as the view's sorted column says.</summary>
         internal void BindMainGrid(XPServerCollectionSource source)

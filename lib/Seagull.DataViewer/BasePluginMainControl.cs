@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using DevExpress.Data.Filtering;
@@ -115,17 +116,12 @@ namespace Seagull.DataViewer
         /// <summary>The rows shown, tab separated, with a header line.</summary>
         public string ExportText()
         {
+            GridView view = (_mainGrid == null ? null : _mainGrid.MainView as GridView) ?? m_rowsView;
+            GridColumn[] columns = view.Columns.Where(c => c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).ToArray();
             StringBuilder text = new StringBuilder();
-            foreach (GridColumn column in m_rowsView.Columns)
-                text.Append(column.Caption).Append('\t');
-            text.AppendLine();
-            for (int i = 0; i < RowCount; i++)
-            {
-                object row = GetRow(i);
-                foreach (GridColumn column in m_rowsView.Columns)
-                    text.Append(row.GetType().GetProperty(column.FieldName).GetValue(row, null)).Append('\t');
-                text.AppendLine();
-            }
+            text.AppendLine(string.Join("\t", columns.Select(c => c.Caption)));
+            for (int i = 0; i < view.RowCount; i++)
+                text.AppendLine(string.Join("\t", columns.Select(c => GridControl.CellText(view.GetRow(i), c))));
             return text.ToString();
         }
     }

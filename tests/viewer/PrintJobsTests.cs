@@ -11,7 +11,6 @@ using Seagull.BtSystem.Client;
 using Seagull.BtSystem.Reprint;
 using Seagull.BtSystem.UI;
 using Seagull.DataViewer;
-using Seagull.DataViewer.BarTender;
 using Seagull.DataViewer.DataAccess;
 using Seagull.DataViewer.Host;
 using Seagull.Tests.SysDb;
@@ -42,9 +41,10 @@ namespace Seagull.Tests.Viewer
                 "Server=localhost;Database=" + _db.Database + ";User ID=sysdbtest;Password=sysdbtest");
             Log("ok", false);
             Log("bad", true);
+            Log("old", false, 10);
             _form.Show();
             _form.LoadPlugins(AppDomain.CurrentDomain.BaseDirectory);
-            _plugin = _form.Plugins.Single(p => p.RegistryKey == "BarTender Print Jobs");
+            _plugin = _form.Plugins.OfType<IPrintJobPlugin>().Single();
         }
 
         public void Dispose()
@@ -54,7 +54,7 @@ namespace Seagull.Tests.Viewer
         }
 
         /// <summary>Logs a job of two labels (values Lot-{name}-{label}) through the service, with an error message when asked.</summary>
-        void Log(string name, bool error)
+        void Log(string name, bool error, int daysAgo = 0)
         {
             string format = Path.Combine(Path.GetTempPath(), "viewer-" + _id + ".btw");
             File.WriteAllText(format, "# label format\nPrinter: Dock\nSubString: Lot = L0\n");
@@ -65,7 +65,7 @@ namespace Seagull.Tests.Viewer
                     + "<SubString><Position>1</Position><Sharename>Lot</Sharename><Type>Screen Data</Type><Value>Lot-" + _id + name + "-" + l + "</Value></SubString></Object></Label>");
             string message = error ? "<Message><Id>3401</Id><Severity>Error</Severity><Category>Print</Category><Guid>" + Guid.NewGuid() + "</Guid><Text>Out of paper</Text></Message>" : "";
             string response = "<Response><AppName>Designer</AppName><User>alice</User><Command><Print><GUID>" + job + "</GUID><JobName>" + name + _id + "</JobName><JobCompleted>true</JobCompleted>" + message
-                + "<PrintData><Summary><Printer>Zebra 1</Printer><FormatName>" + format + "</FormatName><TotalLabels>2</TotalLabels><TotalPages>1</TotalPages></Summary>"
+                + "<PrintData><Summary><Date>" + DateTime.Now.AddDays(-daysAgo).ToString("s") + "</Date><Printer>Zebra 1</Printer><FormatName>" + format + "</FormatName><TotalLabels>2</TotalLabels><TotalPages>1</TotalPages><PageRows>1</PageRows><PageColumns>2</PageColumns></Summary>"
                 + "<Pages><Page><PrintedPageNumber>1</PrintedPageNumber>" + labels + "</Page></Pages></PrintData></Print></Command></Response>";
             IBtPrintJob printJob = _db.Services.GetBtPrintJob();
             printJob.LogPrintResponse(Encoding.UTF8.GetBytes(response), false, job);
@@ -117,6 +117,43 @@ namespace Seagull.Tests.Viewer
         }
 
         [Fact]
+        public void TimeSpanLeavesOutOlderJobs()
+        {
+            Assert.NotNull(Job(Show("All"), "old"));
+            _plugin.CurrentTimeSpan = TimeSpans.LastWeek;
+            _plugin.Populate();
+            PrintJobSummary[] lastWeek = Rows(View(_plugin.MainControl)).Cast<PrintJobSummary>().ToArray();
+            Assert.Null(Job(lastWeek, "old"));
+            Assert.NotNull(Job(lastWeek, "ok"));
+        }
+
+        [Fact]
+        public void CustomFilterPanelAppliesTheTypedCriteria()
+        {
+            int bad = Job(Show("All"), "bad").PrintJobID;
+            Show("Custom");
+            Control main = _plugin.MainControl;
+            Assert.True(Find<DevExpress.XtraLayout.LayoutControl>(main).Visible);
+            Controls<DevExpress.XtraEditors.ComboBoxEdit>(main).Single(c => c.Name == "m_view").SelectedIndex = 4;
+            Find<Seagull.BtSystem.DevExpressUtil.SFilterControl>(main).FilterString = "[ErrorOccurred] = true And [PrintJobID] <= " + bad;
+            Find<DevExpress.XtraEditors.SimpleButton>(main).PerformClick();
+            PrintJobSummary[] rows = Rows(View(main)).Cast<PrintJobSummary>().ToArray();
+            Assert.Equal(bad, rows.Last().PrintJobID);
+            Assert.All(rows, r => Assert.True(r.ErrorOccurred && r.PrintJobID <= bad));
+        }
+
+        static System.Collections.Generic.IEnumerable<T> Controls<T>(Control control) where T : Control
+        {
+            foreach (Control child in control.Controls)
+            {
+                if (child is T)
+                    yield return (T)child;
+                foreach (T found in Controls<T>(child))
+                    yield return found;
+            }
+        }
+
+        [Fact]
         public void SearchFindsTheJobWithTheValueAndClearShowsAllAgain()
         {
             Show("All");
@@ -142,7 +179,7 @@ namespace Seagull.Tests.Viewer
             PrintMessage message = Rows(Find<GridControl>(_plugin.MainControl).LevelTree.Nodes.Select(n => (GridView)n.LevelTemplate).Single(v => v.Name == "gridPrintMessages"))
                 .Cast<PrintMessage>().Single();
             Assert.Equal("Out of paper", message.Text);
-            Assert.NotNull(Find<PreviewEdit>(_plugin.PreviewControl).Image);
+            Assert.NotNull(Find<PictureBox>(_plugin.PreviewControl).Image);
         }
 
         [Fact]
@@ -151,7 +188,7 @@ namespace Seagull.Tests.Viewer
             PrintJobSummary[] rows = Show("All");
             View(_plugin.MainControl).FocusRow(Array.IndexOf(rows, Job(rows, "ok")));
             Application.DoEvents();
-            ReprintGridView labels = (ReprintGridView)View(_plugin.DetailControl);
+            GridView labels = View(_plugin.DetailControl);
             labels.FocusRow(1);
 
             // The reprint dialog is modal: accept it, then close the results, once they are open.
@@ -167,7 +204,9 @@ namespace Seagull.Tests.Viewer
             accept.Start();
             try
             {
-                labels.Reprint(labels.GetSelectedFrontBacks());
+                // What the row menu's reprint item does: reprint the selected labels (front and back).
+                object selected = labels.GetType().GetMethod("GetSelectedFrontBacks").Invoke(labels, null);
+                labels.GetType().GetMethod("Reprint").Invoke(labels, new[] { selected });
             }
             finally
             {

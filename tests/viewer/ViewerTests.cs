@@ -75,7 +75,8 @@ namespace Seagull.Tests.Viewer
         public void HostLoadsEachPluginAssemblyInPriorityOrder()
         {
             Assert.Equal(new[] { "Application Messages", "Security Events", "Printer Maestro Jobs", "Print Events", "Inventory Events" },
-                _form.Plugins.Where(p => p.RegistryKey != "BarTender Print Jobs").Select(p => p.RegistryKey).ToArray());
+                _form.Plugins.Where(p => !(p is IPrintJobPlugin)).Select(p => p.RegistryKey).ToArray());
+            Assert.Equal("ViewerPlugin", _form.Plugins.OfType<IPrintJobPlugin>().Single().GetType().Name);
             Assert.Equal(_form.Plugins.Count, _form.NavBar.Groups.Count);
             // The first group's first link is opened at the start.
             Assert.Same(_form.Plugins[0], _form.ActivePlugin);
@@ -83,7 +84,7 @@ namespace Seagull.Tests.Viewer
         }
 
         [Fact]
-        public void ReprintConsoleLoadsNoHistoryPlugins()
+        public void ReprintConsoleLoadsOnlyTheReprintPlugin()
         {
             GeneralPreferences.RunAsReprintConsole = true;
             try
@@ -91,7 +92,8 @@ namespace Seagull.Tests.Viewer
                 using (ViewerForm console = new ViewerForm())
                 {
                     console.LoadPlugins(AppDomain.CurrentDomain.BaseDirectory);
-                    Assert.DoesNotContain(console.Plugins, p => p.RegistryKey == "Application Messages" || p.RegistryKey == "Security Events" || p.RegistryKey == "Print Events");
+                    Assert.Equal("ReprintPlugin", console.Plugins.OfType<IPrintJobPlugin>().Single().GetType().Name);
+                    Assert.Single(console.Plugins);
                 }
             }
             finally

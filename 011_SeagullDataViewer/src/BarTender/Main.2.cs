@@ -272,7 +272,7 @@ namespace Seagull.DataViewer.BarTender
 		/// </summary>
 		protected override string CreateFilterString()
 		{
-			if(m_view.SelectedIndex == (int) FilterTypes.Custom)
+			if(m_view.SelectedIndex == IndexFilterCustom)
 			{
 				FilterControlConnectedToView = true;
 
@@ -292,21 +292,21 @@ namespace Seagull.DataViewer.BarTender
 
 			switch(m_view.SelectedIndex)
 			{
-				case (int) FilterTypes.Cancelled:
+				case IndexFilterCancelled:
 					 filterString.Append(
 						GetFilterString(
 							FilterTypes.Cancelled,
 							_imageComboHelper));
 					break;
 
-				case (int) FilterTypes.WithError:
+				case IndexFilterWithErrors:
 					 filterString.Append(
 						GetFilterString(
 							FilterTypes.WithError,
 							_imageComboHelper));
 					break;
 
-				case (int) FilterTypes.ByPrinter:
+				case IndexFilterSentToPrinter:
 					// With no printer selected, or a name not found in the cache, no printer
 					// condition is added and only the time filter applies.
 					if(m_printer.SelectedItem != null)
@@ -331,7 +331,7 @@ namespace Seagull.DataViewer.BarTender
 					}
 					break;
 
-				case (int) FilterTypes.None:
+				case IndexFilterAllJobs:
 					break;
 			}
 
@@ -559,7 +559,7 @@ namespace Seagull.DataViewer.BarTender
 
 		private void UpdatePrinterVisiblity()
 		{
-			if(m_view.SelectedIndex == (int) FilterTypes.ByPrinter)
+			if(m_view.SelectedIndex == IndexFilterSentToPrinter)
 				m_printerLayout.ContentVisible = true;
 			else
 				m_printerLayout.ContentVisible = false;

@@ -25,8 +25,10 @@ namespace Seagull.BtSystem.DevExpressUtil
         {
             if (!XpoDatabaseConnection.Instance.IsConnected)
                 return;
-            try { _control.UpdateFiltering();
-            Load(); } catch (Exception ex) { Console.Error.WriteLine("DEBUG " + ex); throw; }
+            if (_source == null)
+                _control.PreQuery();
+            _control.UpdateFiltering();
+            Load();
         }
 
         /// <summary>Loads the rows again with the current filter; false when the grid was never bound.</summary>
@@ -46,6 +48,7 @@ namespace Seagull.BtSystem.DevExpressUtil
             _source = source;
             _control.BindMainGrid(source);
             _control.PostUpdateFilterInternal();
+            _control.UpdateTitleInternal();
             SGridView view = _control.MainView as SGridView;
             if (view != null)
                 view.RaiseAsyncCompleted();

@@ -166,8 +166,9 @@ namespace DevExpress.XtraGrid
         protected override void OnCurrentCellChanged(EventArgs e)
         {
             base.OnCurrentCellChanged(e);
-            if (View != null)
-                View.RaiseFocusedRowChanged();
+            GridView view = FocusedView;
+            if (view != null)
+                view.RaiseFocusedRowChanged();
         }
 
         protected override void OnRowValidated(DataGridViewCellEventArgs e)

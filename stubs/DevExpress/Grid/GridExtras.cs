@@ -203,6 +203,9 @@ namespace DevExpress.XtraGrid
     {
         private readonly GridView _detailView;
 
+        /// <summary>The view whose rows this grid shows (a detail level's, else the main view).</summary>
+        private GridView FocusedView { get { return _detailView ?? _owner.MainView as GridView; } }
+
         public GridDataGridView(GridControl owner, GridView detailView) : this(owner)
         {
             _detailView = detailView;
@@ -456,14 +459,29 @@ namespace DevExpress.XtraGrid.Views.Grid
         public object DetailDataSource
         {
             get { return _detailSource; }
-            set { _detailSource = value; if (DetailGrid != null) DetailGrid.DataSource = value; }
+            set
+            {
+                _detailSource = value;
+                if (DetailGrid == null)
+                    return;
+                // The detail rows are filled as they are shown (unbound), each keeping its object.
+                DetailGrid.Rows.Clear();
+                System.Collections.IList rows = value is IListSource ? ((IListSource)value).GetList() : value as System.Collections.IList;
+                if (rows == null)
+                    return;
+                foreach (object item in rows)
+                {
+                    int index = DetailGrid.Rows.Add(DetailGrid.Columns.Cast<DataGridViewColumn>().Select(c => (object)GridControl.CellText(item, (GridColumn)c.Tag)).ToArray());
+                    DetailGrid.Rows[index].Tag = item;
+                }
+            }
         }
 
         internal void RefreshDetailColumns()
         {
             DetailGrid.Columns.Clear();
             foreach (GridColumn column in Columns.VisibleOrder())
-                DetailGrid.Columns.Add(new DataGridViewTextBoxColumn { Name = column.Name, DataPropertyName = column.FieldName, HeaderText = column.Caption, Tag = column });
+                DetailGrid.Columns.Add(new DataGridViewTextBoxColumn { Name = column.Name, HeaderText = column.Caption, Tag = column });
         }
 
         protected void RaiseStartSorting() { if (StartSorting != null) StartSorting(this, EventArgs.Empty); }

@@ -123,7 +123,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>The object shown in the row (a DataRowView or a bound object).</summary>
         public object GetRow(int rowHandle)
         {
-            return Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count ? Grid.Rows[rowHandle].DataBoundItem : null;
+            return Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count ? Grid.Rows[rowHandle].DataBoundItem ?? Grid.Rows[rowHandle].Tag : null;
         }
 
         internal void RaiseFocusedRowChanged()
