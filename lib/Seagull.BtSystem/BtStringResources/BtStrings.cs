@@ -9,15 +9,15 @@ namespace Seagull.BtSystem.BtStringResources
 	{
 		public static CultureInfo Culture { get; set; }
 
-		public static string IDS_ALLBARTENDERJOBS { get { return "Allbartenderjobs"; } }
-		public static string IDS_ALLMESSAGES { get { return "Allmessages"; } }
+		public static string IDS_ALLBARTENDERJOBS { get { return "All jobs"; } }
+		public static string IDS_ALLMESSAGES { get { return "All messages"; } }
 		public static string IDS_ALLOWED { get { return "Allowed"; } }
 		public static string IDS_ARCHIVED_AND_DELETED { get { return "archived and deleted"; } }
 		public static string IDS_A_MESSAGE_COULD_NOT_BE_LOGGED_DUE_TO_THE_FOLLOWING_ERROR { get { return "A message could not be logged due to the following error"; } }
 		public static string IDS_BACKUP_SUCCESS { get { return "Database {0} on {1} was backed up to {2}."; } }
 		public static string IDS_BARTENDER { get { return "Label Designer"; } }
 		public static string IDS_BATCH_MAKER_NAME { get { return "Batch Maker"; } }
-		public static string IDS_BYPRINTER { get { return "Byprinter"; } }
+		public static string IDS_BYPRINTER { get { return "By printer"; } }
 		public static string IDS_CANCELLED { get { return "Cancelled"; } }
 		public static string IDS_CANCELLED_JOBS { get { return "Cancelled jobs"; } }
 		public static string IDS_CANNOT_CREATE_REPRINT_COMMAND { get { return "Cannot create reprint command"; } }
@@ -45,34 +45,34 @@ namespace Seagull.BtSystem.BtStringResources
 		public static string IDS_ERROR_MESSAGE { get { return "Error: {0}"; } }
 		public static string IDS_FILEMISSING { get { return "The file {0} is missing."; } }
 		public static string IDS_INVENTORY_EVENTS { get { return "Inventory events"; } }
-		public static string IDS_JOBSBYCOMPUTER { get { return "Jobsbycomputer"; } }
-		public static string IDS_JOBSBYTHISCOMPUTER { get { return "Jobsbythiscomputer"; } }
+		public static string IDS_JOBSBYCOMPUTER { get { return "Jobs by computer"; } }
+		public static string IDS_JOBSBYTHISCOMPUTER { get { return "Jobs by this computer"; } }
 		public static string IDS_JOBS_BY_LABEL_FORMAT { get { return "Jobs by label format"; } }
 		public static string IDS_JOBS_WITH_ERRORS { get { return "Jobs with errors"; } }
 		public static string IDS_JOB_TEXT_STRING_FORMAT { get { return "Job text string format"; } }
-		public static string IDS_LABELIMAGE { get { return "Labelimage"; } }
+		public static string IDS_LABELIMAGE { get { return "Label image"; } }
 		public static string IDS_LABELS { get { return "Labels"; } }
 		public static string IDS_LABELS_MENU { get { return "Labels menu"; } }
 		public static string IDS_GENERATING { get { return "Generating..."; } }
 		public static string IDS_LABEL_IMAGE { get { return "Label image"; } }
-		public static string IDS_MAINTENANCETASKFAIL { get { return "Maintenancetaskfail"; } }
+		public static string IDS_MAINTENANCETASKFAIL { get { return "A maintenance task failed."; } }
 		public static string IDS_MAINTENANCE_COMPLETE { get { return "Database maintenance completed at {0}. {1}"; } }
 		public static string IDS_MAINTENANCE_DETAIL_MSG { get { return "Records older than {0} {1} were {2}."; } }
 		public static string IDS_MAINTENANCE_STARTED { get { return "Database maintenance started at {0}."; } }
-		public static string IDS_MESSAGESBYAPPLICATION { get { return "Messagesbyapplication"; } }
+		public static string IDS_MESSAGESBYAPPLICATION { get { return "Messages by application"; } }
 		public static string IDS_MESSAGES_BY_COMPUTER { get { return "Messages by computer"; } }
-		public static string IDS_MESSAGES_UPPERCASE { get { return "Messages uppercase"; } }
+		public static string IDS_MESSAGES_UPPERCASE { get { return "MESSAGES"; } }
 		public static string IDS_MESSAGE_TEXT_STRING_FORMAT { get { return "Message text string format"; } }
 		public static string IDS_MONTHS { get { return "months"; } }
 		public static string IDS_NEXT { get { return "&Next >"; } }
-		public static string IDS_NODATA { get { return "Nodata"; } }
+		public static string IDS_NODATA { get { return "No data"; } }
 		public static string IDS_NONE { get { return "None"; } }
-		public static string IDS_NOPRINTJOBSVIEW { get { return "Noprintjobsview"; } }
+		public static string IDS_NOPRINTJOBSVIEW { get { return "No print jobs"; } }
 		public static string IDS_NOTIFIER_PORT_CONNECTED { get { return "Notifier port connected"; } }
 		public static string IDS_NOTIFIER_PORT_USED { get { return "Notifier port used"; } }
 		public static string IDS_NO_DATA { get { return "No data"; } }
 		public static string IDS_NULL_BACKUP_FILE { get { return "Null backup file"; } }
-		public static string IDS_OBJECTVALUESEARCH { get { return "Objectvaluesearch"; } }
+		public static string IDS_OBJECTVALUESEARCH { get { return "Object value search"; } }
 		public static string IDS_OK { get { return "OK"; } }
 		public static string IDS_PERMISSION_CHECKS { get { return "Permission checks"; } }
 		public static string IDS_PERMISSION_CHECKS_ALL { get { return "Permission checks all"; } }
@@ -88,7 +88,7 @@ namespace Seagull.BtSystem.BtStringResources
 		public static string IDS_PREVIEW_MESSAGES { get { return "Preview messages"; } }
 		public static string IDS_PRINTER_EVENTS { get { return "Printer events"; } }
 		public static string IDS_PRINTER_MESSAGE_IS_EMPTY { get { return "Printer message is empty"; } }
-		public static string IDS_PRINTJOBDETAILS { get { return "Printjobdetails"; } }
+		public static string IDS_PRINTJOBDETAILS { get { return "Print job details"; } }
 		public static string IDS_PRINT_JOBS { get { return "Print jobs"; } }
 		public static string IDS_PURGE_COMPLETE { get { return "All records were purged from database {0} on {1}."; } }
 		public static string IDS_READY_SETUP { get { return "The {0} is ready to set up the system database. Click {1} to begin."; } }
