@@ -243,7 +243,7 @@ namespace Seagull.Tests.Batch
             {
                 Click("OnToolsMenuOpening");
                 Assert.True(Get<ToolStripMenuItem>("commanderToolStripMenuItem").Available);
-                Assert.False(Get<ToolStripMenuItem>("printStationToolStripMenuItem").Available);
+                Assert.False(Get<ToolStripMenuItem>("licenseServerToolStripMenuItem").Available);
             }
             finally
             {

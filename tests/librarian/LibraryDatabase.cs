@@ -43,6 +43,7 @@ namespace Seagull.Tests.Librarian
         public void Dispose()
         {
             Mysql("DROP DATABASE IF EXISTS " + _name + ";");
+            using (Microsoft.Win32.RegistryKey key = Seagull.Librarian.Core.RegistryUtility.CreateKey(Vault.RegKeyDatabase)) key.DeleteValue(Vault.RegValueConnectionString, false);
         }
     }
 }

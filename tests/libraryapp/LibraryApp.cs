@@ -73,6 +73,7 @@ namespace Seagull.Tests.LibraryApp
             finally
             {
                 Mysql("DROP DATABASE IF EXISTS " + name + ";");
+                using (RegistryKey key = RegistryUtility.CreateKey(Vault.RegKeyDatabase)) key.DeleteValue(Vault.RegValueConnectionString, false);
             }
         }
 
@@ -148,7 +149,7 @@ namespace Seagull.Tests.LibraryApp
             int seen = 0;
             timer.Tick += delegate
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && match(f));
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !f.InvokeRequired && match(f));
                 if (form == null || ++seen < 3)
                     return;
                 timer.Stop();

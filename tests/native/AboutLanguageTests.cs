@@ -49,6 +49,8 @@ namespace Seagull.Tests.Native
         [Fact]
         public void SplashHelpersDriveSharedSplash()
         {
+            // A fresh module starts with no splash yet; earlier tests in this process may have closed theirs.
+            typeof(Splash).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             fixed (char* title = "Licence Server", sub = "Starting")
             {
                 Server.SplashSetTitle(null, title);

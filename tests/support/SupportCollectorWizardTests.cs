@@ -29,7 +29,6 @@ namespace Seagull.Tests.Support
         public SupportCollectorWizardTests()
         {
             Directory.CreateDirectory(_dir);
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             Registry.CurrentUser.DeleteSubKeyTree(ContactKey, false);
         }
 
@@ -38,6 +37,14 @@ namespace Seagull.Tests.Support
             if (_form != null)
                 _form.Dispose();
             Directory.Delete(_dir, true);
+        }
+
+        /// <summary>Posts to this test's thread (Mono's WindowsFormsSynchronizationContext posts to the thread of the process's first control).</summary>
+        private sealed class ThisThreadContext : SynchronizationContext
+        {
+            private readonly Control _control = new Control();
+            public ThisThreadContext() { _control.CreateControl(); }
+            public override void Post(SendOrPostCallback callback, object state) { _control.BeginInvoke(callback, new[] { state }); }
         }
 
         private static int FreePort()
@@ -54,7 +61,10 @@ namespace Seagull.Tests.Support
             Type settings = typeof(SupportCollectorWizardForm).Assembly.GetType("SupportCollector.Properties.Settings");
             var values = (System.Configuration.ApplicationSettingsBase)settings.GetProperty("Default").GetValue(null);
             values["SupportUploadServiceUrl"] = "http://127.0.0.1:" + port;
-            _form = new SupportCollectorWizardForm();
+            SynchronizationContext.SetSynchronizationContext(new ThisThreadContext()); // xunit replaces the one set in the constructor
+            WindowsFormsSynchronizationContext.AutoInstall = false; // its controls would replace the context its workers capture
+            try { _form = new SupportCollectorWizardForm(); }
+            finally { WindowsFormsSynchronizationContext.AutoInstall = true; }
             _form.Show();
             Pump(() => !Get<CheckBox>("dumpFilesCheckBox").Text.Contains("searching")
                 && !Get<CheckBox>("configFilesCheckBox").Text.Contains("searching"));
@@ -216,6 +226,7 @@ namespace Seagull.Tests.Support
             finally
             {
                 Mysql("DROP DATABASE IF EXISTS " + database + ";");
+                using (RegistryKey key = RegistryUtility.CreateKey(Vault.RegKeyDatabase)) key.DeleteValue(Vault.RegValueConnectionString, false);
             }
         }
 
