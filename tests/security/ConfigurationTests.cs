@@ -20,7 +20,7 @@ namespace Seagull.Tests.Security
             // Closes whatever the dialog shows, so a missing refusal fails instead of hanging.
             timer.Tick += delegate
             {
-                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.InvokeRequired).ToList())
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
                 {
                     caption = caption ?? open.Text;
                     open.Close();
