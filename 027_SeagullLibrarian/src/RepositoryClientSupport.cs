@@ -1348,7 +1348,7 @@ namespace Seagull.Librarian
             // revision 4 gives ".../a.doc?r4". FileMode.Create truncates any earlier content of
             // the temp file.
             string path = item.Path + "?r" + item.Revision;
-            VaultItem searchedItem = repository.Get(path, VaultItem.Property.Bytes);
+            VaultItem searchedItem = repository.Get(path, VaultItem.Property.FileData);
 
             // Create a temporary file on the disk.
             string fileSystemPath = _fileSystemPaths[librarianPath];

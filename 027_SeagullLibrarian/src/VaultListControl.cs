@@ -46,11 +46,6 @@ namespace Seagull.Librarian
             get { return _directory; }
         }
 
-        public bool IsVaultDirectory
-        {
-            get { return RepositoryClientSupport.GetPathType(_directory) == RepositoryClientSupport.PathType.Vault; }
-        }
-
         public bool ShowFiles
         {
             get { return _showFiles; }

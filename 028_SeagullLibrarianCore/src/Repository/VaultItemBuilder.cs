@@ -11,7 +11,7 @@ namespace Seagull.Librarian.Core
     internal class VaultItemBuilder
     {
         protected List<VaultItem.Property> _requested;
-        private Dictionary<int, FileStateEntity> _states;
+        private Dictionary<int, FileStateEntity> _states = new Dictionary<int, FileStateEntity>();
         private Dictionary<int, UserEntity> _users = new Dictionary<int, UserEntity>();
         private Dictionary<int, ClientEntity> _clients = new Dictionary<int, ClientEntity>();
 
@@ -24,15 +24,13 @@ namespace Seagull.Librarian.Core
         {
             VaultItem item = new VaultItem();
             RepositoryItem repositoryItem = location.Entity.IsDirectory ? null : location.Item;
-            RepositoryRevision head = repositoryItem == null ? null : repositoryItem.HeadRevision;
-            RepositoryTransaction last = repositoryItem == null ? null : repositoryItem.LastTransaction;
 
             foreach (VaultItem.Property property in _requested)
             {
                 if (!SetNodeProperty(item, property, location, repositoryItem))
                 {
-                    if (!SetRevisionProperty(item, property, head, repositoryItem))
-                        SetTransactionProperty(item, property, last);
+                    if (!SetRevisionProperty(item, property, repositoryItem == null ? null : repositoryItem.HeadRevision, repositoryItem))
+                        SetTransactionProperty(item, property, repositoryItem == null ? null : repositoryItem.LastTransaction);
                 }
             }
             return item;
@@ -198,39 +196,31 @@ namespace Seagull.Librarian.Core
 
         private FileStateEntity GetState(int id)
         {
-            if (_states == null)
-            {
-                _states = new Dictionary<int, FileStateEntity>();
-            }
-            FileStateEntity state;
-            if (!_states.TryGetValue(id, out state))
-            {
-                state = GenericEntity<FileStateEntity>.FindByID(_connection, id);
-                _states[id] = state;
-            }
-            return state;
+            return Find(_states, id);
         }
 
         private UserEntity GetUser(int id)
         {
-            UserEntity user;
-            if (!_users.TryGetValue(id, out user))
-            {
-                user = GenericEntity<UserEntity>.FindByID(_connection, id);
-                _users[id] = user;
-            }
-            return user;
+            return Find(_users, id);
         }
 
         private ClientEntity GetClient(int id)
         {
-            ClientEntity client;
-            if (!_clients.TryGetValue(id, out client))
+            return Find(_clients, id);
+        }
+
+        /// <summary>
+        /// The row with the id, read once per builder (a missing row is remembered as null).
+        /// </summary>
+        private T Find<T>(Dictionary<int, T> cache, int id) where T : GenericEntity<T>, new()
+        {
+            T entity;
+            if (!cache.TryGetValue(id, out entity))
             {
-                client = GenericEntity<ClientEntity>.FindByID(_connection, id);
-                _clients[id] = client;
+                entity = GenericEntity<T>.FindByID(_connection, id);
+                cache[id] = entity;
             }
-            return client;
+            return entity;
         }
 
         private VaultConnection _connection;

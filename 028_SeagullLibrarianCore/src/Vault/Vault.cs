@@ -74,7 +74,7 @@ namespace Seagull.Librarian
 
         public void Connect()
         {
-            string connectionString = _connectionString ?? ReadConnectionString();
+            string connectionString = GetConnectionString();
             if (_cn != null && _cn.ConnectionString == connectionString)
                 return;
 
@@ -117,19 +117,17 @@ namespace Seagull.Librarian
 
         public bool Exists(string path)
         {
-            VString vs = new VString(path);
-            RepositoryNode node = FindNode(vs.Item);
-            return node != null && (node.Entity.IsDirectory || node.Item != null);
+            return Exists(path, null);
         }
 
         public bool Exists(string path, VaultItem search)
         {
-            if (!Exists(path))
+            RepositoryNode node = FindNode(new VString(path).Item);
+            if (node == null || !(node.Entity.IsDirectory || node.Item != null))
                 return false;
             if (search == null || !search.ContainsKey(VaultItem.Property.IsPublished) || !search.IsPublished)
                 return true;
 
-            RepositoryNode node = FindNode(new VString(path).Item);
             return node.Entity.IsDirectory || node.Item.GetLastAllowedRevision() != null;
         }
 
@@ -162,12 +160,7 @@ namespace Seagull.Librarian
                 case VString.VStringOptionType.Revision:
                     return builder.Build(GetRevision(item, vs.Revision));
                 case VString.VStringOptionType.Transaction:
-                    ItemTransactionEntity transaction = ItemTransactionEntity.Create(Connection);
-                    transaction.ItemID = item.Entity.ItemID;
-                    transaction.TransactionNumber = vs.Transaction;
-                    if (transaction.Find(ItemTransactionEntity.Field.ItemID, ItemTransactionEntity.Field.TransactionNumber) == DbSupport.IdentityNone)
-                        throw new VaultException(Resources.ErrorTransactionNotFound, VaultException.Code.NotFound);
-                    return builder.Build(new RepositoryTransaction(transaction, item));
+                    return builder.Build(new RepositoryTransaction(GetTransaction(item, vs.Transaction), item));
                 case VString.VStringOptionType.Date:
                     long ticks = vs.Date.ToUniversalTime().Ticks;
                     for (RepositoryRevision r = item.HeadRevision; r != null; r = r.Parent)
@@ -294,12 +287,7 @@ namespace Seagull.Librarian
                 }
                 else if (vs.OptionType == VString.VStringOptionType.Transaction)
                 {
-                    RepositoryItem repositoryItem = GetItem(GetNode(vs.Item));
-                    ItemTransactionEntity transaction = ItemTransactionEntity.Create(Connection);
-                    transaction.ItemID = repositoryItem.Entity.ItemID;
-                    transaction.TransactionNumber = vs.Transaction;
-                    if (transaction.Find(ItemTransactionEntity.Field.ItemID, ItemTransactionEntity.Field.TransactionNumber) == DbSupport.IdentityNone)
-                        throw new VaultException(Resources.ErrorTransactionNotFound, VaultException.Code.NotFound);
+                    ItemTransactionEntity transaction = GetTransaction(GetItem(GetNode(vs.Item)), vs.Transaction);
                     transaction.Comment = comment;
                     transaction.Save();
                 }
@@ -351,12 +339,9 @@ namespace Seagull.Librarian
             Change(delegate
             {
                 RepositoryItem item = GetItem(GetNode(new VString(path).Item));
+                CheckNotLockedByOther(item);
                 if (item.Entity.LockUserID != null)
-                {
-                    if (item.Entity.LockUserID != UserID)
-                        throw new VaultException(Resources.ErrorLocationLockedByAnotherUser, VaultException.Code.LockedByAnotherUser);
                     return;
-                }
                 item.Entity.LockUserID = UserID;
                 item.Entity.Save();
                 AddTransaction(item.Entity, TransactionType.CheckOut, null, (int)item.Entity.HeadRevisionID);
@@ -373,14 +358,15 @@ namespace Seagull.Librarian
                 RepositoryItem item = GetItem(GetNode(new VString(path).Item));
                 if (item.Entity.LockUserID == null)
                     return;
-                if (item.Entity.LockUserID != UserID)
-                    throw new VaultException(Resources.ErrorLocationLockedByAnotherUser, VaultException.Code.LockedByAnotherUser);
+                CheckNotLockedByOther(item);
 
+                EntityJanitor janitor = NewJanitor();
                 foreach (RepositoryRevision child in item.HeadRevision.ChildRevisions)
                 {
                     if (child.IsDraft)
-                        DeleteRevision(child.Entity, null);
+                        DeleteRevision(child.Entity, janitor);
                 }
+                janitor.Cleanup();
                 item.Entity.LockUserID = null;
                 item.Entity.Save();
                 AddTransaction(item.Entity, TransactionType.UndoCheckOut, null, (int)item.Entity.HeadRevisionID);
@@ -435,9 +421,7 @@ namespace Seagull.Librarian
             {
                 RepositoryNode node = GetNode(new VString(path).Item);
                 RepositoryItem item = GetItem(node);
-                EntityJanitor janitor = new EntityJanitor(Connection);
-                janitor.RegisterForCleanup(typeof(ItemBlobEntity));
-                janitor.RegisterForCleanup(typeof(ItemPreviewEntity));
+                EntityJanitor janitor = NewJanitor();
 
                 ItemTransactionEntity transactions = ItemTransactionEntity.Create(Connection);
                 transactions.ItemID = item.Entity.ItemID;
@@ -617,6 +601,7 @@ namespace Seagull.Librarian
         private RepositoryNode FindNode(string item)
         {
             FileNodeEntity node = GetRoot();
+            List<string> names = new List<string>();
             foreach (string name in SplitPath(item))
             {
                 if (!node.IsDirectory)
@@ -624,8 +609,10 @@ namespace Seagull.Librarian
                 node = FindChild(node, name);
                 if (node == null)
                     return null;
+                names.Add(node.Name);
             }
-            return new RepositoryNode(node, GetPath(node));
+            // The names of the rows walked through, as GetPath would read them back.
+            return new RepositoryNode(node, Constants.VaultRootString + string.Join("/", names.ToArray()));
         }
 
         private RepositoryNode GetNode(string item)
@@ -743,6 +730,16 @@ namespace Seagull.Librarian
             throw new VaultException(Resources.ErrorRevisionNotFound, VaultException.Code.NotFound);
         }
 
+        private ItemTransactionEntity GetTransaction(RepositoryItem item, int number)
+        {
+            ItemTransactionEntity transaction = ItemTransactionEntity.Create(Connection);
+            transaction.ItemID = item.Entity.ItemID;
+            transaction.TransactionNumber = number;
+            if (transaction.Find(ItemTransactionEntity.Field.ItemID, ItemTransactionEntity.Field.TransactionNumber) == DbSupport.IdentityNone)
+                throw new VaultException(Resources.ErrorTransactionNotFound, VaultException.Code.NotFound);
+            return transaction;
+        }
+
         private void CheckNotLockedByOther(RepositoryItem item)
         {
             if (item.Entity.LockUserID != null && item.Entity.LockUserID != UserID)
@@ -829,18 +826,19 @@ namespace Seagull.Librarian
             return revision;
         }
 
+        /// <summary>
+        /// A janitor that removes the blobs and previews deleted revisions leave unreferenced.
+        /// </summary>
+        private EntityJanitor NewJanitor()
+        {
+            EntityJanitor janitor = new EntityJanitor(Connection);
+            janitor.RegisterForCleanup(typeof(ItemBlobEntity));
+            janitor.RegisterForCleanup(typeof(ItemPreviewEntity));
+            return janitor;
+        }
+
         private void DeleteRevision(ItemRevisionEntity revision, EntityJanitor janitor)
         {
-            if (janitor == null)
-            {
-                janitor = new EntityJanitor(Connection);
-                janitor.RegisterForCleanup(typeof(ItemBlobEntity));
-                janitor.RegisterForCleanup(typeof(ItemPreviewEntity));
-                revision.Delete(ItemRevisionEntity.Field.RevisionID);
-                janitor.RegisterDeleted(revision);
-                janitor.Cleanup();
-                return;
-            }
             revision.Delete(ItemRevisionEntity.Field.RevisionID);
             janitor.RegisterDeleted(revision);
         }
