@@ -59,7 +59,6 @@ namespace Seagull.BtSystem.Server
 		{
 			ConnectionStringSettings cs = ConfigurationManager.ConnectionStrings["SystemDatabase"];
 			EntityFactory.ProviderName = ConfigurationManager.AppSettings["ProviderName"] ?? cs.ProviderName;
-			DbProviderProperties.Instance.ConnectionString = cs.ConnectionString;
 			XmlDataService options = Properties.DataServiceOptions;
 			if (options.Database.ConnectionString == null || string.IsNullOrEmpty(options.Database.ConnectionString.Value))
 			{

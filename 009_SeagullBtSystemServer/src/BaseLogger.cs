@@ -130,8 +130,7 @@ namespace Seagull.BtSystem.Server
 		protected bool IsDuplicateInsertAttempt()
 		{
 			DbException ex = m_opException as DbException;
-			return ex != null && (ex.Message.IndexOf("Duplicate", StringComparison.OrdinalIgnoreCase) >= 0
-				|| ex.Message.IndexOf("duplicate key", StringComparison.OrdinalIgnoreCase) >= 0);
+			return ex != null && ex.Message.IndexOf("Duplicate", StringComparison.OrdinalIgnoreCase) >= 0;
 		}
 	}
 }

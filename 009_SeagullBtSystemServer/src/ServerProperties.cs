@@ -24,8 +24,7 @@ namespace Seagull.BtSystem.Server
 		/// </summary>
 		public void SetSettings(string xml)
 		{
-			using (System.IO.StringReader reader = new System.IO.StringReader(xml))
-				Properties.DataServiceOptions = (XmlDataService)new System.Xml.Serialization.XmlSerializer(typeof(XmlDataService)).Deserialize(reader);
+			Properties.DataServiceOptions = XmlDataService.Deserialize(xml);
 			Properties.SaveDataServiceOptions();
 			// The service works on the database the options name from now on.
 			if (Properties.DataServiceOptions.Database != null && Properties.DataServiceOptions.Database.ConnectionString != null

@@ -117,7 +117,7 @@ namespace Seagull.BtSystem.DataAccess
 		protected int Insert(bool bTransactional)
 		{
 			List<IDbField> columns = Flagged(cnSelectedFlag);
-			DbCommand cmd = Prepare(SqlAssistant.Insert(m_tableName, columns.Select(f => f.ColumnName).ToList()), columns);
+			DbCommand cmd = Prepare(SqlAssistant.Insert(m_tableName, Names(columns)), columns);
 			return Convert.ToInt32(cmd.ExecuteScalar());
 		}
 

@@ -1,5 +1,3 @@
-using System.Data.Common;
-
 namespace Seagull.BtSystem.DataAccess
 {
 	/// <summary>
@@ -38,11 +36,9 @@ namespace Seagull.BtSystem.DataAccess
 			m_connectionString = connectionString;
 			if (string.IsNullOrEmpty(connectionString))
 				return;
-			DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
-			builder.ConnectionString = connectionString;
-			object name;
-			if (builder.TryGetValue("Initial Catalog", out name) || builder.TryGetValue("Database", out name))
-				DatabaseName = name.ToString();
+			string name = DbProviderProperties.DatabaseNameOf(connectionString);
+			if (name != null)
+				DatabaseName = name;
 		}
 
 		protected void InitializeProcedure(DbStoredProcedure proc)

@@ -26,15 +26,21 @@ namespace Seagull.BtSystem.DataAccess
 		/// </summary>
 		public string DatabaseName
 		{
-			get
-			{
-				DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
-				builder.ConnectionString = m_connectionString;
-				object name;
-				if (builder.TryGetValue("Initial Catalog", out name) || builder.TryGetValue("Database", out name))
-					return name.ToString();
-				return string.Empty;
-			}
+			get { return DatabaseNameOf(m_connectionString) ?? string.Empty; }
+		}
+
+		/// <summary>
+		/// The database a connection string names ("Initial Catalog" or "Database"); null when it
+		/// names none.
+		/// </summary>
+		internal static string DatabaseNameOf(string connectionString)
+		{
+			DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
+			builder.ConnectionString = connectionString;
+			object name;
+			if (builder.TryGetValue("Initial Catalog", out name) || builder.TryGetValue("Database", out name))
+				return name.ToString();
+			return null;
 		}
 	}
 }

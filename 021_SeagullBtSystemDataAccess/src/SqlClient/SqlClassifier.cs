@@ -129,7 +129,7 @@ namespace Seagull.BtSystem.DataAccess.SqlClient
 
 			// We don't reuse this connection object, because we need to manipulate
 			// it (especially for timeout).
-			DbProviderFactory factory = DbProviderFactories.GetFactory(EntityFactory.ProviderName);
+			DbProviderFactory factory = EntityFactory.DbFactory;
 			if (factory == null)
 			{
 				throw new NullReferenceException("Failed to get SQL Client");
@@ -571,9 +571,9 @@ namespace Seagull.BtSystem.DataAccess.SqlClient
 		#region DATA
 
 		/// <summary>
-		/// Created per instance from EntityFactory's current provider.
+		/// EntityFactory's current provider factory.
 		/// </summary>
-		private System.Data.Common.DbProviderFactory _factory = DbProviderFactories.GetFactory(EntityFactory.ProviderName);
+		private System.Data.Common.DbProviderFactory _factory = EntityFactory.DbFactory;
 		private string _connectionString;
 		private DatabaseFacets _facets = new DatabaseFacets();
 		private string _databaseToTest;
