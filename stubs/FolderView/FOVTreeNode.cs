@@ -79,6 +79,15 @@ namespace LogicNP.FolderViewControl
         }
 
         /// <summary>
+        /// Drops the placeholder child without reading the folder: the view fills the children itself.
+        /// </summary>
+        internal void SetChildrenFilled()
+        {
+            _loaded = true;
+            Nodes.Clear();
+        }
+
+        /// <summary>
         /// Fills the sub-folders of a file system node on first use.
         /// </summary>
         internal void Load()

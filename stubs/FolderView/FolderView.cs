@@ -164,8 +164,7 @@ namespace LogicNP.FolderViewControl
             Nodes.Clear();
             string desktopPath = _utilities.GetSpecialFolderPath(SpecialFolders.Desktop);
             FOVTreeNode desktop = new FOVTreeNode("Desktop", desktopPath, SpecialFolders.Desktop);
-            desktop.Load();
-            desktop.Nodes.Clear();
+            desktop.SetChildrenFilled();
             Nodes.Add(desktop);
             if (_showSpecialFolders)
                 desktop.Nodes.Add(new FOVTreeNode("Documents", _utilities.GetSpecialFolderPath(SpecialFolders.Personal), SpecialFolders.Personal));

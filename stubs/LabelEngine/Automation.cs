@@ -9,7 +9,6 @@ using System.IO;
 using System.Linq;
 using System.Security;
 using System.Text;
-using System.Threading;
 using Seagull.BarTender;
 using P = Seagull.BarTender.Print;
 
@@ -221,16 +220,12 @@ namespace BarTender
                 job.AppendLine("Database: " + Databases.GetDatabase(1).TextFile.FileName);
                 job.AppendLine("RecordRange: " + RecordRange);
             }
-            foreach (P.SubString s in _format.SubStrings)
-                job.AppendLine(string.Format("SubString: {0} = {1}", s.Name, s.Value));
-            foreach (P.QueryPrompt q in _format.QueryPrompts)
-                job.AppendLine(string.Format("Prompt: {0} = {1}", q.Name, q.Value));
+            _format.AppendValues(job);
             string path = PrinterFile;
             if (!PrintToFile)
             {
                 Directory.CreateDirectory(LabelEngineSettings.JobFolder);
-                path = Path.Combine(LabelEngineSettings.JobFolder,
-                    string.Format("job-{0:yyyyMMdd-HHmmss}-{1:D4}.txt", DateTime.Now, Interlocked.Increment(ref _jobNumber)));
+                path = LabelEngineSettings.NewJobFile("job", ref _jobNumber);
             }
             File.WriteAllText(path, job.ToString(), Encoding.UTF8);
             messages.Add(new Message { Text = "Printed " + Path.GetFileName(_format.FileName) + " to " + Printer + ".", Severity = BtMessageSeverity.btMessageSeverityInformation });

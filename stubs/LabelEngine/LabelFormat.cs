@@ -160,6 +160,15 @@ namespace Seagull.BarTender.Print
             }
         }
 
+        /// <summary>Appends the job text lines of the substrings and query prompts with their current values.</summary>
+        internal void AppendValues(StringBuilder job)
+        {
+            foreach (SubString s in SubStrings)
+                job.AppendLine(string.Format("SubString: {0} = {1}", s.Name, s.Value));
+            foreach (QueryPrompt q in QueryPrompts)
+                job.AppendLine(string.Format("Prompt: {0} = {1}", q.Name, q.Value));
+        }
+
         /// <summary>Draws the label: its file name, then each substring and query prompt with its current value.</summary>
         public Bitmap ExportImage(Size size)
         {

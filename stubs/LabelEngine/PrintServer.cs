@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using System.Threading;
 using Seagull.BarTender.Print;
 using Seagull.BarTender.PrintServer.Tasks;
 
@@ -229,14 +228,10 @@ namespace Seagull.BarTender.PrintServer.Tasks
             job.AppendLine("Tray: " + format.PageSetup.Tray);
             job.AppendLine("Copies: " + format.PrintSetup.IdenticalCopiesOfLabel);
             job.AppendLine("Serialized: " + format.PrintSetup.NumberOfSerializedLabels);
-            foreach (SubString s in format.SubStrings)
-                job.AppendLine(string.Format("SubString: {0} = {1}", s.Name, s.Value));
-            foreach (QueryPrompt q in format.QueryPrompts)
-                job.AppendLine(string.Format("Prompt: {0} = {1}", q.Name, q.Value));
+            format.AppendValues(job);
 
             Directory.CreateDirectory(LabelEngineSettings.JobFolder);
-            JobFile = Path.Combine(LabelEngineSettings.JobFolder,
-                string.Format("print-{0:yyyyMMdd-HHmmss}-{1:D4}.txt", DateTime.Now, Interlocked.Increment(ref _jobNumber)));
+            JobFile = LabelEngineSettings.NewJobFile("print", ref _jobNumber);
             File.WriteAllText(JobFile, job.ToString(), Encoding.UTF8);
         }
     }

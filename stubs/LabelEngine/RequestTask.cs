@@ -5,7 +5,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using System.Xml.Linq;
 using Seagull.BarTender.Print;
 
@@ -118,8 +117,7 @@ namespace Seagull.BarTender.PrintServer.Tasks
                     job.AppendLine(string.Format("Label {0} SubString: {1} = {2}", labels, s.Name, s.Value));
             }
             Directory.CreateDirectory(LabelEngineSettings.JobFolder);
-            string path = Path.Combine(LabelEngineSettings.JobFolder,
-                string.Format("reprint-{0:yyyyMMdd-HHmmss}-{1:D4}.txt", DateTime.Now, Interlocked.Increment(ref _jobNumber)));
+            string path = LabelEngineSettings.NewJobFile("reprint", ref _jobNumber);
             File.WriteAllText(path, job.ToString(), new UTF8Encoding(false));
             return new XElement("Reprint", MessageElement(JobSentMessageId, "Information",
                 string.Format("The job ({0} labels) was sent to printer '{1}'.", labels, printer)));

@@ -28,6 +28,12 @@ namespace Seagull.BarTender
             }
             set { _jobFolder = value; }
         }
+
+        /// <summary>The path of a new job file in the job folder: PREFIX-yyyyMMdd-HHmmss-NNNN.txt, NNNN the caller's next job number.</summary>
+        internal static string NewJobFile(string prefix, ref int jobNumber)
+        {
+            return Path.Combine(JobFolder, string.Format("{0}-{1:yyyyMMdd-HHmmss}-{2:D4}.txt", prefix, DateTime.Now, Interlocked.Increment(ref jobNumber)));
+        }
     }
 }
 
@@ -230,13 +236,9 @@ namespace Seagull.BarTender.PrintServer.Tasks
             if (print.MediaHandling != null)
                 job.AppendLine(string.Format("MediaHandling: {0}, {1}, {2}, {3}", print.MediaHandling.Action, print.MediaHandling.Occurrence,
                     print.MediaHandling.DataItemName, print.MediaHandling.NumberLabels));
-            foreach (SubString s in format.SubStrings)
-                job.AppendLine(string.Format("SubString: {0} = {1}", s.Name, s.Value));
-            foreach (QueryPrompt q in format.QueryPrompts)
-                job.AppendLine(string.Format("Prompt: {0} = {1}", q.Name, q.Value));
+            format.AppendValues(job);
 
-            string path = Path.Combine(LabelEngineSettings.JobFolder,
-                string.Format("job-{0:yyyyMMdd-HHmmss}-{1:D4}.txt", DateTime.Now, Interlocked.Increment(ref _jobNumber)));
+            string path = LabelEngineSettings.NewJobFile("job", ref _jobNumber);
             File.WriteAllText(path, job.ToString(), new UTF8Encoding(false));
             _jobFiles.Add(path);
         }

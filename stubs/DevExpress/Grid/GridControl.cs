@@ -23,13 +23,7 @@ namespace DevExpress.XtraGrid
         public GridControl()
         {
             Grid = new GridDataGridView(this);
-            Grid.Dock = DockStyle.Fill;
-            Grid.AutoGenerateColumns = false;
-            Grid.AllowUserToAddRows = false;
             Grid.AllowUserToDeleteRows = false;
-            Grid.RowHeadersVisible = false;
-            Grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            Grid.BackgroundColor = System.Drawing.SystemColors.Window;
             Controls.Add(Grid);
         }
 
@@ -81,7 +75,7 @@ namespace DevExpress.XtraGrid
                     && data.Table.Columns[column.FieldName].DataType == typeof(bool);
                 DataGridViewColumn gridColumn = isBool ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
                 gridColumn.Name = column.Name;
-                gridColumn.DataPropertyName = !string.IsNullOrEmpty(column.UnboundExpression) || (column.FieldName != null && column.FieldName.Contains(".")) ? "" : column.FieldName;
+                gridColumn.DataPropertyName = column.HasPath ? "" : column.FieldName;
                 gridColumn.HeaderText = column.Caption;
                 gridColumn.ReadOnly = column.OptionsColumn.ReadOnly || !column.OptionsColumn.AllowEdit;
                 gridColumn.Tag = column;
@@ -112,9 +106,16 @@ namespace DevExpress.XtraGrid
         private readonly GridControl _owner;
         private bool _rowChanged;
 
+        /// <summary>Fills its parent and shows the view's own columns only, with no new-row or header column.</summary>
         public GridDataGridView(GridControl owner)
         {
             _owner = owner;
+            Dock = DockStyle.Fill;
+            AutoGenerateColumns = false;
+            AllowUserToAddRows = false;
+            RowHeadersVisible = false;
+            AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            BackgroundColor = System.Drawing.SystemColors.Window;
         }
 
         private GridView View { get { return _owner.MainView as GridView; } }

@@ -119,7 +119,7 @@ namespace DevExpress.XtraGrid
                     continue;
                 TabPage page = new TabPage(string.IsNullOrEmpty(view.ViewCaption) ? view.Name : view.ViewCaption);
                 view.GridControl = this;
-                view.DetailGrid = new GridDataGridView(this, view) { Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, ReadOnly = true, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, BackgroundColor = SystemColors.Window };
+                view.DetailGrid = new GridDataGridView(this, view) { ReadOnly = true };
                 view.DetailGrid.Enter += (s, e) => RaiseFocusedViewChanged(view);
                 page.Controls.Add(view.DetailGrid);
                 _details.TabPages.Add(page);
@@ -160,7 +160,7 @@ namespace DevExpress.XtraGrid
         public static string CellText(object row, GridColumn column)
         {
             object value = null;
-            if (row != null && string.IsNullOrEmpty(column.UnboundExpression) && column.FieldName != null && !column.FieldName.Contains("."))
+            if (row != null && column.FieldName != null && !column.HasPath)
             {
                 System.Data.DataRowView data = row as System.Data.DataRowView;
                 PropertyInfo property = data == null ? row.GetType().GetProperty(column.FieldName) : null;
@@ -219,7 +219,7 @@ namespace DevExpress.XtraGrid
             GridColumn column = Columns[e.ColumnIndex].Tag as GridColumn;
             if (column == null)
                 return;
-            bool special = !string.IsNullOrEmpty(column.UnboundExpression) || (column.FieldName != null && column.FieldName.Contains(".")) || column.ColumnEdit is RepositoryItemImageComboBox;
+            bool special = column.HasPath || column.ColumnEdit is RepositoryItemImageComboBox;
             if (!special)
                 return;
             object value = GridControl.CellValue(Rows[e.RowIndex].DataBoundItem, column, e.Value);
@@ -241,7 +241,7 @@ namespace DevExpress.XtraGrid
                     CurrentCell = Rows[hit.RowIndex].Cells[Math.Max(0, hit.ColumnIndex)];
                 }
             }
-            GridView view = _detailView ?? (_owner.MainView as GridView);
+            GridView view = FocusedView;
             if (view == null)
                 return;
             DXPopupMenu menu = view.RaisePopupMenuShowing(hit.RowIndex >= 0 ? GridMenuType.Row : GridMenuType.Column, hit.RowIndex);
@@ -300,6 +300,9 @@ namespace DevExpress.XtraGrid.Columns
         public object Tag { get; set; }
         public string ToolTip { get; set; }
         public int MinWidth { get; set; }
+
+        /// <summary>True when the cell shows an unbound expression or a reference path (a dotted field name), not a plain field.</summary>
+        internal bool HasPath { get { return !string.IsNullOrEmpty(UnboundExpression) || (FieldName != null && FieldName.Contains(".")); } }
     }
 }
 

@@ -240,7 +240,6 @@ namespace DevExpress.XtraBars
                     if (link.BeginGroup && strip.Items.Count > 0)
                         strip.Items.Add(new ToolStripSeparator());
                     ToolStripItem item = link.Item.CreateStripItem(this);
-                    item.Text = link.Item is BarEditItem ? item.Text : link.Item.Caption;
                     item.Enabled = link.Item.Enabled;
                     link.Item.StripItem = item;
                     strip.Items.Add(item);
