@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Seagull.Librarian;
 using Seagull.Librarian.Core;
 using Xunit;
@@ -17,12 +16,9 @@ namespace Seagull.Tests.Librarian
         {
             using (LibraryDatabase db = new LibraryDatabase())
             {
-                using (RegistryKey key = RegistryUtility.CreateKey(Vault.RegKeyDatabase))
-                    RegistryUtility.SaveString(key, Vault.RegValueConnectionString, db.ConnectionString);
-                VaultItem first = new VaultItem();
-                first.FileData = Encoding.UTF8.GetBytes("one");
+                db.UseAsSetting();
                 using (Vault vault = new Vault())
-                    vault.Put("lib://batch.txt", first);
+                    vault.Put("lib://batch.txt", LibraryDatabase.Data("one"));
 
                 using (RepositoryClientSupport support = new RepositoryClientSupport())
                 {

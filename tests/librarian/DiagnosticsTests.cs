@@ -1,22 +1,15 @@
-using System.Text;
 using Seagull.Librarian;
 using Seagull.Librarian.Core;
 using Seagull.Librarian.Core.DataAccess;
 using Seagull.Librarian.Core.Diagnostics;
 using Xunit;
+using static Seagull.Tests.Librarian.LibraryDatabase;
 
 namespace Seagull.Tests.Librarian
 {
     [Collection("librarian")]
     public class DiagnosticsTests
     {
-        private static VaultItem Data(string text)
-        {
-            VaultItem item = new VaultItem();
-            item.FileData = Encoding.UTF8.GetBytes(text);
-            return item;
-        }
-
         [Fact]
         public void TestItemsReportsBrokenRevisionChain()
         {

@@ -1,8 +1,6 @@
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Seagull.Librarian;
 using Seagull.Librarian.Core;
 using Xunit;
@@ -13,18 +11,10 @@ namespace Seagull.Tests.Librarian
     [Collection("librarian")]
     public class DialogTests
     {
-        private static void UseLibrary(LibraryDatabase db)
-        {
-            using (RegistryKey key = RegistryUtility.CreateKey(Vault.RegKeyDatabase))
-                RegistryUtility.SaveString(key, Vault.RegValueConnectionString, db.ConnectionString);
-        }
-
         private static void Add(string path, string text)
         {
-            VaultItem item = new VaultItem();
-            item.FileData = Encoding.UTF8.GetBytes(text);
             using (Vault vault = new Vault())
-                vault.Put(path, item);
+                vault.Put(path, LibraryDatabase.Data(text));
         }
 
         [Fact]
@@ -32,7 +22,7 @@ namespace Seagull.Tests.Librarian
         {
             using (LibraryDatabase db = new LibraryDatabase())
             {
-                UseLibrary(db);
+                db.UseAsSetting();
                 Add("lib://Labels/shipping.txt", "label");
                 string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "librarian-dialog")).FullName;
                 File.WriteAllText(Path.Combine(dir, "local.txt"), "x");
@@ -70,7 +60,7 @@ namespace Seagull.Tests.Librarian
         {
             using (LibraryDatabase db = new LibraryDatabase())
             {
-                UseLibrary(db);
+                db.UseAsSetting();
                 Add("lib://Labels/shipping.txt", "label");
 
                 FileDialog save = new FileDialog { InitialDirectory = "lib://Labels", ShowVault = true, OverwritePrompt = true, DefaultExt = "txt", FileName = "shipping" };
@@ -94,7 +84,7 @@ namespace Seagull.Tests.Librarian
         {
             using (LibraryDatabase db = new LibraryDatabase())
             {
-                UseLibrary(db);
+                db.UseAsSetting();
                 Add("lib://Labels/Archive/old.txt", "x");
                 string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "librarian-folder")).FullName;
 

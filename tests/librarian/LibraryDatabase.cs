@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Text;
 using Seagull.Librarian;
+using Seagull.Librarian.Core;
 
 namespace Seagull.Tests.Librarian
 {
@@ -25,6 +27,24 @@ namespace Seagull.Tests.Librarian
         }
 
         public string ConnectionString { get; private set; }
+
+        /// <summary>
+        /// Names this library in the program's setting, the registry value that new Vault() reads;
+        /// Dispose removes it.
+        /// </summary>
+        public void UseAsSetting()
+        {
+            using (Microsoft.Win32.RegistryKey key = RegistryUtility.CreateKey(Vault.RegKeyDatabase))
+                RegistryUtility.SaveString(key, Vault.RegValueConnectionString, ConnectionString);
+        }
+
+        /// <summary>A revision holding the text.</summary>
+        public static VaultItem Data(string text)
+        {
+            VaultItem item = new VaultItem();
+            item.FileData = Encoding.UTF8.GetBytes(text);
+            return item;
+        }
 
         public static void Mysql(string sql)
         {

@@ -5,19 +5,13 @@ using Seagull.Librarian.Core;
 using Seagull.Librarian.Core.DataAccess;
 using Seagull.Librarian.LocationSetup;
 using Xunit;
+using static Seagull.Tests.Librarian.LibraryDatabase;
 
 namespace Seagull.Tests.Librarian
 {
     [Collection("librarian")]
     public class RuleTests
     {
-        private static VaultItem Data(string text)
-        {
-            VaultItem item = new VaultItem();
-            item.FileData = Encoding.UTF8.GetBytes(text);
-            return item;
-        }
-
         [Fact]
         public void FileLockedByAnotherUserRefusesCheckInAndUndoCheckOut()
         {

@@ -1,7 +1,6 @@
 extern alias designer;
 extern alias licenseserver;
 using System;
-using System.Reflection;
 using Seagull.BtSystem.Client;
 using Seagull.BtSystem.Server;
 using Seagull.Tests.SysDb;
@@ -23,9 +22,7 @@ namespace Seagull.Tests.Native
         {
             _db = db;
             // The program's IPC port setting points at the fixture's service.
-            object port = typeof(SysDbService).GetField("_port", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(db);
-            if (port != null)
-                ServerStatelessConnection.LocalPortName = (string)port;
+            ServerStatelessConnection.LocalPortName = db.Port;
         }
 
         public void Dispose()

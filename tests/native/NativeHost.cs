@@ -43,8 +43,6 @@ namespace Seagull.Tests.Native
             return holder;
         }
 
-        public static string Read(IntPtr nativeString) => Marshal.PtrToStringUni(Marshal.ReadIntPtr(nativeString));
-
         public static IntPtr Alloc(int size)
         {
             IntPtr p = Marshal.AllocHGlobal(size);

@@ -35,7 +35,7 @@ namespace Seagull.Tests.SysDb
         readonly BlockingCollection<string> _output = new BlockingCollection<string>();
         readonly StringBuilder _errors = new StringBuilder();
         // Its own IPC port, so another service on this machine does not get in the way.
-        readonly string _port = "SysDbTest" + Process.GetCurrentProcess().Id;
+        public readonly string Port = "SysDbTest" + Process.GetCurrentProcess().Id;
 
         public SysDbService()
         {
@@ -56,7 +56,7 @@ namespace Seagull.Tests.SysDb
             File.WriteAllText(Path.Combine(_dir, "Seagull.BtSystem.Service.exe.config"),
                 config.Replace("Initial Catalog=sysdb;User ID=sysdb;Password=sysdb", "Initial Catalog=" + Database + ";User ID=sysdbtest;Password=sysdbtest")
                     .Replace("<appSettings>", "<appSettings><add key=\"LabelEngine.JobFolder\" value=\"" + JobFolder + "\" />")
-                    .Replace("value=\"SeagullSystemDataService\"", "value=\"" + _port + "\""));
+                    .Replace("value=\"SeagullSystemDataService\"", "value=\"" + Port + "\""));
             try
             {
                 Start();
@@ -117,7 +117,7 @@ namespace Seagull.Tests.SysDb
                     ChannelServices.RegisterChannel(new IpcClientChannel(new Hashtable { { "name", "sysdb test client" } }, null), false);
                     _channel = true;
                 }
-                return (IDataServices)Activator.GetObject(typeof(IDataServices), "ipc://" + _port + "/" + ServerStatelessConnection.ObjectUri);
+                return (IDataServices)Activator.GetObject(typeof(IDataServices), "ipc://" + Port + "/" + ServerStatelessConnection.ObjectUri);
             }
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -35,7 +34,7 @@ namespace Seagull.Tests.Viewer
         public PrintJobsTests(SysDbService db)
         {
             _db = db;
-            ServerStatelessConnection.LocalPortName = "SysDbTest" + Process.GetCurrentProcess().Id;
+            ServerStatelessConnection.LocalPortName = _db.Port;
             _db.Sql(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "ViewerViews.sql")), _db.Database);
             XpoDatabaseConnection.Instance.Connect(MySqlConnector.MySqlConnectorFactory.Instance,
                 "Server=localhost;Database=" + _db.Database + ";User ID=sysdbtest;Password=sysdbtest");
@@ -75,13 +74,7 @@ namespace Seagull.Tests.Viewer
 
         static T Find<T>(Control control) where T : Control
         {
-            foreach (Control child in control.Controls)
-            {
-                T found = child as T ?? Find<T>(child);
-                if (found != null)
-                    return found;
-            }
-            return null;
+            return Controls<T>(control).FirstOrDefault();
         }
 
         static GridView View(Control pane) { return (GridView)Find<GridControl>(pane).MainView; }
