@@ -10,7 +10,6 @@ namespace BatchMaker
     /// </summary>
     public class BatchPrintingSetupForm : Form
     {
-        private const string BatchFilesPath = @"Software\Example Labelworks\BatchMaker\Dialogs\Batch Files";
         private readonly TextBox _batchFolder = new TextBox();
         private readonly TextBox _formatFolder = new TextBox();
 
@@ -30,10 +29,10 @@ namespace BatchMaker
             Controls.AddRange(new Control[] { _batchFolder, _formatFolder, ok, cancel });
             AcceptButton = ok;
             CancelButton = cancel;
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(BatchFilesPath))
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(MainForm.BatchFilesPath))
             {
-                _batchFolder.Text = key.GetValue("Initial Dir") as string;
-                _formatFolder.Text = key.GetValue("Initial BTW Dir") as string;
+                _batchFolder.Text = key.GetValue(MainForm.BtBatInitialDirKey) as string;
+                _formatFolder.Text = key.GetValue(MainForm.BtwInitialDirKey) as string;
             }
         }
 
@@ -42,10 +41,10 @@ namespace BatchMaker
             base.OnFormClosed(e);
             if (DialogResult != DialogResult.OK)
                 return;
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(BatchFilesPath))
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(MainForm.BatchFilesPath))
             {
-                key.SetValue("Initial Dir", _batchFolder.Text);
-                key.SetValue("Initial BTW Dir", _formatFolder.Text);
+                key.SetValue(MainForm.BtBatInitialDirKey, _batchFolder.Text);
+                key.SetValue(MainForm.BtwInitialDirKey, _formatFolder.Text);
             }
         }
     }

@@ -49,7 +49,7 @@ namespace BatchMaker
 		/// </summary>
 		private const string RegistryPath = @"Software\Example Labelworks\BatchMaker";
 		private const string MruRegistryPath = @"Software\Example Labelworks\BatchMaker\Recent File List";
-		private const string BatchFilesPath = @"Software\Example Labelworks\BatchMaker\Dialogs\Batch Files";
+		internal const string BatchFilesPath = @"Software\Example Labelworks\BatchMaker\Dialogs\Batch Files";
 		private const string LayoutPath = @"Software\Example Labelworks\BatchMaker\Layout";
 		/// <summary>
 		/// These are single value names with no backslash, unlike the key paths above. Renaming one
@@ -63,8 +63,8 @@ namespace BatchMaker
 		private const string LayoutSplitterDistance = "SplitterDistance";
 		private const string LayoutSubStrings = @"Software\Example Labelworks\BatchMaker\Layout\SubStrings";
 		private const string LayoutQueryPrompts = @"Software\Example Labelworks\BatchMaker\Layout\QueryPrompts";
-		private const string BtBatInitialDirKey = "Initial Dir";
-		private const string BtwInitialDirKey = "Initial BTW Dir";
+		internal const string BtBatInitialDirKey = "Initial Dir";
+		internal const string BtwInitialDirKey = "Initial BTW Dir";
 		private const string UsePrinterSettings = "Use Printer Settings";
 		private const string FormatFileId = "Bar Tender Format File";
 		private const string ClipboardFormatName = "BatchMaker Xml Script";

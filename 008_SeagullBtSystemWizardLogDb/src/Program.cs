@@ -70,8 +70,6 @@ namespace Seagull.BtSystem.Wizard.LogDb
 
 				if (config.SilentMode)
 				{
-					if (config.InitializationErrorMsg != null)
-						return 2;
 					engine.RunInSilentMode();
 					return config.SetupSuccess ? 0 : 1;
 				}

@@ -84,7 +84,17 @@ namespace Seagull.Security
 
         public void AddUserRight(UserRightElement account)
         {
-            _userRights[string.IsNullOrEmpty(account.SID) ? account.Name : account.SID] = account;
+            _userRights[UserRightKey(account)] = account;
+        }
+
+        public void RemoveUserRight(UserRightElement account)
+        {
+            _userRights.Remove(UserRightKey(account));
+        }
+
+        static string UserRightKey(UserRightElement account)
+        {
+            return string.IsNullOrEmpty(account.SID) ? account.Name : account.SID;
         }
 
         /// <summary>

@@ -215,7 +215,7 @@ namespace Seagull.Security.Configuration
             if (MessageBox.Show(this, question, Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 return;
 
-            _xmlDoc.UserRights.Remove(string.IsNullOrEmpty(account.SID) ? account.Name : account.SID);
+            _xmlDoc.RemoveUserRight(account);
             int index = _accounts.SelectedIndex;
             _accountList.RemoveAt(index);
             _accounts.Items.RemoveAt(index);

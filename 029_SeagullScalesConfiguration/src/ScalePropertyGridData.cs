@@ -13,12 +13,10 @@ namespace Seagull.Scales.Configuration
     internal class ScalePropertyGridData
     {
         protected ScaleInput _scaleInput;
-        protected Weight.WeightUnits _weightUnits;
 
         internal ScalePropertyGridData(ScaleInput scaleInput, Weight.WeightUnits weightUnits)
         {
             _scaleInput = scaleInput;
-            _weightUnits = weightUnits;
         }
 
         /// <summary>Saves the settings shared by all display types.</summary>

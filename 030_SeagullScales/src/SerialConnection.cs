@@ -12,7 +12,6 @@ namespace Seagull.Scales
     public class SerialConnection : IScaleConnection
     {
         private SerialPort _port;
-        private Thread _readThread;
         private volatile bool _stopReading;
         private readonly object _portSyncObject = new object();
 
@@ -30,9 +29,9 @@ namespace Seagull.Scales
                 _port.ReadTimeout = 200;
                 _port.Open();
                 _stopReading = false;
-                _readThread = new Thread(ReadData);
-                _readThread.IsBackground = true;
-                _readThread.Start(_port);
+                Thread readThread = new Thread(ReadData);
+                readThread.IsBackground = true;
+                readThread.Start(_port);
             }
         }
 

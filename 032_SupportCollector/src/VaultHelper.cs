@@ -8,7 +8,7 @@ namespace SupportCollector
     /// </summary>
     class VaultHelper
     {
-        public const string VaultPrefix = "lib:";
+        public const string VaultPrefix = Constants.VaultPrefix;
 
         public bool VaultItemExists(string path)
         {

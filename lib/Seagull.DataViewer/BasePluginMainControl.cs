@@ -52,9 +52,6 @@ namespace Seagull.DataViewer
         public IViewerPlugin Plugin { get { return _plugin; } }
         public string TimeField { get; private set; }
 
-        /// <summary>The criteria the grid was last loaded with.</summary>
-        public string CurrentCriteria { get; private set; }
-
         /// <summary>The custom criteria typed in the filter panel.</summary>
         public string CustomFilter { get { return m_customText.Text; } set { m_customText.Text = value; } }
 
@@ -76,7 +73,6 @@ namespace Seagull.DataViewer
             m_customPanel.Visible = IsCustomFilter;
             string criteria = IsCustomFilter ? m_customText.Text
                 : ViewerPluginHelper.And(GetFilterString(), ViewerPluginHelper.CreateFilterString(Plugin.CurrentTimeSpan, TimeField));
-            CurrentCriteria = criteria;
             XpoDatabaseConnection connection = XpoDatabaseConnection.Instance;
             if (!connection.IsConnected)
                 return;
@@ -91,8 +87,7 @@ namespace Seagull.DataViewer
                 return;
             }
             m_rowsGrid.DataSource = rows;
-            if (Plugin.MyPluginControl != null)
-                Plugin.MyPluginControl.UpdatePanelNames();
+            Plugin.UpdatePanelNames();
             OnFocusedRowChanged(FocusedRow);
             if (AfterPopulate != null)
                 AfterPopulate(this, EventArgs.Empty);

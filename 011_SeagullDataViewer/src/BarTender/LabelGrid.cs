@@ -46,9 +46,7 @@ namespace Seagull.DataViewer.BarTender
         }
 
         public bool SearchMode { get; set; }
-        public ReprintGridView View { get { return m_view; } }
         public LabelObject FocusedObject { get { return m_view.GetRow(m_view.FocusedRowHandle) as LabelObject; } }
-        public int RowCount { get { return m_view.RowCount; } }
 
         protected virtual void OnObjectChanged(LabelObject labelObject) { }
 

@@ -33,7 +33,6 @@ namespace Seagull.DataViewer.BarTender
         private int _printJobID = -1;
 
         public event DelegateLabel LabelChanged;
-        internal event DelegatePreviewReady PreviewReady;
 
         public Preview(IPrintJobPlugin plugin)
         {
@@ -55,16 +54,10 @@ namespace Seagull.DataViewer.BarTender
             get { return _index < 0 ? BtStrings.IDS_LABEL_IMAGE : string.Format("{0} ({1}/{2})", BtStrings.IDS_LABEL_IMAGE, _index + 1, _labels.Count); }
         }
 
-        public PreviewEdit Image { get { return _image; } }
-        public Label CurrentLabel { get { return _index >= 0 && _index < _labels.Count ? _labels[_index] : null; } }
-
         /// <summary>Shows the first label image of the job.</summary>
         public void Populate(int printJobID)
         {
-            _printJobID = printJobID;
-            _labels = XpoDatabaseConnection.Instance.IsConnected
-                ? XpoDatabaseConnection.Instance.Session.Load(typeof(Label), CriteriaOperator.Parse("[PrintJobID] = ?", printJobID), "JobLabelNumber", 0).Cast<Label>().ToList()
-                : new List<Label>();
+            LoadLabels(printJobID);
             Show(0);
         }
 
@@ -74,8 +67,16 @@ namespace Seagull.DataViewer.BarTender
             int index = _index;
             if (_printJobID < 0)
                 return;
-            Populate(_printJobID);
+            LoadLabels(_printJobID);
             Show(Math.Max(0, Math.Min(index, _labels.Count - 1)));
+        }
+
+        private void LoadLabels(int printJobID)
+        {
+            _printJobID = printJobID;
+            _labels = XpoDatabaseConnection.Instance.IsConnected
+                ? XpoDatabaseConnection.Instance.Session.Load(typeof(Label), CriteriaOperator.Parse("[PrintJobID] = ?", printJobID), "JobLabelNumber", 0).Cast<Label>().ToList()
+                : new List<Label>();
         }
 
         public void ClearSync()
@@ -127,8 +128,6 @@ namespace Seagull.DataViewer.BarTender
             _image.Image = LoadImage(label, out result);
             _image.Result = result;
             _position.Text = string.Format("{0} / {1}", index + 1, _labels.Count);
-            if (PreviewReady != null)
-                PreviewReady(new PreviewReadyEventArgs(label.PrintedLabelID, _image.Image, result));
             if (LabelChanged != null)
                 LabelChanged(label);
         }

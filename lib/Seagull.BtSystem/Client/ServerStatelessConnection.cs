@@ -144,66 +144,41 @@ namespace Seagull.BtSystem.Client
 
         public void RefreshMaintanancePlans(ref Exception exception)
         {
-            try
-            {
-                Maintenance().RefreshPlans();
-            }
-            catch (Exception e)
-            {
-                exception = e;
-            }
+            Maintain(m => { m.RefreshPlans(); return true; }, false, ref exception);
         }
 
         /// <summary>Queues a backup plan on the service; int.MaxValue when it could not be queued.</summary>
         public int Backup(string connectionString, string backupFile, bool differential, ref Exception exception)
         {
-            try
-            {
-                return Maintenance().RunBackup(connectionString, backupFile, differential);
-            }
-            catch (Exception e)
-            {
-                exception = e;
-                return int.MaxValue;
-            }
+            return Maintain(m => m.RunBackup(connectionString, backupFile, differential), int.MaxValue, ref exception);
         }
 
         public string GetBackupPath(string connectionString, ref Exception exception)
         {
-            try
-            {
-                return Maintenance().GetBackupPath(connectionString) ?? string.Empty;
-            }
-            catch (Exception e)
-            {
-                exception = e;
-                return string.Empty;
-            }
+            return Maintain(m => m.GetBackupPath(connectionString) ?? string.Empty, string.Empty, ref exception);
         }
 
         public Support.DbMaintenanceInfo GetQueuedPlanInfo(int planId, ref Exception exception)
         {
-            try
-            {
-                return Maintenance().GetQueuedPlanInfo(planId);
-            }
-            catch (Exception e)
-            {
-                exception = e;
-                return null;
-            }
+            return Maintain(m => m.GetQueuedPlanInfo(planId), null, ref exception);
         }
 
         public bool IsMaintenanceRunning(ref Exception exception)
         {
+            return Maintain(m => m.IsMaintenanceRunning(), false, ref exception);
+        }
+
+        /// <summary>The call's result on the service's maintenance; failed (and the error in exception) when it throws.</summary>
+        T Maintain<T>(Func<IMaintainDb, T> call, T failed, ref Exception exception)
+        {
             try
             {
-                return Maintenance().IsMaintenanceRunning();
+                return call(Maintenance());
             }
             catch (Exception e)
             {
                 exception = e;
-                return false;
+                return failed;
             }
         }
 

@@ -21,16 +21,6 @@ namespace Seagull.BtSystem.Network
             m_listenPort = listenPort;
         }
 
-        public int ListenPort
-        {
-            get { return m_listenPort; }
-        }
-
-        public bool IsRunning
-        {
-            get { return m_udp != null; }
-        }
-
         public void Start()
         {
             if (m_udp != null)

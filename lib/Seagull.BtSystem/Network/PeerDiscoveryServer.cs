@@ -21,7 +21,7 @@ namespace Seagull.BtSystem.Network
         protected override void OnMessage(string message, IPEndPoint from)
         {
             if (message == m_serviceName)
-                Send(new Peer(Support.Utils.LocalMachineName).Name, new IPEndPoint(from.Address, m_clientPort));
+                Send(Support.Utils.LocalMachineName, new IPEndPoint(from.Address, m_clientPort));
         }
     }
 }
