@@ -141,7 +141,6 @@ namespace BarTender
     /// <summary>One open label format.</summary>
     public class Format
     {
-        private static int _jobNumber;
         private readonly P.LabelFormat _format;
 
         public Format(string fileName)
@@ -225,7 +224,7 @@ namespace BarTender
             if (!PrintToFile)
             {
                 Directory.CreateDirectory(LabelEngineSettings.JobFolder);
-                path = LabelEngineSettings.NewJobFile("job", ref _jobNumber);
+                path = LabelEngineSettings.NewJobFile("job");
             }
             File.WriteAllText(path, job.ToString(), Encoding.UTF8);
             messages.Add(new Message { Text = "Printed " + Path.GetFileName(_format.FileName) + " to " + Printer + ".", Severity = BtMessageSeverity.btMessageSeverityInformation });

@@ -198,7 +198,6 @@ namespace Seagull.BarTender.PrintServer.Tasks
     {
         public enum SaveAfterPrintConditions { Always, IfFieldsChanged }
 
-        private static int _jobNumber;
 
         public PrintLabelFormatTask(string fileName) : this(new LabelFormat(fileName)) { }
         public PrintLabelFormatTask(LabelFormat labelFormat) { LabelFormat = labelFormat; }
@@ -231,7 +230,7 @@ namespace Seagull.BarTender.PrintServer.Tasks
             format.AppendValues(job);
 
             Directory.CreateDirectory(LabelEngineSettings.JobFolder);
-            JobFile = LabelEngineSettings.NewJobFile("print", ref _jobNumber);
+            JobFile = LabelEngineSettings.NewJobFile("print");
             File.WriteAllText(JobFile, job.ToString(), Encoding.UTF8);
         }
     }

@@ -21,7 +21,6 @@ namespace Seagull.BarTender.PrintServer.Tasks
         /// <summary>Message number of a job sent to the printer.</summary>
         public const int JobSentMessageId = 1750;
 
-        private static int _jobNumber;
         private readonly string _request;
 
         public XMLRequestTask(string request)
@@ -117,7 +116,7 @@ namespace Seagull.BarTender.PrintServer.Tasks
                     job.AppendLine(string.Format("Label {0} SubString: {1} = {2}", labels, s.Name, s.Value));
             }
             Directory.CreateDirectory(LabelEngineSettings.JobFolder);
-            string path = LabelEngineSettings.NewJobFile("reprint", ref _jobNumber);
+            string path = LabelEngineSettings.NewJobFile("reprint");
             File.WriteAllText(path, job.ToString(), new UTF8Encoding(false));
             return new XElement("Reprint", MessageElement(JobSentMessageId, "Information",
                 string.Format("The job ({0} labels) was sent to printer '{1}'.", labels, printer)));

@@ -29,10 +29,12 @@ namespace Seagull.BarTender
             set { _jobFolder = value; }
         }
 
-        /// <summary>The path of a new job file in the job folder: PREFIX-yyyyMMdd-HHmmss-NNNN.txt, NNNN the caller's next job number.</summary>
-        internal static string NewJobFile(string prefix, ref int jobNumber)
+        private static int _jobNumber;
+
+        /// <summary>The path of a new job file in the job folder: PREFIX-yyyyMMdd-HHmmss-NNNN.txt, NNNN the engine's next job number (one count for every kind of job, so no two files of a second share a name).</summary>
+        internal static string NewJobFile(string prefix)
         {
-            return Path.Combine(JobFolder, string.Format("{0}-{1:yyyyMMdd-HHmmss}-{2:D4}.txt", prefix, DateTime.Now, Interlocked.Increment(ref jobNumber)));
+            return Path.Combine(JobFolder, string.Format("{0}-{1:yyyyMMdd-HHmmss}-{2:D4}.txt", prefix, DateTime.Now, Interlocked.Increment(ref _jobNumber)));
         }
     }
 }
@@ -149,7 +151,6 @@ namespace Seagull.BarTender.PrintServer.Tasks
     /// </summary>
     public class XMLScriptTask : Task
     {
-        private static int _jobNumber;
         private readonly string _source;
         private readonly XMLSourceType _sourceType;
         private readonly List<string> _jobFiles = new List<string>();
@@ -238,7 +239,7 @@ namespace Seagull.BarTender.PrintServer.Tasks
                     print.MediaHandling.DataItemName, print.MediaHandling.NumberLabels));
             format.AppendValues(job);
 
-            string path = LabelEngineSettings.NewJobFile("job", ref _jobNumber);
+            string path = LabelEngineSettings.NewJobFile("job");
             File.WriteAllText(path, job.ToString(), new UTF8Encoding(false));
             _jobFiles.Add(path);
         }
