@@ -96,7 +96,9 @@ namespace Seagull.Tests.Viewer
         [Fact]
         public void JobGridShowsLoggedJobsAndErrorFilterNarrowsThem()
         {
-            PrintJobSummary ok = Job(Show("All"), "ok");
+            PrintJobSummary[] all = Show("All");
+            Assert.Equal(all.OrderByDescending(r => r.SpooledTime).Select(r => r.SpooledTime), all.Select(r => r.SpooledTime));
+            PrintJobSummary ok = Job(all, "ok");
             Assert.NotNull(ok);
             Assert.Equal("Zebra 1", ok.PrinterID.Name);
             Assert.Equal(Environment.MachineName, ok.ServerID.Name);
@@ -131,7 +133,7 @@ namespace Seagull.Tests.Viewer
             Find<Seagull.BtSystem.DevExpressUtil.SFilterControl>(main).FilterString = "[ErrorOccurred] = true And [PrintJobID] <= " + bad;
             Find<DevExpress.XtraEditors.SimpleButton>(main).PerformClick();
             PrintJobSummary[] rows = Rows(View(main)).Cast<PrintJobSummary>().ToArray();
-            Assert.Equal(bad, rows.Last().PrintJobID);
+            Assert.Equal(bad, rows.Max(r => r.PrintJobID));
             Assert.All(rows, r => Assert.True(r.ErrorOccurred && r.PrintJobID <= bad));
         }
 

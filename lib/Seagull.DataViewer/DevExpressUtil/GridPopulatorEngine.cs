@@ -44,9 +44,8 @@ namespace Seagull.BtSystem.DevExpressUtil
         {
             XPServerCollectionSource source = new XPServerCollectionSource(XpoDatabaseConnection.Instance.Session, _control.MainDataType,
                 CriteriaOperator.Parse(_control.FilterString));
-            source.GetList().Count.ToString();
-            _source = source;
             _control.BindMainGrid(source);
+            _source = source;
             _control.PostUpdateFilterInternal();
             _control.UpdateTitleInternal();
             SGridView view = _control.MainView as SGridView;
