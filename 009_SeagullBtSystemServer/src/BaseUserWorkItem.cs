@@ -86,6 +86,8 @@ namespace Seagull.BtSystem.Server
 				{
 					m_opException = ex;
 					CloseConnection();
+					// The rollback took this attempt's new rows with it; their cached ids must go too.
+					DataServiceSingleton.ClearAllCaches();
 					if (!m_bRetryMode || RetryLimitExceeded)
 					{
 						LogErrorMessage(MessagePrefix + DataServiceTrace.ExceptionCompositeMessage(ex));

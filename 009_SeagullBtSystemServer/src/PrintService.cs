@@ -585,8 +585,8 @@ namespace Seagull.BtSystem.Server
     }
 
     /// <summary>
-    /// Process-wide cache of this server's name, domain and database id. It is filled lazily and
-    /// not synchronized; Clear resets it so the next access reloads.
+    /// Process-wide cache of this server's name, domain and database id. It is filled lazily (the
+    /// id under a lock); Clear resets it so the next access reloads.
     /// </summary>
     public static class ServerInfo
     {
@@ -691,7 +691,8 @@ namespace Seagull.BtSystem.Server
                 InitializeNames();
              
                 // Zero means not yet resolved. The first call inserts or finds this server's row
-                // and later calls reuse the cached id.
+                // and later calls reuse the cached id; the lock keeps two workers from both inserting it.
+                lock (m_idLock)
                 if (m_id == 0)
                 {
                     ServersEntity servers = EntityFactory.CreateEntity<ServersEntity>(connection);
@@ -776,6 +777,7 @@ namespace Seagull.BtSystem.Server
 
         #region data members
         private static int             m_id = 0;
+        private static readonly object m_idLock = new object();
         private static string          m_ipAddress = string.Empty;
         private static string          m_serverName = string.Empty;
         private static string          m_serverDomain = string.Empty;

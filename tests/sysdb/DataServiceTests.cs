@@ -1,8 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using Seagull.BtSystem;
 using Seagull.BtSystem.Server;
 using Xunit;
@@ -87,6 +89,54 @@ namespace Seagull.Tests.SysDb
             IBtReprintJob reprint = _db.Services.GetReprintJob();
             Assert.Equal(int.Parse(id), reprint.FindPrintJobId(4711, "Zebra 1", Environment.MachineName, domain, partOfDomain, date, null));
             Assert.Equal(int.MinValue, reprint.FindPrintJobId(4712, "Zebra 1", Environment.MachineName, domain, partOfDomain, date, null));
+        }
+
+        /// <summary>
+        /// Two clients of a freshly started service log print jobs and events of this computer at
+        /// once, with names new to the database: every row lands soon, on one Servers row, and
+        /// no id points at a missing row.
+        /// </summary>
+        [Fact]
+        public void TwoClientsLoggingAtOnceShareTheRowsTheyLookUp()
+        {
+            string tag = Guid.NewGuid().ToString("N");
+            _db.Stop();
+            _db.Sql("DELETE FROM Servers; DELETE FROM BtPrintJobs; DELETE FROM MessageLog; DELETE FROM PmPrinterEvents; DELETE FROM PmInvEvents; DELETE FROM ScSecurityEvents", _db.Database);
+            _db.Start();
+            string computer = "<Computer><Name>" + ServerInfo.Name + "</Name>" + (ServerInfo.IsPartOfDomain ? "<DnsDomain>" + ServerInfo.Domain + "</DnsDomain>" : "<Workgroup>" + ServerInfo.Domain + "</Workgroup>");
+            Stopwatch watch = Stopwatch.StartNew();
+            Parallel.For(0, 2, client =>
+            {
+                IDataServices services = _db.Connect().DataServices;
+                for (int i = 0; i < 5; i++)
+                {
+                    Guid job = Guid.NewGuid();
+                    services.GetBtPrintJob().LogPrintResponse(Encoding.UTF8.GetBytes("<Response><AppName>App" + tag + "</AppName><User>u" + tag + "</User><Command><Print><GUID>" + job
+                        + "</GUID><JobCompleted>true</JobCompleted><PrintData><Summary><Printer>P" + tag + "</Printer><TotalPages>1</TotalPages></Summary></PrintData></Print></Command></Response>"), false, job);
+                    services.GetBtPrintJob().CompleteLogging(job, null);
+                }
+                for (int i = 0; i < 10; i++)
+                {
+                    string text = tag + " " + client + " " + i, evt = "<Event><Id>5</Id><Guid>" + Guid.NewGuid() + "</Guid><AppName>App" + tag + "</AppName>" + computer + "<User>u" + tag + "</User><Message>" + text + "</Message>";
+                    if (i % 4 == 0)
+                        services.GetPrintService().LogPrinterEvent(evt + "<Printer><Name>P" + tag + "</Name></Printer></Computer></Event>", null);
+                    else if (i % 4 == 1)
+                        services.GetPrintService().LogInventoryEvent(evt + "<InventoryItem><Guid>" + Guid.NewGuid() + "</Guid><Type>Ribbon</Type></InventoryItem></Computer></Event>", null);
+                    else if (i % 4 == 2)
+                        services.GetSecurityLog().LogSecurityEvent(1, 1, "u" + tag, false, false, null, false, true, null);
+                    else
+                        services.GetMessageLog().LogMessageXml(PmtMessage.Serialize(new PmtMessage { Application = "App" + tag, Id = 1, Text = text }), null);
+                }
+            });
+            _db.WaitFor("SELECT CONCAT_WS(' ', (SELECT COUNT(*) FROM BtPrintJobs), (SELECT COUNT(*) FROM PmPrinterEvents), (SELECT COUNT(*) FROM PmInvEvents), (SELECT COUNT(*) FROM ScSecurityEvents),"
+                + " (SELECT COUNT(*) FROM MessageLog m JOIN MessageStrings s ON s.MessageStringID = m.MessageStringID WHERE s.String LIKE '" + tag + "%'))", "10 6 6 4 4");
+            Assert.True(watch.Elapsed < TimeSpan.FromSeconds(5), watch.Elapsed.ToString());
+            Assert.Equal("1", _db.Scalar("SELECT COUNT(*) FROM Servers"));
+            Assert.Equal("0", _db.Scalar("SELECT COUNT(*) FROM (SELECT ApplicationID a, ServerID s, PrinterID p, UserID u FROM BtPrintJobs"
+                + " UNION ALL SELECT ApplicationID, ServerID, NULL, NULL FROM MessageLog UNION ALL SELECT ApplicationId, ComputerId, PrinterId, NULL FROM PmPrinterEvents"
+                + " UNION ALL SELECT ApplicationId, ComputerId, NULL, UserId FROM PmInvEvents UNION ALL SELECT NULL, ServerID, NULL, UserID FROM ScSecurityEvents) r"
+                + " WHERE r.a NOT IN (SELECT ApplicationID FROM Applications) OR r.s NOT IN (SELECT ServerID FROM Servers)"
+                + " OR r.p NOT IN (SELECT PrinterID FROM Printers) OR r.u NOT IN (SELECT UserID FROM Users)"));
         }
 
         [Fact]

@@ -122,6 +122,17 @@ namespace Seagull.Tests.SysDb
         }
 
         /// <summary>
+        /// A client connection as the suite's programs make it: ConnectLocal on the test's port.
+        /// </summary>
+        public ServerStatelessConnection Connect()
+        {
+            ServerStatelessConnection.LocalPortName = Port;
+            ServerStatelessConnection connection = new ServerStatelessConnection(new Seagull.BtSystem.Network.Peer(Environment.MachineName));
+            connection.ConnectLocal();
+            return connection;
+        }
+
+        /// <summary>
         /// The first column of the first row of a query on the test database (null for no row).
         /// </summary>
         public string Scalar(string query)

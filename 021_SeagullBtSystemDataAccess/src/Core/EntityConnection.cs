@@ -61,7 +61,7 @@ namespace Seagull.BtSystem.DataAccess
 		{
 			Open();
 			if (m_transaction == null)
-				m_transaction = m_connection.BeginTransaction();
+				m_transaction = m_connection.BeginTransaction(IsolationLevel.ReadCommitted);
 			m_command.Transaction = m_transaction;
 		}
 

@@ -40,8 +40,7 @@ namespace Seagull.BtSystem.DataAccess
 			bool bSqlServer = EntityFactory.IsSQLServerProvider;
 			return "SELECT " + Names(columns) + " FROM " + table
 				+ (bUseLock && bSqlServer ? " WITH (UPDLOCK)" : string.Empty)
-				+ Where(where)
-				+ (bUseLock && !bSqlServer ? " FOR UPDATE" : string.Empty);
+				+ Where(where);
 		}
 
 		public string Insert(string table, IList<string> columns)
