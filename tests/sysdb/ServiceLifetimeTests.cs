@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading;
 using System.Xml.Serialization;
 using Seagull.BtSystem;
+using Seagull.BtSystem.Support;
 using Seagull.Librarian.Core;
 using Xunit;
 
@@ -66,12 +67,14 @@ namespace Seagull.Tests.SysDb
 
             // The plans load asynchronously after the settings change; run now once they are there.
             IMaintainDb maintenance = _db.Services.GetMaintenance();
+            int plan = 0;
             for (int i = 0; i < 50 && _db.Scalar(count + oldUser + "'") != "0"; i++, Thread.Sleep(200))
             {
                 if (!maintenance.IsMaintenanceRunning())
-                    maintenance.RunImmediately();
+                    plan = maintenance.RunImmediately();
             }
             Assert.Equal("0", _db.Scalar(count + oldUser + "'"));
+            Assert.NotEqual(EPlanRunStatus.NEW, maintenance.GetPlanRunStatus(plan));
             Assert.Equal("1", _db.Scalar(count + newUser + "'"));
             Assert.False(string.IsNullOrEmpty(maintenance.GetBackupPath(null)));
         }

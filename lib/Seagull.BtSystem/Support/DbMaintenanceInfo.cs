@@ -9,7 +9,7 @@ namespace Seagull.BtSystem.Support
     [Serializable]
     public class DbMaintenanceInfo
     {
-        public const int UninitializedId = 0;
+        public const int UninitializedId = int.MinValue;
         public static readonly DateTime UninitializedTime = DateTime.MinValue;
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Seagull.BtSystem.Support
 
         public static bool IsUninitializedId(int id)
         {
-            return id <= UninitializedId;
+            return id == UninitializedId;
         }
 
         public void CopyVitals(DbMaintenanceInfo rhs)
