@@ -65,7 +65,7 @@ namespace Seagull.BtSystem.Server
 			}
 		}
 
-		public string GetConnectionString(out bool? configured)
+		public string GetConnectionString(out bool configured)
 		{
 			configured = Properties.DataServiceOptions.Settings.SystemDbIsSetup;
 			return EntityFactory.ConnectionString;

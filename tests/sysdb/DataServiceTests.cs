@@ -219,7 +219,8 @@ namespace Seagull.Tests.SysDb
             Assert.Equal("<b/>", Encoding.Unicode.GetString(data.GetData("Security", null)));
             Assert.Null(data.GetData("Missing", null));
             bool? configured;
-            Assert.Contains(_db.Database, data.GetConnectionString(out configured));
+            Assert.Contains(_db.Database, _db.Connect().GetConnectionString(out configured));
+            Assert.True(configured);
         }
     }
 }

@@ -126,7 +126,10 @@ namespace Seagull.BtSystem.Client
             if (systemData == null)
                 throw new InvalidOperationException("The system database service is not running.");
 
-            return systemData.GetConnectionString(out configured);
+            bool isSetUp;
+            string connectionString = systemData.GetConnectionString(out isSetUp);
+            configured = isSetUp;
+            return connectionString;
         }
     
         /// <summary>Drops the connection; the next call needs Connect or ConnectLocal again.</summary>

@@ -16,8 +16,9 @@ namespace Seagull.BtSystem
         DateTime GetLastWriteTime(string name);
 
         /// <summary>
-        /// The service's database connection string; configured tells whether one is set up.
+        /// The service's database connection string; configured tells whether one is set up (a
+        /// plain bool: Mono's remoting loses an out bool?).
         /// </summary>
-        string GetConnectionString(out bool? configured);
+        string GetConnectionString(out bool configured);
     }
 }
