@@ -308,6 +308,8 @@ namespace Seagull.BtSystem.Server
                         printerEvent.Update(true, true);
                     }
                 }
+                else
+                    printerEvent.Save();
 
                 // complete the transaction
                 m_connection.CommitTransaction();
@@ -316,7 +318,7 @@ namespace Seagull.BtSystem.Server
 
             public override string MessagePrefix
             {
-                get { return BtStrings.IDS_CANNOT_LOG_PRINT_SERVICE_EVENT; }
+                get { return BtStrings.IDS_CANNOT_LOG_PRINT_SERVICE_EVENT + ": "; }
             }
             public override int DataSize
             {
@@ -568,7 +570,7 @@ namespace Seagull.BtSystem.Server
 
             public override string MessagePrefix
             {
-                get { return BtStrings.IDS_CANNOT_LOG_PRINT_SERVICE_EVENT; }
+                get { return BtStrings.IDS_CANNOT_LOG_PRINT_SERVICE_EVENT + ": "; }
             }
             public override int DataSize
             {

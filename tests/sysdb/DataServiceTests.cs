@@ -222,5 +222,14 @@ namespace Seagull.Tests.SysDb
             Assert.Contains(_db.Database, _db.Connect().GetConnectionString(out configured));
             Assert.True(configured);
         }
+
+        [Fact]
+        public void PrinterEventWithOnlyAMessageIsStored()
+        {
+            string message = "Monitor started " + Guid.NewGuid();
+            _db.Services.GetPrintService().LogPrinterEvent("<Event><Id>5</Id><Guid>" + Guid.NewGuid() + "</Guid><AppName>Monitor</AppName><Severity>Information</Severity>"
+                + "<Category>Printer</Category><Computer><Name>PC1</Name><Workgroup>WG</Workgroup><Message>" + message + "</Message></Computer></Event>", null);
+            _db.WaitFor("SELECT COUNT(*) FROM PmPrinterEvents e JOIN PmStrings s ON s.Id = e.MessageId WHERE e.PrinterId IS NULL AND s.Text = '" + message + "'", "1");
+        }
     }
 }
