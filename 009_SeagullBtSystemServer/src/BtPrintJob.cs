@@ -1169,9 +1169,9 @@ namespace Seagull.BtSystem.Server
                     int numBkLabels = 0, numFrLabels = 0;
                     for (int i = 0; i < labelsOnPage; i++)
                     {
-                        ple2.PrintedLabelID = labelIds[labelIndex].Value;
-                        // Ids that are not found leave labels[i] null and do not advance
-                        // labelIndex, so the same id is retried on the next pass of the for loop.
+                        ple2.PrintedLabelID = labelIds[labelIndex++].Value;
+                        // Ids that are not found (deleted labels) leave labels[i] null and are
+                        // skipped.
                         if (ple2.Find() != 0)
                         {
                             name.TemplateNameID = ple2.TemplateNameID;
@@ -1189,7 +1189,6 @@ namespace Seagull.BtSystem.Server
                     	    // Position counts front and back labels separately, so a back label is
                     	    // numbered by how many back labels came before it on this page.
                     	    labels[i] = CreateReprintLabel(ple2.PrintedLabelID, ple2.IsBack, (nameId > 0) ? name.Name : string.Empty, (ple2.IsBack)?numBkLabels:numFrLabels, connection);
-                            labelIndex++;
                             labelCount++;
                         }
                     }

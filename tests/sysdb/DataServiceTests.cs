@@ -140,14 +140,14 @@ namespace Seagull.Tests.SysDb
         }
 
         [Fact]
-        public void ReprintAndPreviewRunOnTheEngine()
+        public async Task ReprintAndPreviewRunOnTheEngine()
         {
             string format = Path.Combine(Path.GetTempPath(), "sysdb-reprint.btw");
             File.WriteAllText(format, "# label format\nPrinter: Dock\nSubString: Lot = L0\n");
             Guid job = Guid.NewGuid();
             string value = "V" + job.ToString("N");
             string response = "<Response><AppName>Designer</AppName><Command><Print><GUID>" + job + "</GUID><JobCompleted>true</JobCompleted>"
-                + "<PrintData><Summary><Printer>Zebra 1</Printer><FormatName>" + format + "</FormatName><TotalPages>1</TotalPages></Summary>"
+                + "<PrintData><Summary><Printer>Zebra 1</Printer><FormatName>" + format + "</FormatName><TotalPages>1</TotalPages><PageRows>1</PageRows><PageColumns>1</PageColumns></Summary>"
                 + "<Pages><Page><PrintedPageNumber>1</PrintedPageNumber><Label><Position>1</Position><JobPosition>1</JobPosition><Object><Name>Text1</Name><Type>Text</Type>"
                 + "<SubString><Position>1</Position><Sharename>Lot</Sharename><Type>Screen Data</Type><Value>" + value + "</Value></SubString>"
                 + "</Object></Label></Page></Pages></PrintData></Print></Command></Response>";
@@ -166,6 +166,12 @@ namespace Seagull.Tests.SysDb
 
             PreviewResult preview = reprint.GeneratePreview(int.Parse(_db.Scalar("SELECT l.PrintedLabelID" + labels)), false, "", "", "", "", Guid.NewGuid(), null);
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, preview.ImageBlob.Take(4));
+
+            // A reprint by labels naming a label deleted since returns.
+            string label = _db.Scalar("SELECT l.PrintedLabelID" + labels), jobId = _db.Scalar("SELECT j.PrintJobID" + labels);
+            _db.Sql("DELETE FROM BtPrintedLabels WHERE PrintedLabelID = " + label, _db.Database);
+            Task<string> byLabel = Task.Run(() => reprint.Resubmit("<Resubmit><PrintJob><Id>" + jobId + "</Id><Label>" + label + "</Label></PrintJob></Resubmit>", Guid.NewGuid(), null));
+            Assert.Same(byLabel, await Task.WhenAny(byLabel, Task.Delay(30000)));
         }
 
         [Fact]
