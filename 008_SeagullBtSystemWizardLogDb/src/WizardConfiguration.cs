@@ -1129,9 +1129,8 @@ namespace Seagull.BtSystem.Wizard.LogDb
 		{
 			DataServiceMaintenance activeMaintenance = null;
 
-			// Ordinal, case-sensitive comparison; a case difference between the two data source
-			// names falls back to the default maintenance settings.
-			if (this.FinalDataSourceName == this.BssDataSourceName)
+			// Data source names are compared ignoring case, as the server takes them.
+			if (StringUtility.EqualInvariantCultureIgnoreCase(this.FinalDataSourceName, this.BssDataSourceName))
 			{
 				activeMaintenance = this.BssMaintenance;
 			}

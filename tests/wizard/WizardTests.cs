@@ -198,6 +198,26 @@ namespace Seagull.Tests.Wizard
             Assert.Equal(EWizardSteps.SQLSelectServer, connect.CalculateNext().Id);
         }
 
+        /// <summary>
+        /// On a rerun the service's maintenance stays when the server is given in another case
+        /// than the service's connection string has it.
+        /// </summary>
+        [Fact]
+        public void Rerun_ServerNameInAnotherCaseKeepsTheServicesMaintenance()
+        {
+            RunAsWizard(CheckActiveMaintenance);
+        }
+
+        static void CheckActiveMaintenance()
+        {
+            WizardConfiguration config = WizardConfiguration.Instance;
+            Assert.True(config.ParseBssConnectionString("Data Source=pc1\\SQLEXPRESS;Initial Catalog=db1"));
+            config.BssMaintenance = new Seagull.Librarian.Core.DataServiceMaintenance();
+            config.InstallNewSqlInstance = false;
+            config.ExistingDataSourceName = "PC1\\SQLEXPRESS";
+            Assert.Same(config.BssMaintenance, config.GetActiveMaintenance());
+        }
+
         static void Next(Form form)
         {
             NextButton(form).PerformClick();
