@@ -1,8 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using Seagull.BtSystem;
 using Seagull.BtSystem.Server;
 using Xunit;
@@ -89,15 +91,63 @@ namespace Seagull.Tests.SysDb
             Assert.Equal(int.MinValue, reprint.FindPrintJobId(4712, "Zebra 1", Environment.MachineName, domain, partOfDomain, date, null));
         }
 
+        /// <summary>
+        /// Two clients of a freshly started service log print jobs and events of this computer at
+        /// once, with names new to the database: every row lands soon, on one Servers row, and
+        /// no id points at a missing row.
+        /// </summary>
         [Fact]
-        public void ReprintAndPreviewRunOnTheEngine()
+        public void TwoClientsLoggingAtOnceShareTheRowsTheyLookUp()
+        {
+            string tag = Guid.NewGuid().ToString("N");
+            _db.Stop();
+            _db.Sql("DELETE FROM Servers; DELETE FROM BtPrintJobs; DELETE FROM MessageLog; DELETE FROM PmPrinterEvents; DELETE FROM PmInvEvents; DELETE FROM ScSecurityEvents", _db.Database);
+            _db.Start();
+            string computer = "<Computer><Name>" + ServerInfo.Name + "</Name>" + (ServerInfo.IsPartOfDomain ? "<DnsDomain>" + ServerInfo.Domain + "</DnsDomain>" : "<Workgroup>" + ServerInfo.Domain + "</Workgroup>");
+            Stopwatch watch = Stopwatch.StartNew();
+            Parallel.For(0, 2, client =>
+            {
+                IDataServices services = _db.Connect().DataServices;
+                for (int i = 0; i < 5; i++)
+                {
+                    Guid job = Guid.NewGuid();
+                    services.GetBtPrintJob().LogPrintResponse(Encoding.UTF8.GetBytes("<Response><AppName>App" + tag + "</AppName><User>u" + tag + "</User><Command><Print><GUID>" + job
+                        + "</GUID><JobCompleted>true</JobCompleted><PrintData><Summary><Printer>P" + tag + "</Printer><TotalPages>1</TotalPages></Summary></PrintData></Print></Command></Response>"), false, job);
+                    services.GetBtPrintJob().CompleteLogging(job, null);
+                }
+                for (int i = 0; i < 10; i++)
+                {
+                    string text = tag + " " + client + " " + i, evt = "<Event><Id>5</Id><Guid>" + Guid.NewGuid() + "</Guid><AppName>App" + tag + "</AppName>" + computer + "<User>u" + tag + "</User><Message>" + text + "</Message>";
+                    if (i % 4 == 0)
+                        services.GetPrintService().LogPrinterEvent(evt + "<Printer><Name>P" + tag + "</Name></Printer></Computer></Event>", null);
+                    else if (i % 4 == 1)
+                        services.GetPrintService().LogInventoryEvent(evt + "<InventoryItem><Guid>" + Guid.NewGuid() + "</Guid><Type>Ribbon</Type></InventoryItem></Computer></Event>", null);
+                    else if (i % 4 == 2)
+                        services.GetSecurityLog().LogSecurityEvent(1, 1, "u" + tag, false, false, null, false, true, null);
+                    else
+                        services.GetMessageLog().LogMessageXml(PmtMessage.Serialize(new PmtMessage { Application = "App" + tag, Id = 1, Text = text }), null);
+                }
+            });
+            _db.WaitFor("SELECT CONCAT_WS(' ', (SELECT COUNT(*) FROM BtPrintJobs), (SELECT COUNT(*) FROM PmPrinterEvents), (SELECT COUNT(*) FROM PmInvEvents), (SELECT COUNT(*) FROM ScSecurityEvents),"
+                + " (SELECT COUNT(*) FROM MessageLog m JOIN MessageStrings s ON s.MessageStringID = m.MessageStringID WHERE s.String LIKE '" + tag + "%'))", "10 6 6 4 4");
+            Assert.True(watch.Elapsed < TimeSpan.FromSeconds(5), watch.Elapsed.ToString());
+            Assert.Equal("1", _db.Scalar("SELECT COUNT(*) FROM Servers"));
+            Assert.Equal("0", _db.Scalar("SELECT COUNT(*) FROM (SELECT ApplicationID a, ServerID s, PrinterID p, UserID u FROM BtPrintJobs"
+                + " UNION ALL SELECT ApplicationID, ServerID, NULL, NULL FROM MessageLog UNION ALL SELECT ApplicationId, ComputerId, PrinterId, NULL FROM PmPrinterEvents"
+                + " UNION ALL SELECT ApplicationId, ComputerId, NULL, UserId FROM PmInvEvents UNION ALL SELECT NULL, ServerID, NULL, UserID FROM ScSecurityEvents) r"
+                + " WHERE r.a NOT IN (SELECT ApplicationID FROM Applications) OR r.s NOT IN (SELECT ServerID FROM Servers)"
+                + " OR r.p NOT IN (SELECT PrinterID FROM Printers) OR r.u NOT IN (SELECT UserID FROM Users)"));
+        }
+
+        [Fact]
+        public async Task ReprintAndPreviewRunOnTheEngine()
         {
             string format = Path.Combine(Path.GetTempPath(), "sysdb-reprint.btw");
             File.WriteAllText(format, "# label format\nPrinter: Dock\nSubString: Lot = L0\n");
             Guid job = Guid.NewGuid();
             string value = "V" + job.ToString("N");
             string response = "<Response><AppName>Designer</AppName><Command><Print><GUID>" + job + "</GUID><JobCompleted>true</JobCompleted>"
-                + "<PrintData><Summary><Printer>Zebra 1</Printer><FormatName>" + format + "</FormatName><TotalPages>1</TotalPages></Summary>"
+                + "<PrintData><Summary><Printer>Zebra 1</Printer><FormatName>" + format + "</FormatName><TotalPages>1</TotalPages><PageRows>1</PageRows><PageColumns>1</PageColumns></Summary>"
                 + "<Pages><Page><PrintedPageNumber>1</PrintedPageNumber><Label><Position>1</Position><JobPosition>1</JobPosition><Object><Name>Text1</Name><Type>Text</Type>"
                 + "<SubString><Position>1</Position><Sharename>Lot</Sharename><Type>Screen Data</Type><Value>" + value + "</Value></SubString>"
                 + "</Object></Label></Page></Pages></PrintData></Print></Command></Response>";
@@ -116,6 +166,12 @@ namespace Seagull.Tests.SysDb
 
             PreviewResult preview = reprint.GeneratePreview(int.Parse(_db.Scalar("SELECT l.PrintedLabelID" + labels)), false, "", "", "", "", Guid.NewGuid(), null);
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, preview.ImageBlob.Take(4));
+
+            // A reprint by labels naming a label deleted since returns.
+            string label = _db.Scalar("SELECT l.PrintedLabelID" + labels), jobId = _db.Scalar("SELECT j.PrintJobID" + labels);
+            _db.Sql("DELETE FROM BtPrintedLabels WHERE PrintedLabelID = " + label, _db.Database);
+            Task<string> byLabel = Task.Run(() => reprint.Resubmit("<Resubmit><PrintJob><Id>" + jobId + "</Id><Label>" + label + "</Label></PrintJob></Resubmit>", Guid.NewGuid(), null));
+            Assert.Same(byLabel, await Task.WhenAny(byLabel, Task.Delay(30000)));
         }
 
         [Fact]
@@ -169,7 +225,17 @@ namespace Seagull.Tests.SysDb
             Assert.Equal("<b/>", Encoding.Unicode.GetString(data.GetData("Security", null)));
             Assert.Null(data.GetData("Missing", null));
             bool? configured;
-            Assert.Contains(_db.Database, data.GetConnectionString(out configured));
+            Assert.Contains(_db.Database, _db.Connect().GetConnectionString(out configured));
+            Assert.True(configured);
+        }
+
+        [Fact]
+        public void PrinterEventWithOnlyAMessageIsStored()
+        {
+            string message = "Monitor started " + Guid.NewGuid();
+            _db.Services.GetPrintService().LogPrinterEvent("<Event><Id>5</Id><Guid>" + Guid.NewGuid() + "</Guid><AppName>Monitor</AppName><Severity>Information</Severity>"
+                + "<Category>Printer</Category><Computer><Name>PC1</Name><Workgroup>WG</Workgroup><Message>" + message + "</Message></Computer></Event>", null);
+            _db.WaitFor("SELECT COUNT(*) FROM PmPrinterEvents e JOIN PmStrings s ON s.Id = e.MessageId WHERE e.PrinterId IS NULL AND s.Text = '" + message + "'", "1");
         }
     }
 }
