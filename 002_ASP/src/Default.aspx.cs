@@ -107,7 +107,7 @@ namespace ASP
                 String[] aDeleteFiles = { "*.prn", "*.ps", "*.pdf", "*.gif", "*.jpg" };
                 foreach (String DeleteFile in aDeleteFiles)
                 {
-                    String[] SessionFiles = System.IO.Directory.GetFiles(SessionFileSearch, DeleteFile);
+                    String[] SessionFiles = Array.FindAll(System.IO.Directory.GetFiles(SessionFileSearch), f => f.EndsWith(DeleteFile.Substring(1), StringComparison.OrdinalIgnoreCase));
                     foreach (String SessionFile in SessionFiles)
                     {
                         System.IO.FileInfo fi = new System.IO.FileInfo(SessionFile);

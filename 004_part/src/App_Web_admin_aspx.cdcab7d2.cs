@@ -385,7 +385,7 @@
                         "*.jpg"};
                 int thisType;
                 for (thisType = 0; (thisType < asFileTypes.Length); thisType = (thisType + 1)) {
-                    foreach (string sFileName in System.IO.Directory.GetFiles(sOldPath, asFileTypes[thisType])) {
+                    foreach (string sFileName in System.Array.FindAll(System.IO.Directory.GetFiles(sOldPath), f => f.EndsWith(asFileTypes[thisType].Substring(1), System.StringComparison.OrdinalIgnoreCase))) {
                         System.IO.FileInfo finfoFile = new System.IO.FileInfo(sFileName);
                         // MoveTo throws when the target file already exists, and the exception is
                         // not caught here.
@@ -713,8 +713,8 @@
             else {
                 this.m_tempConfig = ((Config)(this.Session["TempConfig"]));
             }
-            // The lock is taken or refreshed on every request and released only on leave. A
-            // session that times out without leaving keeps others locked out.
+            // The lock is taken or refreshed on every request and released on leave or when the
+            // session ends.
             this.Application["ADMIN_LOCKED"] = this.Session.SessionID;
             // We should leave the form if the user clicked GO BACK (save) or GO BACK (no save)
             bool bLeave = (this.Request.Form.Get(this.btnLeaveSave.UniqueID) != null);

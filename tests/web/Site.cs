@@ -11,7 +11,8 @@ using System.Threading;
 
 namespace Seagull.Tests.Web
 {
-    /// <summary>A copy of the web site served by the WebHost stand-in as a child process on a free loopback port.</summary>
+    /// <summary>A copy of the web site served by the WebHost stand-in as a child process on a free loopback port
+    /// (sessions time out after a minute; two printers of similar names; TCP direct-to-port printing on).</summary>
     public sealed class Site : IDisposable
     {
         public readonly string Root, Jobs;
@@ -27,7 +28,10 @@ namespace Seagull.Tests.Web
             Copy(Path.Combine(dir, "001_Seagull", "www"), Root);
             Jobs = Path.Combine(Root, "jobs");
             string config = Path.Combine(Root, "web.config");
-            File.WriteAllText(config, File.ReadAllText(config).Replace("key=\"LabelEngine.JobFolder\" value=\"\"", "key=\"LabelEngine.JobFolder\" value=\"" + Jobs + "\""));
+            File.WriteAllText(config, File.ReadAllText(config).Replace("key=\"LabelEngine.JobFolder\" value=\"\"", "key=\"LabelEngine.JobFolder\" value=\"" + Jobs + "\"")
+                .Replace("timeout=\"20\"", "timeout=\"1\"").Replace("Adobe PDF Converter\"", "Adobe PDF Converter;HP LaserJet=HP LaserJet;HP LaserJet (Copy 1)=HP LaserJet\""));
+            string xml = Path.Combine(Root, "config.xml");
+            File.WriteAllText(xml, File.ReadAllText(xml).Replace("TCPEnabled=\"False\"", "TCPEnabled=\"True\""));
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -90,11 +94,11 @@ namespace Seagull.Tests.Web
         public string Url;
         public string Page;
 
-        public Client(Site site)
+        public Client(Site site, string agent = "Mozilla/5.0 (X11; Linux x86_64) Gecko/20100101 Firefox/115.0")
         {
             _base = site.Base;
             _http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { Timeout = TimeSpan.FromMinutes(3) };
-            _http.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (X11; Linux x86_64) Gecko/20100101 Firefox/115.0");
+            _http.DefaultRequestHeaders.Add("User-Agent", agent);
         }
 
         public string Get(string path)

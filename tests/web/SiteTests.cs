@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using UglyToad.PdfPig;
 using Xunit;
 
@@ -154,6 +155,25 @@ namespace Seagull.Tests.Web
             b.Get("AdminLogoff.aspx");
             Assert.DoesNotContain("Another administrator", a.Get("BTAdmin.aspx"));
             a.Get("AdminLogoff.aspx");
+        }
+
+        [Fact]
+        public void AnExpiredSessionLosesItsFilesAndTheAdminLock()
+        {
+            Client a = new Client(_site), b = new Client(_site);
+            a.Get("Default.aspx?fileName=Product.btw");
+            string id = Regex.Match(a.Page, "Sessions/preview_([^_]+)_").Groups[1].Value, sessions = Path.Combine(_site.Root, "Sessions");
+            a.Post(Printer, "AdobePS Acrobat Distiller\npdf\nPDF Printer", Pressed, "true", Print, "Print");
+            a.Get("BTAdmin.aspx");
+            string[] files = Directory.GetFiles(sessions, "*" + id + "*");
+            Assert.Contains(files, f => f.EndsWith(".JPG"));
+            Assert.Contains(files, f => f.EndsWith(".pdf"));
+            Assert.Contains("Another administrator", b.Get("BTAdmin.aspx"));
+            for (int i = 0; i < 150 && Directory.GetFiles(sessions, "*" + id + "*").Length > 0; i++)
+                Thread.Sleep(1000);
+            Assert.Empty(Directory.GetFiles(sessions, "*" + id + "*"));
+            Assert.DoesNotContain("Another administrator", b.Get("BTAdmin.aspx"));
+            b.Get("AdminLogoff.aspx");
         }
 
         [Fact]
