@@ -91,9 +91,11 @@ public class Config : ICloneable
     /// </summary>
     public virtual Config Clone()
     {
-        // MemberwiseClone is shallow, so the clone shares the four printer and model Hashtables
-        // with this object; a Set call on either copy changes both.
         Config objConfig = this.MemberwiseClone() as Config;
+        objConfig.m_ServerPrinters = (Hashtable)m_ServerPrinters.Clone();
+        objConfig.m_ClientModels = (Hashtable)m_ClientModels.Clone();
+        objConfig.m_CompatibleModels = (Hashtable)m_CompatibleModels.Clone();
+        objConfig.m_IncompatibleModels = (Hashtable)m_IncompatibleModels.Clone();
         return objConfig;
     }
     #endregion

@@ -523,15 +523,11 @@
             }
             if ((configPage == 0)) {
                 this.m_tempConfig.ResourceFolder = this.UpdateDataIfInput(this.m_tempConfig.ResourceFolder, this.txtResourceFolder);
-                string oldSessionFolder = this.m_tempConfig.SessionFolder;
                 string newSessionFolder = this.UpdateDataIfInput(this.m_tempConfig.SessionFolder, this.txtSessionPath);
                 // A session folder outside the application folder is silently ignored, and the old
                 // value stays.
                 if (this.IsInsideAppFolder(newSessionFolder)) {
                     this.m_tempConfig.SessionFolder = newSessionFolder;
-                    // Files are moved right away, before the config is saved, so leaving without
-                    // saving still leaves them in the new folder.
-                    this.UpdateSessionFolder(oldSessionFolder, this.m_tempConfig.SessionFolder);
                 }
                 this.m_tempConfig.PreviewFile = this.UpdateDataIfInput(this.m_tempConfig.PreviewFile, this.txtPreviewName);
                 this.m_tempConfig.PrinterFile = this.UpdateDataIfInput(this.m_tempConfig.PrinterFile, this.txtPrintName);
@@ -743,6 +739,7 @@
                     // copy published to Application and the BarTender pool resized.
                     strError = this.m_tempConfig.Write(this.Server.MapPath("config.xml"));
                     if ((strError == null)) {
+                        this.UpdateSessionFolder(((Config)(this.Application["Config"])).SessionFolder, this.m_tempConfig.SessionFolder);
                         // From here the session's TempConfig and Application["Config"] are the
                         // same object until the next clone.
                         this.Application["Config"] = this.m_tempConfig;

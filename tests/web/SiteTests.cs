@@ -177,6 +177,22 @@ namespace Seagull.Tests.Web
         }
 
         [Fact]
+        public void LeavingTheAdminPageWithoutSavingChangesNoPrinterOrFile()
+        {
+            Client user = new Client(_site), a = new Client(_site);
+            user.Get("Default.aspx?fileName=Address.btw");
+            string preview = Path.Combine(_site.Root, Regex.Match(user.Page, "src=\"./(Sessions/[^\"]+)\"").Groups[1].Value);
+            a.Get("BTAdmin.aspx");
+            a.Post("adminControl$txtSessionPath", "Moved/", "adminControl$hfTabNum", "2");
+            a.Post("adminControl$server_PDF Printer", null);
+            a.Get("BTAdmin.aspx?leave=1");
+            Assert.EndsWith("BTFormatSelect.aspx", a.Url);
+            Assert.True(File.Exists(preview));
+            Assert.False(Directory.Exists(Path.Combine(_site.Root, "Moved")));
+            Assert.Contains("value=\"PDF Printer\npdf", user.Get("Default.aspx?fileName=Address.btw"));
+        }
+
+        [Fact]
         public void ErrorPageShowsTheErrorOnce()
         {
             Client c = new Client(_site);
