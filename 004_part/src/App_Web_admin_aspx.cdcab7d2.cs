@@ -834,11 +834,7 @@
                             + (printerInfoList[printCounter].DriverName + ")")));
                 sortedFriendlyNames[printCounter] = printerInfoList[printCounter].FriendlyName;
             }
-            // The two arrays are sorted separately. Their indexes line up only when "name
-            // (driver)" sorts in the same order as the name, which can fail when one name is a
-            // prefix of another.
-            Array.Sort(sortedFriendlyNameDriverName);
-            Array.Sort(sortedFriendlyNames);
+            Array.Sort(sortedFriendlyNames, sortedFriendlyNameDriverName);
             m_printerControls.Clear();
             int modelIndex;
             int printerIndex;

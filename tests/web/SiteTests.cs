@@ -193,6 +193,19 @@ namespace Seagull.Tests.Web
         }
 
         [Fact]
+        public void AdminPrinterBoxSwitchesThePrinterItNames()
+        {
+            Client a = new Client(_site);
+            a.Get("BTAdmin.aspx");
+            a.Post("adminControl$hfTabNum", "2");
+            string box = Regex.Match(a.Page, "name=\"([^\"]+)\"[^>]*/><label[^>]*>HP LaserJet \\(Copy 1\\) ").Groups[1].Value;
+            a.Post(box, null, "adminControl$btnLeaveSave", "Save");
+            string page = a.Get("Default.aspx?fileName=Address.btw");
+            Assert.Contains("value=\"HP LaserJet\n", page);
+            Assert.DoesNotContain("HP LaserJet (Copy 1)", page);
+        }
+
+        [Fact]
         public void ErrorPageShowsTheErrorOnce()
         {
             Client c = new Client(_site);
