@@ -94,18 +94,6 @@ public partial class BTASPFormatSelectControl: System.Web.UI.UserControl
             }
         }
 
-        // Clamps to the last page. With 25 files and 10 per page the maximum index is 2, and with
-        // 20 files it is 1. These checks use the unfiltered count, and NumPerPage must not be
-        // zero.
-        if (m_pageNum < 0)
-            m_pageNum = 0;
-        else if (m_pageNum > (m_sFileNames.Length / config.NumPerPage) && ((m_sFileNames.Length % config.NumPerPage) != 0))
-            m_pageNum = (m_sFileNames.Length / config.NumPerPage);
-        else if (m_pageNum > ((m_sFileNames.Length / config.NumPerPage) - 1) && ((m_sFileNames.Length % config.NumPerPage) == 0))
-            m_pageNum = (m_sFileNames.Length / config.NumPerPage) - 1;
-
-        Session["PageNumber"] = m_pageNum;
-
         if (m_sFileNames.Length == 0)
         {
             Label label1 = new Label();
@@ -164,6 +152,18 @@ else if (Session["SearchString"] != null)
 
         Session["SearchString"] = m_sSearchFilter;
         // END SEARCH STUFF
+
+        // Clamps to the last page. With 25 files and 10 per page the maximum index is 2, and with
+        // 20 files it is 1. These checks use the filtered count, and NumPerPage must not be
+        // zero.
+        if (m_pageNum < 0)
+            m_pageNum = 0;
+        else if (m_pageNum > (m_sFileNames.Length / config.NumPerPage) && ((m_sFileNames.Length % config.NumPerPage) != 0))
+            m_pageNum = (m_sFileNames.Length / config.NumPerPage);
+        else if (m_pageNum > ((m_sFileNames.Length / config.NumPerPage) - 1) && ((m_sFileNames.Length % config.NumPerPage) == 0))
+            m_pageNum = (m_sFileNames.Length / config.NumPerPage) - 1;
+
+        Session["PageNumber"] = m_pageNum;
 
 
         m_nStartFormat = m_pageNum * config.NumPerPage;

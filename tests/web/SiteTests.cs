@@ -206,6 +206,18 @@ namespace Seagull.Tests.Web
         }
 
         [Fact]
+        public void ReturningFromAFormatAfterASearchShowsTheSearchsPage()
+        {
+            Client c = new Client(_site);
+            c.Get("BTFormatSelect.aspx?page=2");
+            c.Post("formatSelector$txtSearch", "SHIP");
+            c.Get("Default.aspx?fileName=Shipping.btw");
+            c.Post("dataEntry$btnReturn", "Return");
+            Assert.Contains("lblStartNum\">1<", c.Page);
+            Assert.Contains("fileName=Shipping.btw", c.Page);
+        }
+
+        [Fact]
         public void ErrorPageShowsTheErrorOnce()
         {
             Client c = new Client(_site);
