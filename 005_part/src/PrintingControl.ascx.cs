@@ -942,13 +942,11 @@ public partial class PrintingControl : PanelControl
                         case PrintMethod.Client:
                             if (printerItem.PrintToPort)
                             {
-                                // The option names are swapped: a port target shows queue options,
-                                // while a client printer shows port options.
-                                _printOptionsControl.ShowOptions(PrintOptionsControl.OptionVisibility.Client_Queue);
+                                _printOptionsControl.ShowOptions(PrintOptionsControl.OptionVisibility.Client_DiretToPort);
                             }
                             else
                             {
-                                _printOptionsControl.ShowOptions(PrintOptionsControl.OptionVisibility.Client_DiretToPort);
+                                _printOptionsControl.ShowOptions(PrintOptionsControl.OptionVisibility.Client_Queue);
                             }
                             break;
                     }

@@ -218,6 +218,16 @@ namespace Seagull.Tests.Web
         }
 
         [Fact]
+        public void DirectToPortPrinterShowsThePortRow()
+        {
+            Client c = new Client(_site, "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1; Trident/4.0)");
+            c.Get("Default.aspx?fileName=Address.btw");
+            c.Post(Printer, "Label Printer Model\nclient\nport", "dataEntry$previewControl$btnUpdate", "Update preview");
+            Assert.Contains("_printerPortRow\" style=\"display:;\"", c.Page);
+            Assert.Contains("_printerQueueRow\" style=\"display:none;\"", c.Page);
+        }
+
+        [Fact]
         public void ErrorPageShowsTheErrorOnce()
         {
             Client c = new Client(_site);
