@@ -385,7 +385,7 @@
                         "*.jpg"};
                 int thisType;
                 for (thisType = 0; (thisType < asFileTypes.Length); thisType = (thisType + 1)) {
-                    foreach (string sFileName in System.IO.Directory.GetFiles(sOldPath, asFileTypes[thisType])) {
+                    foreach (string sFileName in System.Array.FindAll(System.IO.Directory.GetFiles(sOldPath), f => f.EndsWith(asFileTypes[thisType].Substring(1), System.StringComparison.OrdinalIgnoreCase))) {
                         System.IO.FileInfo finfoFile = new System.IO.FileInfo(sFileName);
                         // MoveTo throws when the target file already exists, and the exception is
                         // not caught here.
@@ -523,15 +523,11 @@
             }
             if ((configPage == 0)) {
                 this.m_tempConfig.ResourceFolder = this.UpdateDataIfInput(this.m_tempConfig.ResourceFolder, this.txtResourceFolder);
-                string oldSessionFolder = this.m_tempConfig.SessionFolder;
                 string newSessionFolder = this.UpdateDataIfInput(this.m_tempConfig.SessionFolder, this.txtSessionPath);
                 // A session folder outside the application folder is silently ignored, and the old
                 // value stays.
                 if (this.IsInsideAppFolder(newSessionFolder)) {
                     this.m_tempConfig.SessionFolder = newSessionFolder;
-                    // Files are moved right away, before the config is saved, so leaving without
-                    // saving still leaves them in the new folder.
-                    this.UpdateSessionFolder(oldSessionFolder, this.m_tempConfig.SessionFolder);
                 }
                 this.m_tempConfig.PreviewFile = this.UpdateDataIfInput(this.m_tempConfig.PreviewFile, this.txtPreviewName);
                 this.m_tempConfig.PrinterFile = this.UpdateDataIfInput(this.m_tempConfig.PrinterFile, this.txtPrintName);
@@ -713,8 +709,8 @@
             else {
                 this.m_tempConfig = ((Config)(this.Session["TempConfig"]));
             }
-            // The lock is taken or refreshed on every request and released only on leave. A
-            // session that times out without leaving keeps others locked out.
+            // The lock is taken or refreshed on every request and released on leave or when the
+            // session ends.
             this.Application["ADMIN_LOCKED"] = this.Session.SessionID;
             // We should leave the form if the user clicked GO BACK (save) or GO BACK (no save)
             bool bLeave = (this.Request.Form.Get(this.btnLeaveSave.UniqueID) != null);
@@ -743,6 +739,7 @@
                     // copy published to Application and the BarTender pool resized.
                     strError = this.m_tempConfig.Write(this.Server.MapPath("config.xml"));
                     if ((strError == null)) {
+                        this.UpdateSessionFolder(((Config)(this.Application["Config"])).SessionFolder, this.m_tempConfig.SessionFolder);
                         // From here the session's TempConfig and Application["Config"] are the
                         // same object until the next clone.
                         this.Application["Config"] = this.m_tempConfig;
@@ -837,11 +834,7 @@
                             + (printerInfoList[printCounter].DriverName + ")")));
                 sortedFriendlyNames[printCounter] = printerInfoList[printCounter].FriendlyName;
             }
-            // The two arrays are sorted separately. Their indexes line up only when "name
-            // (driver)" sorts in the same order as the name, which can fail when one name is a
-            // prefix of another.
-            Array.Sort(sortedFriendlyNameDriverName);
-            Array.Sort(sortedFriendlyNames);
+            Array.Sort(sortedFriendlyNames, sortedFriendlyNameDriverName);
             m_printerControls.Clear();
             int modelIndex;
             int printerIndex;

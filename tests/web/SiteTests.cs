@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using UglyToad.PdfPig;
 using Xunit;
 
@@ -154,6 +155,76 @@ namespace Seagull.Tests.Web
             b.Get("AdminLogoff.aspx");
             Assert.DoesNotContain("Another administrator", a.Get("BTAdmin.aspx"));
             a.Get("AdminLogoff.aspx");
+        }
+
+        [Fact]
+        public void AnExpiredSessionLosesItsFilesAndTheAdminLock()
+        {
+            Client a = new Client(_site), b = new Client(_site);
+            a.Get("Default.aspx?fileName=Product.btw");
+            string id = Regex.Match(a.Page, "Sessions/preview_([^_]+)_").Groups[1].Value, sessions = Path.Combine(_site.Root, "Sessions");
+            a.Post(Printer, "AdobePS Acrobat Distiller\npdf\nPDF Printer", Pressed, "true", Print, "Print");
+            a.Get("BTAdmin.aspx");
+            string[] files = Directory.GetFiles(sessions, "*" + id + "*");
+            Assert.Contains(files, f => f.EndsWith(".JPG"));
+            Assert.Contains(files, f => f.EndsWith(".pdf"));
+            Assert.Contains("Another administrator", b.Get("BTAdmin.aspx"));
+            for (int i = 0; i < 150 && Directory.GetFiles(sessions, "*" + id + "*").Length > 0; i++)
+                Thread.Sleep(1000);
+            Assert.Empty(Directory.GetFiles(sessions, "*" + id + "*"));
+            Assert.DoesNotContain("Another administrator", b.Get("BTAdmin.aspx"));
+            b.Get("AdminLogoff.aspx");
+        }
+
+        [Fact]
+        public void LeavingTheAdminPageWithoutSavingChangesNoPrinterOrFile()
+        {
+            Client user = new Client(_site), a = new Client(_site);
+            user.Get("Default.aspx?fileName=Address.btw");
+            string preview = Path.Combine(_site.Root, Regex.Match(user.Page, "src=\"./(Sessions/[^\"]+)\"").Groups[1].Value);
+            a.Get("BTAdmin.aspx");
+            a.Post("adminControl$txtSessionPath", "Moved/", "adminControl$hfTabNum", "2");
+            a.Post("adminControl$server_PDF Printer", null);
+            a.Get("BTAdmin.aspx?leave=1");
+            Assert.EndsWith("BTFormatSelect.aspx", a.Url);
+            Assert.True(File.Exists(preview));
+            Assert.False(Directory.Exists(Path.Combine(_site.Root, "Moved")));
+            Assert.Contains("value=\"PDF Printer\npdf", user.Get("Default.aspx?fileName=Address.btw"));
+        }
+
+        [Fact]
+        public void AdminPrinterBoxSwitchesThePrinterItNames()
+        {
+            Client a = new Client(_site);
+            a.Get("BTAdmin.aspx");
+            a.Post("adminControl$hfTabNum", "2");
+            string box = Regex.Match(a.Page, "name=\"([^\"]+)\"[^>]*/><label[^>]*>HP LaserJet \\(Copy 1\\) ").Groups[1].Value;
+            a.Post(box, null, "adminControl$btnLeaveSave", "Save");
+            string page = a.Get("Default.aspx?fileName=Address.btw");
+            Assert.Contains("value=\"HP LaserJet\n", page);
+            Assert.DoesNotContain("HP LaserJet (Copy 1)", page);
+        }
+
+        [Fact]
+        public void ReturningFromAFormatAfterASearchShowsTheSearchsPage()
+        {
+            Client c = new Client(_site);
+            c.Get("BTFormatSelect.aspx?page=2");
+            c.Post("formatSelector$txtSearch", "SHIP");
+            c.Get("Default.aspx?fileName=Shipping.btw");
+            c.Post("dataEntry$btnReturn", "Return");
+            Assert.Contains("lblStartNum\">1<", c.Page);
+            Assert.Contains("fileName=Shipping.btw", c.Page);
+        }
+
+        [Fact]
+        public void DirectToPortPrinterShowsThePortRow()
+        {
+            Client c = new Client(_site, "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1; Trident/4.0)");
+            c.Get("Default.aspx?fileName=Address.btw");
+            c.Post(Printer, "Label Printer Model\nclient\nport", "dataEntry$previewControl$btnUpdate", "Update preview");
+            Assert.Contains("_printerPortRow\" style=\"display:;\"", c.Page);
+            Assert.Contains("_printerQueueRow\" style=\"display:none;\"", c.Page);
         }
 
         [Fact]
