@@ -52,24 +52,26 @@ namespace Seagull.Tests.Viewer
             _form.Dispose();
         }
 
-        /// <summary>Logs a job of two labels (values Lot-{name}-{label}) through the service, with an error message when asked.</summary>
-        void Log(string name, bool error, int daysAgo = 0)
+        /// <summary>Logs a job of two labels a page (values Lot-{name}-{label}) through the service, with an error message when asked.</summary>
+        void Log(string name, bool error, int daysAgo = 0, string printer = "Zebra 1", int pages = 1)
         {
             string format = Path.Combine(Path.GetTempPath(), "viewer-" + _id + ".btw");
             File.WriteAllText(format, "# label format\nPrinter: Dock\nSubString: Lot = L0\n");
             Guid job = Guid.NewGuid();
             StringBuilder labels = new StringBuilder();
-            for (int l = 1; l <= 2; l++)
-                labels.Append("<Label><Position>" + l + "</Position><JobPosition>" + l + "</JobPosition><Object><Name>Text1</Name><Type>Text</Type>"
-                    + "<SubString><Position>1</Position><Sharename>Lot</Sharename><Type>Screen Data</Type><Value>Lot-" + _id + name + "-" + l + "</Value></SubString></Object></Label>");
+            for (int l = 1; l <= 2 * pages; l++)
+                labels.Append((l % 2 == 1 ? "<Page><PrintedPageNumber>" + (l + 1) / 2 + "</PrintedPageNumber>" : "")
+                    + "<Label><Position>" + l + "</Position><JobPosition>" + l + "</JobPosition><Object><Name>Text1</Name><Type>Text</Type>"
+                    + "<SubString><Position>1</Position><Sharename>Lot</Sharename><Type>Screen Data</Type><Value>Lot-" + _id + name + "-" + l + "</Value></SubString></Object></Label>"
+                    + (l % 2 == 0 ? "</Page>" : ""));
             string message = error ? "<Message><Id>3401</Id><Severity>Error</Severity><Category>Print</Category><Guid>" + Guid.NewGuid() + "</Guid><Text>Out of paper</Text></Message>" : "";
             string response = "<Response><AppName>Designer</AppName><User>alice</User><Command><Print><GUID>" + job + "</GUID><JobName>" + name + _id + "</JobName><JobCompleted>true</JobCompleted>" + message
-                + "<PrintData><Summary><Date>" + DateTime.Now.AddDays(-daysAgo).ToString("s") + "</Date><Printer>Zebra 1</Printer><FormatName>" + format + "</FormatName><TotalLabels>2</TotalLabels><TotalPages>1</TotalPages><PageRows>1</PageRows><PageColumns>2</PageColumns></Summary>"
-                + "<Pages><Page><PrintedPageNumber>1</PrintedPageNumber>" + labels + "</Page></Pages></PrintData></Print></Command></Response>";
+                + "<PrintData><Summary><Date>" + DateTime.Now.AddDays(-daysAgo).ToString("s") + "</Date><Printer>" + printer + "</Printer><FormatName>" + format + "</FormatName><TotalLabels>" + 2 * pages + "</TotalLabels><TotalPages>" + pages + "</TotalPages><PageRows>1</PageRows><PageColumns>2</PageColumns></Summary>"
+                + "<Pages>" + labels + "</Pages></PrintData></Print></Command></Response>";
             IBtPrintJob printJob = _db.Services.GetBtPrintJob();
             printJob.LogPrintResponse(Encoding.UTF8.GetBytes(response), false, job);
             printJob.CompleteLogging(job, null);
-            _db.WaitFor("SELECT COUNT(*) FROM BtObjects o JOIN BtPrintedLabels l ON l.PrintedLabelID = o.PrintedLabelID JOIN BtPrintJobs j ON j.PrintJobID = l.PrintJobID WHERE j.GUID = '" + job + "'", "2");
+            _db.WaitFor("SELECT COUNT(*) FROM BtObjects o JOIN BtPrintedLabels l ON l.PrintedLabelID = o.PrintedLabelID JOIN BtPrintJobs j ON j.PrintJobID = l.PrintJobID WHERE j.GUID = '" + job + "'", (2 * pages).ToString());
         }
 
         static T Find<T>(Control control) where T : Control
@@ -109,6 +111,20 @@ namespace Seagull.Tests.Viewer
             Assert.All(withErrors, r => Assert.True(r.ErrorOccurred));
             Assert.NotNull(Job(withErrors, "bad"));
             Assert.Null(Job(withErrors, "ok"));
+        }
+
+        [Fact]
+        public void ByPrinterShowsAGroupRowForEachPrinterAboveItsJobs()
+        {
+            Log("dock", false, 0, "Dock " + _id);
+            PrintJobSummary[] rows = Show("ByPrinter");
+            Assert.Equal(rows.OrderBy(r => r.ServerID.ServerDescription).ThenBy(r => r.PrinterID.Name), rows);
+            // Group rows have handles from -1 down: computers at level 0, their printers at level 1; a group row's row is its first job.
+            GridView view = View(_plugin.MainControl);
+            string[] printers = Enumerable.Range(1, 2 * rows.Length).Select(i => -i).Where(h => view.GetRow(h) != null && view.GetRowLevel(h) == 1)
+                .Select(h => ((PrintJobSummary)view.GetRow(h)).PrinterID.Name).ToArray();
+            Assert.Contains("Dock " + _id, printers);
+            Assert.Contains("Zebra 1", printers);
         }
 
         [Fact]
@@ -185,7 +201,32 @@ namespace Seagull.Tests.Viewer
             Application.DoEvents();
             GridView labels = View(_plugin.DetailControl);
             labels.FocusRow(1);
+            string file = Reprint(labels, "ok");
+            Assert.Contains("Lot = Lot-" + _id + "ok-2", file);
+            Assert.DoesNotContain("ok-1", file);
+        }
 
+        [Fact]
+        public void ReprintOfAPageGroupRowReachesTheEngineWithThatPage()
+        {
+            Log("paged", false, 0, "Zebra 1", 2);
+            PrintJobSummary[] rows = Show("All");
+            View(_plugin.MainControl).FocusRow(Array.IndexOf(rows, Job(rows, "paged")));
+            Application.DoEvents();
+            GridView labels = View(_plugin.DetailControl);
+            labels.Columns["PrintedPageNumber"].GroupIndex = 0;
+            Seagull.BtSystem.DevExpressUtil.SGridView.ApplyPreferencesToGridView(labels);
+            labels.ClearSelection();
+            labels.FocusRow(-2);
+            string file = Reprint(labels, "paged");
+            Assert.Contains("Lot = Lot-" + _id + "paged-3", file);
+            Assert.Contains("Lot = Lot-" + _id + "paged-4", file);
+            Assert.DoesNotContain("paged-2", file);
+        }
+
+        /// <summary>Does what the label grid's reprint menu item does, and returns the engine's job file of the job.</summary>
+        string Reprint(GridView labels, string name)
+        {
             // The reprint dialog is modal: accept it, then close the results, once they are open.
             Timer accept = new Timer { Interval = 200 };
             accept.Tick += (s, e) =>
@@ -207,9 +248,7 @@ namespace Seagull.Tests.Viewer
             {
                 accept.Stop();
             }
-            string file = Directory.GetFiles(_db.JobFolder, "reprint-*").Select(File.ReadAllText).Single(f => f.Contains(_id + "ok"));
-            Assert.Contains("Lot = Lot-" + _id + "ok-2", file);
-            Assert.DoesNotContain("ok-1", file);
+            return Directory.GetFiles(_db.JobFolder, "reprint-*").Select(File.ReadAllText).Single(f => f.Contains(_id + name));
         }
     }
 }

@@ -59,7 +59,8 @@ namespace DevExpress.XtraGrid
 
         /// <summary>
         /// Rebuilds the grid columns from the main view: visible columns in their visible order,
-        /// a check box for boolean fields, and the view's sort applied to a bound data view.
+        /// a check box for boolean fields, the view's sort applied to a bound data view, and the rows
+        /// grouped by the view's grouped columns.
         /// </summary>
         internal void RefreshColumns()
         {
@@ -92,6 +93,7 @@ namespace DevExpress.XtraGrid
                         break;
                     }
             }
+            view.ShowGroups(_dataSource);
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the control suite's grid (part 2): master-detail levels shown as tabs below the main rows, unbound and reference columns, image-combo cells, selection, grouping flags, popup menus and the embedded navigator.
+// Stand-in for the control suite's grid (part 2): master-detail levels shown as tabs below the main rows, unbound and reference columns, image-combo cells, selection, grouping (group rows), popup menus and the embedded navigator.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -244,7 +244,18 @@ namespace DevExpress.XtraGrid
             GridView view = FocusedView;
             if (view == null)
                 return;
-            DXPopupMenu menu = view.RaisePopupMenuShowing(hit.RowIndex >= 0 ? GridMenuType.Row : GridMenuType.Column, hit.RowIndex);
+            DXPopupMenu menu = view.RaisePopupMenuShowing(hit.RowIndex >= 0 ? GridMenuType.Row : GridMenuType.Column, hit.RowIndex >= 0 ? view.Handle(hit.RowIndex) : int.MinValue);
+            GridColumn column = hit.Type == DataGridViewHitTestType.ColumnHeader && _detailView == null ? Columns[hit.ColumnIndex].Tag as GridColumn : null;
+            if (menu != null && column != null && view.OptionsCustomization.AllowGroup && column.OptionsColumn.AllowGroup != DefaultBoolean.False)
+                menu.Items.Add(new DXMenuItem(column.GroupIndex < 0 ? "Group By This Column" : "UnGroup", (s, a) =>
+                {
+                    int index = column.GroupIndex;
+                    foreach (GridColumn grouped in view.Columns)
+                        if (index >= 0 && grouped.GroupIndex > index)
+                            grouped.GroupIndex--;
+                    column.GroupIndex = index < 0 ? view.GroupCount : -1;
+                    _owner.RefreshColumns();
+                }));
             if (menu != null && menu.Items.Count > 0)
                 menu.Show(this, e.Location);
         }
@@ -259,6 +270,20 @@ namespace DevExpress.XtraGrid
         {
             base.OnSelectionChanged(e);
             _owner.UpdateNavigator();
+        }
+
+        /// <summary>A group row shows its column caption and value across the row, indented by its level.</summary>
+        protected override void OnRowPostPaint(DataGridViewRowPostPaintEventArgs e)
+        {
+            base.OnRowPostPaint(e);
+            GroupedRow group = FocusedView == null ? null : FocusedView.GroupRowAt(e.RowIndex);
+            if (group == null)
+                return;
+            bool selected = Rows[e.RowIndex].Selected || (CurrentCell != null && CurrentCell.RowIndex == e.RowIndex);
+            Rectangle bounds = new Rectangle(e.RowBounds.X, e.RowBounds.Y, e.RowBounds.Width, e.RowBounds.Height - 1);
+            e.Graphics.FillRectangle(selected ? SystemBrushes.Highlight : SystemBrushes.Control, bounds);
+            bounds.X += 4 + 16 * group.Level;
+            TextRenderer.DrawText(e.Graphics, group.Text, Font, bounds, selected ? SystemColors.HighlightText : SystemColors.ControlText, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
         }
     }
 }
@@ -403,10 +428,20 @@ namespace DevExpress.XtraGrid.Views.Grid
         public AppearanceObject Row { get; } = new AppearanceObject();
     }
 
+    /// <summary>A row shown while the view is grouped: its row handle (negative for a group row), level and group text.</summary>
+    internal class GroupedRow
+    {
+        public int Handle;
+        public int Level;
+        public string Text;
+    }
+
     public partial class GridView
     {
         internal DataGridView DetailGrid;
         private object _detailSource;
+        private List<GroupedRow> _shown;
+        private int _groupRows;
 
         public event EventHandler StartSorting;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
@@ -425,24 +460,88 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             foreach (GridColumn column in Columns)
                 column.GroupIndex = -1;
+            if (GridControl != null)
+                GridControl.RefreshColumns();
         }
 
-        /// <summary>Grouped rows are not shown apart here, so every row is at level 0.</summary>
-        public int GetRowLevel(int rowHandle) { return 0; }
+        /// <summary>A group row's level is its column's group index; data rows are one level below the last group.</summary>
+        public int GetRowLevel(int rowHandle)
+        {
+            int index = Index(rowHandle);
+            return _shown == null || index < 0 ? 0 : _shown[index].Level;
+        }
+
+        /// <summary>The handle of the row shown at the grid index: data rows count from 0, group rows from -1 down.</summary>
+        internal int Handle(int index) { return _shown == null || index < 0 || index >= _shown.Count ? index : _shown[index].Handle; }
+        internal int Index(int rowHandle) { return _shown == null ? rowHandle : _shown.FindIndex(r => r.Handle == rowHandle); }
+        internal int GroupRowCount { get { return _shown == null ? 0 : _groupRows; } }
+        internal GroupedRow GroupRowAt(int index) { return _shown != null && index >= 0 && index < _shown.Count && _shown[index].Handle < 0 ? _shown[index] : null; }
+
+        /// <summary>
+        /// Shows the rows grouped by the columns that have a group index: ordered by the grouped
+        /// columns ahead of the source's own order, with a group row above each new value of each
+        /// level (a group row keeps its first row as its row). Without grouping the grid is bound.
+        /// </summary>
+        internal void ShowGroups(object dataSource)
+        {
+            GridColumn[] groups = Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).ToArray();
+            DataGridView grid = GridControl.Grid;
+            _shown = null;
+            if (groups.Length == 0)
+            {
+                if (grid.DataSource != dataSource)
+                    grid.DataSource = dataSource;
+                return;
+            }
+            System.Collections.IList rows = dataSource is IListSource ? ((IListSource)dataSource).GetList() : dataSource as System.Collections.IList;
+            grid.DataSource = null;
+            grid.Rows.Clear();
+            foreach (DataGridViewColumn column in grid.Columns)
+                column.SortMode = DataGridViewColumnSortMode.NotSortable;
+            _shown = new List<GroupedRow>();
+            _groupRows = 0;
+            if (rows == null)
+                return;
+            IOrderedEnumerable<object> ordered = rows.Cast<object>().OrderBy(r => GridControl.CellText(r, groups[0]));
+            foreach (GridColumn column in groups.Skip(1))
+                ordered = ordered.ThenBy(r => GridControl.CellText(r, column));
+            string[] last = null;
+            foreach (object row in ordered)
+            {
+                string[] values = groups.Select(c => GridControl.CellText(row, c)).ToArray();
+                int level = 0;
+                while (last != null && level < groups.Length && values[level] == last[level])
+                    level++;
+                for (; level < groups.Length; level++)
+                    AddShown(grid, row, new object[0], new GroupedRow { Handle = -++_groupRows, Level = level, Text = groups[level].Caption + ": " + values[level] });
+                AddShown(grid, row, grid.Columns.Cast<DataGridViewColumn>().Select(c => (object)GridControl.CellText(row, (GridColumn)c.Tag)).ToArray(),
+                    new GroupedRow { Handle = _shown.Count - _groupRows, Level = groups.Length });
+                last = values;
+            }
+        }
+
+        private void AddShown(DataGridView grid, object row, object[] values, GroupedRow shown)
+        {
+            _shown.Add(shown);
+            DataGridViewRow gridRow = new DataGridViewRow { Tag = row };
+            gridRow.CreateCells(grid, values);
+            grid.Rows.Add(gridRow);
+        }
 
         public int[] GetSelectedRows()
         {
             if (Grid == null)
                 return new int[0];
             int[] rows = Grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index)
-                .Union(Grid.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex)).Distinct().OrderBy(i => i).ToArray();
+                .Union(Grid.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex)).Distinct().OrderBy(i => i).Select(Handle).ToArray();
             return rows.Length == 0 && FocusedRowHandle >= 0 ? new[] { FocusedRowHandle } : rows;
         }
 
         public void SelectRow(int rowHandle)
         {
-            if (Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count)
-                Grid.Rows[rowHandle].Selected = true;
+            int index = Index(rowHandle);
+            if (Grid != null && index >= 0 && index < Grid.Rows.Count)
+                Grid.Rows[index].Selected = true;
         }
 
         public void ClearSelection() { if (Grid != null) Grid.ClearSelection(); }
@@ -450,11 +549,12 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Moves the focus to the row (and selects it).</summary>
         public void FocusRow(int rowHandle)
         {
-            if (Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count && Grid.Columns.Count > 0)
+            int index = Index(rowHandle);
+            if (Grid != null && index >= 0 && index < Grid.Rows.Count && Grid.Columns.Count > 0)
             {
                 int column = Grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index;
-                Grid.CurrentCell = Grid.Rows[rowHandle].Cells[column];
-                Grid.Rows[rowHandle].Selected = true;
+                Grid.CurrentCell = Grid.Rows[index].Cells[column];
+                Grid.Rows[index].Selected = true;
             }
         }
 

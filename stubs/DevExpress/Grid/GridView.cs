@@ -108,7 +108,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public int FocusedRowHandle
         {
-            get { return Grid == null || Grid.CurrentCell == null ? -1 : Grid.CurrentCell.RowIndex; }
+            get { return Grid == null || Grid.CurrentCell == null ? -1 : Handle(Grid.CurrentCell.RowIndex); }
         }
 
         public GridColumn FocusedColumn
@@ -118,12 +118,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public event FocusedRowChangedEventHandler FocusedRowChanged;
 
-        public int RowCount { get { return Grid == null ? 0 : Grid.Rows.Count; } }
+        public int RowCount { get { return Grid == null ? 0 : Grid.Rows.Count - GroupRowCount; } }
 
         /// <summary>The object shown in the row (a DataRowView or a bound object).</summary>
         public object GetRow(int rowHandle)
         {
-            return Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count ? Grid.Rows[rowHandle].DataBoundItem ?? Grid.Rows[rowHandle].Tag : null;
+            int index = Index(rowHandle);
+            return Grid != null && index >= 0 && index < Grid.Rows.Count ? Grid.Rows[index].DataBoundItem ?? Grid.Rows[index].Tag : null;
         }
 
         internal void RaiseFocusedRowChanged()
