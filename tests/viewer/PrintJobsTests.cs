@@ -108,6 +108,7 @@ namespace Seagull.Tests.Viewer
             Assert.NotNull(Job(Show("All"), "bad"));
 
             PrintJobSummary[] withErrors = Show("WithError");
+            Assert.EndsWith(" - " + _plugin.CurrentFilterName, _plugin.MyPluginControl.Title);
             Assert.All(withErrors, r => Assert.True(r.ErrorOccurred));
             Assert.NotNull(Job(withErrors, "bad"));
             Assert.Null(Job(withErrors, "ok"));

@@ -51,6 +51,7 @@ namespace Seagull.BtSystem.DevExpressUtil
             SGridView view = _control.MainView as SGridView;
             if (view != null)
                 view.RaiseAsyncCompleted();
+            _control.Plugin.UpdatePanelNames();
         }
 
         public void OnAsyncDataLoadComplete(object sender, EventArgs e)
