@@ -22,7 +22,7 @@ namespace Seagull.DataViewer.Host
         private readonly Panel _content = new Panel { Dock = DockStyle.Fill };
         private readonly ToolStrip _toolStrip = new ToolStrip();
         private readonly ToolStripComboBox _timeSpan = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-        private readonly ToolStripTextBox _search = new ToolStripTextBox { Width = 200 };
+        private readonly ToolStripTextBox _search = new ToolStripTextBox { TextBox = { MinimumSize = new Size(200, 0) } };
         private readonly List<IViewerPlugin> _plugins = new List<IViewerPlugin>();
         private readonly Dictionary<IViewerPlugin, PluginControl> _controls = new Dictionary<IViewerPlugin, PluginControl>();
 

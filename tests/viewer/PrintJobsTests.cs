@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
@@ -166,15 +167,17 @@ namespace Seagull.Tests.Viewer
         }
 
         [Fact]
-        public void SearchFindsTheJobWithTheValueAndClearShowsAllAgain()
+        public void HostSearchBoxFindsTheJobWithTheValueAndClearShowsAllAgain()
         {
             Show("All");
-            ISupportSearch search = (ISupportSearch)_plugin;
-            Assert.True(search.Search("Lot-" + _id + "bad-2"));
+            ToolStripTextBox box = _form.Controls.OfType<ToolStrip>().Single().Items.OfType<ToolStripTextBox>().Single();
+            Assert.True(box.Width >= 100);
+            box.Text = "Lot-" + _id + "bad-2";
+            typeof(ToolStripTextBox).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Enter) });
             Application.DoEvents();
             PrintJobSummary[] found = Rows(View(_plugin.MainControl)).Cast<PrintJobSummary>().ToArray();
             Assert.Equal("bad" + _id, found.Single().NameID.Name);
-            search.ClearSearch();
+            ((ISupportSearch)_plugin).ClearSearch();
             Assert.NotNull(Job(Rows(View(_plugin.MainControl)).Cast<PrintJobSummary>().ToArray(), "ok"));
         }
 
