@@ -147,6 +147,7 @@ namespace Seagull.Tests.Viewer
             Show("Custom");
             Control main = _plugin.MainControl;
             Assert.True(Find<DevExpress.XtraLayout.LayoutControl>(main).Visible);
+            Assert.InRange(Find<DevExpress.XtraEditors.SimpleButton>(main).Right, 1, Find<DevExpress.XtraLayout.LayoutControl>(main).ClientSize.Width);
             Controls<DevExpress.XtraEditors.ComboBoxEdit>(main).Single(c => c.Name == "m_view").SelectedIndex = 4;
             Find<Seagull.BtSystem.DevExpressUtil.SFilterControl>(main).FilterString = "[ErrorOccurred] = true And [PrintJobID] <= " + bad;
             Find<DevExpress.XtraEditors.SimpleButton>(main).PerformClick();

@@ -1,8 +1,9 @@
-// Stand-in for the control suite's layout control: groups of items placed at their design locations, each item a caption and its control.
+// Stand-in for the control suite's layout control: groups of items placed at their design locations (items at a group's right edge kept at the control's right edge), each item a caption and its control.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 
@@ -80,7 +81,13 @@ namespace DevExpress.XtraLayout
         internal override void Arrange(Point origin, LayoutControl layout)
         {
             bool shown = Shown && _contentVisible;
-            int x = origin.X + Location.X + Padding.Left, y = origin.Y + Location.Y + Padding.Top;
+            int x = origin.X + Location.X + Padding.Left, y = origin.Y + Location.Y + Padding.Top, width = Size.Width;
+            // An item at its group's right edge stays at the layout's right edge: a fixed-size item moves, others stretch.
+            if (Parent != null && layout.Root != null && Location.X + Size.Width == Parent.Items.Max(i => i.Location.X + i.Size.Width))
+            {
+                int slack = layout.ClientSize.Width - layout.Root.Size.Width;
+                if (MinSize.Width > 0 && MinSize == MaxSize) x += slack; else width += slack;
+            }
             int height = Math.Max(20, Size.Height - Padding.Top - Padding.Bottom);
             int textWidth = TextVisible && TextSize.Width > 0 ? TextSize.Width + TextToControlDistance : 0;
             if (textWidth > 0)
@@ -96,7 +103,7 @@ namespace DevExpress.XtraLayout
             }
             if (Control != null)
             {
-                Control.Bounds = new Rectangle(x + textWidth, y, Math.Max(10, Size.Width - Padding.Left - Padding.Right - textWidth), height);
+                Control.Bounds = new Rectangle(x + textWidth, y, Math.Max(10, width - Padding.Left - Padding.Right - textWidth), height);
                 Control.Visible = shown;
             }
         }
