@@ -350,8 +350,7 @@ namespace Seagull.DataViewer.BarTender
 		}
 
 		/// <summary>
-		/// Exceptions are swallowed, so a failure here leaves the grid on its previous filter and
-		/// data.
+		/// A failure here (such as a criteria with a syntax error) is shown in a message.
 		/// </summary>
 		private void ApplyCustomFilter()
 		{
@@ -368,8 +367,9 @@ namespace Seagull.DataViewer.BarTender
 				// filter.
 				_populatorEngine.Execute();
 			}
-			catch
+			catch(Exception ex)
 			{
+				MessageBox.Show(this, ex.Message, Plugin.Name, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 		}
 
