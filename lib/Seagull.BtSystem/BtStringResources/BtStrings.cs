@@ -92,7 +92,7 @@ namespace Seagull.BtSystem.BtStringResources
 		public static string IDS_PRINT_JOBS { get { return "Print jobs"; } }
 		public static string IDS_PURGE_COMPLETE { get { return "All records were purged from database {0} on {1}."; } }
 		public static string IDS_READY_SETUP { get { return "The {0} is ready to set up the system database. Click {1} to begin."; } }
-		public static string IDS_REPRINT_CONTEXT { get { return "Reprint context"; } }
+		public static string IDS_REPRINT_CONTEXT { get { return "Reprint..."; } }
 		public static string IDS_REPRINT_DENY { get { return "{0} does not allow reprint requests."; } }
 		public static string IDS_REPRINT_ERROR_NO_CONFIRMATION { get { return "Reprint error no confirmation"; } }
 		public static string IDS_REPRINT_ERROR_NO_RESPONSE { get { return "Reprint error no response"; } }
