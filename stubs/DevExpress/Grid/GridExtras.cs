@@ -546,11 +546,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public void ClearSelection() { if (Grid != null) Grid.ClearSelection(); }
 
-        /// <summary>Moves the focus to the row (and selects it).</summary>
+        /// <summary>Moves the focus to the row (and selects it); a shown grid too small to show a whole row keeps its focus (Mono's grid fails to scroll it).</summary>
         public void FocusRow(int rowHandle)
         {
             int index = Index(rowHandle);
-            if (Grid != null && index >= 0 && index < Grid.Rows.Count && Grid.Columns.Count > 0)
+            if (Grid != null && index >= 0 && index < Grid.Rows.Count && Grid.Columns.Count > 0 && !(Grid.Visible && Grid.DisplayedRowCount(false) == 0))
             {
                 int column = Grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index;
                 Grid.CurrentCell = Grid.Rows[index].Cells[column];
