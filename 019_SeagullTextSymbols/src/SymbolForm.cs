@@ -1767,8 +1767,12 @@ namespace Seagull.Text.Symbols
         {
             _modelessForm.HideAndSave();
 
-            // Releases a caller blocked in InvokeClose.
-            _modelessResetEvent.Set();
+            // Releases a caller blocked in InvokeClose; other closes (Insert, Cancel) have no waiter.
+            if (_modelessForm.IsDummyClosing)
+            {
+                _modelessForm.IsDummyClosing = false;
+                _modelessResetEvent.Set();
+            }
 
             if (IsDummyClosing)
             {

@@ -141,6 +141,23 @@ namespace Seagull.Tests.Symbols
         }
 
         [Fact]
+        public void ModelessInvokeCloseWaitsForItsCloseAfterAnInsertClosed()
+        {
+            using (Form host = new Form())
+            using (SymbolForm form = new SymbolForm { InitialFont = new Font(FontFamily.GenericSansSerif, 12), CloseOnInsert = true })
+            {
+                form.Show(host.Handle);
+                SymbolForm modeless = Field<SymbolForm>(form, "_modelessForm");
+                modeless.Invoke(new Action(() => InsertControlCharacter(modeless, "CR")));   // its close is cancelled
+
+                modeless.BeginInvoke(new Action(() => Thread.Sleep(1000)));                  // InvokeClose's close runs after this
+                System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+                form.InvokeClose();
+                Assert.True(watch.ElapsedMilliseconds >= 900, "returned after " + watch.ElapsedMilliseconds + " ms");
+            }
+        }
+
+        [Fact]
         public void UnicodeNamesAndFontRangesFallBackWithoutWindowsLibraries()
         {
             // getuname.dll and gdi32's range query are Windows-only; the code answers with empty results.
