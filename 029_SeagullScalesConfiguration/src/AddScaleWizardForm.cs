@@ -406,8 +406,7 @@ namespace Seagull.Scales.Configuration
 
         private void chooseNameWizardPage_PageValidating(object sender, DevExpress.XtraWizard.WizardPageValidatingEventArgs e)
         {
-            // An empty name is rejected. This duplicate check compares case-sensitively, unlike
-            // the default-name proposal, so a name that differs only in case is accepted.
+            // An empty name is rejected, and so is a name that differs from another scale's only in case.
             if (_nextButtonClicked == true)
             {
                 string modelName = scaleNameTextBox.Text.Trim();
@@ -426,7 +425,7 @@ namespace Seagull.Scales.Configuration
                     {
                         foreach (ScaleDefinition scale in _scalesDepot.Scales)
                         {
-                            if (string.Compare(scale.ScaleName, modelName, false) == 0)
+                            if (string.Compare(scale.ScaleName, modelName, true) == 0)
                             {
                                 MessageBox.Show(Resources.DuplicateScaleNameErrorMessage,
                                     Resources.DuplicateScaleNameErrorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);

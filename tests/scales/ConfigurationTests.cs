@@ -130,6 +130,38 @@ namespace Seagull.Tests.Scales
             Assert.Equal(Weight.WeightUnits.FromScale, added.WeightUnits);
         }
 
+        [Fact]
+        public void AddScaleWizardRefusesANameThatDiffersOnlyInCase()
+        {
+            ScalesDepot scales = new ScalesDepot();
+            scales.Scales.Add(new ScaleDefinition { ScaleName = "Bench" });
+            using (AddScaleWizardForm form = new AddScaleWizardForm(scales, new ScaleModelsDepot(true)))
+            {
+                form.Show();
+                WizardControl wizard = form.Controls.OfType<WizardControl>().Single();
+                wizard.MoveNext();
+                Pump();
+                wizard.MoveNext();
+                Find<TextBox>(form, "scaleNameTextBox").Text = "bench";
+                string refusal = null;
+                using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    closer.Tick += delegate
+                    {
+                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToArray())
+                        {
+                            refusal = box.Text;
+                            box.Close();
+                        }
+                    };
+                    closer.Start();
+                    wizard.MoveNext();
+                }
+                Assert.NotNull(refusal);
+                Assert.Equal("chooseNameWizardPage", wizard.SelectedPage.Name);
+            }
+        }
+
         private static ScaleDefinition NciScale(int port)
         {
             ScaleDefinition scale = ScaleCommunicatorTests.TcpDefinition(port);
