@@ -150,11 +150,7 @@ namespace Seagull.Security
                             DateTime currentTime = DateTime.Now;
                             TimeSpan diff = currentTime - cp.LastUpdatedTime;
 
-                            // TimeSpan.Minutes is only the minutes component, not the total. For
-                            // example, an entry 1 h 2 min old gives 2 and is not refreshed, while
-                            // one 4 min 30 s old also gives 4 and is not refreshed. Only values
-                            // from 5 to 59 within the hour count.
-                            if (diff.Minutes > 4 || initialUpdate)
+                            if (diff.TotalMinutes > 4 || initialUpdate)
                             {
                                 // Check if the cached user is not a local user
                                 bool accessibleLocally = cp.SIDUser ?

@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Seagull.BtSystem.Support;
 using Seagull.Security;
@@ -71,6 +74,46 @@ namespace Seagull.Tests.Security
                     permissions.Stop();
                 }
             }
+        }
+
+        [Fact]
+        public void PollerRefreshesAnEntryOlderThanAnHour()
+        {
+            using (new SecurityDocument())
+            {
+                EffectivePermissionsManager permissions = new EffectivePermissionsManager();
+                permissions.Stop();
+                ((Thread)Field(permissions, "_pollingThread")).Join();
+                permissions.userHasPermission("alice", SecurityPermission.BarTender_Run);
+                object entry = ((Hashtable)((Hashtable)Field(permissions, "_applicationPermissions"))[SecurityApplication.BarTender])["alice"];
+                entry.GetType().GetProperty("LastUpdatedTime").SetValue(entry, DateTime.Now.AddMinutes(-62));
+
+                // One pass of the poller on a document it has seen. The refresh starts with the
+                // current user's SID, which Mono does not implement.
+                Field(permissions, "_cacheFileLastUpdate", SecurityDocCache.CachedDocLastUpdateTime);
+                Field(permissions, "_running", true);
+                Exception refresh = null;
+                Thread pass = new Thread(() =>
+                {
+                    try { typeof(EffectivePermissionsManager).GetMethod("UpdatePermissions", NonPublic).Invoke(permissions, null); }
+                    catch (TargetInvocationException e) { refresh = e.InnerException; }
+                }) { IsBackground = true };
+                pass.Start();
+                bool refreshed = pass.Join(3000);
+                permissions.Stop();
+                Assert.True(refreshed, "the entry was not refreshed");
+                Assert.Contains("WindowsIdentity", refresh.StackTrace);
+            }
+        }
+
+        const BindingFlags NonPublic = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        static object Field(EffectivePermissionsManager permissions, string name, object value = null)
+        {
+            FieldInfo field = typeof(EffectivePermissionsManager).GetField(name, NonPublic);
+            if (value != null)
+                field.SetValue(permissions, value);
+            return field.GetValue(permissions);
         }
 
         [Fact]
