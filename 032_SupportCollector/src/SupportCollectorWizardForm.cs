@@ -410,9 +410,9 @@ namespace SupportCollector
                 String btwDirectory = btwDirectoryValue as String;
                 if (btwDirectory != null)
                 {
-                  // Keeps only the text before the first space. For example, "C:\App\app.exe /p"
-                  // gives "C:\App\app.exe", then "C:\App".
-                  btwDirectory = btwDirectory.Split(" ".ToCharArray())[0];
+                  // The program is the quoted text, or the text before the first space. For example,
+                  // "C:\Program Files\App\app.exe" /AF="%1" gives C:\Program Files\App.
+                  btwDirectory = btwDirectory.StartsWith("\"") ? btwDirectory.Split('"')[1] : btwDirectory.Split(" ".ToCharArray())[0];
                   return System.IO.Path.GetDirectoryName(btwDirectory);
                 }
               }

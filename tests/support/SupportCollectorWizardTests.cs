@@ -198,6 +198,34 @@ namespace Seagull.Tests.Support
             Assert.Equal("Ada Brook", Get<TextBox>("contactFullNameTextBox").Text);
         }
 
+        [Fact]
+        public void SysInfoIsFoundInTheFolderOfAQuotedOpenCommand()
+        {
+            string program = File("Label Suite", "app.exe", "");
+            File("Label Suite", "SysInfo.exe", "");
+            using (RegistryKey type = Registry.ClassesRoot.CreateSubKey(".btw"))
+                type.SetValue("", "SupportTest.Format");
+            using (RegistryKey command = Registry.ClassesRoot.CreateSubKey(@"SupportTest.Format\shell\open\command"))
+                command.SetValue("", "\"" + program + "\" /AF=\"%1\"");
+            try
+            {
+                Open(FreePort());
+                Next();
+                Contact("", "ada.brook@example.org", true);
+                Next();
+                Get<TextBox>("newSupportCaseDescriptionTextBox").Text = "No labels.";
+                Next();
+                Assert.Same(Get<WizardPage>("selectedFilesPage"), Wizard.SelectedPage);
+                Assert.True(Get<CheckBox>("sysInfoCheckBox").Enabled);
+                Assert.Equal(Path.GetDirectoryName(program) + "\\SysInfo.exe", Get<string>("sysInfoExecutablePath"));
+            }
+            finally
+            {
+                Registry.ClassesRoot.DeleteSubKeyTree(".btw", false);
+                Registry.ClassesRoot.DeleteSubKeyTree("SupportTest.Format", false);
+            }
+        }
+
         private static void Mysql(string sql)
         {
             ProcessStartInfo info = new ProcessStartInfo("mysql", "-uroot -e \"" + sql + "\"") { UseShellExecute = false };
