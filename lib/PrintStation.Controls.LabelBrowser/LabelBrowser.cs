@@ -115,6 +115,7 @@ namespace PrintStation.Controls.LabelBrowser
             ImageSource image;
             if (!_images.TryGetValue(imageKey, out image))
                 _images[imageKey] = image = item.FileType.GetImage(item.FileInfo);
+            item.Thumbnail = image;
             if (image != null)
                 content.Children.Add(new Image { Source = image, Width = Zoom, Stretch = Stretch.Uniform });
             content.Children.Add(new TextBlock { Text = item.FileInfo.Name, TextWrapping = TextWrapping.Wrap, FontWeight = FontWeights.Bold });

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Windows.Media;
 
 namespace PrintStation.Controls.LabelBrowser.Core
 {
@@ -13,6 +14,9 @@ namespace PrintStation.Controls.LabelBrowser.Core
 
         public FileInfo FileInfo { get; private set; }
         public IFileType FileType { get; private set; }
+
+        /// <summary>The picture the browser shows for the item (null when its type has none); the print wizard's preview shows it.</summary>
+        public ImageSource Thumbnail { get; set; }
 
         /// <summary>True while the file still exists and its type has a command.</summary>
         public bool IsPrintable
