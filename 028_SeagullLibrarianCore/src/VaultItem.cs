@@ -52,7 +52,7 @@ namespace Seagull.Librarian.Core
             UserDomain = DomainUserName,
             UserDomainName = DomainUserName,
             StateId = State,
-            RepositoryPath = Path,
+            RepositoryPath = Revision, // the "path?revision" of a revision: asked with Path, it brings the revision
             ActionCode = TransactionType
         }
 

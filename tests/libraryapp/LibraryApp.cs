@@ -113,6 +113,15 @@ namespace Seagull.Tests.LibraryApp
 
         public ReportRow FileRow(string name) { return Rows(Files).Single(r => Cell(r, 0) == name); }
 
+        /// <summary>Checks in a new revision of the file holding the text.</summary>
+        public void AddRevision(string path, string text)
+        {
+            VaultItem item = new VaultItem();
+            item.FileData = Encoding.UTF8.GetBytes(text);
+            item.Comment = text;
+            Form.Interface.Put(path, item);
+        }
+
         public void OpenFolder(string path)
         {
             Form.DirectoryPane.SelectedDirectory = path;

@@ -235,6 +235,23 @@ namespace Seagull.Tests.LibraryApp
         }
 
         [Fact]
+        public void HistoryOpensTheSelectedRevision()
+        {
+            App.Run(new[] { "lib://Labels/notes.txt" }, app =>
+            {
+                app.AddRevision("lib://Labels/notes.txt", "r2");
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("notes.txt"));
+                string folder = Path.Combine(Path.GetTempPath(), "Librarian");
+                string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder, "notes_*.txt") : new string[0];
+                app.Select(app.History, app.Rows(app.History).Last());
+                app.HistoryCommand("historyMenu_Open");
+                string opened = Directory.GetFiles(folder, "notes_*.txt").Except(before).Single();
+                Assert.Equal("r1 lib://Labels/notes.txt", File.ReadAllText(opened));
+            });
+        }
+
+        [Fact]
         public void OpensBatchFileInBatchMaker()
         {
             App.Run(new[] { "lib://Batches/run.btbat" }, app =>
