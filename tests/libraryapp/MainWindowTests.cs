@@ -252,6 +252,24 @@ namespace Seagull.Tests.LibraryApp
         }
 
         [Fact]
+        public void HistoryChangesStateOfTheSelectedRevisionOnly()
+        {
+            App.Run(new[] { "lib://Labels/shipping.txt" }, app =>
+            {
+                app.AddRevision("lib://Labels/shipping.txt", "r2");
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("shipping.txt"));
+                app.Select(app.History, app.Rows(app.History).Last());
+                App.Submit("first released", "Released");
+                app.HistoryCommand("historyMenu_ChangeState");
+                App.Shot("revision-state-changed");
+                Assert.Equal("Released", app.Form.Interface.Get("lib://Labels/shipping.txt?r1", VaultItem.Property.State).State);
+                Assert.Equal("In Progress", app.Form.Interface.Get("lib://Labels/shipping.txt?r2", VaultItem.Property.State).State);
+                Assert.Equal("In Progress", App.Cell(app.FileRow("shipping.txt"), 3));
+            });
+        }
+
+        [Fact]
         public void OpensBatchFileInBatchMaker()
         {
             App.Run(new[] { "lib://Batches/run.btbat" }, app =>

@@ -196,7 +196,7 @@ namespace Librarian
         }
 
         /// <summary>
-        /// Changes the items to the state picked in the submit form.
+        /// Changes the items' revisions to the state picked in the submit form.
         /// </summary>
         public static void ChangeState(List<VaultItem> items, TaskCompletedEventHandler completed)
         {
@@ -214,7 +214,7 @@ namespace Librarian
                 VaultItem update = new VaultItem();
                 update.State = state.Name;
                 update.Comment = comment;
-                Vault.Put(item.Path, update);
+                Vault.Put(item.Path + "?r" + item.Revision, update);
                 changed.Add(item);
             });
         }

@@ -267,9 +267,9 @@ namespace Seagull.Librarian
 
         /// <summary>
         /// With file data: adds the file (revision 1) or checks in a new revision, releasing the
-        /// check out unless Locked = true is given. Without: changes to the given State. A path
-        /// with "?r" adds a comment to that revision, one with "?t" replaces that transaction's
-        /// comment.
+        /// check out unless Locked = true is given. Without: changes the head (or the "?r"
+        /// revision) to the given State. Else a path with "?r" adds a comment to that revision,
+        /// one with "?t" replaces that transaction's comment.
         /// </summary>
         public void Put(string path, VaultItem item)
         {
@@ -279,7 +279,7 @@ namespace Seagull.Librarian
                 string comment = item.ContainsKey(VaultItem.Property.Comment) ? item.Comment : null;
                 RepositoryNode node = FindNode(vs.Item);
 
-                if (vs.OptionType == VString.VStringOptionType.Revision)
+                if (vs.OptionType == VString.VStringOptionType.Revision && !item.ContainsKey(VaultItem.Property.State))
                 {
                     RepositoryItem repositoryItem = GetItem(GetNode(vs.Item));
                     RepositoryRevision revision = GetRevision(repositoryItem, vs.Revision);
@@ -306,12 +306,16 @@ namespace Seagull.Librarian
                     FileStateEntity state = GetState(item.State);
                     if (state == null || state.Name != item.State)
                         throw new VaultException(Resources.ErrorStateNewNotFound, VaultException.Code.NotFound);
-                    repositoryItem.Entity.StateID = state.StateID;
-                    repositoryItem.Entity.Save();
                     RepositoryRevision head = repositoryItem.HeadRevision;
-                    head.Entity.StateID = state.StateID;
-                    head.Entity.Save();
-                    AddTransaction(repositoryItem.Entity, TransactionType.ChangeState, comment, head.Entity.RevisionID);
+                    RepositoryRevision revision = vs.OptionType == VString.VStringOptionType.Revision ? GetRevision(repositoryItem, vs.Revision) : head;
+                    if (revision.Entity.RevisionID == head.Entity.RevisionID)
+                    {
+                        repositoryItem.Entity.StateID = state.StateID;
+                        repositoryItem.Entity.Save();
+                    }
+                    revision.Entity.StateID = state.StateID;
+                    revision.Entity.Save();
+                    AddTransaction(repositoryItem.Entity, TransactionType.ChangeState, comment, revision.Entity.RevisionID);
                 }
             });
         }
