@@ -270,6 +270,23 @@ namespace Seagull.Tests.LibraryApp
         }
 
         [Fact]
+        public void GetsFileWithoutExtensionAfterOneWithExtension()
+        {
+            App.Run(new[] { "lib://Labels/a.btw", "lib://Labels/README" }, app =>
+            {
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("a.btw"));
+                App.PickFiles(app.LocalDir);
+                app.FileCommand("fileMenu_GetFile");
+                app.Select(app.Files, app.FileRow("README"));
+                App.PickFiles(app.LocalDir);
+                app.FileCommand("fileMenu_GetFile");
+                Assert.Equal(new[] { "README", "a.btw" }, Directory.GetFiles(app.LocalDir).Select(Path.GetFileName).OrderBy(n => n, System.StringComparer.Ordinal).ToArray());
+                Assert.Equal("r1 lib://Labels/README", File.ReadAllText(Path.Combine(app.LocalDir, "README")));
+            });
+        }
+
+        [Fact]
         public void OpensBatchFileInBatchMaker()
         {
             App.Run(new[] { "lib://Batches/run.btbat" }, app =>

@@ -1165,8 +1165,8 @@ namespace Librarian.Files
                 return false;
             }
 
-            // DefaultExt takes the extension without its dot: "label.btw" gives "btw". A name
-            // without an extension leaves DefaultExt as the previous caller set it.
+            // DefaultExt takes the extension without its dot: "label.btw" gives "btw", a name
+            // without an extension gives "".
             string defaultExtension = System.IO.Path.GetExtension(vaultItem.Name);
             if (!string.IsNullOrEmpty(defaultExtension))
             {
@@ -1174,8 +1174,8 @@ namespace Librarian.Files
                 {
                     defaultExtension = defaultExtension.Remove(0, 1);
                 }
-                _fileDialog.DefaultExt = defaultExtension;
             }
+            _fileDialog.DefaultExt = defaultExtension;
 
             _fileDialog.Filter = string.Empty;
             _fileDialog.Multiselect = false;
