@@ -235,6 +235,58 @@ namespace Seagull.Tests.LibraryApp
         }
 
         [Fact]
+        public void HistoryOpensTheSelectedRevision()
+        {
+            App.Run(new[] { "lib://Labels/notes.txt" }, app =>
+            {
+                app.AddRevision("lib://Labels/notes.txt", "r2");
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("notes.txt"));
+                string folder = Path.Combine(Path.GetTempPath(), "Librarian");
+                string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder, "notes_*.txt") : new string[0];
+                app.Select(app.History, app.Rows(app.History).Last());
+                app.HistoryCommand("historyMenu_Open");
+                string opened = Directory.GetFiles(folder, "notes_*.txt").Except(before).Single();
+                Assert.Equal("r1 lib://Labels/notes.txt", File.ReadAllText(opened));
+            });
+        }
+
+        [Fact]
+        public void HistoryChangesStateOfTheSelectedRevisionOnly()
+        {
+            App.Run(new[] { "lib://Labels/shipping.txt" }, app =>
+            {
+                app.AddRevision("lib://Labels/shipping.txt", "r2");
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("shipping.txt"));
+                app.Select(app.History, app.Rows(app.History).Last());
+                App.Submit("first released", "Released");
+                app.HistoryCommand("historyMenu_ChangeState");
+                App.Shot("revision-state-changed");
+                Assert.Equal("Released", app.Form.Interface.Get("lib://Labels/shipping.txt?r1", VaultItem.Property.State).State);
+                Assert.Equal("In Progress", app.Form.Interface.Get("lib://Labels/shipping.txt?r2", VaultItem.Property.State).State);
+                Assert.Equal("In Progress", App.Cell(app.FileRow("shipping.txt"), 3));
+            });
+        }
+
+        [Fact]
+        public void GetsFileWithoutExtensionAfterOneWithExtension()
+        {
+            App.Run(new[] { "lib://Labels/a.btw", "lib://Labels/README" }, app =>
+            {
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("a.btw"));
+                App.PickFiles(app.LocalDir);
+                app.FileCommand("fileMenu_GetFile");
+                app.Select(app.Files, app.FileRow("README"));
+                App.PickFiles(app.LocalDir);
+                app.FileCommand("fileMenu_GetFile");
+                Assert.Equal(new[] { "README", "a.btw" }, Directory.GetFiles(app.LocalDir).Select(Path.GetFileName).OrderBy(n => n, System.StringComparer.Ordinal).ToArray());
+                Assert.Equal("r1 lib://Labels/README", File.ReadAllText(Path.Combine(app.LocalDir, "README")));
+            });
+        }
+
+        [Fact]
         public void OpensBatchFileInBatchMaker()
         {
             App.Run(new[] { "lib://Batches/run.btbat" }, app =>
