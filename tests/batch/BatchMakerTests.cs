@@ -212,6 +212,38 @@ namespace Seagull.Tests.Batch
         }
 
         [Fact]
+        public void Substring_typed_in_its_cell_and_override_clicked_are_saved_and_printed()
+        {
+            Drop(Shipping());
+            ShowTab("namedSubstringsTabPage");
+            DataGridView grid = (DataGridView)Get<GridControl>("subStringsGridControl").Controls[0];
+            grid.CurrentCell = grid.Rows[0].Cells["subStringsValueColumn"];
+            grid.BeginEdit(true);
+            foreach (string typed in new[] { "G", "Gl", "Globex" })
+                grid.EditingControl.Text = typed;
+            string script = Path.Combine(_dir, "typed.btbat");
+            SaveAs(script);
+            Assert.Contains("<Value>Globex</Value>", File.ReadAllText(script));
+            Assert.Empty(Messages(() => Click("runScriptToolStripMenuItem_Click")));
+            Assert.Contains("SubString: Customer = Globex", File.ReadAllText(Directory.GetFiles(LabelEngineSettings.JobFolder).Single()));
+
+            // A click on the Override box unticks it (the default comes back, left out of the script), a second ticks it.
+            System.Drawing.Rectangle box = grid.GetCellDisplayRectangle(grid.Columns["subStringsOverrideColumn"].Index, 0, false);
+            MouseEventArgs at = new MouseEventArgs(MouseButtons.Left, 1, box.X + box.Width / 2, box.Y + box.Height / 2, 0);
+            Action click = () =>
+            {
+                foreach (string handler in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                    typeof(DataGridView).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { at });
+                Call("Save");
+            };
+            click();
+            Assert.Equal("ACME", Get<GridView>("subStringsGridView").GetRowCellValue(0, Get<GridColumn>("subStringsValueColumn")));
+            Assert.DoesNotContain("NamedSubString", File.ReadAllText(script));
+            click();
+            Assert.Contains("<Value>ACME</Value>", File.ReadAllText(script));
+        }
+
+        [Fact]
         public void Run_script_prints_each_format_with_its_values_and_copies()
         {
             Drop(Shipping(), Pallet());

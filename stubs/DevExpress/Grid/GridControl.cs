@@ -154,6 +154,21 @@ namespace DevExpress.XtraGrid
             }
         }
 
+        protected override void OnCellValidated(DataGridViewCellEventArgs e)
+        {
+            base.OnCellValidated(e);
+            // The grid writes the editor's value into the row right after validating it, and ends the edit.
+            if (FocusedView != null)
+                FocusedView.PostingEditor = true;
+        }
+
+        protected override void OnCellEndEdit(DataGridViewCellEventArgs e)
+        {
+            if (FocusedView != null)
+                FocusedView.PostingEditor = false;
+            base.OnCellEndEdit(e);
+        }
+
         protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
         {
             base.OnCellValueChanged(e);

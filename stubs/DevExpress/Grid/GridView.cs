@@ -78,6 +78,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         private readonly GridColumnCollection _columns;
         internal bool SettingValue;
+        internal bool PostingEditor;
 
         public GridView()
         {
@@ -165,9 +166,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             RaiseCellValueChanged(rowHandle, column, value);
         }
 
+        /// <summary>Posts the editor's value and closes it; asked while a value is being written into the row, it does nothing.</summary>
         public void CloseEditor()
         {
-            if (Grid != null && Grid.IsCurrentCellInEditMode)
+            if (Grid != null && Grid.IsCurrentCellInEditMode && !SettingValue && !PostingEditor)
                 Grid.EndEdit();
         }
 
