@@ -600,9 +600,7 @@ namespace BatchMaker
                 string[] fileNames = (string[])e.Data.GetData(DataFormats.FileDrop);
                 foreach (string fileName in fileNames)
                 {
-                    // The extension compare is exact and case-sensitive, so a file whose extension
-                    // differs only in case is not accepted.
-                    if (Path.GetExtension(fileName) == BtwFileExtension)
+                    if (string.Equals(Path.GetExtension(fileName), BtwFileExtension, StringComparison.OrdinalIgnoreCase))
                     {
                         // The drop is allowed when any one dropped file is a label; the others are
                         // filtered out again on drop.
@@ -618,7 +616,7 @@ namespace BatchMaker
                 string[] fileNames = (string[])e.Data.GetData(DataFormats.FileDrop);
                 foreach (string fileName in fileNames)
                 {
-                    if (Path.GetExtension(fileName) == BtwFileExtension)
+                    if (string.Equals(Path.GetExtension(fileName), BtwFileExtension, StringComparison.OrdinalIgnoreCase))
                     {
                         AddLabelFormat(fileName);
                     }

@@ -244,6 +244,18 @@ namespace Seagull.Tests.Batch
         }
 
         [Fact]
+        public void Dropped_label_format_with_upper_case_extension_is_added()
+        {
+            string upper = Path.Combine(_dir, "LABEL.BTW");
+            File.Move(Pallet(), upper);
+            DragEventArgs enter = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { upper }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+            Call("formatsList_DragEnter", List, enter);
+            Assert.NotEqual(DragDropEffects.None, enter.Effect);
+            Drop(upper);
+            Assert.Equal(new[] { upper }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
+        }
+
+        [Fact]
         public void Run_script_prints_each_format_with_its_values_and_copies()
         {
             Drop(Shipping(), Pallet());
