@@ -150,6 +150,8 @@ namespace Seagull.Librarian
                 if (form.SelectedFileState != null)
                     item.State = form.SelectedFileState.Name;
                 FileRepository.Put(basePath, item);
+                // The local file is now the head revision, so its cached properties describe it, as after an obtain.
+                _support.Properties[_path] = FileRepository.Get(basePath, _support.CachedProperties);
             }
             _support.DeleteDraft(basePath, FileRepository);
             _submitted = true;

@@ -165,7 +165,8 @@ namespace Seagull.Librarian
                 _fileSystemPaths.TryGetValue(name, out test);
                 if (test == path)
                 {
-                    VaultItem item = Properties[name];
+                    VaultItem item;
+                    Properties.TryGetValue(name, out item);
                     if (item == null)
                         return path;
                     return item.Path;
@@ -188,7 +189,8 @@ namespace Seagull.Librarian
                 string test;
                 if (_fileSystemPaths.TryGetValue(name, out test) && test == path)
                 {
-                    VaultItem item = Properties[name];
+                    VaultItem item;
+                    Properties.TryGetValue(name, out item);
                     if (item == null)
                         return 0;
                     return item.Revision;

@@ -34,6 +34,8 @@ namespace Seagull.Tests.Batch
         public void Dispose()
         {
             Set("m_modified", false);
+            // A script checked in to the library leaves the window's message filter set; the window goes, so must the filter.
+            _form.ValidateTabPageActivity = false;
             _form.Dispose();
             // The thumbnail events are static: the next test's window must be their only listener.
             foreach (string name in new[] { "Generated", "Error" })
@@ -96,6 +98,22 @@ namespace Seagull.Tests.Batch
             timer.Start();
             try { action(); Pump(); } finally { timer.Stop(); timer.Dispose(); }
             return texts;
+        }
+
+        /// <summary>Runs the action, answering each check-in form it shows with a comment (and the file left checked out when asked).</summary>
+        private static void Submitting(bool leaveCheckedOut, Action action)
+        {
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                Seagull.Librarian.SubmitForm form = Application.OpenForms.OfType<Seagull.Librarian.SubmitForm>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                form.Controls.Find("textBoxComments", true)[0].Text = "from the batch maker";
+                ((CheckBox)form.Controls.Find("checkBoxLeave", true)[0]).Checked = leaveCheckedOut;
+                form.AcceptButton.PerformClick();
+            };
+            timer.Start();
+            try { action(); Pump(); } finally { timer.Stop(); timer.Dispose(); }
         }
 
         private ListViewEx List { get { return Get<ListViewEx>("formatsList"); } }
@@ -241,6 +259,23 @@ namespace Seagull.Tests.Batch
             Assert.DoesNotContain("NamedSubString", File.ReadAllText(script));
             click();
             Assert.Contains("<Value>ACME</Value>", File.ReadAllText(script));
+        }
+
+        [Fact]
+        public void New_script_saved_into_the_library_then_saved_and_checked_in_is_revision_2()
+        {
+            using (Seagull.Tests.Librarian.LibraryDatabase db = new Seagull.Tests.Librarian.LibraryDatabase())
+            {
+                db.UseAsSetting();
+                Drop(Shipping());
+                Assert.Empty(Messages(() => Submitting(true, () => SaveAs("lib://daily.btbat"))));
+                Assert.Empty(Messages(() => Submitting(false, () => Click("saveAndCheckInToolStripMenuItem_Click"))));
+
+                using (Seagull.Librarian.Vault vault = new Seagull.Librarian.Vault())
+                    Assert.Equal(2, vault.Get("lib://daily.btbat", Seagull.Librarian.Core.VaultItem.Property.Revision).Revision);
+                Assert.Equal("daily.btbat - Batch Maker", _form.Text);
+                Assert.Contains(Get<ToolStripMenuItem>("fileToolStripMenuItem").DropDownItems.Cast<ToolStripItem>(), i => i.Text.EndsWith(" lib://daily.btbat"));
+            }
         }
 
         [Fact]
