@@ -34,6 +34,8 @@ namespace Seagull.Tests.Batch
         public void Dispose()
         {
             Set("m_modified", false);
+            // A script checked in to the library leaves the window's message filter set; the window goes, so must the filter.
+            _form.ValidateTabPageActivity = false;
             _form.Dispose();
             // The thumbnail events are static: the next test's window must be their only listener.
             foreach (string name in new[] { "Generated", "Error" })
@@ -96,6 +98,22 @@ namespace Seagull.Tests.Batch
             timer.Start();
             try { action(); Pump(); } finally { timer.Stop(); timer.Dispose(); }
             return texts;
+        }
+
+        /// <summary>Runs the action, answering each check-in form it shows with a comment (and the file left checked out when asked).</summary>
+        private static void Submitting(bool leaveCheckedOut, Action action)
+        {
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                Seagull.Librarian.SubmitForm form = Application.OpenForms.OfType<Seagull.Librarian.SubmitForm>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                form.Controls.Find("textBoxComments", true)[0].Text = "from the batch maker";
+                ((CheckBox)form.Controls.Find("checkBoxLeave", true)[0]).Checked = leaveCheckedOut;
+                form.AcceptButton.PerformClick();
+            };
+            timer.Start();
+            try { action(); Pump(); } finally { timer.Stop(); timer.Dispose(); }
         }
 
         private ListViewEx List { get { return Get<ListViewEx>("formatsList"); } }
@@ -209,6 +227,67 @@ namespace Seagull.Tests.Batch
             view.SetRowCellValue(0, Get<GridColumn>("subStringsOverrideColumn"), false);
             Assert.Equal("ACME", view.GetRowCellValue(0, Get<GridColumn>("subStringsValueColumn")));
             Assert.DoesNotContain("Globex", (string)Call("GetScriptText"));
+        }
+
+        [Fact]
+        public void Substring_typed_in_its_cell_and_override_clicked_are_saved_and_printed()
+        {
+            Drop(Shipping());
+            ShowTab("namedSubstringsTabPage");
+            DataGridView grid = (DataGridView)Get<GridControl>("subStringsGridControl").Controls[0];
+            grid.CurrentCell = grid.Rows[0].Cells["subStringsValueColumn"];
+            grid.BeginEdit(true);
+            foreach (string typed in new[] { "G", "Gl", "Globex" })
+                grid.EditingControl.Text = typed;
+            string script = Path.Combine(_dir, "typed.btbat");
+            SaveAs(script);
+            Assert.Contains("<Value>Globex</Value>", File.ReadAllText(script));
+            Assert.Empty(Messages(() => Click("runScriptToolStripMenuItem_Click")));
+            Assert.Contains("SubString: Customer = Globex", File.ReadAllText(Directory.GetFiles(LabelEngineSettings.JobFolder).Single()));
+
+            // A click on the Override box unticks it (the default comes back, left out of the script), a second ticks it.
+            System.Drawing.Rectangle box = grid.GetCellDisplayRectangle(grid.Columns["subStringsOverrideColumn"].Index, 0, false);
+            MouseEventArgs at = new MouseEventArgs(MouseButtons.Left, 1, box.X + box.Width / 2, box.Y + box.Height / 2, 0);
+            Action click = () =>
+            {
+                foreach (string handler in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                    typeof(DataGridView).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { at });
+                Call("Save");
+            };
+            click();
+            Assert.Equal("ACME", Get<GridView>("subStringsGridView").GetRowCellValue(0, Get<GridColumn>("subStringsValueColumn")));
+            Assert.DoesNotContain("NamedSubString", File.ReadAllText(script));
+            click();
+            Assert.Contains("<Value>ACME</Value>", File.ReadAllText(script));
+        }
+
+        [Fact]
+        public void New_script_saved_into_the_library_then_saved_and_checked_in_is_revision_2()
+        {
+            using (Seagull.Tests.Librarian.LibraryDatabase db = new Seagull.Tests.Librarian.LibraryDatabase())
+            {
+                db.UseAsSetting();
+                Drop(Shipping());
+                Assert.Empty(Messages(() => Submitting(true, () => SaveAs("lib://daily.btbat"))));
+                Assert.Empty(Messages(() => Submitting(false, () => Click("saveAndCheckInToolStripMenuItem_Click"))));
+
+                using (Seagull.Librarian.Vault vault = new Seagull.Librarian.Vault())
+                    Assert.Equal(2, vault.Get("lib://daily.btbat", Seagull.Librarian.Core.VaultItem.Property.Revision).Revision);
+                Assert.Equal("daily.btbat - Batch Maker", _form.Text);
+                Assert.Contains(Get<ToolStripMenuItem>("fileToolStripMenuItem").DropDownItems.Cast<ToolStripItem>(), i => i.Text.EndsWith(" lib://daily.btbat"));
+            }
+        }
+
+        [Fact]
+        public void Dropped_label_format_with_upper_case_extension_is_added()
+        {
+            string upper = Path.Combine(_dir, "LABEL.BTW");
+            File.Move(Pallet(), upper);
+            DragEventArgs enter = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { upper }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+            Call("formatsList_DragEnter", List, enter);
+            Assert.NotEqual(DragDropEffects.None, enter.Effect);
+            Drop(upper);
+            Assert.Equal(new[] { upper }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
         }
 
         [Fact]
