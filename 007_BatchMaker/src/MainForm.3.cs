@@ -867,6 +867,8 @@ namespace BatchMaker
 			try
 			{
 				this.RefreshDefaultPrinter();
+				LabelFormatThumbnail.Generated += new EventHandler<LabelFormatThumbnailEventArgs>(LabelFormatThumbnail_Generated);
+				LabelFormatThumbnail.Error += new EventHandler<LabelFormatThumbnailEventArgs>(LabelFormatThumbnail_Error);
 
 				// If a FileToOpen command line argument, try to open the file.  If failed, load a new file.
 				if (this.FileToOpen != null)
@@ -890,11 +892,6 @@ namespace BatchMaker
 				Array.Sort(installedPrinters, new NaturalStringComparer());
 				foreach (string printer in installedPrinters)
 					specifyPrinterComboBox.Items.Add(printer);
-
-				// Subscribed after the first script is loaded. Thumbnails requested during that
-				// load do not reach these handlers.
-				LabelFormatThumbnail.Generated += new EventHandler<LabelFormatThumbnailEventArgs>(LabelFormatThumbnail_Generated);
-				LabelFormatThumbnail.Error += new EventHandler<LabelFormatThumbnailEventArgs>(LabelFormatThumbnail_Error);
 			}
 			finally
 			{
@@ -932,12 +929,10 @@ namespace BatchMaker
 
 		private void LabelFormatThumbnail_Generated(object sender, LabelFormatThumbnailEventArgs e)
 		{
-			// Thumbnail events may arrive on a worker thread. Invoke marshals them to the UI
-			// thread before controls are touched.
-			if (InvokeRequired)
-				Invoke(new OnPreviewUpdatedDelegate(OnPreviewGenerated), new object[] { e });
-			else
-				OnPreviewGenerated(e);
+			// Thumbnail events arrive on a worker thread. BeginInvoke marshals them to the UI
+			// thread before controls are touched, also while the window loads (InvokeRequired is
+			// still false then under Mono).
+			BeginInvoke(new OnPreviewUpdatedDelegate(OnPreviewGenerated), new object[] { e });
 		}
 
 		/// <summary>
@@ -946,10 +941,7 @@ namespace BatchMaker
 		/// </summary>
 		private void LabelFormatThumbnail_Error(object sender, LabelFormatThumbnailEventArgs e)
 		{
-			if (InvokeRequired)
-				Invoke(new OnPreviewUpdatedDelegate(OnPreviewGenerated), new object[] { e });
-			else
-				OnPreviewGenerated(e);
+			BeginInvoke(new OnPreviewUpdatedDelegate(OnPreviewGenerated), new object[] { e });
 		}
 
 		private void OnPreviewGenerated(LabelFormatThumbnailEventArgs e)

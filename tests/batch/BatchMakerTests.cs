@@ -208,6 +208,25 @@ namespace Seagull.Tests.Batch
         }
 
         [Fact]
+        public void Script_named_at_start_paints_its_first_preview()
+        {
+            Drop(Shipping());
+            string script = Path.Combine(_dir, "start.btbat");
+            SaveAs(script);
+            using (MainForm form = new MainForm { FileToOpen = script })
+            {
+                PreviewControl preview = (PreviewControl)typeof(MainForm).GetField("previewControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                bool painted = false;
+                preview.Controls.OfType<PictureBox>().Single().Paint += delegate { painted = preview.Image != null; };
+                // The window still loads (as behind the splash) when the preview is ready.
+                form.Load += delegate { WaitFor(() => preview.Image != null); };
+                form.Show();
+                WaitFor(() => painted);
+                Assert.True(painted, preview.StatusText);
+            }
+        }
+
+        [Fact]
         public void Query_prompt_and_substring_values_are_kept_in_the_script()
         {
             Drop(Shipping());
