@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class ApplicationsEntity : BaseDataEntity
+	public class ApplicationsEntity : KeyedDataEntity
 	{
 		private DbField<int> m_applicationID = new DbField<int>("ApplicationID", -2147483648, 1);
 		private DbField<string> m_name = new DbField<string>("Name", 0);
@@ -25,33 +25,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int VersionMajor { get { return m_versionMajor.Val; } set { m_versionMajor.Val = value; } }
 		public int VersionMinor { get { return m_versionMinor.Val; } set { m_versionMinor.Val = value; } }
 		public int VersionBuild { get { return m_versionBuild.Val; } set { m_versionBuild.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_applicationID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_applicationID.Val;
-		}
-
-		public int Save()
-		{
-			m_applicationID.Val = Insert(true);
-			return m_applicationID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_applicationID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_applicationID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_applicationID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_applicationID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class BtFormatFileNamesEntity : BaseDataEntity
+	public class BtFormatFileNamesEntity : KeyedDataEntity
 	{
 		private DbField<int> m_fileNameID = new DbField<int>("FileNameID", -2147483648, 1);
 		private DbField<string> m_name = new DbField<string>("Name", 0);
@@ -17,33 +17,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int FileNameID { get { return m_fileNameID.Val; } set { m_fileNameID.Val = value; } }
 		public string Name { get { return m_name.Val; } set { m_name.Val = value; } }
 		public byte[] SecondaryKey { get { return m_secondaryKey.Val; } set { m_secondaryKey.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_fileNameID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_fileNameID.Val;
-		}
-
-		public int Save()
-		{
-			m_fileNameID.Val = Insert(true);
-			return m_fileNameID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_fileNameID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_fileNameID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_fileNameID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_fileNameID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

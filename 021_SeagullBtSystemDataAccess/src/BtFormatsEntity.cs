@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class BtFormatsEntity : BaseDataEntity
+	public class BtFormatsEntity : KeyedDataEntity
 	{
 		private DbField<int> m_formatID = new DbField<int>("FormatID", -2147483648, 1);
 		private DbField<Guid> m_gUID = new DbField<Guid>("GUID", 0);
@@ -23,33 +23,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int FileNameID { get { return m_fileNameID.Val; } set { m_fileNameID.Val = value; } }
 		public int BaseFileNameID { get { return m_baseFileNameID.Val; } set { m_baseFileNameID.Val = value; } }
 		public byte[] FormatBlob { get { return m_formatBlob.Val; } set { m_formatBlob.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_formatID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_formatID.Val;
-		}
-
-		public int Save()
-		{
-			m_formatID.Val = Insert(true);
-			return m_formatID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_formatID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_formatID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_formatID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_formatID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class BtImageBlobsEntity : BaseDataEntity
+	public class BtImageBlobsEntity : KeyedDataEntity
 	{
 		private DbField<int> m_imageBlobID = new DbField<int>("ImageBlobID", -2147483648, 1);
 		private DbBlob m_secondaryKey = new DbBlob("SecondaryKey", 0);
@@ -19,33 +19,5 @@ namespace Seagull.BtSystem.DataAccess
 		public byte[] SecondaryKey { get { return m_secondaryKey.Val; } set { m_secondaryKey.Val = value; } }
 		public byte[] Blob { get { return m_blob.Val; } set { m_blob.Val = value; } }
 		public string Type { get { return m_type.Val; } set { m_type.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_imageBlobID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_imageBlobID.Val;
-		}
-
-		public int Save()
-		{
-			m_imageBlobID.Val = Insert(true);
-			return m_imageBlobID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_imageBlobID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_imageBlobID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_imageBlobID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_imageBlobID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class BtPrintJobOptionsEntity : BaseDataEntity
+	public class BtPrintJobOptionsEntity : KeyedDataEntity
 	{
 		private DbField<int> m_printJobOptionID = new DbField<int>("PrintJobOptionID", -2147483648, 1);
 		private DbField<int> m_printJobID = new DbField<int>("PrintJobID", 0);
@@ -71,33 +71,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int TrueTypeTextID { get { return m_trueTypeTextID.Val; } set { m_trueTypeTextID.Val = value; } }
 		public int Unsupported1DBarCodesID { get { return m_unsupported1DBarCodesID.Val; } set { m_unsupported1DBarCodesID.Val = value; } }
 		public int Unsupported2DBarCodesID { get { return m_unsupported2DBarCodesID.Val; } set { m_unsupported2DBarCodesID.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_printJobOptionID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_printJobOptionID.Val;
-		}
-
-		public int Save()
-		{
-			m_printJobOptionID.Val = Insert(true);
-			return m_printJobOptionID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_printJobOptionID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_printJobOptionID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_printJobOptionID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_printJobOptionID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

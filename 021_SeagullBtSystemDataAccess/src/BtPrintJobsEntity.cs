@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class BtPrintJobsEntity : BaseDataEntity
+	public class BtPrintJobsEntity : KeyedDataEntity
 	{
 		private DbField<int> m_printJobID = new DbField<int>("PrintJobID", -2147483648, 1);
 		private DbField<Guid> m_gUID = new DbField<Guid>("GUID", 0);
@@ -69,33 +69,5 @@ namespace Seagull.BtSystem.DataAccess
 		public double LabelHeight { get { return m_labelHeight.Val; } set { m_labelHeight.Val = value; } }
 		public int LabelRows { get { return m_labelRows.Val; } set { m_labelRows.Val = value; } }
 		public int LabelColumns { get { return m_labelColumns.Val; } set { m_labelColumns.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_printJobID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_printJobID.Val;
-		}
-
-		public int Save()
-		{
-			m_printJobID.Val = Insert(true);
-			return m_printJobID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_printJobID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_printJobID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_printJobID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_printJobID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class BtSubStringValuesEntity : BaseDataEntity
+	public class BtSubStringValuesEntity : KeyedDataEntity
 	{
 		private DbField<int> m_subStringValueID = new DbField<int>("SubStringValueID", -2147483648, 1);
 		private DbField<string> m_string = new DbField<string>("String", 0);
@@ -17,33 +17,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int SubStringValueID { get { return m_subStringValueID.Val; } set { m_subStringValueID.Val = value; } }
 		public string String { get { return m_string.Val; } set { m_string.Val = value; } }
 		public byte[] SecondaryKey { get { return m_secondaryKey.Val; } set { m_secondaryKey.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_subStringValueID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_subStringValueID.Val;
-		}
-
-		public int Save()
-		{
-			m_subStringValueID.Val = Insert(true);
-			return m_subStringValueID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_subStringValueID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_subStringValueID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_subStringValueID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_subStringValueID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

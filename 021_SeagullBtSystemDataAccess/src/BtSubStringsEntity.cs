@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class BtSubStringsEntity : BaseDataEntity
+	public class BtSubStringsEntity : KeyedDataEntity
 	{
 		private DbField<int> m_subStringID = new DbField<int>("SubStringID", -2147483648, 1);
 		private DbField<int> m_objectID = new DbField<int>("ObjectID", 0);
@@ -27,33 +27,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int StringNumber { get { return m_stringNumber.Val; } set { m_stringNumber.Val = value; } }
 		public int SubStringValueID { get { return m_subStringValueID.Val; } set { m_subStringValueID.Val = value; } }
 		public int TypeStringID { get { return m_typeStringID.Val; } set { m_typeStringID.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_subStringID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_subStringID.Val;
-		}
-
-		public int Save()
-		{
-			m_subStringID.Val = Insert(true);
-			return m_subStringID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_subStringID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_subStringID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_subStringID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_subStringID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

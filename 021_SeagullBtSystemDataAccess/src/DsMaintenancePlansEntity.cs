@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class DsMaintenancePlansEntity : BaseDataEntity
+	public class DsMaintenancePlansEntity : KeyedDataEntity
 	{
 		private DbField<int> m_planID = new DbField<int>("PlanID", -2147483648, 1);
 		private DbField<string> m_categories = new DbField<string>("Categories", 0);
@@ -25,33 +25,5 @@ namespace Seagull.BtSystem.DataAccess
 		public bool DoPurge { get { return m_doPurge.Val; } set { m_doPurge.Val = value; } }
 		public int OlderThan { get { return m_olderThan.Val; } set { m_olderThan.Val = value; } }
 		public int OlderThanUnits { get { return m_olderThanUnits.Val; } set { m_olderThanUnits.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_planID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_planID.Val;
-		}
-
-		public int Save()
-		{
-			m_planID.Val = Insert(true);
-			return m_planID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_planID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_planID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_planID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_planID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

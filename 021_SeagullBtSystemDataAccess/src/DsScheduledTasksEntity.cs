@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class DsScheduledTasksEntity : BaseDataEntity
+	public class DsScheduledTasksEntity : KeyedDataEntity
 	{
 		private DbField<int> m_taskID = new DbField<int>("TaskID", -2147483648, 1);
 		private DbField<int> m_planID = new DbField<int>("PlanID", 0);
@@ -33,33 +33,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int Recurrence { get { return m_recurrence.Val; } set { m_recurrence.Val = value; } }
 		public int ScheduledDayOfWeek { get { return m_scheduledDayOfWeek.Val; } set { m_scheduledDayOfWeek.Val = value; } }
 		public DateTime ScheduledTimeOfDay { get { return m_scheduledTimeOfDay.Val; } set { m_scheduledTimeOfDay.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_taskID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_taskID.Val;
-		}
-
-		public int Save()
-		{
-			m_taskID.Val = Insert(true);
-			return m_taskID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_taskID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_taskID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_taskID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_taskID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class JobStatesEntity : BaseDataEntity
+	public class JobStatesEntity : KeyedDataEntity
 	{
 		private DbField<int> m_jobStateID = new DbField<int>("JobStateID", -2147483648, 1);
 		private DbField<string> m_code = new DbField<string>("Code", 0);
@@ -17,33 +17,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int JobStateID { get { return m_jobStateID.Val; } set { m_jobStateID.Val = value; } }
 		public string Code { get { return m_code.Val; } set { m_code.Val = value; } }
 		public string Description { get { return m_description.Val; } set { m_description.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_jobStateID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_jobStateID.Val;
-		}
-
-		public int Save()
-		{
-			m_jobStateID.Val = Insert(true);
-			return m_jobStateID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_jobStateID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_jobStateID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_jobStateID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_jobStateID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

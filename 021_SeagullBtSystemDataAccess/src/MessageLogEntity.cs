@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class MessageLogEntity : BaseDataEntity
+	public class MessageLogEntity : KeyedDataEntity
 	{
 		private DbField<int> m_messageEventID = new DbField<int>("MessageEventID", -2147483648, 1);
 		private DbField<Guid> m_gUID = new DbField<Guid>("GUID", 0);
@@ -37,33 +37,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int ResponseStringID { get { return m_responseStringID.Val; } set { m_responseStringID.Val = value; } }
 		public long EventDateTime { get { return m_eventDateTime.Val; } set { m_eventDateTime.Val = value; } }
 		public long UTC { get { return m_uTC.Val; } set { m_uTC.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_messageEventID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_messageEventID.Val;
-		}
-
-		public int Save()
-		{
-			m_messageEventID.Val = Insert(true);
-			return m_messageEventID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_messageEventID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_messageEventID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_messageEventID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_messageEventID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

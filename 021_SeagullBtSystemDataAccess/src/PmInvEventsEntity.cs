@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class PmInvEventsEntity : BaseDataEntity
+	public class PmInvEventsEntity : KeyedDataEntity
 	{
 		private DbField<int> m_id = new DbField<int>("Id", -2147483648, 1);
 		private DbField<Guid> m_guid = new DbField<Guid>("Guid", 0);
@@ -53,33 +53,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int TotalQuantity { get { return m_totalQuantity.Val; } set { m_totalQuantity.Val = value; } }
 		public long DateTime { get { return m_dateTime.Val; } set { m_dateTime.Val = value; } }
 		public long UTC { get { return m_uTC.Val; } set { m_uTC.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_id.Val = FindKey(bTransactional, bUseLock, false);
-			return m_id.Val;
-		}
-
-		public int Save()
-		{
-			m_id.Val = Insert(true);
-			return m_id.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_id.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_id.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_id.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_id.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class PmInvItemAttributesEntity : BaseDataEntity
+	public class PmInvItemAttributesEntity : KeyedDataEntity
 	{
 		private DbField<int> m_id = new DbField<int>("Id", -2147483648, 1);
 		private DbField<int> m_itemId = new DbField<int>("ItemId", 0);
@@ -19,33 +19,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int ItemId { get { return m_itemId.Val; } set { m_itemId.Val = value; } }
 		public string Name { get { return m_name.Val; } set { m_name.Val = value; } }
 		public string Value { get { return m_value.Val; } set { m_value.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_id.Val = FindKey(bTransactional, bUseLock, false);
-			return m_id.Val;
-		}
-
-		public int Save()
-		{
-			m_id.Val = Insert(true);
-			return m_id.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_id.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_id.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_id.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_id.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class PmPrintJobEntity : BaseDataEntity
+	public class PmPrintJobEntity : KeyedDataEntity
 	{
 		private DbField<int> m_id = new DbField<int>("Id", -2147483648, 1);
 		private DbField<Guid> m_guid = new DbField<Guid>("Guid", 0);
@@ -57,33 +57,5 @@ namespace Seagull.BtSystem.DataAccess
 		public long CreatedUTC { get { return m_createdUTC.Val; } set { m_createdUTC.Val = value; } }
 		public int CurrentStateId { get { return m_currentStateId.Val; } set { m_currentStateId.Val = value; } }
 		public int CurrentStatusId { get { return m_currentStatusId.Val; } set { m_currentStatusId.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_id.Val = FindKey(bTransactional, bUseLock, false);
-			return m_id.Val;
-		}
-
-		public int Save()
-		{
-			m_id.Val = Insert(true);
-			return m_id.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_id.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_id.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_id.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_id.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

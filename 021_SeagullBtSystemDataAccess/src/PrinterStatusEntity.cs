@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class PrinterStatusEntity : BaseDataEntity
+	public class PrinterStatusEntity : KeyedDataEntity
 	{
 		private DbField<int> m_printerStatusID = new DbField<int>("PrinterStatusID", -2147483648, 1);
 		private DbField<string> m_status = new DbField<string>("Status", 0);
@@ -17,33 +17,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int PrinterStatusID { get { return m_printerStatusID.Val; } set { m_printerStatusID.Val = value; } }
 		public string Status { get { return m_status.Val; } set { m_status.Val = value; } }
 		public byte[] SecondaryKey { get { return m_secondaryKey.Val; } set { m_secondaryKey.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_printerStatusID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_printerStatusID.Val;
-		}
-
-		public int Save()
-		{
-			m_printerStatusID.Val = Insert(true);
-			return m_printerStatusID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_printerStatusID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_printerStatusID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_printerStatusID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_printerStatusID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

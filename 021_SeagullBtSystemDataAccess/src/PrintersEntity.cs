@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class PrintersEntity : BaseDataEntity
+	public class PrintersEntity : KeyedDataEntity
 	{
 		private DbField<int> m_printerID = new DbField<int>("PrinterID", -2147483648, 1);
 		private DbField<string> m_name = new DbField<string>("Name", 0);
@@ -27,33 +27,5 @@ namespace Seagull.BtSystem.DataAccess
 		public string Comment { get { return m_comment.Val; } set { m_comment.Val = value; } }
 		public string Location { get { return m_location.Val; } set { m_location.Val = value; } }
 		public int ServerID { get { return m_serverID.Val; } set { m_serverID.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_printerID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_printerID.Val;
-		}
-
-		public int Save()
-		{
-			m_printerID.Val = Insert(true);
-			return m_printerID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_printerID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_printerID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_printerID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_printerID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

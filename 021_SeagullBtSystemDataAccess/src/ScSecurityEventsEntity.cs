@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class ScSecurityEventsEntity : BaseDataEntity
+	public class ScSecurityEventsEntity : KeyedDataEntity
 	{
 		private DbField<int> m_securityEventID = new DbField<int>("SecurityEventID", -2147483648, 1);
 		private DbField<int> m_application = new DbField<int>("Application", 0);
@@ -31,33 +31,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int ServerID { get { return m_serverID.Val; } set { m_serverID.Val = value; } }
 		public long EventDateTime { get { return m_eventDateTime.Val; } set { m_eventDateTime.Val = value; } }
 		public long EventUTC { get { return m_eventUTC.Val; } set { m_eventUTC.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_securityEventID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_securityEventID.Val;
-		}
-
-		public int Save()
-		{
-			m_securityEventID.Val = Insert(true);
-			return m_securityEventID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_securityEventID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_securityEventID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_securityEventID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_securityEventID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

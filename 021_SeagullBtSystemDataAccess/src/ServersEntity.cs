@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class ServersEntity : BaseDataEntity
+	public class ServersEntity : KeyedDataEntity
 	{
 		private DbField<int> m_serverID = new DbField<int>("ServerID", -2147483648, 1);
 		private DbField<string> m_name = new DbField<string>("Name", 0);
@@ -19,33 +19,5 @@ namespace Seagull.BtSystem.DataAccess
 		public string Name { get { return m_name.Val; } set { m_name.Val = value; } }
 		public string Domain { get { return m_domain.Val; } set { m_domain.Val = value; } }
 		public string Workgroup { get { return m_workgroup.Val; } set { m_workgroup.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_serverID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_serverID.Val;
-		}
-
-		public int Save()
-		{
-			m_serverID.Val = Insert(true);
-			return m_serverID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_serverID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_serverID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_serverID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_serverID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 
 namespace Seagull.BtSystem.DataAccess
 {
-	public class StringResourcesEntity : BaseDataEntity
+	public class StringResourcesEntity : KeyedDataEntity
 	{
 		private DbField<int> m_stringID = new DbField<int>("StringID", -2147483648, 1);
 		private DbField<int> m_categoryID = new DbField<int>("CategoryID", 0);
@@ -19,33 +19,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int CategoryID { get { return m_categoryID.Val; } set { m_categoryID.Val = value; } }
 		public int Enumeration { get { return m_enumeration.Val; } set { m_enumeration.Val = value; } }
 		public string String { get { return m_string.Val; } set { m_string.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_stringID.Val = FindKey(bTransactional, bUseLock, false);
-			return m_stringID.Val;
-		}
-
-		public int Save()
-		{
-			m_stringID.Val = Insert(true);
-			return m_stringID.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_stringID.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_stringID.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_stringID.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_stringID.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }

@@ -5,7 +5,7 @@ namespace Seagull.BtSystem.DataAccess
 	/// <summary>
 	/// A table of shared strings (Id, Text, SecondaryKey hash); each subclass names its table.
 	/// </summary>
-	public abstract class StringTableEntity : BaseDataEntity
+	public abstract class StringTableEntity : KeyedDataEntity
 	{
 		private DbField<int> m_id = new DbField<int>("Id", -2147483648, 1);
 		private DbField<string> m_text = new DbField<string>("Text", 0);
@@ -20,33 +20,5 @@ namespace Seagull.BtSystem.DataAccess
 		public int Id { get { return m_id.Val; } set { m_id.Val = value; } }
 		public string Text { get { return m_text.Val; } set { m_text.Val = value; } }
 		public byte[] SecondaryKey { get { return m_secondaryKey.Val; } set { m_secondaryKey.Val = value; } }
-
-		public int LookupKey(bool bTransactional, bool bUseLock)
-		{
-			m_id.Val = FindKey(bTransactional, bUseLock, false);
-			return m_id.Val;
-		}
-
-		public int Save()
-		{
-			m_id.Val = Insert(true);
-			return m_id.Val;
-		}
-
-		public int SaveUnique(out bool bExisted)
-		{
-			m_id.Val = InsertIfNotFound(true, 3, out bExisted);
-			return m_id.Val;
-		}
-
-		public override void SaveEntity()
-		{
-			m_id.Val = Insert(true);
-		}
-
-		public override void SaveEntityUnique(int keyFlag, out bool bExisted)
-		{
-			m_id.Val = InsertIfNotFound(true, keyFlag, out bExisted);
-		}
 	}
 }
