@@ -169,10 +169,11 @@ namespace Seagull.Tests.Web
             Assert.Contains(files, f => f.EndsWith(".JPG"));
             Assert.Contains(files, f => f.EndsWith(".pdf"));
             Assert.Contains("Another administrator", b.Get("BTAdmin.aspx"));
-            for (int i = 0; i < 150 && Directory.GetFiles(sessions, "*" + id + "*").Length > 0; i++)
+            // Another session's end may delete these files first (they are a timeout old by then), so the lock is awaited too.
+            for (int i = 0; i < 150 && (Directory.GetFiles(sessions, "*" + id + "*").Length > 0 || b.Get("BTAdmin.aspx").Contains("Another administrator")); i++)
                 Thread.Sleep(1000);
             Assert.Empty(Directory.GetFiles(sessions, "*" + id + "*"));
-            Assert.DoesNotContain("Another administrator", b.Get("BTAdmin.aspx"));
+            Assert.DoesNotContain("Another administrator", b.Page);
             b.Get("AdminLogoff.aspx");
         }
 
