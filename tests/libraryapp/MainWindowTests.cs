@@ -287,6 +287,21 @@ namespace Seagull.Tests.LibraryApp
         }
 
         [Fact]
+        public void GetsFileWhenTheDialogsLastFolderIsGone()
+        {
+            using (Microsoft.Win32.RegistryKey key = RegistryUtility.CreateKey("UserRoot:File Dialog\\Paths\\Librarian Files"))
+                RegistryUtility.SaveString(key, "Last Directory", Path.Combine(Path.GetTempPath(), "gone-" + System.Guid.NewGuid().ToString("N")));
+            App.Run(new[] { "lib://Labels/a.txt" }, app =>
+            {
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("a.txt"));
+                App.PickFiles(app.LocalDir);
+                app.FileCommand("fileMenu_GetFile");
+                Assert.Equal("r1 lib://Labels/a.txt", File.ReadAllText(Path.Combine(app.LocalDir, "a.txt")));
+            });
+        }
+
+        [Fact]
         public void OpensBatchFileInBatchMaker()
         {
             App.Run(new[] { "lib://Batches/run.btbat" }, app =>
