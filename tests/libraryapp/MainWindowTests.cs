@@ -270,6 +270,33 @@ namespace Seagull.Tests.LibraryApp
         }
 
         [Fact]
+        public void PropertiesShowTheRevisionUnderItsOwnName()
+        {
+            App.Run(new[] { "lib://Labels/tag.txt" }, app =>
+            {
+                app.AddRevision("lib://Labels/tag.txt", "r2");
+                app.OpenFolder("lib://Labels");
+                app.Select(app.Files, app.FileRow("tag.txt"));
+                string[] fromFiles = null, fromHistory = null;
+                App.When<Form>(f => f.GetType().Name == "PropertyForm", form => { fromFiles = PropertyRows(form); form.Close(); });
+                app.FileCommand("fileMenu_Properties");
+                app.Select(app.History, app.Rows(app.History).First());
+                App.When<Form>(f => f.GetType().Name == "PropertyForm", form => { fromHistory = PropertyRows(form); form.Close(); });
+                app.HistoryCommand("historyMenu_Properties");
+                foreach (string[] rows in new[] { fromFiles, fromHistory })
+                {
+                    Assert.Contains("Revision = 2", rows);
+                    Assert.DoesNotContain(rows, r => r.StartsWith("RepositoryPath") || r.StartsWith("UserFullName"));
+                }
+            });
+        }
+
+        private static string[] PropertyRows(Form form)
+        {
+            return form.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.Text + " = " + i.SubItems[1].Text).ToArray();
+        }
+
+        [Fact]
         public void GetsFileWithoutExtensionAfterOneWithExtension()
         {
             App.Run(new[] { "lib://Labels/a.btw", "lib://Labels/README" }, app =>

@@ -96,10 +96,11 @@ namespace Librarian
             list.Columns.Add(Properties.Resources.property, 150);
             list.Columns.Add(Properties.Resources.value, 280);
             // Names in declaration order, so a property shows under its first name, not an alias.
-            foreach (string name in Enum.GetNames(typeof(VaultItem.Property)))
+            foreach (System.Reflection.FieldInfo field in typeof(VaultItem.Property).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
             {
                 object value;
-                VaultItem.Property key = (VaultItem.Property)Enum.Parse(typeof(VaultItem.Property), name);
+                string name = field.Name;
+                VaultItem.Property key = (VaultItem.Property)field.GetValue(null);
                 if (!item.TryGetValue(key, out value) || value is byte[] || list.Items.ContainsKey(((int)key).ToString()))
                     continue;
                 list.Items.Add(((int)key).ToString(), name, 0).SubItems.Add(Convert.ToString(value));
