@@ -199,6 +199,21 @@ namespace Seagull.Tests.Viewer
         }
 
         [Fact]
+        public void PreviewCaptionAndJobNavigatorFollowTheSelection()
+        {
+            Log("paged", false, 0, "Zebra 1", 2);
+            PrintJobSummary[] rows = Show("All");
+            int row = Array.IndexOf(rows, Job(rows, "paged"));
+            View(_plugin.MainControl).FocusRow(row);
+            Application.DoEvents();
+            Control caption = _plugin.PreviewControl.Parent;
+            Assert.Equal("Label image (1/4)", caption.Text);
+            Find<ToolStrip>(_plugin.PreviewControl).Items.OfType<ToolStripButton>().Last().PerformClick();
+            Assert.Equal("Label image (2/4)", caption.Text);
+            Assert.Contains(Controls<System.Windows.Forms.Label>(Find<GridControl>(_plugin.MainControl)), l => l.Text == "Job " + (row + 1) + " of " + rows.Length);
+        }
+
+        [Fact]
         public void ReprintOfALabelReachesTheEngine()
         {
             PrintJobSummary[] rows = Show("All");

@@ -31,11 +31,13 @@ namespace Seagull.DataViewer.BarTender
         private List<Label> _labels = new List<Label>();
         private int _index = -1;
         private int _printJobID = -1;
+        private readonly IPrintJobPlugin _plugin;
 
         public event DelegateLabel LabelChanged;
 
         public Preview(IPrintJobPlugin plugin)
         {
+            _plugin = plugin;
             _navigator.Items.Add(new ToolStripButton("<", null, (s, e) => Show(_index - 1)));
             _navigator.Items.Add(_position);
             _navigator.Items.Add(new ToolStripButton(">", null, (s, e) => Show(_index + 1)));
@@ -90,6 +92,7 @@ namespace Seagull.DataViewer.BarTender
                 _image.Image = null;
                 _image.Result = null;
                 _position.Text = string.Empty;
+                _plugin.UpdatePanelNames();
             }
         }
 
@@ -128,6 +131,7 @@ namespace Seagull.DataViewer.BarTender
             _image.Image = LoadImage(label, out result);
             _image.Result = result;
             _position.Text = string.Format("{0} / {1}", index + 1, _labels.Count);
+            _plugin.UpdatePanelNames();
             if (LabelChanged != null)
                 LabelChanged(label);
         }

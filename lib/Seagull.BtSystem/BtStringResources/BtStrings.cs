@@ -49,7 +49,7 @@ namespace Seagull.BtSystem.BtStringResources
 		public static string IDS_JOBSBYTHISCOMPUTER { get { return "Jobs by this computer"; } }
 		public static string IDS_JOBS_BY_LABEL_FORMAT { get { return "Jobs by label format"; } }
 		public static string IDS_JOBS_WITH_ERRORS { get { return "Jobs with errors"; } }
-		public static string IDS_JOB_TEXT_STRING_FORMAT { get { return "Job text string format"; } }
+		public static string IDS_JOB_TEXT_STRING_FORMAT { get { return "Job {0} of {1}"; } }
 		public static string IDS_LABELIMAGE { get { return "Label image"; } }
 		public static string IDS_LABELS { get { return "Labels"; } }
 		public static string IDS_LABELS_MENU { get { return "Labels menu"; } }
@@ -62,7 +62,7 @@ namespace Seagull.BtSystem.BtStringResources
 		public static string IDS_MESSAGESBYAPPLICATION { get { return "Messages by application"; } }
 		public static string IDS_MESSAGES_BY_COMPUTER { get { return "Messages by computer"; } }
 		public static string IDS_MESSAGES_UPPERCASE { get { return "MESSAGES"; } }
-		public static string IDS_MESSAGE_TEXT_STRING_FORMAT { get { return "Message text string format"; } }
+		public static string IDS_MESSAGE_TEXT_STRING_FORMAT { get { return "Message {0} of {1}"; } }
 		public static string IDS_MONTHS { get { return "months"; } }
 		public static string IDS_NEXT { get { return "&Next >"; } }
 		public static string IDS_NODATA { get { return "No data"; } }
@@ -113,7 +113,7 @@ namespace Seagull.BtSystem.BtStringResources
 		public static string IDS_SQLEXPRESS_REDIRECT_URL { get { return "http://localhost/"; } }
 		public static string IDS_SQLEXPRS { get { return "Database server"; } }
 		public static string IDS_STARTING_SERVER_ERROR { get { return "Starting server error"; } }
-		public static string IDS_STATUS_TEXT_STRING_FORMAT { get { return "Status text string format"; } }
+		public static string IDS_STATUS_TEXT_STRING_FORMAT { get { return "Status {0} of {1}"; } }
 		public static string IDS_STOPPING_SERVER_ERROR { get { return "Stopping server error"; } }
 		public static string IDS_SUBMISSION_INFORMATION_IS_UNAVAILABLE { get { return "Submission information is unavailable"; } }
 		public static string IDS_SYSTEM_DATABASE_WIZARD_FULLNAME { get { return "System Database Setup Wizard"; } }
