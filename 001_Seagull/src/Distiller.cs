@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Security.Principal;
 
@@ -23,16 +24,16 @@ public class Distiller : IDisposable
 				WindowsImpersonationContext wic = m_applicationIdentity.Impersonate();
 				try
 				{
-					int procsbefore = 0;
+					List<int> procsbefore = new List<int>();
 					try 
 					{
 						Process[] procs = Process.GetProcessesByName("acrodist");
 						foreach (Process p in procs)
 						{
-							procsbefore = procsbefore + p.Id;
+							procsbefore.Add(p.Id);
 						}
 					}
-					catch{}
+					catch{ procsbefore = null; }
 					m_distiller = new ACRODISTXLib.PdfDistillerClass();
 					int procsafter = 0;
 					try
@@ -40,16 +41,18 @@ public class Distiller : IDisposable
 						Process[] procs = Process.GetProcessesByName("acrodist");
 						foreach (Process p in procs)
 						{
-							procsafter = procsafter + p.Id;
+							if (procsbefore != null && !procsbefore.Contains(p.Id))
+							{
+								procsafter = (procsafter == 0) ? p.Id : -1;
+							}
 						}
 					}
 					catch { }
 					
-					// The new process id is estimated as the difference of id sums before and
-					// after creation. For example, ids {100} before and {100, 240} after give 240.
-					// This holds only if no other acrodist process starts or exits at the same
-					// time.
-					m_procId = procsafter - procsbefore;
+					// The new process id is the single acrodist id present after creation but
+					// not before. For example, ids {100} before and {100, 240} after give 240.
+					// If no new id or more than one new id appears, the id stays 0.
+					m_procId = (procsafter > 0) ? procsafter : 0;
 				}
 				catch (Exception)
 				{
