@@ -236,7 +236,7 @@ public class FormatData
             // The preview always shows the first record.
             m_btFormat.ViewRecordNavigator.Enabled = true;
             m_btFormat.ViewRecordNavigator.CurrentRecord = 1;
-            m_btFormat.ExportToFile(m_previewFileName, config.ImageType, config.ImageColors, BtResolution.btFormatResolution, BtSaveOptions.btPromptSave);
+            m_btFormat.ExportToFile(m_previewFileName, config.ImageType, config.ImageColors, BtResolution.btFormatResolution, BtSaveOptions.btDoNotSaveChanges);
             // A successful export clears the changed flag until the next edit.
             m_dataChanged = false;
         }
@@ -269,11 +269,11 @@ public class FormatData
             switch(m.ControlType)
             {
                 case Minimum.ControlTypeOptions.Prompt:
-                    // A prompt name with no stored value throws here, because the Hashtable
-                    // returns null.
-                    if (m_promptObjects[m.BTName].ToString().Length < m.CharacterCount)
+                    // A prompt name with no stored value is treated as empty.
+                    string promptValue = m_promptObjects[m.BTName] == null ? String.Empty : m_promptObjects[m.BTName].ToString();
+                    if (promptValue.Length < m.CharacterCount)
                     {
-                        failedData = m_promptObjects[m.BTName].ToString();
+                        failedData = promptValue;
                         return m;
                     }
                     break;
