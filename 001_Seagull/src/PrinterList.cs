@@ -160,8 +160,8 @@ public class PrinterList
         }
 
         string[] items = clientPrinterString.Split(new char[] { '\n' });
-        // Array slots stay null for empty lines; sorting and the later loops that read IsEnabled
-        // expect every slot to be filled.
+        // Array slots stay null for empty lines; the later loops that read IsEnabled
+        // skip such slots.
         m_clientPrinters = new PrinterInfo[items.Length - 1];
 
         for (int i = 0; i < (items.Length-1); i++)
@@ -404,7 +404,7 @@ public class PrinterList
         {
             for (int i = 0; i < m_clientPrinters.Length; i++)
             {
-                if (m_clientPrinters[i].IsEnabled)
+                if ((m_clientPrinters[i] != null) && m_clientPrinters[i].IsEnabled)
                 {
                     sResult += m_clientPrinters[i].PrinterString;
                 }
@@ -420,7 +420,7 @@ public class PrinterList
         // method ran with valid input.
         for (int i = 0; i < printers.Length; i++)
         {
-            if (printers[i].IsEnabled)
+            if ((printers[i] != null) && printers[i].IsEnabled)
             {
                 validPrinters.Add(printers[i]);
             }
