@@ -58,7 +58,7 @@ namespace Seagull.BtPool
         {
             lock (this.m_objLock)
             {
-                if (!this.m_bDisposed)
+                if (!this.m_bDisposed && this.m_btQueues != null)
                 {
                     int cnt = 0;
                     // For all queus
@@ -82,7 +82,10 @@ namespace Seagull.BtPool
                     this.SubmitTask(null);
                     // Wait releases m_objLock until Consume pulses on reaching the null, so
                     // Dispose does not return while the consumer is still running.
-                    System.Threading.Monitor.Wait(this.m_objLock);
+                    if (this.m_masterTaskQueueThread != null)
+                    {
+                        System.Threading.Monitor.Wait(this.m_objLock);
+                    }
                 }
 
                 this.m_bDisposed = true;
@@ -165,7 +168,7 @@ namespace Seagull.BtPool
         }
 
         /// <summary>
-        /// Runs without m_objLock. Shrinking disposes the tail queues but keeps the array length,
+        /// Shrinking runs under m_objLock; growing runs without it. Shrinking disposes the tail queues but keeps the array length,
         /// while growing copies the existing queues into a larger array.
         /// </summary>
         public void Resize(int nNumQueues)
@@ -179,10 +182,14 @@ namespace Seagull.BtPool
             if (nNumQueues < this.m_nNumQueues)
             {
                 //Requested smaller
-                for (int cnt = nNumQueues; cnt < this.m_nNumQueues; cnt++)
+                lock (this.m_objLock)
                 {
-                    // Dead of night - no quarter
-                    this.m_btQueues[cnt].Dispose();
+                    for (int cnt = nNumQueues; cnt < this.m_nNumQueues; cnt++)
+                    {
+                        // Dead of night - no quarter
+                        this.m_btQueues[cnt].Dispose();
+                    }
+                    this.m_nNumQueues = nNumQueues;
                 }
             }
             else
@@ -201,7 +208,7 @@ namespace Seagull.BtPool
                     catch
                     {
                         // Problem - record the number so we don't try to free attempt null objects above
-                        this.m_nNumQueues = cnt;
+                        nNumQueues = cnt;
                         break;
                     }
                 }
@@ -311,6 +318,13 @@ namespace Seagull.BtPool
                     while (this.m_masterTaskQueue.Count == 0)
                     {
                         System.Threading.Monitor.Wait(this.m_objLock);
+                    }
+
+                    // A null at the head stops the consumer even when no queue remains
+                    if (this.m_masterTaskQueue.Peek() == null)
+                    {
+                        System.Threading.Monitor.Pulse(this.m_objLock);
+                        return;
                     }
 
                     if (this.m_nNumQueues > 0)
