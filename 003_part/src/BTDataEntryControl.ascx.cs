@@ -91,6 +91,13 @@ public partial class BTDataEntryControl : UserControl {
 
         // (GET is checked before POST, because FormatData needs to be legit.)
         m_sFileName = Server.UrlDecode(Request.QueryString.Get("fileName"));
+        if (m_sFileName != null && !IsInResourceFolder(m_sFileName))
+        {
+            Session["ErrorString"] = string.Format(Resources.resource.Error_FormatFileNotFound,
+                                                   m_sFileName);
+            Response.Redirect(ErrorURL);
+            return;
+        }
 
         // Add the print client control when any kind of local printing is enabled
         string sBaseUrl = Request.Url.AbsoluteUri.Substring(0, Request.Url.AbsoluteUri.LastIndexOf("/") + 1);
@@ -237,6 +244,13 @@ public partial class BTDataEntryControl : UserControl {
                                               Resources.resource.Error_NoAcrobat);
         Common.CreateJavaScriptResourceString(Page, this.GetType(), "Error_WebClient", 
                                               Resources.resource.Error_WebClient);
+    }
+
+    private bool IsInResourceFolder(string fileName)
+    {
+        string root = Path.GetFullPath(ResourcePath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+        string full = Path.GetFullPath(ResourcePath + fileName);
+        return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
     }
 
     private void TaskComplete(object sender, EventArgs e)
