@@ -65,7 +65,7 @@ public partial class PromptControl : PanelControl
             // The flag is set before the empty check so that HasPrompt trusts Visible rather than
             // recomputing it.
             bLoaded = true;
-            if (xmlString == "")
+            if (String.IsNullOrEmpty(xmlString))
             {
                 Visible = false;
                 return;
