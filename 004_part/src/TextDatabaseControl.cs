@@ -54,14 +54,14 @@ public class TextDatabaseControl : PanelControl
             string filename = Path.GetFileName(textDatabase);
             string resourcePath = resourceFolder + filename;
 
-            if (!Path.IsPathRooted(textDatabase) || resourcePath == path)
+            if (!Path.IsPathRooted(textDatabase) || resourcePath == path || textDatabase != m_formatData.TextDatabases[i])
             {
                 path = resourcePath;
                 textDatabase = filename;
             }
             else
             {
-                //We allow for paths outside the resource folder and don't chop them off. This could be another independent folder.
+                //We allow for configured paths outside the resource folder and don't chop them off. This could be another independent folder.
                 textDatabase = path;
             }
 
