@@ -223,9 +223,10 @@ public partial class PrintOptionsControl : System.Web.UI.UserControl
         bool bTCPPrintingEnabled = false;
         bool bLPTPrintingEnabled = false;
         
-        // Port reads the posted form, so this is null only when the form has no port field (first
-        // load); an empty selection yields an empty string and skips the cookie lookup below.
-        string currentPort = Port;
+        // Port maps a missing field to an empty string, so the posted field is checked first; this
+        // is null only when the form has no port field (first load); an empty selection yields an
+        // empty string and skips the cookie lookup below.
+        string currentPort = Request.Form.Get(_printerPortList.NamingContainer.UniqueID + "$_printerPortList") == null ? null : Port;
         TCPLocation selectedLocation = null;
 
         if (config != null)
@@ -356,7 +357,7 @@ public partial class PrintOptionsControl : System.Web.UI.UserControl
 
         // The client script receives the current port and the enabled flags so it can build the
         // port list and select the previous choice on the browser side.
-        if (RequiresScript(config))
+        if (config != null && RequiresScript(config))
         {
             RegisterClientScript_GetClientPorts(
                 currentPort,
