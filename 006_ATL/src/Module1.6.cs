@@ -321,6 +321,10 @@ internal partial class Module1
         {
             _Control = hmc(_Site);
         }
+        if (_Control == null)
+        {
+            return null;
+        }
         return (HWND__*)(_Control.Handle.ToPointer());
     }
 
