@@ -87,7 +87,7 @@ public static partial class ScaleSupport
 
     // The depot is saved only when Validate returns false, i.e. it reported a mismatch with the
     // models depot.
-    if (!scalesDepot.Validate(modelsDepot))
+    if (null != scalesDepot && !scalesDepot.Validate(modelsDepot))
     {
       ScaleSupport.SaveScalesDepot(scalesDepot);
     }
