@@ -170,11 +170,11 @@ namespace Seagull.BtSystem.Wizard.LogDb
             m_info = connection.GetQueuedPlanInfo(m_planID, ref m_exception);
             if (null != m_info)
             {
-                // This depends on the enum order. Statuses up to and including Aborted count as
-                // still running, and only a later status ends polling.
+                // This depends on the enum order. Statuses before Complete count as still running,
+                // and Complete, InfoRequested or Aborted ends polling.
                 int intValue = (int)(DbMaintenanceInfo.RunningStatus)m_info.RunStatus;
-                int nLimitVal = (int)DbMaintenanceInfo.RunningStatus.Aborted;
-                m_bComplete = (intValue > nLimitVal);
+                int nLimitVal = (int)DbMaintenanceInfo.RunningStatus.Complete;
+                m_bComplete = (intValue >= nLimitVal);
             }
             // Once set, m_bComplete short-circuits later calls until Reset.
             return m_bComplete;
@@ -226,6 +226,8 @@ namespace Seagull.BtSystem.Wizard.LogDb
             }
 
             //Add a custom date component onto the file name.
+            if (string.IsNullOrEmpty(m_sBackupPath))
+                return;
             string path = Path.GetDirectoryName(m_sBackupPath);
             string name = Path.GetFileNameWithoutExtension(m_sBackupPath);
             string ext = Path.GetExtension(m_sBackupPath);
