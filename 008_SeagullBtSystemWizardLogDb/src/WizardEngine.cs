@@ -390,6 +390,7 @@ namespace Seagull.BtSystem.Wizard.LogDb
 			}
 			catch (System.Exception e)
 			{
+				bOK = false;
 				m_Logger.Error(BtStrings.IDS_ERROR, e.Message);
 				pr.IncreaseProgressBy(1, e.Message);
 			}
@@ -620,6 +621,11 @@ namespace Seagull.BtSystem.Wizard.LogDb
 				{
 					if ((m_config.Facets != null) && (m_config.Facets.Count > 0))
 					{
+						if (wf.Container != null)
+						{
+							wf.Container.EnableVisibleMessages(true);
+						}
+
 						return;
 					}
 				}
@@ -925,7 +931,7 @@ namespace Seagull.BtSystem.Wizard.LogDb
 			// Perhaps we should go right to the upgrade step?
 			if (m_config.UpgradeOnlyMode && DatabaseUpgradeRequired())
 			{
-				if (!m_config.Facets.CanUpgrade(m_config.FinalDatabaseName, true))
+				if ((m_config.Facets == null) || !m_config.Facets.CanUpgrade(m_config.FinalDatabaseName, true))
 				{
 					return wf.CreateStep(EWizardSteps.UnprivilegedUpgrader);
 				}
