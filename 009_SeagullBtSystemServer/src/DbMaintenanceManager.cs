@@ -699,7 +699,7 @@ namespace Seagull.BtSystem.Server
 			}
 			connectionBuilder.ConnectionString = database.ConnectionString.Value;
 
-			// Both keys must be present since GetDatabaseDatasource reads them by index.
+			// Both keys must be present; without them GetDatabaseDatasource finds no database or server.
 			if (!connectionBuilder.ContainsKey(cnsDataSource) || !connectionBuilder.ContainsKey(cnsCatalog))
 			{
 				return false;
@@ -796,10 +796,17 @@ namespace Seagull.BtSystem.Server
 				return;
 			}
 
-			sDatabase = connectionBuilder[DbMaintenanceManager.cnsCatalog].ToString();
+			object oValue;
+			if (connectionBuilder.TryGetValue(DbMaintenanceManager.cnsCatalog, out oValue) && oValue != null)
+			{
+				sDatabase = oValue.ToString();
+			}
 			// localhost is replaced by the machine name so local server checks and plan targets
 			// see a real server name.
-			sDatasource = connectionBuilder[DbMaintenanceManager.cnsDataSource].ToString().Replace("localhost", Environment.MachineName);
+			if (connectionBuilder.TryGetValue(DbMaintenanceManager.cnsDataSource, out oValue) && oValue != null)
+			{
+				sDatasource = oValue.ToString().Replace("localhost", Environment.MachineName);
+			}
 		}
 		#endregion
 	}
