@@ -345,9 +345,9 @@ namespace Seagull.BtSystem.Server
 				m_planInfo.ScheduledTime = dsTask.ScheduledTimeOfDay;
 				m_planInfo.NextRunTime = dsTask.NextScheduledTime;
 				m_planInfo.LastAttemptTime = dsTask.LastAttemptedTime;
-				// LastRunTime is loaded from the attempted-time column, not the successful-time
-				// column. DbPurgeAllPlan.Refresh compares against this value.
-				m_planInfo.LastRunTime = dsTask.LastAttemptedTime;
+				// LastRunTime is loaded from the successful-time column. DbPurgeAllPlan.Refresh
+				// compares against this value.
+				m_planInfo.LastRunTime = dsTask.LastSuccessfulTime;
 			}
 			if ((object)dsTask.ErrorMessage != System.DBNull.Value)
 			{
@@ -411,6 +411,7 @@ namespace Seagull.BtSystem.Server
 				{
 					case EMaintenanceTypes.BackupOnly:
 						dsPlan.DoBackup = true;
+						dsPlan.DoPurge = false;
 						break;
 
 					case EMaintenanceTypes.BackupAndPurge:
