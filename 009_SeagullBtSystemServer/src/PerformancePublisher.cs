@@ -84,6 +84,9 @@ namespace Seagull.BtSystem.Server {
                 m_stats.Clear();
             m_thread = null;
             DeleteCategories();
+            m_bCategoriesCreated = false;
+            m_bEnabled = false;
+            m_itemsInQ = m_XMLResp = m_jobsProc = m_jobsDone = m_retries = m_avgLogT = m_avgDesT = m_avgDbT = m_printersInDal = m_printJobsInDal = m_collectedDalPrintJobs = null;
             return true;
          }
 
