@@ -595,9 +595,10 @@ namespace Seagull.BtSystem.Server
             bool bRetryDupCheck = true;
 
             m_connection.BeginTransaction();
-            // Every path through the loop advances m_lastMessageStored by one, so it always equals
-            // the index of the message just handled.
-            for (int i = m_lastMessageStored + 1; i < m_xmlSubmission.Messages.Length; i++)
+            // Every path through the loop advances lastStored by one, so it always equals
+            // the index of the message just handled; it becomes the resume index after the commit.
+            int lastStored = m_lastMessageStored;
+            for (int i = lastStored + 1; i < m_xmlSubmission.Messages.Length; i++)
             {
                 ResponseMessageType msgVals = m_xmlSubmission.Messages[i];
                 if (msgVals == null)
@@ -606,7 +607,7 @@ namespace Seagull.BtSystem.Server
                     bRetryDupCheck = false;
                     // A null entry is skipped but still counted so the resume index stays in step
                     // with the array; after it no duplicate check is made.
-                    m_lastMessageStored++;
+                    lastStored++;
                     continue;
                 }
 
@@ -645,8 +646,8 @@ namespace Seagull.BtSystem.Server
                         bRetryDupCheck = false;
                         if (Utils.IsValidID(pjme.FindKey(true, false, false)))
                         {
-                            // Advance m_lastMessageStored since a later step can push an error.
-                            m_lastMessageStored++;
+                            // Advance lastStored since a later step can push an error.
+                            lastStored++;
                             continue;
                         }
                     }
@@ -655,9 +656,10 @@ namespace Seagull.BtSystem.Server
                 pjme.PrintJobID = m_printJobID;
 
                 pjme.Save();
-                m_lastMessageStored++;
+                lastStored++;
             }
             m_connection.CommitTransaction();
+            m_lastMessageStored = lastStored;
 
             return true;
         }
@@ -950,6 +952,7 @@ namespace Seagull.BtSystem.Server
                                     string sType = String.IsNullOrEmpty(obj.Subtype) ? obj.Type : obj.Subtype;
                                     objectEntity2.ObjectTypeStringID = src.FindId(EResourceCategories.ObjectTypes, sType, m_connection);
                                     objectEntity2.PrintedLabelID = labelId;
+                                    objectEntity2.ImageKey = null;
 
                                     if (sType == "Picture" && obj.HashKey != null)
                                     {
