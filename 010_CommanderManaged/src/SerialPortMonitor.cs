@@ -177,8 +177,10 @@ namespace Commander.Managed
         /// </summary>
         public void Close() {
             try {
-                if (_timer != null)
+                if (_timer != null) {
                     _timer.Dispose();
+                    _timer = null;
+                }
                
                 _port.Close();
             }
@@ -225,7 +227,11 @@ namespace Commander.Managed
                             // Each character pushes the one-shot deadline back; the trigger fires
                             // only after idleTimeout milliseconds with no new data. A period of 0
                             // means it never repeats.
-                            _timer.Change(_type.idleTimeout, 0); 
+                            if (_type.idleTimeout > 0) {
+                                if (_timer == null)
+                                    _timer = new System.Threading.Timer(new TimerCallback(OnTimer));
+                                _timer.Change(_type.idleTimeout, 0);
+                            }
                             break;
                         case SerialPortMonitorType.MonitorType.SequenceOfCharacterReceivedIncluded:
                         case SerialPortMonitorType.MonitorType.SequenceOfCharacterReceivedExcluded:
