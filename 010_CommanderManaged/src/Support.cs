@@ -36,6 +36,8 @@ namespace Commander.Managed
                             fsToOpen = new FileStream(candidateName, FileMode.CreateNew, FileAccess.Write, FileShare.None);
                             gotCandidate = fsToOpen.CanWrite;
                         } catch (System.Exception) {
+                            if (! File.Exists(candidateName) && ! Directory.Exists(candidateName))
+                                throw;
                             gotCandidate = false;
                         }
                     }
