@@ -548,7 +548,7 @@ namespace Seagull.DataViewer.BarTender
 				foreach(Printer printer in printerCollection)
 				{
 					if(!m_printer.Properties.Items.Contains(printer.Name))
-						m_printer.Properties.Items.Add(printer.Description);
+						m_printer.Properties.Items.Add(printer.Name);
 				}
 			}
 			catch
