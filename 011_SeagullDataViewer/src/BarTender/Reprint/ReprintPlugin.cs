@@ -415,10 +415,11 @@ namespace Seagull.DataViewer.BarTender.Reprint
                     return;
                 }
 
-                // With no selected job, m_lastPrintJob keeps the previous job, so the next
+                // With no selected job, m_lastPrintJob is cleared, so the next
                 // selection is always treated as a change.
                 if (job == null)
                 {
+                    m_lastPrintJob = null;
                     return;
                 }
 
