@@ -535,7 +535,7 @@ namespace Seagull.DataViewer.BarTender
         /// </summary>
         private int FindCompanionRow(LabelObject label, List<int> selectedRows)
         {
-            for (int i = 0; i < this.RowCount; i++)
+            for (int i = 0; i < this.DataRowCount; i++)
             {
                 if( !selectedRows.Contains(i) )
                 {
@@ -555,7 +555,7 @@ namespace Seagull.DataViewer.BarTender
         /// </summary>
         private bool FindLabelBacks()
         {
-            if( 1 >= this.RowCount )
+            if( 1 >= this.DataRowCount )
             {
                 return false;
             }
@@ -563,7 +563,7 @@ namespace Seagull.DataViewer.BarTender
             //
             // The grid will only contain LabelObject objects..
             //
-            for (int i = 0; i < this.RowCount; i++)
+            for (int i = 0; i < this.DataRowCount; i++)
             {
                 LabelObject label = null;
                 // Async sources do not hand back row objects, so each row is copied into a fresh

@@ -120,6 +120,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event FocusedRowChangedEventHandler FocusedRowChanged;
 
         public int RowCount { get { return Grid == null ? 0 : Grid.Rows.Count - GroupRowCount; } }
+        public int DataRowCount { get { return RowCount; } }
 
         /// <summary>The object shown in the row (a DataRowView or a bound object).</summary>
         public object GetRow(int rowHandle)
