@@ -320,6 +320,12 @@ namespace Seagull.Controls
         private void AdjustImageForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             WindowUtility.SavePosition(this, RegistryName);
+            if (!e.Cancel && _timer != null)
+            {
+                _timer.Stop();
+                _timer.Dispose();
+                _timer = null;
+            }
         }
 
         private void _timer_Tick(object sender, EventArgs e)
@@ -438,7 +444,13 @@ namespace Seagull.Controls
             RasterImage rasterImage = ApplyColorCommands();
             if (rasterImage != null)
             {
+                Image oldImage = imageBox.Image;
                 imageBox.Image = RasterImageConverter.ConvertToImage(rasterImage, ConvertToImageOptions.None);
+                rasterImage.Dispose();
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
+                }
             }
         }
 
