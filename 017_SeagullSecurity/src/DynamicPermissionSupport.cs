@@ -67,8 +67,8 @@ namespace Seagull.Security
         {
             get
             {
-                // Any load failure is cached as an empty table, so the database is not asked again
-                // until the next refresh.
+                // A load failure is passed to the caller and nothing is cached, so the next call
+                // asks the database again.
                 if (_fileStates == null)
                 {
                     try
@@ -77,7 +77,8 @@ namespace Seagull.Security
                     }
                     catch
                     {
-                        _fileStates = new DataTable(TableFileStates);
+                        _fileStates = null;
+                        throw;
                     }
                 }
                 return _fileStates;
@@ -107,17 +108,28 @@ namespace Seagull.Security
         /// </summary>
         public static void InitializeDynamicPermissions(Dictionary<SecurityPermission, string> permissionMap)
         {
-            // Set before loading, so a failure partway through is not retried until
-            // RefreshDynamicPermissions.
+            // Set after the table loads but before building the list, so a failure partway
+            // through is not retried until RefreshDynamicPermissions.
             if (_initialized)
             {
                 return;
             }
 
+            DataTable fileStates;
+            try
+            {
+                fileStates = FileStates;
+            }
+            catch
+            {
+                // Left uninitialized, so UpdateUserPermissions keeps the users' file-state rights
+                // and the next call asks the database again.
+                return;
+            }
             _initialized = true;
 
             // Borrow definitional information from the data if it's available.
-            foreach (DataRow csr in FileStates.Rows)
+            foreach (DataRow csr in fileStates.Rows)
             {
                 int enumeration = (int)csr[ColumnEnumeration];
                 // Rows with enumeration -1 get no permission.

@@ -211,13 +211,8 @@ namespace Seagull.Security
 		
 		public static void FillTables(ref DataSet dataSet)
 		{
-			try
-			{
-				IQuery query = BssConnection.GetDataService<IQuery>();
-				query.FillTables(ref dataSet, null); ;
-
-			}
-			catch { }
+			IQuery query = BssConnection.GetDataService<IQuery>();
+			query.FillTables(ref dataSet, null); ;
 		}
 
 		static byte[] GetSecurityXmlBytes()
