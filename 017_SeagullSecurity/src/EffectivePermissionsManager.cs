@@ -133,12 +133,22 @@ namespace Seagull.Security
 
                 // Get information from active directory only if there are users present in the cache 
                 // and check if the user is expired.
-                foreach (SecurityApplication app in _applicationPermissions.Keys)
+                ArrayList apps;
+                lock (_applicationPermissions)
+                {
+                    apps = new ArrayList(_applicationPermissions.Keys);
+                }
+                foreach (SecurityApplication app in apps)
                 {
                     // Each value is a per-user table keyed by the user's SID string or name.
                     Hashtable userHash = _applicationPermissions[app] as Hashtable;
 
-                    foreach (string userID in userHash.Keys)
+                    ArrayList userIDs;
+                    lock (_applicationPermissions)
+                    {
+                        userIDs = new ArrayList(userHash.Keys);
+                    }
+                    foreach (string userID in userIDs)
                     {
                         CachedPermission cp = userHash[userID] as CachedPermission;
 
@@ -502,40 +512,43 @@ namespace Seagull.Security
         //--------------------------------------------------------
         private void AddCachedPermission(SecurityApplication app, string userID, UInt32 permission, bool SIDuser)
         {
-            // Create new entry for application if it does not exist
-            if (!_applicationPermissions.ContainsKey(app))
+            lock (_applicationPermissions)
             {
-                Hashtable newList = new Hashtable();
-                _applicationPermissions.Add(app, newList);
-            }
-
-            DateTime now = DateTime.Now;
-            Hashtable users;
-            users = _applicationPermissions[app] as Hashtable;
-
-            if (users == null)
-            {
-                return;
-            }
-
-            //Add permissions to cahce if not present
-            if (!users.ContainsKey(userID))
-            {
-                CachedPermission perm = new CachedPermission(now, permission, SIDuser);
-                users.Add(userID, perm);
-            }
-            else
-            {
-                //Cache already contains permission, check if they are supposed to be refreshed
-                CachedPermission perm = users[userID] as CachedPermission;
-
-                // An entry that is present and not expired is left unchanged, so a caller's fresh
-                // bits are dropped in that case.
-                if (perm != null && perm.Expired)
+                // Create new entry for application if it does not exist
+                if (!_applicationPermissions.ContainsKey(app))
                 {
-                    perm.LastUpdatedTime = now;
-                    perm.EffectiveRights = permission;
-                    perm.Expired = false;
+                    Hashtable newList = new Hashtable();
+                    _applicationPermissions.Add(app, newList);
+                }
+
+                DateTime now = DateTime.Now;
+                Hashtable users;
+                users = _applicationPermissions[app] as Hashtable;
+
+                if (users == null)
+                {
+                    return;
+                }
+
+                //Add permissions to cahce if not present
+                if (!users.ContainsKey(userID))
+                {
+                    CachedPermission perm = new CachedPermission(now, permission, SIDuser);
+                    users.Add(userID, perm);
+                }
+                else
+                {
+                    //Cache already contains permission, check if they are supposed to be refreshed
+                    CachedPermission perm = users[userID] as CachedPermission;
+
+                    // An entry that is present and not expired is left unchanged, so a caller's fresh
+                    // bits are dropped in that case.
+                    if (perm != null && perm.Expired)
+                    {
+                        perm.LastUpdatedTime = now;
+                        perm.EffectiveRights = permission;
+                        perm.Expired = false;
+                    }
                 }
             }
         }
