@@ -65,10 +65,13 @@ namespace Seagull.Security
         /// </summary>
         public static void AddAccount()
         {
+            DirectoryEntry computer = null;
+            DirectoryEntry user = null;
+            bool committed = false;
             try
             {
-                DirectoryEntry computer = new DirectoryEntry("WinNT://" + Environment.MachineName + ",computer");
-                DirectoryEntry user = computer.Children.Add(Name, "user");
+                computer = new DirectoryEntry("WinNT://" + Environment.MachineName + ",computer");
+                user = computer.Children.Add(Name, "user");
 
                 // Add some properties to the user account.  Need to do here:
                 // passwords has to be part of the Users group otherwise the password does not
@@ -81,6 +84,7 @@ namespace Seagull.Security
                 user.Invoke("SetPassword", new object[] { GUID }); // The password is the account GUID.
                 // The account must be committed before it can be added to a group by its path.
                 user.CommitChanges();
+                committed = true;
 
                 // add user to the Users group since this is our default user account
                 DirectoryEntry group;
@@ -95,6 +99,17 @@ namespace Seagull.Security
             catch (Exception)
             {
                 // if the account already exists an exception is thrown; it is ignored.
+                // An account created here but not fully set up is removed so a later call can create it again.
+                if (committed)
+                {
+                    try
+                    {
+                        computer.Children.Remove(user);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
             }
         }
 
