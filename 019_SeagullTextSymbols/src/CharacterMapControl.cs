@@ -219,7 +219,7 @@ namespace Seagull.Text.Symbols
 
 		private bool ShowScrollBar()
 		{
-			int numCols = (this.ClientSize.Width - 4) / _itemWidth;
+			int numCols = Math.Max(1, (this.ClientSize.Width - 4) / _itemWidth);
 			int numRows = (this.ClientSize.Height - 4) / _itemHeight;
 
 			// This computes columns without the scroll bar. For example, 300 characters in 10
@@ -243,7 +243,7 @@ namespace Seagull.Text.Symbols
 			
 			// The column count reserves the scroll bar width only when it will be shown.
 			// ShowScrollBar decides that from the width without it. The 4 pixels cover the border.
-			_numCols = (this.ClientSize.Width - (ShowScrollBar() ? SCROLL_WIDTH : 0) - 4 ) / _itemWidth;
+			_numCols = Math.Max(1, (this.ClientSize.Width - (ShowScrollBar() ? SCROLL_WIDTH : 0) - 4 ) / _itemWidth);
 			_numRows = (this.ClientSize.Height - 4) / _itemHeight;
 			
 			// The rectangle and scroll bar are rebuilt only when the grid dimensions change or a
