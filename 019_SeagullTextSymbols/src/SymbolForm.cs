@@ -1755,7 +1755,11 @@ namespace Seagull.Text.Symbols
                 ModelessVisible = !_modelessVisible;
             }
 
-            this.BeginInvoke(this._modelessVisibilityChanged, new Object[] { sender, e });
+            EventHandler visibilityChanged = this._modelessVisibilityChanged;
+            if (visibilityChanged != null)
+            {
+                this.BeginInvoke(visibilityChanged, new Object[] { sender, e });
+            }
         }
 
         /// <summary>
@@ -1796,7 +1800,7 @@ namespace Seagull.Text.Symbols
 
                 if (_modelessForm != null)
                 {
-                    _modelessForm.InvokeDispose();
+                    InvokeDispose();
                 }
             }
 
