@@ -63,6 +63,14 @@ namespace Seagull.Text.Symbols
         public static extern IntPtr SelectObject(IntPtr hDC, IntPtr hObject);
 
         /// <summary>
+        /// Win32 interop call. Deletes a GDI object.
+        /// </summary>
+        /// <param name="hObject">Handle to the GDI object.</param>
+        /// <returns>True on success.</returns>
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
+        /// <summary>
         /// Win32 interop call to GetUName.dll.
         /// </summary>
         /// <param name="dwCodePoint">Input Unicode code point.</param>
@@ -345,13 +353,14 @@ namespace Seagull.Text.Symbols
                 {
                     IntPtr hDC = IntPtr.Zero;
                     IntPtr hFont = IntPtr.Zero;
+                    IntPtr hFontTemp = IntPtr.Zero;
                     IntPtr bufferSize = IntPtr.Zero;
                     try
                     {
                         // GetHdc locks the Graphics object until ReleaseHdc runs in the finally
                         // block.
                         hDC = graphics.GetHdc();
-                        IntPtr hFontTemp = font.ToHfont();
+                        hFontTemp = font.ToHfont();
                         // SelectObject returns the font that was selected before. It is kept in
                         // hFont so the finally block can put it back.
                         hFont = SelectObject(hDC, hFontTemp);
@@ -393,6 +402,7 @@ namespace Seagull.Text.Symbols
                             // The original font must be back in the device context before the HDC
                             // is handed back to Graphics.
                             SelectObject(hDC, hFont);
+                            DeleteObject(hFontTemp);
                         }
                         if (bufferSize != IntPtr.Zero)
                         {
@@ -416,9 +426,9 @@ namespace Seagull.Text.Symbols
         /// <returns>The character's description.</returns>
         public static string GetUnicodeCharacterName(int c)
         {
-            // The 80-byte buffer holds 40 UTF-16 characters. Unused bytes stay zero, so the
+            // The 512-byte buffer holds 256 UTF-16 characters. Unused bytes stay zero, so the
             // decoded string keeps trailing '\0' characters. The return code of GetUName is not
-            // checked. If GetUName writes nothing, the result is a string of forty '\0' characters
+            // checked. If GetUName writes nothing, the result is a string of 256 '\0' characters
             // rather than an empty string.
             try
             {
@@ -427,8 +437,9 @@ namespace Seagull.Text.Symbols
                 // string.
                 if (!_getunameNotFound)
                 {
-                    // Initialize a 40 character array.
-                    byte[] descCharArray = new byte[80];
+                    // Initialize a 256 character array. Unicode character names never exceed 88
+                    // characters.
+                    byte[] descCharArray = new byte[512];
 
                     // Call GetUName. This returns a string of a length not known in advance.
                     GetUName(c, descCharArray);
