@@ -23,8 +23,8 @@ public class _Default : CulturePage, System.Web.SessionState.IRequiresSessionSta
         Common.InitializeBarTenderProcesses(Response, Session, Application, numProcesses);
 
         Title = Resources.resource.DataEntryPageTitle;
-        // Request.UserAgent can be null when the client sends no header, which would throw here.
-        Common.HideSiteAdministrationLink(form1, divAdmin, Request.Browser.IsMobileDevice || Request.UserAgent.Contains("BlackBerry"));
+        // Request.UserAgent can be null when the client sends no header.
+        Common.HideSiteAdministrationLink(form1, divAdmin, Request.Browser.IsMobileDevice || (Request.UserAgent != null && Request.UserAgent.Contains("BlackBerry")));
         Common.SetVersion(lblVersion);
     }
    
