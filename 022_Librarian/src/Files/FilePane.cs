@@ -1344,6 +1344,11 @@ namespace Librarian.Files
 
             // Rename works on the first selected row only, and refuses a locked file before any
             // edit starts.
+            if (fileReportControl.SelectedRows.Count == 0)
+            {
+                return;
+            }
+
             ReportRecordItem item = fileReportControl.SelectedRows[0].Record[0];
             VaultItem vItem = DataManager.GetVaultItem(item.Record.Tag as string);
             if (SupportApp.IsFileLocked(vItem))
