@@ -357,6 +357,9 @@ namespace Librarian.History
                 return;
             }
 
+            if (CurrentSelection == null)
+                return;
+
             RepositoryClientSupport repositorySupport = new RepositoryClientSupport();
             // An unpublished state additionally needs ScratchPathAccess.
             FileState iCurrentState = repositorySupport.GetCurrentState((CurrentSelection.Path));
