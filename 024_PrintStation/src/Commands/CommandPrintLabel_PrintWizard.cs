@@ -247,7 +247,7 @@ namespace PrintStation.Commands
                     break;
 
                 case TaskStatus.Error:
-                    break;
+                    goto default;
 
                 default:
 		            _printWizardWindow.Dispatcher.BeginInvoke(
@@ -404,7 +404,7 @@ namespace PrintStation.Commands
         }
 
         /// <summary>
-        /// The Error status dispatches nothing, so the wizard stays open with browser items hidden.
+        /// The Error status is handled like other failures, closing the wizard and showing messages.
         /// On completion the cache is updated first, so a later Execute does not mistake this
         /// print's own save for an outside edit and refresh again.
         /// </summary>
@@ -426,7 +426,7 @@ namespace PrintStation.Commands
                     break;
 
                 case TaskStatus.Error:
-                    break;
+                    goto default;
 
                 default:
 		            _printWizardWindow.Dispatcher.BeginInvoke(
