@@ -203,8 +203,8 @@ namespace PrintStation.Commands
 
         /// <summary>
         /// May be raised off the UI thread, so all window work is marshalled through the
-        /// dispatcher. The Error status dispatches nothing, leaving the wizard open. Any status
-        /// other than Completed or Error is shown as a cancel with the task's messages.
+        /// dispatcher. Any status other than Completed, including Error, is shown as a cancel
+        /// with the task's messages.
         /// </summary>
         void RunCommandFile_TaskCompleted(object sender, TaskEventArgs e)
         {
@@ -221,6 +221,10 @@ namespace PrintStation.Commands
                     break;
 
                 case TaskStatus.Error:
+                    _printWizardWindow.Dispatcher.BeginInvoke(
+                        System.Windows.Threading.DispatcherPriority.Normal,
+                        new System.Windows.Threading.DispatcherOperationCallback(RunXmlScript_ErrorForUI),
+                        t);
                     break;
 
                 default:
