@@ -9,9 +9,9 @@ namespace PrintStation.Support
 			// The edges are checked independently, so a window larger than the screen is clamped
 			// at the top or left edge. The position is set to Manual so that a startup location
 			// does not override the clamped values.
-			if (window.Top <= 0)
+			if (window.Top <= SystemParameters.VirtualScreenTop)
 			{
-				window.Top = 0;
+				window.Top = SystemParameters.VirtualScreenTop;
 				window.WindowStartupLocation = WindowStartupLocation.Manual;
 			}
 			else if (window.Top + window.ActualHeight >= SystemParameters.VirtualScreenHeight)
@@ -21,9 +21,9 @@ namespace PrintStation.Support
 				window.WindowStartupLocation = WindowStartupLocation.Manual;
 			}
 
-			if (window.Left <= 0)
+			if (window.Left <= SystemParameters.VirtualScreenLeft)
 			{
-				window.Left = 0;
+				window.Left = SystemParameters.VirtualScreenLeft;
 				window.WindowStartupLocation = WindowStartupLocation.Manual;
 			}
 			else if (window.Left + window.ActualWidth >= SystemParameters.VirtualScreenWidth)
