@@ -247,7 +247,7 @@ namespace PrintStation.UI.Controls
             {
                 // Update the value only if the input is valid.
                 int newValue = int.Parse(_textNumber.Text);
-                if (IsValid())
+                if (newValue >= MinimumValue && newValue <= MaximumValue)
                 {
                     Value = newValue;
 
