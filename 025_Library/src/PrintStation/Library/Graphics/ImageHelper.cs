@@ -16,7 +16,8 @@ namespace PrintStation.Library.Graphics
 			using ( Stream backStream = assembly.GetManifestResourceStream( imageResourceReference ) )
 			{
 				if ( backStream != null )
-					return Image.FromStream( backStream );
+					using ( Image streamImage = Image.FromStream( backStream ) )
+						return new Bitmap( streamImage );
 			}
 
 			return null;
@@ -30,6 +31,7 @@ namespace PrintStation.Library.Graphics
 
 				// The stream position is left at the end after saving.
 				sourceBitmap.Save( memoryStream, sourceImageFormat );
+				memoryStream.Position = 0;
 
 				bmpImg.BeginInit();
 
