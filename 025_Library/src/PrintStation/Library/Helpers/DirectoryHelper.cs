@@ -14,9 +14,9 @@ namespace PrintStation.Library.Helpers
 		{
 			WindowsIdentity wi = WindowsIdentity.GetCurrent();
 			DirectoryInfo dir = new DirectoryInfo( directory );
-			// Null unless the thread principal is a WindowsPrincipal, which the overload then
-			// dereferences.
-			WindowsPrincipal wp = Thread.CurrentPrincipal as WindowsPrincipal;
+			// Uses the thread principal if it is a WindowsPrincipal, else one built from the
+			// current identity.
+			WindowsPrincipal wp = ( Thread.CurrentPrincipal as WindowsPrincipal ) ?? new WindowsPrincipal( wi );
 
 			return HasReadAccess( wi, wp, dir );
 		}
