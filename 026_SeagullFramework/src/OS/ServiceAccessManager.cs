@@ -78,7 +78,7 @@ namespace Seagull.Framework.OS
                 Int32 cbBufSize,
                 out Int32 pcbBytesNeeded);
 
-            [DllImport("advapi32.dll")]
+            [DllImport("advapi32.dll", SetLastError = true)]
             public static extern Int32 ChangeServiceConfig2(
                 IntPtr hService,
                 ServiceConfig2InfoLevel dwInfoLevel,
@@ -146,10 +146,11 @@ namespace Seagull.Framework.OS
                 // earlier structure to release.
                 Marshal.StructureToPtr(info, pBuffer, false);
 
-                NativeMethods.ChangeServiceConfig2(
+                if (NativeMethods.ChangeServiceConfig2(
                     service,
                     ServiceConfig2InfoLevel.SERVICE_CONFIG_DELAYED_AUTO_START_INFO,
-                    pBuffer);
+                    pBuffer) == 0)
+                    throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error(), "Unable to change the delayed auto start setting.");
             }
             finally
             {
@@ -201,10 +202,11 @@ namespace Seagull.Framework.OS
                 // ChangeServiceConfig2 returns. They are freed only in finally.
                 Marshal.StructureToPtr(failure, pBuffer, false);
 
-                NativeMethods.ChangeServiceConfig2(
+                if (NativeMethods.ChangeServiceConfig2(
                     service,
                     ServiceConfig2InfoLevel.SERVICE_CONFIG_FAILURE_ACTIONS,
-                    pBuffer);
+                    pBuffer) == 0)
+                    throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error(), "Unable to change the service failure actions.");
             }
             finally
             {
