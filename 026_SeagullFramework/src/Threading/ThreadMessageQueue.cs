@@ -98,9 +98,12 @@ namespace Seagull.Framework.Threading
             {
                 if (m_q.Count > 0)
                 {
-                    // Each discarded message keeps its pending signal and gets one more, so later
-                    // wake-ups can find nothing and receive default(T).
-                    m_msgAvailable.Release(m_q.Count);
+                    // Drain the pending signal of each discarded message, so the worker is not
+                    // woken for messages that no longer exist.
+                    for (int i = m_q.Count; i > 0; i--)
+                    {
+                        m_msgAvailable.WaitOne(0);
+                    }
                     m_q.Clear();
                     m_q.TrimExcess();
                 }
