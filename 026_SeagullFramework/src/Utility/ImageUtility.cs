@@ -25,6 +25,9 @@ namespace Seagull.Framework.Utility
 
             [DllImport("SLImage", CharSet = CharSet.Unicode)]
             internal static extern System.IntPtr GetSpecialFolderLargeIcon(int specialFolder);
+
+            [DllImport("gdi32")]
+            internal static extern bool DeleteObject(System.IntPtr hObject);
         }
 
         #endregion
@@ -159,7 +162,17 @@ namespace Seagull.Framework.Utility
                 }
             }
 
-            return Image.FromHbitmap(newBitmap.GetHbitmap());
+            IntPtr hBitmap = newBitmap.GetHbitmap();
+            try
+            {
+                return Image.FromHbitmap(hBitmap);
+            }
+            finally
+            {
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    UnmanagedMethods.DeleteObject(hBitmap);
+                newBitmap.Dispose();
+            }
         }
 
         #endregion
