@@ -137,9 +137,9 @@ namespace Seagull.Framework.Win32
 
 					// A child is found by its parent id. Recursion is depth first, so descendants
 					// end before their parent.
-					if (pbi.InheritedFromUniqueProcessId == processId)
+					if (pbi.InheritedFromUniqueProcessId.ToUInt64() == processId)
 					{					
-						TerminateProcessTree(p.Handle, pbi.UniqueProcessId, processes, exitCode);
+						TerminateProcessTree(p.Handle, (uint)pbi.UniqueProcessId.ToUInt64(), processes, exitCode);
 					}
 				}
 				catch
@@ -159,11 +159,11 @@ namespace Seagull.Framework.Win32
 		private struct PROCESS_BASIC_INFORMATION
 		{
 			public int ExitStatus; 
-			public int PebBaseAddress; 
-			public int AffinityMask; 
+			public IntPtr PebBaseAddress; 
+			public UIntPtr AffinityMask; 
 			public int BasePriority; 
-			public uint UniqueProcessId; 
-			public uint InheritedFromUniqueProcessId; 
+			public UIntPtr UniqueProcessId; 
+			public UIntPtr InheritedFromUniqueProcessId; 
 		}
     }
 }
