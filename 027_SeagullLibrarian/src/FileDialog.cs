@@ -221,10 +221,9 @@ namespace Seagull.Librarian
                 t.SetApartmentState(ApartmentState.STA);
                 t.Start();
                 // The caller keeps pumping messages while polling every 60 ms, so its own windows
-                // still repaint. The loop also ends if the worker leaves the Running state for any
-                // reason, such as a wait inside the dialog, so _results may be read before the
-                // worker sets it.
-                while (t.ThreadState == ThreadState.Running)
+                // still repaint. The loop runs until the worker has finished, so _results is set
+                // before it is read.
+                while (t.IsAlive)
                 {
                     Thread.Sleep(60);
                     Application.DoEvents();
