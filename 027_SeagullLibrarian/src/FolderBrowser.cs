@@ -76,9 +76,9 @@ namespace Seagull.Librarian {
 				thread.Start();
 
 				// Polls every 60 ms and pumps the caller's queue so its windows keep repainting;
-				// the loop ends once the worker leaves the Running state, after which the results
+				// the loop ends once the worker has finished, after which the results
 				// fields have been written.
-				while (thread.ThreadState == ThreadState.Running) {
+				while (!thread.Join(0)) {
 					Thread.Sleep(60);
 					Application.DoEvents();
 				}
