@@ -74,6 +74,12 @@ namespace Seagull.Librarian
             vaultTree.FolderView.SelectedNode = e.Node;
 
             string newPath = vaultTree.SelectedPath;
+            if (string.IsNullOrEmpty(e.Label))
+            {
+                // The rename was abandoned, so the folder keeps its current name.
+                pathTextBox.Text = newPath;
+                return;
+            }
             // Both separators are searched because vault paths use '/' and file system paths use
             // '\'; e.g. "C:\Docs\Old" with label "New" gives "C:\Docs\New".
             int lastSlashLoc = newPath.LastIndexOfAny(new char[] { '/', '\\' });
@@ -179,10 +185,10 @@ namespace Seagull.Librarian
                 if (!_userInput)
                 {
                     pathTextBox.Text = vaultTree.SelectedPath;
-                    // Resetting _userInput here has no effect since it is already false in this
-                    // branch.
-                    _userInput = false;
                 }
+                // A typed path is kept only for the selection it triggers; later tree clicks
+                // update pathTextBox again.
+                _userInput = false;
 
                 // Prohibit selection of the 'drives' and 'network' folders.
                 if (e.Node.IsSpecialFolder(SpecialFolders.Drives) || e.Node.IsSpecialFolder(SpecialFolders.Network))
@@ -672,6 +678,7 @@ namespace Seagull.Librarian
                 {
                     AcceptAndClose();
                 }
+                _userInput = false;
             }
             else if (e.KeyValue == (int)Keys.OemPipe)
             {
@@ -680,6 +687,7 @@ namespace Seagull.Librarian
                 {
                     vaultTree.FolderView.SelectNode(pathTextBox.Text + @"\", true);
                 }
+                _userInput = false;
             }
             else if (e.Control && e.KeyCode == Keys.A)
             {
