@@ -138,8 +138,11 @@ namespace Seagull.Librarian.Core
                     using (MemoryStream ms = new MemoryStream(item.PreviewData))
                     {
                         // The stream is disposed after the Bitmap is built from it.
-                        Bitmap preview = new Bitmap(ms);
-                        return preview;
+                        using (Bitmap source = new Bitmap(ms))
+                        {
+                            Bitmap preview = new Bitmap(source);
+                            return preview;
+                        }
                     }
                 }
                 catch
@@ -165,8 +168,11 @@ namespace Seagull.Librarian.Core
                 {
                     using (MemoryStream ms = new MemoryStream(item.FileData))
                     {
-                        Bitmap preview = new Bitmap(ms);
-                        return preview;
+                        using (Bitmap source = new Bitmap(ms))
+                        {
+                            Bitmap preview = new Bitmap(source);
+                            return preview;
+                        }
                     }
                 }
                 catch
@@ -185,8 +191,11 @@ namespace Seagull.Librarian.Core
                 {
                     using (MemoryStream ms = new MemoryStream(previewArray))
                     {
-                        finalPreview = new Bitmap(ms);
-                        return finalPreview;
+                        using (Bitmap source = new Bitmap(ms))
+                        {
+                            finalPreview = new Bitmap(source);
+                            return finalPreview;
+                        }
                     }
                 }
             }
