@@ -60,12 +60,16 @@ namespace Seagull.Librarian.Core
         }
         public int[] AllowedPreviousStates { get { return _allowedPreviousStates; } }
         /// <summary>
-        /// Reference-based hash while Equals compares values, so equal states can hash differently
-        /// and hash lookups may miss them.
+        /// Value-based hash over the fields that cannot change after construction, so equal states
+        /// hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            int hash = _name != null ? _name.GetHashCode() : 0;
+            hash = hash * 31 + (_published ? 1 : 0);
+            hash = hash * 31 + (_allowedOnCheckIn ? 1 : 0);
+            hash = hash * 31 + (_defaultOnCheckIn ? 1 : 0);
+            return hash;
         }
         public override bool Equals(object obj)
         {
