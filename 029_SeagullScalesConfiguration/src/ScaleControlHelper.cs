@@ -380,9 +380,11 @@ namespace Seagull.Scales.Configuration
                 // A device tare and an external tare would both be subtracted, so the device tare
                 // controls are turned off while an external tare is in effect.
                 _scaleInput.ClearTareWeightButton.Enabled = false;
-                // This needs an open connection, because the communicator is used without a null
-                // check.
-                _scaleCommunicator.ClearEmulatedTareWeight();
+                // Without an open connection there is no emulated tare to clear.
+                if (_scaleCommunicator != null)
+                {
+                    _scaleCommunicator.ClearEmulatedTareWeight();
+                }
                 return true;
             }
 
@@ -781,10 +783,29 @@ namespace Seagull.Scales.Configuration
                         _stable &&
                         (_weight >= _scaleDefinition.ProtocolSettings.MinimumStableWeight))
                     {
-                        // Goes through the click handler so the capture/redo toggle and its
-                        // locking stay the same as for a manual click.
-                        captureButton_Click(null,null);
+                        // Captures on the UI thread, and only if the latest reading still
+                        // qualifies and no weight has been captured since this update was queued.
+                        if (_scaleInput.InvokeRequired)
+                        {
+                            _scaleInput.BeginInvoke(new MethodInvoker(AutoCaptureWeight));
+                        }
+                        else
+                        {
+                            AutoCaptureWeight();
+                        }
                     }
+                }
+            }
+        }
+
+        private void AutoCaptureWeight()
+        {
+            lock (_threadSyncObject)
+            {
+                if (_capturing && _scaleCommunicator != null && _stable && _weight != null &&
+                    _weight >= _scaleDefinition.ProtocolSettings.MinimumStableWeight)
+                {
+                    CaptureWeight();
                 }
             }
         }
