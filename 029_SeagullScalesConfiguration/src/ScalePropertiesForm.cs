@@ -44,6 +44,7 @@ namespace Seagull.Scales.Configuration
         private int _previousStableWeightPeriod;
         private string _previousMaximumVarianceText;
         private bool _updatingEmulationParameters;
+        private Weight.WeightUnits _weightUnits;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ScalePropertiesForm"/> class.
@@ -362,7 +363,14 @@ namespace Seagull.Scales.Configuration
             IScale scaleProtocol = GetScaleProtocol(_selectedProtocolName);
             // The test form receives _scaleDefinition, which gets the connection page's settings
             // only on OK.
-            ScaleTestForm testForm = new ScaleTestForm(_scaleDefinition, scaleProtocol);
+            ScaleDefinition testDefinition = _scaleDefinition;
+            if (_advancedPageLoaded)
+            {
+                // The units on the advanced tab go with the protocol chosen there.
+                testDefinition = (ScaleDefinition)_scaleDefinition.Clone();
+                testDefinition.WeightUnits = _weightUnits;
+            }
+            ScaleTestForm testForm = new ScaleTestForm(testDefinition, scaleProtocol);
             testForm.ShowDialog(this);
         }
 
@@ -455,6 +463,7 @@ namespace Seagull.Scales.Configuration
                     }
                 }
                 // The list holds Unknown first, then every unit from Weight.EnumerateWeightUnits.
+                _weightUnits = _scaleDefinition.WeightUnits;
                 PopulateUnitsComboBox();
                 SetUnitsComboBox();
                 // GetScaleProtocol returns null for an unknown name. The two reload methods then
@@ -533,10 +542,14 @@ namespace Seagull.Scales.Configuration
 
         private void RefreshUnitsComboBox(IScale selectedScaleProtocol)
         {
-            // The definition's WeightUnits may change here when the protocol changes, before OK is
-            // pressed.
+            // The guessed units are kept in _weightUnits until OK is pressed; the definition keeps
+            // its stored units.
+            Weight.WeightUnits storedUnits = _scaleDefinition.WeightUnits;
+            _scaleDefinition.WeightUnits = _weightUnits;
             _scaleDefinition.GuessWeightUnits(selectedScaleProtocol);
             SetUnitsComboBox();
+            _weightUnits = _scaleDefinition.WeightUnits;
+            _scaleDefinition.WeightUnits = storedUnits;
         }
 
         private void ReloadTareMethodComboBox(IScale selectedScaleProtocol)
@@ -763,9 +776,8 @@ namespace Seagull.Scales.Configuration
         {
             if (!_loadingAdvancedPage)
             {
-                // This writes to _scaleDefinition directly rather than to the _protocolSettings
-                // copy.
-                _scaleDefinition.WeightUnits = ((WeightUnitsItem)unitsOfMeasureComboBox.SelectedItem).Units;
+                // The definition receives this value only in AdvancedPage_Accept.
+                _weightUnits = ((WeightUnitsItem)unitsOfMeasureComboBox.SelectedItem).Units;
             }
         }
 
@@ -824,6 +836,7 @@ namespace Seagull.Scales.Configuration
                 // protocol name.
                 _scaleDefinition.ProtocolSettings = _protocolSettings;
                 _scaleDefinition.ProtocolName = _selectedProtocolName;
+                _scaleDefinition.WeightUnits = _weightUnits;
             }
         }
         #endregion
