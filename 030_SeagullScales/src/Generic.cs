@@ -638,10 +638,14 @@ namespace Seagull.Scales
             }
             else
             {
-                // Pound/ounce replies are read only when the weight group did not match. These are
-                // the unprefixed group names, and they are used for every weight kind.
-                Group poundValueGroup = match.Groups[PoundValueFieldName];
-                Group ounceValueGroup = match.Groups[OunceValueFieldName];
+                // Pound/ounce replies are read only when the weight group did not match. Each
+                // weight kind reads the pound/ounce groups that carry its own prefix.
+                Group poundValueGroup = match.Groups[unitFields == NetUnitFields ? NetPoundValueFieldName :
+                    unitFields == GrossUnitFields ? GrossPoundValueFieldName :
+                    unitFields == TareUnitFields ? TarePoundValueFieldName : PoundValueFieldName];
+                Group ounceValueGroup = match.Groups[unitFields == NetUnitFields ? NetOunceValueFieldName :
+                    unitFields == GrossUnitFields ? GrossOunceValueFieldName :
+                    unitFields == TareUnitFields ? TareOunceValueFieldName : OunceValueFieldName];
                 if (poundValueGroup != null
                     && poundValueGroup.Success
                     && ounceValueGroup != null
