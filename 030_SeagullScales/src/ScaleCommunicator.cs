@@ -393,7 +393,7 @@ namespace Seagull.Scales
 
                         if (m_tareMethod == TareMethod.Simulate)
                         {
-                            Weight adjustedWeight = calculatedNetWeight != null ? calculatedNetWeight : weight;
+                            Weight adjustedWeight = calculatedNetWeight != null ? calculatedNetWeight : weight != null ? weight : grossWeight;
 
                             if (m_emulatedTareWeight != null)
                             {
@@ -705,7 +705,7 @@ namespace Seagull.Scales
 
                         SetCurrentWeight(new Weight(0.0, m_netWeight.Units), m_emulatedTareWeight, m_stable);
                     }
-                    else
+                    else if (m_tareMethod != TareMethod.Simulate)
                     {
                         if (m_protocol.HasTareCommand && m_connectionInterface != null)
                         {
