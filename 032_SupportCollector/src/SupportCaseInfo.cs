@@ -147,7 +147,7 @@ namespace SupportCollector {
         {
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true; //Sets the indentation property of the writer to true
-            settings.Encoding = UTF8Encoding.UTF8;
+            settings.Encoding = new UTF8Encoding(false);
 
             MemoryStream ms = new MemoryStream();
 
