@@ -75,7 +75,7 @@ namespace Seagull.DataViewer.BarTender
         {
             if (label == null)
                 return;
-            for (int i = 0; i < m_view.RowCount; i++)
+            for (int i = 0; i < m_view.DataRowCount; i++)
             {
                 LabelObject row = m_view.GetRow(i) as LabelObject;
                 if (row != null && row.PrintedLabelID == label.PrintedLabelID)
