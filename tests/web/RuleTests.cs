@@ -85,6 +85,7 @@ namespace Seagull.Tests.Web
         [Fact]
         public void PoolRunsTasksOnAnEngineAndRecordsTheirFaults()
         {
+            new BtPool().Close();
             BtPool pool = new BtPool();
             Assert.True(pool.Initialize(2));
             try

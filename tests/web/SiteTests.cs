@@ -126,6 +126,7 @@ namespace Seagull.Tests.Web
             Assert.Contains("Enter a TCP/IP port number.", c.Page);
             c.Post(port.Concat(new[] { Options + "_newTCPPortInput", "9100" }).ToArray());
             Assert.Contains("OnDoClientPrint('tcp:127.0.0.1:9100','port','Label Printer Model','')", c.Page);
+            Assert.Contains("\"tcp:127.0.0.1:9100\",true,", c.Get("Default.aspx?fileName=Address.btw"));
         }
 
         [Fact]
@@ -136,6 +137,7 @@ namespace Seagull.Tests.Web
             c.Url = new Uri(_site.Base, "printers.aspx").ToString();
             c.Page = "";
             Assert.Equal("My Printer,Label Printer Model,Label Printer\n", c.Post("clientPrinterString", "My Printer,Label Printer Model\nOther,Unknown\n"));
+            Assert.Equal("My Printer,Label Printer Model,Label Printer\n", c.Post("clientPrinterString", "My Printer,Label Printer Model\n\nOther,Unknown\n"));
         }
 
         [Fact]
