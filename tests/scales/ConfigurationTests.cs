@@ -199,6 +199,24 @@ namespace Seagull.Tests.Scales
         }
 
         [Fact]
+        public void ScalePropertiesFormCancelKeepsTheStoredUnits()
+        {
+            ScalesDepot scales = new ScalesDepot();
+            scales.Scales.Add(NciScale(7002));
+            using (ScalePropertiesForm form = new ScalePropertiesForm("Bench", scales, new ScaleModelsDepot(true), ScalePropertiesForm.InitialTab.GeneralTab))
+            {
+                form.Show();
+                Pump();
+                Find<TabControl>(form, "mainTabControl").SelectedIndex = 2;
+                Pump();
+                ComboBox units = Find<ComboBox>(form, "unitsOfMeasureComboBox");
+                units.SelectedItem = units.Items.Cast<WeightUnitsItem>().First(i => i.Units == Weight.WeightUnits.Grams);
+                Find<Button>(form, "cancelButton").PerformClick();
+            }
+            Assert.Equal(Weight.WeightUnits.FromScale, scales.Scales[0].WeightUnits);
+        }
+
+        [Fact]
         public void ScalesDepotValidationResetsWhatTheProtocolCannotDo()
         {
             ScalesDepot scales = new ScalesDepot();

@@ -193,6 +193,14 @@ namespace Seagull.Tests.Scales
             Weight weight = Parse(generic, "2 lb 3.5 oz\r\n");
             Assert.Equal(35.5, weight.Value);
             Assert.Equal(Weight.WeightUnits.Ounces, weight.Units);
+
+            generic.ImmediateWeightResponsePattern = @"N(?<Net_PoundValue>\d+) lb (?<Net_OunceValue>\d+(?:\.\d+)?) oz T(?<Tare_PoundValue>\d+) lb (?<Tare_OunceValue>\d+(?:\.\d+)?) oz\r\n";
+            byte[] data = Encoding.ASCII.GetBytes("N2 lb 3.5 oz T0 lb 4 oz\r\n");
+            Weight net, gross, tare;
+            generic.ParseImmediateWeight(data, data.Length, out net, out gross, out tare);
+            Assert.Equal(35.5, net.Value);
+            Assert.Equal(4.0, tare.Value);
+            Assert.Null(gross);
         }
 
         [Fact]
