@@ -477,13 +477,15 @@ internal partial class Module1 {
     internal static unsafe void RefreshRevisionLog(RevisionLogControlHost* host) => RefreshWindow((CWnd *)host);
 
     /// <summary>
-    /// The site must hold a control. Reading Handle creates the window if it does not exist yet.
+    /// Null when the site holds no control. Reading Handle creates the window if it does not exist yet.
     /// </summary>
     internal static unsafe HWND__* GetRevisionLogHandle(RevisionLogControlHost* host) {
         CWinFormsControlSite *winFormsControlSitePtr = (CWinFormsControlSite *)*(int*)((nint)host + 80);
         Control control = null;
         if ((nint)winFormsControlSitePtr != (nint)0)
             control = GetHostedControl(winFormsControlSitePtr);
+        if (control == null)
+            return null;
         return (HWND__ *)control.Handle.ToPointer();
     }
 
