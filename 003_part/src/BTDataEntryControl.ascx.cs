@@ -228,7 +228,7 @@ public partial class BTDataEntryControl : UserControl {
         //mobile users. If we use the existing page footer tag it moves
         //the page footer, which is very undesirable.So add a paragraph break at the
         //very end of the form.  
-        if (Request.UserAgent.Contains("BlackBerry"))
+        if (Request.UserAgent != null && Request.UserAgent.Contains("BlackBerry"))
         {
             lblMobileSeparator.Visible = true;
             lblMobileSeparator.Text = "<p />";

@@ -329,7 +329,7 @@ else if (Session["SearchString"] != null)
 
             this.previewPanel.Controls.Add(previewPanel2);
 
-            if (Request.UserAgent.Contains("BlackBerry"))
+            if (Request.UserAgent != null && Request.UserAgent.Contains("BlackBerry"))
                 this.previewPanel.Controls.Add(new LiteralControl("<p /><p />"));
         }
     }
@@ -368,7 +368,7 @@ else if (Session["SearchString"] != null)
 
                 tableCell.Controls.Add(previewPanel2);
 
-                if (Request.UserAgent.Contains("BlackBerry"))
+                if (Request.UserAgent != null && Request.UserAgent.Contains("BlackBerry"))
                     tableCell.Controls.Add(new LiteralControl("<p /><p />"));
 
                 tableRow.Controls.Add(tableCell);

@@ -57,8 +57,8 @@ public partial class PreviewControl : PanelControl
             if (m_bFlashUpdate)
                 Page.ClientScript.RegisterStartupScript(GetType(), "FlashPreview", "FlashPreview();", true);
 
-            // A missing User-Agent makes UserAgent null, and this line then throws.
-            bool isMobile = Request.Browser.IsMobileDevice || Request.UserAgent.Contains("BlackBerry");
+            // A missing User-Agent makes UserAgent null, which counts as not mobile.
+            bool isMobile = Request.Browser.IsMobileDevice || (Request.UserAgent != null && Request.UserAgent.Contains("BlackBerry"));
 
             btnMin.Visible = !isMobile;
             SetPreviewImages();

@@ -81,9 +81,9 @@ public partial class PromptControl : PanelControl
             try
             {
                 // Mobile devices and BlackBerry user agents get a separate sheet. A request
-                // without a User-Agent header leaves UserAgent null, and Contains would then
-                // throw.
-                if (Request.Browser.IsMobileDevice || Request.UserAgent.Contains("BlackBerry"))
+                // without a User-Agent header leaves UserAgent null, which counts as not
+                // BlackBerry.
+                if (Request.Browser.IsMobileDevice || (Request.UserAgent != null && Request.UserAgent.Contains("BlackBerry")))
                 {
                     xslt.Load(xslPath + "\\" + "mobilePrompt.xsl");
                 }

@@ -312,11 +312,11 @@ public partial class PrintOptionsControl : System.Web.UI.UserControl
         if (useCOMPorts)
         {
             // Despite its name, this flag is true when the user agent is not a Mac; ports are
-            // listed only for non-Mac clients, and a null user agent would throw here.
-            bool bisMac = !request.UserAgent.Contains("Macintosh");
+            // listed only for non-Mac clients, and a null user agent counts as not a Mac.
+            bool bisMac = request.UserAgent == null || !request.UserAgent.Contains("Macintosh");
             if (bisMac)
             {
-                bool bIsLinux = request.UserAgent.IndexOf("Linux") != -1 || request.UserAgent.IndexOf("X11") != -1;
+                bool bIsLinux = request.UserAgent != null && (request.UserAgent.IndexOf("Linux") != -1 || request.UserAgent.IndexOf("X11") != -1);
                 string parallelFormat = string.Empty;
                 string serialFormat = string.Empty;
                 // Linux device names count from zero (lp0, ttyS0), Windows names from one (LPT1:,

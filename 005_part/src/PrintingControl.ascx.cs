@@ -48,12 +48,12 @@ public partial class PrintingControl : PanelControl
 
         bool bCanJavaPrint = (printClientType == PrintClientType.PureJava && Request.Browser.JavaApplets == true);
 
-        bool bIsMobileDevice = Request.Browser.IsMobileDevice || Request.UserAgent.Contains("BlackBerry");
+        bool bIsMobileDevice = Request.Browser.IsMobileDevice || (Request.UserAgent != null && Request.UserAgent.Contains("BlackBerry"));
 
         // Chrome counts as unsupported only off Windows, because the "Win" check excludes Windows
         // user agents.
-        bool bIsChrome = Request.UserAgent.Contains("Chrome") && Request.UserAgent.Contains("Win") == false;
-        bool bIsOpera  = Request.UserAgent.Contains("Opera");
+        bool bIsChrome = Request.UserAgent != null && Request.UserAgent.Contains("Chrome") && Request.UserAgent.Contains("Win") == false;
+        bool bIsOpera  = Request.UserAgent != null && Request.UserAgent.Contains("Opera");
 
 		bool hasClientPrinters = m_config.HasClientModelsEnabled;
 		bool forceShowClientPrinters = !m_config.HasClientPrinters;
