@@ -435,6 +435,8 @@ namespace Librarian.History
         private void historyMenu_AddComment_Click(object sender, EventArgs e)
         {
             VaultItem item = CurrentSelection;
+            if (item == null)
+                return;
             // The form lists this path, but the update below is sent to the newest path from
             // GetCurrentPath.
             string[] files = { item.Path };
@@ -474,6 +476,8 @@ namespace Librarian.History
             if (!VaultManagerForm.HasPermission(VaultPermissions.UpdateVaultItem)) return;
 
             VaultItem item = CurrentSelection;
+            if (item == null)
+                return;
             string[] files = { item.Path };
             SubmitForm mycomment = new SubmitForm(files, SubmitForm.SubmitMode.EditComment)
             {
@@ -607,6 +611,8 @@ namespace Librarian.History
             try
             {
                 VaultItem item = CurrentSelection;
+                if (item == null)
+                    return;
                 string file = string.Format("{0}?{1}", item.Path, item.Revision);
 
                 // Every defined Property value is requested, so the dialog shows all of them.
@@ -641,6 +647,8 @@ namespace Librarian.History
             if (VaultManagerForm.Instance.IsExpiredTrial) return;
 
             VaultItem item = CurrentSelection;
+            if (item == null)
+                return;
             string file = string.Format("{0}?{1}", item.Path, item.Revision);
             
             try
