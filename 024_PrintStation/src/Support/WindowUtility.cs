@@ -14,9 +14,9 @@ namespace PrintStation.Support
 				window.Top = SystemParameters.VirtualScreenTop;
 				window.WindowStartupLocation = WindowStartupLocation.Manual;
 			}
-			else if (window.Top + window.ActualHeight >= SystemParameters.VirtualScreenHeight)
+			else if (window.Top + window.ActualHeight >= SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight)
 			{
-				window.Top = SystemParameters.VirtualScreenHeight -
+				window.Top = SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight -
 				             SystemParameters.MinimizedWindowHeight - window.ActualHeight;
 				window.WindowStartupLocation = WindowStartupLocation.Manual;
 			}
@@ -26,11 +26,11 @@ namespace PrintStation.Support
 				window.Left = SystemParameters.VirtualScreenLeft;
 				window.WindowStartupLocation = WindowStartupLocation.Manual;
 			}
-			else if (window.Left + window.ActualWidth >= SystemParameters.VirtualScreenWidth)
+			else if (window.Left + window.ActualWidth >= SystemParameters.VirtualScreenLeft + SystemParameters.VirtualScreenWidth)
 			{
 				// This also subtracts MinimizedWindowHeight from the width, just as for the
 				// height, leaving the same margin on the right edge.
-				window.Left = SystemParameters.VirtualScreenWidth - SystemParameters.MinimizedWindowHeight -
+				window.Left = SystemParameters.VirtualScreenLeft + SystemParameters.VirtualScreenWidth - SystemParameters.MinimizedWindowHeight -
 				              window.ActualWidth;
 				window.WindowStartupLocation = WindowStartupLocation.Manual;
 			}
