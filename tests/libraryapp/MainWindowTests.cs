@@ -212,6 +212,9 @@ namespace Seagull.Tests.LibraryApp
             {
                 app.OpenFolder("lib://Labels");
                 app.Select(app.Files, app.FileRow("a.txt"));
+                app.History.FocusedRow = null;
+                app.HistoryCommand("historyMenu_GetRevision");
+                Assert.False(File.Exists(Path.Combine(app.LocalDir, "a.txt")));
                 app.Select(app.History, app.Rows(app.History).Single());
                 App.Submit("history remark");
                 app.HistoryCommand("historyMenu_AddComment");

@@ -5,6 +5,7 @@ using System.IO.Ports;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Commander.Managed;
 using Xunit;
@@ -143,6 +144,10 @@ namespace Seagull.Tests.Symbols
 
                 args = new object[] { Path.Combine(dir, "no", "log.txt"), false };
                 Assert.ThrowsAny<Exception>(() => find.Invoke(null, args));
+
+                args = new object[] { Path.Combine(dir, new string('x', 300) + ".txt"), true };
+                Task<object> tooLong = Task.Run(() => find.Invoke(null, args));
+                Assert.True(((IAsyncResult)tooLong).AsyncWaitHandle.WaitOne(10000) && tooLong.IsFaulted);
             }
             finally
             {

@@ -105,6 +105,19 @@ namespace Seagull.Tests.Symbols
         }
 
         [Fact]
+        public void DisposingTheHostDisposesTheModelessForm()
+        {
+            using (Form host = new Form())
+            {
+                SymbolForm form = new SymbolForm { InitialFont = new Font(FontFamily.GenericSansSerif, 12) };
+                form.Show(host.Handle);
+                SymbolForm modeless = Field<SymbolForm>(form, "_modelessForm");
+                form.Dispose();
+                Assert.True(modeless.IsDisposed);
+            }
+        }
+
+        [Fact]
         public void ModelessDialogRunsOnItsOwnThreadAndReportsBack()
         {
             ClearSettings();

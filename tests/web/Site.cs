@@ -98,7 +98,8 @@ namespace Seagull.Tests.Web
         {
             _base = site.Base;
             _http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { Timeout = TimeSpan.FromMinutes(3) };
-            _http.DefaultRequestHeaders.Add("User-Agent", agent);
+            if (agent != null)
+                _http.DefaultRequestHeaders.Add("User-Agent", agent);
         }
 
         public string Get(string path)

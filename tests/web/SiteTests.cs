@@ -130,6 +130,14 @@ namespace Seagull.Tests.Web
         }
 
         [Fact]
+        public void PagesLoadWithoutAUserAgent()
+        {
+            Client c = new Client(_site, null);
+            Assert.Contains("fileName=Address.btw", c.Get("BTFormatSelect.aspx"));
+            Assert.Contains("lblFileName\">Format: Address<", c.Get("Default.aspx?fileName=Address.btw"));
+        }
+
+        [Fact]
         public void PrintersEndpointMatchesClientPrintersToServerModels()
         {
             Client c = new Client(_site);
