@@ -66,7 +66,7 @@ namespace Seagull.Tests.SysDb
                 + "<Category>Print</Category><Guid>" + Guid.NewGuid() + "</Guid><Text>Job sent</Text></Message><PrintData><Summary><Date>"
                 + date.ToString("s") + "</Date><Printer>Zebra 1</Printer><FormatName>/labels/a.btw</FormatName><TotalLabels>2</TotalLabels>"
                 + "<TotalPages>1</TotalPages></Summary><Pages><Page><PrintedPageNumber>1</PrintedPageNumber>"
-                + "<Label><Position>1</Position><TemplateName>T</TemplateName><Object><Name>Text1</Name><Type>Text</Type><DatasourceValue>Hello</DatasourceValue>"
+                + "<Label><Position>1</Position><TemplateName>T</TemplateName><Object><Name>Logo</Name><Type>Picture</Type><HashKey>AQID</HashKey></Object><Object><Name>Text1</Name><Type>Text</Type><DatasourceValue>Hello</DatasourceValue>"
                 + "<SubString><Position>1</Position><Type>Screen Data</Type><Value>Hello</Value></SubString></Object></Label>"
                 + "<Label><Position>2</Position><IdenticalCopy>true</IdenticalCopy></Label></Page></Pages></PrintData></Print></Command></Response>";
             printJob.LogPrintResponse(Deflate(response), true, job);
@@ -77,7 +77,9 @@ namespace Seagull.Tests.SysDb
             printJob.CompleteLogging(job, null);
 
             string where = " FROM BtPrintJobs j WHERE j.GUID = '" + job + "'";
-            _db.WaitFor("SELECT (SELECT COUNT(*) FROM BtObjects o JOIN BtPrintedLabels l ON l.PrintedLabelID = o.PrintedLabelID WHERE l.PrintJobID = j.PrintJobID)" + where, "2");
+            _db.WaitFor("SELECT (SELECT COUNT(*) FROM BtObjects o JOIN BtPrintedLabels l ON l.PrintedLabelID = o.PrintedLabelID WHERE l.PrintJobID = j.PrintJobID)" + where, "4");
+            // Only the pictures (one per label, the copy's included) carry the image key.
+            Assert.Equal("2", _db.Scalar("SELECT COUNT(*) FROM BtObjects o JOIN BtPrintedLabels l ON l.PrintedLabelID = o.PrintedLabelID JOIN BtPrintJobs j ON j.PrintJobID = l.PrintJobID WHERE o.ImageKey IS NOT NULL AND j.GUID = '" + job + "'"));
             Assert.Equal("1", _db.Scalar("SELECT COUNT(*)" + where));
             Assert.Equal("4711\t2\t1", _db.Sql("SELECT j.SpoolerID, j.TotalLabels, (SELECT COUNT(*) FROM BtPrintJobMessages m WHERE m.PrintJobID = j.PrintJobID)" + where, _db.Database));
             Assert.Equal("png\t2", _db.Sql("SELECT i.ImageType, l.LabelNumber FROM BtPrintedLabelImages i JOIN BtPrintedLabels l ON l.PrintedLabelID = i.PrintedLabelID JOIN BtPrintJobs j ON j.PrintJobID = l.PrintJobID WHERE j.GUID = '" + job + "'", _db.Database));

@@ -218,6 +218,42 @@ namespace Seagull.Tests.Wizard
             Assert.Same(config.BssMaintenance, config.GetActiveMaintenance());
         }
 
+        /// <summary>
+        /// A backup for a remote server fails without the service and, queued on it, ends
+        /// polling once the service reports the plan done.
+        /// </summary>
+        [Fact]
+        public void Backup_QueuedOnTheServiceEndsPolling()
+        {
+            RunAsWizard(CheckBackup);
+        }
+
+        static void CheckBackup()
+        {
+            WizardConfiguration.Instance.ExistingDataSourceServerName = "pc1";
+            Assert.False(new BackupHelper(new ServiceClientHelper()).Execute());
+            ServerStatelessConnection.LocalPortName = (string)AppDomain.CurrentDomain.GetData("port");
+            ServiceClientHelper helper = new ServiceClientHelper();
+            Assert.True(helper.Connect());
+            BackupHelper backup = new BackupHelper(helper);
+            Assert.True(backup.Execute());
+            bool done = false;
+            for (int i = 0; i < 150 && !(done = backup.IsComplete()); i++)
+                System.Threading.Thread.Sleep(200);
+            Assert.True(done);
+        }
+
+        /// <summary>Configuring the service without its settings fails.</summary>
+        [Fact]
+        public void ConfigureSystemService_WithoutTheServicesSettingsFails()
+        {
+            RunAsWizard(() =>
+            {
+                WizardConfiguration.Instance.UpgradeOnlyMode = true;
+                Assert.False(WizardEngine.Instance.ConfigureSystemService());
+            });
+        }
+
         static void Next(Form form)
         {
             NextButton(form).PerformClick();
