@@ -21,7 +21,7 @@ using Microsoft.VisualC.MFC;
 
 unsafe internal partial class Module1
 {
-    internal static CWnd* ijc(CWnd* pParent, CRect* rLocation, ScaleControlData* pData, int controlId)
+    internal static CWnd* CreateScaleControl(CWnd* pParent, CRect* rLocation, ScaleControlData* pData, int controlId)
     {
         // A null parent or null data yields null and no view is created.
         if (pParent == null)
@@ -57,7 +57,7 @@ unsafe internal partial class Module1
         return (CWnd*)scaleControlViewPtr;
     }
 
-    internal static void ijj(ScaleControlView* b, SDC* e)
+    internal static void DrawScaleControlView(ScaleControlView* b, SDC* e)
     {
         CWnd* pTargetWnd = b->m_pTargetWnd;
         if (pTargetWnd != null && pTargetWnd->m_hWnd != null)
@@ -66,7 +66,7 @@ unsafe internal partial class Module1
         }
     }
 
-    internal static void ijl(ScaleControlView* b, SRect* startAlignRect, CPoint* startPos, CPoint* currPosIn, bool bPreserveAspectRatio)
+    internal static void ResizeScaleControlView(ScaleControlView* b, SRect* startAlignRect, CPoint* startPos, CPoint* currPosIn, bool bPreserveAspectRatio)
     {
         if (b->m_bSizeMode != 0)
         {
@@ -79,7 +79,7 @@ unsafe internal partial class Module1
         jxn((CWnd*)b);
     }
 
-    internal static void ikd(TextControlData* pTextControlData, CWnd* pControl)
+    internal static void ApplyTextControlFont(TextControlData* pTextControlData, CWnd* pControl)
     {
         ScreenFont* screenFontPtr = (ScreenFont*)jpo((ControlStringData*)pTextControlData);
         // If the font is missing or has no GDI handle, it is created first so that WM_SETFONT
@@ -102,7 +102,7 @@ unsafe internal partial class Module1
         }
     }
 
-    internal static void ikl(TextControlView* b)
+    internal static void UpdateTextControlStyle(TextControlView* b)
     {
         uint nPlacement = (uint)(b->m_nControlPlacement);
         if (nPlacement != 0 && b->m_pTargetWnd != null)
@@ -119,7 +119,7 @@ unsafe internal partial class Module1
         }
     }
 
-    internal static void iku(TextControlView* b)
+    internal static void ReportPlacementWarning(TextControlView* b)
     {
         uint nPlacement = (uint)b->m_nControlPlacement;
         if (nPlacement != 0 && kfa(nPlacement) != null)
@@ -147,17 +147,17 @@ unsafe internal partial class Module1
         }
     }
 
-    internal static HWND__* ikv(CWnd* b)
+    internal static HWND__* GetSafeWindowHandle(CWnd* b)
     {
         return (b == null) ? null : b->m_hWnd;
     }
 
-    internal static int ikw(CFont* b, tagLOGFONTW* lpLogFont)
+    internal static int CreateFontIndirect(CFont* b, tagLOGFONTW* lpLogFont)
     {
         return khh((CGdiObject*)b, CreateFontIndirectW(lpLogFont));
     }
 
-    internal static int ilj(HWND__* parent, bool atStartup, int* rFormatLevelRequired, int globalLevelRequired)
+    internal static int SelectEdition(HWND__* parent, bool atStartup, int* rFormatLevelRequired, int globalLevelRequired)
     {
         int rc;
         BtwVersion* pBtwVersion = hts();
@@ -295,7 +295,7 @@ unsafe internal partial class Module1
         return (selLevel < (EditionLevel)globalLevel) ? EditionWarnings.GlobalRequiresHigher : EditionWarnings.None;
     }
 
-    internal static void ilu(CArchive* ar, FeatureDescription* pElements, int nCount)
+    internal static void SerializeFeatureDescriptions(CArchive* ar, FeatureDescription* pElements, int nCount)
     {
         // A null buffer is allowed only when the count is zero. In that case neither loop runs.
         if (nCount != 0 && pElements == null)
@@ -334,27 +334,27 @@ unsafe internal partial class Module1
         }
     }
 
-    internal static void ilz()
+    internal static void RegisterOsUpdatedMessage()
     {
         g_osUpdated = RegisterWindowMessageW(sUPDATED);
     }
 
-    internal static void imm()
+    internal static void RegisterUpdatingParentsPagesMessage()
     {
         g_osUpdatingParentsPagesCode = RegisterWindowMessageW(sUPDATING_PARENTS_PAGES);
     }
 
-    internal static AFX_MSGMAP* imy(BTSymbolButton* b)
+    internal static AFX_MSGMAP* GetSymbolButtonMessageMap(BTSymbolButton* b)
     {
         return imz();
     }
 
-    internal static void ind(BTSymbolButton* b, CWnd* editControl)
+    internal static void SetSymbolButtonEditControl(BTSymbolButton* b, CWnd* editControl)
     {
         b->m_editControl = editControl;
     }
 
-    internal static void ine(BTSymbolButton* b, ObjectData* objectData)
+    internal static void SetSymbolButtonObject(BTSymbolButton* b, ObjectData* objectData)
     {
         b->m_pObject = objectData;
     }
@@ -387,7 +387,7 @@ unsafe internal partial class Module1
         SendMessageW(b->m_hWnd, 243u, 0u, 0);
     }
 
-    internal static void inj(void* callbackObject)
+    internal static void ClearButtonPushedState(void* callbackObject)
     {
         if (callbackObject != null)
         {
@@ -395,7 +395,7 @@ unsafe internal partial class Module1
         }
     }
 
-    internal static void ink(void* callbackObject, bool bVisible)
+    internal static void SetButtonPushedState(void* callbackObject, bool bVisible)
     {
         if (callbackObject != null)
         {
@@ -405,12 +405,12 @@ unsafe internal partial class Module1
         }
     }
 
-    internal static void inm()
+    internal static void RegisterBdUpdatedMessage()
     {
         g_bdUpdated = RegisterWindowMessageW(bdUPDATED);
     }
 
-    internal static void ioj()
+    internal static void RegisterOdUpdatedMessage()
     {
         g_odUpdated = RegisterWindowMessageW(odUPDATED);
     }
@@ -430,7 +430,7 @@ unsafe internal partial class Module1
         return false;
     }
 
-    internal static void ipe(DataSourceDataTypePage* b, CDataExchange* pDX)
+    internal static void DataTypePageDoDataExchange(DataSourceDataTypePage* b, CDataExchange* pDX)
     {
     }
 
@@ -440,7 +440,7 @@ unsafe internal partial class Module1
         return kcg((SPropertyPage*)b);
     }
 
-    internal static DataSourceDataTypePage.delegate_proxy_type ipq(delegate_map.@internal._thiscall_fs0* b, DataSourceDataTypePage* pNativeTarget)
+    internal static DataSourceDataTypePage.delegate_proxy_type GetDataTypePageProxy(delegate_map.@internal._thiscall_fs0* b, DataSourceDataTypePage* pNativeTarget)
     {
         // The second 32-bit word of the delegate map holds a GCHandle. The proxy is created once
         // on first use and cached in that handle's target, and later calls return the cached
@@ -457,7 +457,7 @@ unsafe internal partial class Module1
     }
 
     [DebuggerStepThrough()]
-    internal static void ips(delegate_map.@internal.fs* b)
+    internal static void FreeDelegateMapHandle(delegate_map.@internal.fs* b)
     {
         // The handle is freed and the slot cleared to zero, so a second call sees a zero handle
         // rather than a freed one.
@@ -466,31 +466,31 @@ unsafe internal partial class Module1
         *(uint*)((void*)b) = 0;
     }
 
-    internal static DataTypePropertiesPage ipt(DataSourceDataTypePage* b)
+    internal static DataTypePropertiesPage GetDataTypePropertiesPage(DataSourceDataTypePage* b)
     {
         CWinFormsControlSite* controlSite = b->m_pControlSite;
         return (controlSite == null) ? null : ((DataTypePropertiesPage)hmc(controlSite));
     }
 
-    internal static void ipy(BtFillOptionsPageManaged* b, HWND__* parentControl)
+    internal static void SetFillOptionsParent(BtFillOptionsPageManaged* b, HWND__* parentControl)
     {
         GCHandle itemHandle = (GCHandle)new System.IntPtr(((void*)(*(uint*)((void*)b))));
         (((FillOptionsForm)itemHandle.Target)).ParentControl = new Seagull.Framework.Utility.WindowWrapper(new System.IntPtr(parentControl));
     }
 
-    internal static bool ipz(BtFillOptionsPageManaged* b, HWND__* parent)
+    internal static bool ShowFillOptionsDialog(BtFillOptionsPageManaged* b, HWND__* parent)
     {
         GCHandle itemHandle = (GCHandle)new System.IntPtr(((void*)(*(uint*)((void*)b))));
         return (((Form)itemHandle.Target)).ShowDialog(new Seagull.Framework.Utility.WindowWrapper(new System.IntPtr(parent))) == DialogResult.OK;
     }
 
-    internal static void iqa(BtFillOptionsPageManaged* b, DelegateShowColorDropDown callback)
+    internal static void SetShowColorDropDownCallback(BtFillOptionsPageManaged* b, DelegateShowColorDropDown callback)
     {
         GCHandle itemHandle = (GCHandle)new System.IntPtr(((void*)(*(uint*)((void*)b))));
         (((FillOptionsForm)itemHandle.Target)).ShowColorDropDownCallback = callback;
     }
 
-    internal static void iqb(BtFillOptionsPageManaged* b, FillStyleData* fillStyleData)
+    internal static void SetFillStyle(BtFillOptionsPageManaged* b, FillStyleData* fillStyleData)
     {
         // The fill data this page owns sits four bytes past the start, right after the handle
         // slot. The incoming style is copied into it before anything is read back.
@@ -662,14 +662,14 @@ unsafe internal partial class Module1
         }
     }
 
-    internal static bool iqd(BtFillOptionsPageManaged* b)
+    internal static bool IsFillModeNone(BtFillOptionsPageManaged* b)
     {
         GCHandle itemHandle = (GCHandle)new System.IntPtr(((void*)(*(uint*)((void*)b))));
         return (((FillOptionsForm)itemHandle.Target).Mode == FillOptionsForm.FillMode.None);
     }
 
     [DebuggerStepThrough()]
-    internal static void iqe(hp* b)
+    internal static void FreeFillOptionsFormHandle(hp* b)
     {
         // The handle is freed and the slot zeroed, so the form must not be reached through this
         // slot after this call.
@@ -678,7 +678,7 @@ unsafe internal partial class Module1
         *(uint*)((void*)b) = 0;
     }
 
-    internal static FillOptionsForm iqf(hp* b)
+    internal static FillOptionsForm GetFillOptionsForm(hp* b)
     {
         GCHandle itemHandle = (GCHandle)new System.IntPtr(*(uint*)((void*)b));
         return (((FillOptionsForm)itemHandle.Target));
@@ -689,7 +689,7 @@ unsafe internal partial class Module1
         return DeleteFileW(lpFileName);
     }
 
-    internal static AFX_MSGMAP* iqx(DataValuesPage* b)
+    internal static AFX_MSGMAP* GetDataValuesMessageMap(DataValuesPage* b)
     {
         return iqy();
     }
@@ -699,7 +699,7 @@ unsafe internal partial class Module1
         jxn((CWnd*)b);
     }
 
-    internal static void irg(DataValuesPage* b, CDataExchange* pDX)
+    internal static void DataValuesPageDoDataExchange(DataValuesPage* b, CDataExchange* pDX)
     {
         // The combo box, the check box and the list are embedded members at fixed byte offsets
         // 236, 396 and 492 inside the page. Those offsets must match the native layout.
@@ -721,7 +721,7 @@ unsafe internal partial class Module1
         }
     }
 
-    internal static void iri(DataValuesPage* b)
+    internal static void UpdateDataValuesPage(DataValuesPage* b)
     {
         if (b != null && b->m_hWnd != null)
         {
@@ -737,7 +737,7 @@ unsafe internal partial class Module1
         }
     }
 
-    internal static int irk(DataValuesPage* b, tagMSG* pMsg)
+    internal static int DataValuesPagePreTranslateMessage(DataValuesPage* b, tagMSG* pMsg)
     {
         CWinFormsControlSite* dataGridSite = b->m_dataGridsSite;
         DataGridView dataGrid = (dataGridSite == null) ? null : ((DataGridView)hmc(dataGridSite));
