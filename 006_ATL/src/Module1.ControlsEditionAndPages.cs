@@ -669,7 +669,7 @@ unsafe internal partial class Module1
     }
 
     [DebuggerStepThrough()]
-    internal static void FreeFillOptionsFormHandle(hp* b)
+    internal static void FreeFillOptionsFormHandle(FillOptionsFormHandle* b)
     {
         // The handle is freed and the slot zeroed, so the form must not be reached through this
         // slot after this call.
@@ -678,7 +678,7 @@ unsafe internal partial class Module1
         *(uint*)((void*)b) = 0;
     }
 
-    internal static FillOptionsForm GetFillOptionsForm(hp* b)
+    internal static FillOptionsForm GetFillOptionsForm(FillOptionsFormHandle* b)
     {
         GCHandle itemHandle = (GCHandle)new System.IntPtr(*(uint*)((void*)b));
         return (((FillOptionsForm)itemHandle.Target));

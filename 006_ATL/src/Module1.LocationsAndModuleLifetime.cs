@@ -48,7 +48,7 @@ internal partial class Module1
     /// Returns the proxy kept in the GC handle at offset 4 of b. The proxy is created on first use,
     /// so later calls get the same instance.
     /// </summary>
-    internal unsafe static SLocationManager.delegate_proxy_type GetOrCreateLocationProxy(ii* b, SLocationManager* pNativeTarget)
+    internal unsafe static SLocationManager.delegate_proxy_type GetOrCreateLocationProxy(LocationProxyFactory* b, SLocationManager* pNativeTarget)
     {
         IntPtr p__Native;
         SLocationManager.delegate_proxy_type _Else;
@@ -274,7 +274,7 @@ internal partial class Module1
     /// <summary>
     /// Same lazy creation as GetOrCreateLocationProxy, for the check box proxy at offset 4.
     /// </summary>
-    internal unsafe static SDotNetCheckBox.delegate_proxy_type GetCheckBoxProxy(ep* b, SDotNetCheckBox* pNativeTarget)
+    internal unsafe static SDotNetCheckBox.delegate_proxy_type GetCheckBoxProxy(CheckBoxProxyFactory* b, SDotNetCheckBox* pNativeTarget)
     {
         IntPtr p__Native;
         SDotNetCheckBox.delegate_proxy_type _Else;
@@ -462,7 +462,7 @@ internal partial class Module1
 
     internal unsafe static void OnDefaultDomainLoadFailed(LanguageSupport* b)
     {
-        icf(((gk*)(b)), "The C++ module failed to load while attempting to initialize the default appdomai" +
+        icf(((StringHandle*)(b)), "The C++ module failed to load while attempting to initialize the default appdomai" +
                 "n.\n");
         jln();
     }
@@ -470,7 +470,7 @@ internal partial class Module1
     [DebuggerStepThroughAttribute()]
     internal unsafe static void OnUnloadEventsFailed(LanguageSupport* b)
     {
-        icf(((gk*)(b)), "The C++ module failed to load during registration for the unload events.\n");
+        icf(((StringHandle*)(b)), "The C++ module failed to load during registration for the unload events.\n");
         ktc(new EventHandler(OnAppDomainUnload));
     }
 
@@ -552,7 +552,7 @@ internal partial class Module1
 
         try
         {
-            icf(((gk*)(b)), "The C++ module failed to load.\n");
+            icf(((StringHandle*)(b)), "The C++ module failed to load.\n");
             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
             // The increment and the flag are set in a finally block inside a constrained region,
             // so a thread abort cannot fall between them. _Result tells the catch blocks whether
@@ -576,7 +576,7 @@ internal partial class Module1
             }
 
             // Raised after cleanup, carrying the text from icg and the original exception.
-            ksz(icg(((gk*)(b))), innerException);
+            ksz(icg(((StringHandle*)(b))), innerException);
         }
         catch
         {
@@ -585,19 +585,19 @@ internal partial class Module1
                 HandleUnloadFailure(b, null);
             }
 
-            ksz(icg(((gk*)(b))), (Exception)null);
+            ksz(icg(((StringHandle*)(b))), (Exception)null);
         }
     }
 
     internal unsafe static LanguageSupport* StartNativeLanguage(LanguageSupport* b)
     {
-        icd(((gk*)(b)));
+        icd(((StringHandle*)(b)));
         return b;
     }
 
     internal unsafe static void EndNativeLanguage(LanguageSupport* b)
     {
-        ice(((gk*)(b)));
+        ice(((StringHandle*)(b)));
     }
 
     [DebuggerStepThroughAttribute()]

@@ -20,7 +20,7 @@ internal partial class Module1 {
         return counter;
     }
     [DebuggerStepThrough]
-    internal static unsafe void FreeCounterHandle(gj* root) {
+    internal static unsafe void FreeCounterHandle(PerformanceCounterHandle* root) {
         // The handle is freed and the slot is zeroed, so a stale value is not freed twice. The
         // same rule holds for the string and object handles below.
         GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
@@ -28,33 +28,33 @@ internal partial class Module1 {
         *(int*)root = 0;
     }
     [DebuggerStepThrough]
-    internal static unsafe gj* AssignCounter(gj* root, PerformanceCounter counter) {
+    internal static unsafe PerformanceCounterHandle* AssignCounter(PerformanceCounterHandle* root, PerformanceCounter counter) {
         GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
         handle.Target = counter;
         return root;
     }
-    internal static unsafe PerformanceCounter GetCounter(gj* root) {
+    internal static unsafe PerformanceCounter GetCounter(PerformanceCounterHandle* root) {
         GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
         return (PerformanceCounter)handle.Target;
     }
     [DebuggerStepThrough]
-    internal static unsafe gk* AllocStringHandle(gk* root) {
+    internal static unsafe StringHandle* AllocStringHandle(StringHandle* root) {
         *(int*)root = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
         return root;
     }
     [DebuggerStepThrough]
-    internal static unsafe void FreeStringHandle(gk* root) {
+    internal static unsafe void FreeStringHandle(StringHandle* root) {
         GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
         handle.Free();
         *(int*)root = 0;
     }
     [DebuggerStepThrough]
-    internal static unsafe gk* AssignString(gk* root, string text) {
+    internal static unsafe StringHandle* AssignString(StringHandle* root, string text) {
         GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
         handle.Target = text;
         return root;
     }
-    internal static unsafe string GetStringTarget(gk* root) {
+    internal static unsafe string GetStringTarget(StringHandle* root) {
         GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
         return (string)handle.Target;
     }
@@ -85,10 +85,10 @@ internal partial class Module1 {
     internal static unsafe AFX_MSGMAP* GetPromptPageMessageMap(PromptPage* page) {
         return icu();
     }
-    internal static unsafe void ReleaseControlObjectList(gm* list) {
+    internal static unsafe void ReleaseControlObjectList(ControlObjectList* list) {
         jsv((CPtrList*)list);
     }
-    internal static unsafe void ReleaseControlObjectPositionList(gn* list) {
+    internal static unsafe void ReleaseControlObjectPositionList(ControlObjectPositionList* list) {
         jsv((CPtrList*)list);
     }
     /// <summary>
@@ -294,10 +294,10 @@ internal partial class Module1 {
     internal static unsafe bool IsPromptPageTrackingEdits(PromptPage* page) {
         return *(byte*)((nint)page + 398) != 0;
     }
-    internal static unsafe __POSITION* AddControlObjectTail(gm* list, PromptPage.ControlObject* newElement) {
+    internal static unsafe __POSITION* AddControlObjectTail(ControlObjectList* list, PromptPage.ControlObject* newElement) {
         return kax((CPtrList*)list, (void*)newElement);
     }
-    internal static unsafe PromptPage.ControlObject** GetNextControlObject(gn* list, __POSITION** rPosition) {
+    internal static unsafe PromptPage.ControlObject** GetNextControlObject(ControlObjectPositionList* list, __POSITION** rPosition) {
         // A null position is the end of the list and throws instead of returning. The position
         // moves to the next node (offset 0), and the element slot sits at offset 8 of the same
         // node.
@@ -308,10 +308,10 @@ internal partial class Module1 {
         *(int*)rPosition = *(int*)node;
         return (PromptPage.ControlObject**)((nint)node + 8);
     }
-    internal static unsafe __POSITION* InsertControlObjectAfter(gn* list, __POSITION* position, PromptPage.ControlObject* newElement) {
+    internal static unsafe __POSITION* InsertControlObjectAfter(ControlObjectPositionList* list, __POSITION* position, PromptPage.ControlObject* newElement) {
         return kaw((CPtrList*)list, position, (void*)newElement);
     }
-    internal static unsafe RadioButtonGroup GetRadioButtonGroupControl(gp* host) {
+    internal static unsafe RadioButtonGroup GetRadioButtonGroupControl(RadioButtonGroupHost* host) {
         CWinFormsControlSite* site = *(CWinFormsControlSite**)((nint)host + 80);
         Control control = null;
         if (site != null) {
@@ -320,7 +320,7 @@ internal partial class Module1 {
         // Returns null when the host has no control site.
         return (RadioButtonGroup)control;
     }
-    internal static unsafe RadioButtonGroup GetRadioButtonGroup(gp* host) {
+    internal static unsafe RadioButtonGroup GetRadioButtonGroup(RadioButtonGroupHost* host) {
         CWinFormsControlSite* site = *(CWinFormsControlSite**)((nint)host + 80);
         Control control = null;
         if (site != null) {
@@ -328,10 +328,10 @@ internal partial class Module1 {
         }
         return (RadioButtonGroup)control;
     }
-    internal static unsafe int CreateRadioButtonGroup(gp* host, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, int nID) {
+    internal static unsafe int CreateRadioButtonGroup(RadioButtonGroupHost* host, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, int nID) {
         return ifi(host, typeof(RadioButtonGroup), dwStyle, rect, pParentWnd, nID);
     }
-    internal static unsafe void DeleteControlObjects(gm* list) {
+    internal static unsafe void DeleteControlObjects(ControlObjectList* list) {
         // The walk starts from the list head at offset 4. The next position is read before the
         // element is deleted, because the node is only released later by the final call.
         __POSITION* position = *(__POSITION**)((nint)list + 4);
@@ -348,7 +348,7 @@ internal partial class Module1 {
         // delete the objects the list points to.
         kav((CPtrList*)list);
     }
-    internal static unsafe ScaleControl GetScaleControl(gq* host) {
+    internal static unsafe ScaleControl GetScaleControl(ScaleControlHost* host) {
         CWinFormsControlSite* site = *(CWinFormsControlSite**)((nint)host + 80);
         Control control = null;
         if (site != null) {
@@ -356,7 +356,7 @@ internal partial class Module1 {
         }
         return (ScaleControl)control;
     }
-    internal static unsafe void ReleaseRadioButtonGroup(gp* host) {
+    internal static unsafe void ReleaseRadioButtonGroup(RadioButtonGroupHost* host) {
         jxn((CWnd*)host);
     }
     internal static unsafe void SerializeWindowPointers(CArchive* ar, CWnd** pElements, int nCount) {
@@ -575,7 +575,7 @@ internal partial class Module1 {
         *(int*)((nint)data + 1284) = count;
     }
     internal static unsafe void RadioButtonViewDraw(RadioButtonControlView* view, SDC* pDC) {
-        gp* group = (gp*)((nint)view + 648);
+        RadioButtonGroupHost* group = (RadioButtonGroupHost*)((nint)view + 648);
         iiw(group, *(RadioButtonControlData**)((nint)view + 644));
         iiy(group, *(RadioButtonControlData**)((nint)view + 644));
         jpt((ControlView*)view, pDC);
@@ -619,13 +619,13 @@ internal partial class Module1 {
         }
         // The data pointer is read again after the reading order is applied. This means the next
         // step only runs if the view still holds data.
-        ApplyRadioButtonReadingOrder((gp*)((nint)view + 648), data);
+        ApplyRadioButtonReadingOrder((RadioButtonGroupHost*)((nint)view + 648), data);
         data = *(RadioButtonControlData**)((nint)view + 644);
         if (data != null) {
-            iiu((gp*)((nint)view + 648), data);
+            iiu((RadioButtonGroupHost*)((nint)view + 648), data);
         }
     }
-    internal static unsafe void ApplyRadioButtonReadingOrder(gp* pRadioGroup, RadioButtonControlData* pRBCD) {
+    internal static unsafe void ApplyRadioButtonReadingOrder(RadioButtonGroupHost* pRadioGroup, RadioButtonControlData* pRBCD) {
         if (pRBCD == null || pRadioGroup == null) {
             return;
         }

@@ -299,7 +299,7 @@ internal partial class Module1
 	/// A null site at offset 80 yields null. A hosted control that is not a CheckBox makes the cast
 	/// throw InvalidCastException.
 	/// </summary>
-	internal unsafe static System.Windows.Forms.CheckBox GetCheckBoxControl(Microsoft.VisualC.MFC.ch* controlWrapper)
+	internal unsafe static System.Windows.Forms.CheckBox GetCheckBoxControl(Microsoft.VisualC.MFC.CheckBoxControlHost* controlWrapper)
 	{
 		Microsoft.VisualC.MFC.CWinFormsControlSite* ptr = *(Microsoft.VisualC.MFC.CWinFormsControlSite**)((long)(nint)controlWrapper + 80);
 		System.Windows.Forms.Control control = null;

@@ -277,7 +277,7 @@ namespace Microsoft
 			public unsafe partial struct CWinFormsControlSite { }
 			public unsafe partial struct NavigatorWindow { }
 			public unsafe partial struct RichEditDialogWindow { }
-			public unsafe partial struct ch { }
+			public unsafe partial struct CheckBoxControlHost { }
 		}
 	}
 }
@@ -375,21 +375,21 @@ namespace delegate_map
 	{
 	}
 }
-public unsafe partial struct ep { }
+public unsafe partial struct CheckBoxProxyFactory { }
 public unsafe partial struct eq { }
 public unsafe partial struct ew { }
 public unsafe partial struct ex { }
 public unsafe partial struct ez { }
 public unsafe partial struct fa { }
-public unsafe partial struct gj { }
-public unsafe partial struct gk { }
+public unsafe partial struct PerformanceCounterHandle { }
+public unsafe partial struct StringHandle { }
 public unsafe partial struct gl { }
-public unsafe partial struct gm { }
-public unsafe partial struct gn { }
-public unsafe partial struct gp { }
-public unsafe partial struct gq { }
-public unsafe partial struct hp { }
-public unsafe partial struct ii { }
+public unsafe partial struct ControlObjectList { }
+public unsafe partial struct ControlObjectPositionList { }
+public unsafe partial struct RadioButtonGroupHost { }
+public unsafe partial struct ScaleControlHost { }
+public unsafe partial struct FillOptionsFormHandle { }
+public unsafe partial struct LocationProxyFactory { }
 public unsafe partial struct ij { }
 public unsafe partial struct ik { }
 public unsafe partial struct jh { }
@@ -574,20 +574,20 @@ internal unsafe partial class Module1
 	internal static BoxData* hvf(CornersPage* p0, ObjectData* p1) { return default; }
 	internal static void ibu() { }
 	internal static void ibv() { }
-	internal static void icd(gk* p0) { }
-	internal static void ice(gk* p0) { }
-	internal static void icf(gk* p0, string p1) { }
-	internal static int icg(gk* p0) { return default; }
+	internal static void icd(StringHandle* p0) { }
+	internal static void ice(StringHandle* p0) { }
+	internal static void icf(StringHandle* p0, string p1) { }
+	internal static int icg(StringHandle* p0) { return default; }
 	internal static AFX_MSGMAP* icu() { return default; }
 	internal static DialogData* idw(PromptPage* p0) { return default; }
 	internal static ObjectData* iee(PromptPage* p0, CPoint p1) { return default; }
 	internal static void iej(PromptPage* p0) { }
 	internal static void ieq(PromptPage.ControlObject* p0) { }
-	internal static int ifi(gp* p0, System.Type p1, uint p2, tagRECT* p3, CWnd* p4, int p5) { return default; }
+	internal static int ifi(RadioButtonGroupHost* p0, System.Type p1, uint p2, tagRECT* p3, CWnd* p4, int p5) { return default; }
 	internal static RadioButtonControlData* igf(RadioButtonControlData* p0) { return default; }
-	internal static void iiu(gp* p0, RadioButtonControlData* p1) { }
-	internal static void iiw(gp* p0, RadioButtonControlData* p1) { }
-	internal static void iiy(gp* p0, RadioButtonControlData* p1) { }
+	internal static void iiu(RadioButtonGroupHost* p0, RadioButtonControlData* p1) { }
+	internal static void iiw(RadioButtonGroupHost* p0, RadioButtonControlData* p1) { }
+	internal static void iiy(RadioButtonGroupHost* p0, RadioButtonControlData* p1) { }
 	internal static void ije(ScaleControlView* p0, ScaleControlData* p1, ViewMode p2) { }
 	internal static ScaleControlView* ijh(CWnd* p0, CRect* p1, int p2) { return default; }
 	internal static AFX_MSGMAP* imz() { return default; }
