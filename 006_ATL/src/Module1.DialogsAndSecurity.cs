@@ -511,7 +511,7 @@ internal unsafe partial class Module1
     /// or no newer revision, and is overwritten only when a newer revision is found.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool HasNewerRevision2(char* path, bool* getPublished)
+    internal static bool HasNewerRevision(char* path, bool* getPublished)
     {
         *(sbyte*)getPublished = 1;
         Seagull.Librarian.UnmanagedClientSupport unmanagedClientSupport = GetClientSupport();
