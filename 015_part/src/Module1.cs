@@ -916,7 +916,7 @@ internal partial class Module1
 	internal static unsafe void InitializeDefaultAppDomain(c.LanguageSupport* b)
 	{
 		// The message is set before rr runs, so a failure there is reported with this text.
-		SetRootTarget((br*)b, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		SetRootTarget((StringHandle*)b, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		rr();
 	}
 
@@ -925,7 +925,7 @@ internal partial class Module1
 	{
 		// The uninitialiser is registered only after its message is set, so OnDomainUnload will
 		// run on domain unload.
-		SetRootTarget((br*)b, "The C++ module failed to load during registration for the unload events.\n");
+		SetRootTarget((StringHandle*)b, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterModuleUninitializer(new EventHandler(OnDomainUnload));
 	}
 
@@ -1007,7 +1007,7 @@ internal partial class Module1
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			SetRootTarget((br*)b, "The C++ module failed to load.\n");
+			SetRootTarget((StringHandle*)b, "The C++ module failed to load.\n");
 			// The increment sits in a finally of an empty try inside a constrained region. That
 			// way a thread abort cannot land between the increment and setting isCounted, and the
 			// two always change together.
@@ -1031,7 +1031,7 @@ internal partial class Module1
 				Cleanup(b, exception);
 			}
 			// The exception message comes from whichever stage last set the root target.
-			ThrowModuleLoadException(GetRootTarget((br*)b), exception);
+			ThrowModuleLoadException(GetRootTarget((StringHandle*)b), exception);
 		}
 		catch
 		{
@@ -1039,23 +1039,23 @@ internal partial class Module1
 			{
 				Cleanup(b, null);
 			}
-			ThrowModuleLoadException(GetRootTarget((br*)b), null);
+			ThrowModuleLoadException(GetRootTarget((StringHandle*)b), null);
 		}
 	}
 
 	internal static unsafe c.LanguageSupport* ConstructLanguageSupport(c.LanguageSupport* b)
 	{
-		CreateRoot((br*)b);
+		CreateRoot((StringHandle*)b);
 		return b;
 	}
 
 	internal static unsafe void DestroyLanguageSupport(c.LanguageSupport* b)
 	{
-		FreeRoot((br*)b);
+		FreeRoot((StringHandle*)b);
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe br* CreateRoot(br* b)
+	internal static unsafe StringHandle* CreateRoot(StringHandle* b)
 	{
 		// The GC handle starts with a null target and is stored as a 32-bit int in the first field
 		// of the native struct. This only round-trips while pointers are 32 bits wide.
@@ -1065,7 +1065,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe void FreeRoot(br* b)
+	internal static unsafe void FreeRoot(StringHandle* b)
 	{
 		// This reverses CreateRoot. After Free, the slot is zeroed so the stored value no longer
 		// looks like a live handle.
@@ -1076,7 +1076,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe br* SetRootTarget(br* b, string t)
+	internal static unsafe StringHandle* SetRootTarget(StringHandle* b, string t)
 	{
 		IntPtr handlePointer = new IntPtr(*(int*)b);
 		GCHandle handle = GCHandle.FromIntPtr(handlePointer);
@@ -1087,7 +1087,7 @@ internal partial class Module1
 		return b;
 	}
 
-	internal static unsafe string GetRootTarget(br* b)
+	internal static unsafe string GetRootTarget(StringHandle* b)
 	{
 		IntPtr handlePointer = new IntPtr(*(int*)b);
 		GCHandle handle = GCHandle.FromIntPtr(handlePointer);

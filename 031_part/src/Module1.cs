@@ -1717,7 +1717,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void InitializeDefaultAppDomain(LanguageSupport* b)
 	{
-		GcRootAssign((ct*)b, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		GcRootAssign((StringHandle*)b, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		aex();
 	}
 
@@ -1727,7 +1727,7 @@ internal partial class Module1
 	{
 		// Here too the failure text is set before registering, so an error during registration is
 		// reported with the matching text.
-		GcRootAssign((ct*)b, "The C++ module failed to load during registration for the unload events.\n");
+		GcRootAssign((StringHandle*)b, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterModuleUninitializer(new EventHandler(DomainUnload));
 	}
 
@@ -1821,7 +1821,7 @@ internal partial class Module1
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			GcRootAssign((ct*)b, "The C++ module failed to load.\n");
+			GcRootAssign((StringHandle*)b, "The C++ module failed to load.\n");
 			// The increment is done in the finally of a constrained region, so a thread abort
 			// cannot land between the increment and setting entered. Cleanup then undoes exactly
 			// the increments that happened.
@@ -1844,7 +1844,7 @@ internal partial class Module1
 			}
 			// Both catch paths roll back if the domain had entered, and then always rethrow as a
 			// module-load exception carrying the last stored message.
-			ThrowModuleLoadException(GcRootGetTarget((ct*)b), ex);
+			ThrowModuleLoadException(GcRootGetTarget((StringHandle*)b), ex);
 		}
 		catch
 		{
@@ -1852,21 +1852,21 @@ internal partial class Module1
 			{
 				Cleanup(b, null);
 			}
-			ThrowModuleLoadException(GcRootGetTarget((ct*)b), (Exception)null);
+			ThrowModuleLoadException(GcRootGetTarget((StringHandle*)b), (Exception)null);
 		}
 	}
 
 
 	internal static unsafe LanguageSupport* LanguageSupportConstruct(LanguageSupport* b)
 	{
-		GcRootConstruct((ct*)b);
+		GcRootConstruct((StringHandle*)b);
 		return b;
 	}
 
 
 	internal static unsafe void LanguageSupportDestruct(LanguageSupport* b)
 	{
-		GcRootDestruct((ct*)b);
+		GcRootDestruct((StringHandle*)b);
 	}
 
 
@@ -1875,7 +1875,7 @@ internal partial class Module1
 	/// of b. Every GcRoot function assumes handles fit in 32 bits.
 	/// </summary>
 	[DebuggerStepThrough]
-	internal unsafe static ct* GcRootConstruct(ct* b)
+	internal unsafe static StringHandle* GcRootConstruct(StringHandle* b)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)b = (int)handle.ToPointer();
@@ -1888,7 +1888,7 @@ internal partial class Module1
 	/// invalid: a zero slot gives a default GCHandle, and Free on that throws.
 	/// </summary>
 	[DebuggerStepThrough]
-	internal unsafe static void GcRootDestruct(ct* b)
+	internal unsafe static void GcRootDestruct(StringHandle* b)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)b);
 		handle.Free();
@@ -1897,7 +1897,7 @@ internal partial class Module1
 
 
 	[DebuggerStepThrough]
-	internal unsafe static ct* GcRootAssign(ct* b, string t)
+	internal unsafe static StringHandle* GcRootAssign(StringHandle* b, string t)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)b);
 		handle.Target = t;
@@ -1908,7 +1908,7 @@ internal partial class Module1
 	/// <summary>
 	/// The cast throws if the target is not a string, and returns null if nothing was assigned.
 	/// </summary>
-	internal unsafe static string GcRootGetTarget(ct* b)
+	internal unsafe static string GcRootGetTarget(StringHandle* b)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)b);
 		return (string)handle.Target;
@@ -2164,7 +2164,7 @@ internal partial class Module1
 	/// Creates the delegate proxy for pNativeTarget once and caches it in the handle at offset 4.
 	/// Later calls return the cached proxy, even if a different target is passed.
 	/// </summary>
-	internal unsafe static SLocationManager.delegate_proxy_type GetDelegateProxy(msclr.delegate_map.@internal.cp* b, SLocationManager* pNativeTarget)
+	internal unsafe static SLocationManager.delegate_proxy_type GetDelegateProxy(msclr.delegate_map.@internal.LocationProxyFactory* b, SLocationManager* pNativeTarget)
 	{
 		GCHandle gchandle = (GCHandle)new IntPtr(*(int*)((nint)b + 4));
 		if (gchandle.Target == null)

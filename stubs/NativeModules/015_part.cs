@@ -85,7 +85,7 @@ public unsafe partial struct _SYSTEMTIME { }
 public unsafe partial struct _s__ThrowInfo { }
 public unsafe partial struct bn { }
 public unsafe partial struct bo { }
-public unsafe partial struct br { }
+public unsafe partial struct StringHandle { }
 public unsafe partial struct bx { }
 namespace std
 {

@@ -117,7 +117,7 @@ public unsafe partial struct at { }
 public unsafe partial struct ax { }
 public unsafe partial struct cq { }
 public unsafe partial struct cr { }
-public unsafe partial struct ct { }
+public unsafe partial struct StringHandle { }
 public unsafe partial struct da { }
 namespace msclr
 {
@@ -125,7 +125,7 @@ namespace msclr
 	{
 		namespace @internal
 		{
-			public unsafe partial struct cp { }
+			public unsafe partial struct LocationProxyFactory { }
 		}
 	}
 }
