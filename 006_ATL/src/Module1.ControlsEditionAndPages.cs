@@ -495,13 +495,13 @@ unsafe internal partial class Module1
         // The fill data this page owns sits four bytes past the start, right after the handle
         // slot. The incoming style is copied into it before anything is read back.
         BtFillOptionsPageManaged* pOur = (BtFillOptionsPageManaged*)((byte*)b + 4);
-        klu((FillStyleData*)pOur, fillStyleData);
+        CopyFillStyle((FillStyleData*)pOur, fillStyleData);
 
         GCHandle alphaHandle = (GCHandle)new System.IntPtr(((void*)(*(uint*)((void*)b))));
-        (((FillOptionsForm)alphaHandle.Target)).FillAlpha = klt((FillStyleData*)pOur);
+        (((FillOptionsForm)alphaHandle.Target)).FillAlpha = GetFillAlpha((FillStyleData*)pOur);
 
         // Styles other than 0 to 4 only update the alpha and leave the form's mode unchanged.
-        switch (kls(fillStyleData))
+        switch (GetFillStyleType(fillStyleData))
         {
             case 0: // None
                 {
@@ -515,8 +515,8 @@ unsafe internal partial class Module1
                     GCHandle modeHandle = (GCHandle)new System.IntPtr(((void*)(*(uint*)((void*)b))));
                     (((FillOptionsForm)modeHandle.Target)).Mode = FillOptionsForm.FillMode.Solid;
 
-                    UInt32 colorRef = klr(fillStyleData);
-                    byte alpha = klt(fillStyleData);
+                    UInt32 colorRef = GetSolidColor(fillStyleData);
+                    byte alpha = GetFillAlpha(fillStyleData);
                     // COLORREF packs red in the low byte, green in the next and blue in the third,
                     // so 0x00FF8040 yields red 0x40, green 0x80, blue 0xFF. The alpha comes from a
                     // separate accessor because COLORREF carries none.
@@ -528,19 +528,19 @@ unsafe internal partial class Module1
 
             case 2: // Gradient
                 {
-                    GradientFillData* gradFill = kug(fillStyleData);
+                    GradientFillData* gradFill = GetGradientFill(fillStyleData);
 
                     GCHandle modeHandle = (GCHandle)new System.IntPtr(((void*)(*(uint*)((void*)b))));
                     (((FillOptionsForm)modeHandle.Target)).Mode = FillOptionsForm.FillMode.Gradient;
 
                     GradientData grad = new GradientData();
-                    grad.GradientTypeInt = klq(gradFill);
-                    grad.Angle = (int)klp(gradFill);
+                    grad.GradientTypeInt = GetGradientType(gradFill);
+                    grad.Angle = (int)GetGradientAngle(gradFill);
 
-                    int numCols = klo(gradFill);
-                    uint* pCols = kln(gradFill);
-                    float* pPos = klm(gradFill);
-                    byte* pAlphaMap = kll(gradFill);
+                    int numCols = GetGradientColorCount(gradFill);
+                    uint* pCols = GetGradientColors(gradFill);
+                    float* pPos = GetGradientPositions(gradFill);
+                    byte* pAlphaMap = GetGradientAlphaMap(gradFill);
 
                     // When numCols is zero, both arrays are empty and the loop does not run.
                     Color[] colors = new Color[numCols];
@@ -567,10 +567,10 @@ unsafe internal partial class Module1
                     GCHandle modeHandle = (GCHandle)new System.IntPtr(((void*)(*(uint*)((void*)b))));
                     (((FillOptionsForm)modeHandle.Target)).Mode = FillOptionsForm.FillMode.Hatch;
 
-                    UInt32 bgColorRef = klk(fillStyleData);
-                    UInt32 fgColorRef = klj(fillStyleData);
-                    byte fillAlpha = kli(fillStyleData);
-                    byte holeAlpha = klh(fillStyleData);
+                    UInt32 bgColorRef = GetHatchBackgroundColor(fillStyleData);
+                    UInt32 fgColorRef = GetHatchForegroundColor(fillStyleData);
+                    byte fillAlpha = GetHatchFillAlpha(fillStyleData);
+                    byte holeAlpha = GetHatchHoleAlpha(fillStyleData);
 
                     // The background color takes the hole alpha and the foreground takes the fill
                     // alpha. Swapping the two accessors would invert the hatch transparency.
@@ -583,7 +583,7 @@ unsafe internal partial class Module1
                     (((FillOptionsForm)fgHandle.Target)).ForegroundColor = fgColor;
 
                     GCHandle hatchHandle = (GCHandle)new System.IntPtr(((void*)(*(uint*)((void*)b))));
-                    (((FillOptionsForm)hatchHandle.Target)).HatchStyle = (HatchStyle)klg(fillStyleData);
+                    (((FillOptionsForm)hatchHandle.Target)).HatchStyle = (HatchStyle)GetHatchStyle(fillStyleData);
                 }
                 break;
 
@@ -592,22 +592,22 @@ unsafe internal partial class Module1
                     GCHandle modeHandle = (GCHandle)new System.IntPtr(((void*)(*(uint*)((void*)b))));
                     (((FillOptionsForm)modeHandle.Target)).Mode = FillOptionsForm.FillMode.Texture;
 
-                    TextureFillData* textureFill = kuf(fillStyleData);
+                    TextureFillData* textureFill = GetTextureFill(fillStyleData);
 
                     TextureData textureInfo         = new TextureData();
-                    textureInfo.Tile                = klf(textureFill);
-                    textureInfo.OffsetLeft          = kle(textureFill);
-                    textureInfo.OffsetTop           = kld(textureFill);
-                    textureInfo.OffsetRight         = klc(textureFill);
-                    textureInfo.OffsetBottom        = klb(textureFill);
-                    textureInfo.OffsetX             = kla(textureFill);
-                    textureInfo.OffsetY             = kkz(textureFill);
-                    textureInfo.ScaleX              = kky(textureFill);
-                    textureInfo.ScaleY              = kkx(textureFill);
+                    textureInfo.Tile                = GetTextureTile(textureFill);
+                    textureInfo.OffsetLeft          = GetTextureOffsetLeft(textureFill);
+                    textureInfo.OffsetTop           = GetTextureOffsetTop(textureFill);
+                    textureInfo.OffsetRight         = GetTextureOffsetRight(textureFill);
+                    textureInfo.OffsetBottom        = GetTextureOffsetBottom(textureFill);
+                    textureInfo.OffsetX             = GetTextureOffsetX(textureFill);
+                    textureInfo.OffsetY             = GetTextureOffsetY(textureFill);
+                    textureInfo.ScaleX              = GetTextureScaleX(textureFill);
+                    textureInfo.ScaleY              = GetTextureScaleY(textureFill);
                     textureInfo.TextureSet          = true;
 
                     // Convert the Alignment
-                    switch (kkw(textureFill))
+                    switch (GetTextureAlignment(textureFill))
                     {
                     case 0: // Left
                         textureInfo.Alignment       = TextureData.Align.Left;
@@ -639,7 +639,7 @@ unsafe internal partial class Module1
                     }
 
                     // Convert the Mirror type
-                    switch (kkv(textureFill))
+                    switch (GetTextureMirrorType(textureFill))
                     {
                     case 0: // No mirroring
                         textureInfo.MirrorType      = TextureData.Mirror.None;

@@ -705,32 +705,32 @@ internal unsafe partial class Module1
 	internal static int khs(BtwVersion* p0, int p1, int p2) { return default; }
 	internal static int khu(BtwVersion* p0, bool p1) { return default; }
 	internal static void kig(SBitmapButton* p0, uint p1, CPoint p2) { }
-	internal static int kkv(TextureFillData* p0) { return default; }
-	internal static int kkw(TextureFillData* p0) { return default; }
-	internal static float kkx(TextureFillData* p0) { return default; }
-	internal static float kky(TextureFillData* p0) { return default; }
-	internal static float kkz(TextureFillData* p0) { return default; }
-	internal static float kla(TextureFillData* p0) { return default; }
-	internal static float klb(TextureFillData* p0) { return default; }
-	internal static float klc(TextureFillData* p0) { return default; }
-	internal static float kld(TextureFillData* p0) { return default; }
-	internal static float kle(TextureFillData* p0) { return default; }
-	internal static bool klf(TextureFillData* p0) { return default; }
-	internal static System.Drawing.Drawing2D.HatchStyle klg(FillStyleData* p0) { return default; }
-	internal static byte klh(FillStyleData* p0) { return default; }
-	internal static byte kli(FillStyleData* p0) { return default; }
-	internal static uint klj(FillStyleData* p0) { return default; }
-	internal static uint klk(FillStyleData* p0) { return default; }
-	internal static byte* kll(GradientFillData* p0) { return default; }
-	internal static float* klm(GradientFillData* p0) { return default; }
-	internal static uint* kln(GradientFillData* p0) { return default; }
-	internal static int klo(GradientFillData* p0) { return default; }
-	internal static int klp(GradientFillData* p0) { return default; }
-	internal static int klq(GradientFillData* p0) { return default; }
-	internal static uint klr(FillStyleData* p0) { return default; }
-	internal static int kls(FillStyleData* p0) { return default; }
-	internal static byte klt(FillStyleData* p0) { return default; }
-	internal static void klu(FillStyleData* p0, FillStyleData* p1) { }
+	internal static int GetTextureMirrorType(TextureFillData* p0) { return default; }
+	internal static int GetTextureAlignment(TextureFillData* p0) { return default; }
+	internal static float GetTextureScaleY(TextureFillData* p0) { return default; }
+	internal static float GetTextureScaleX(TextureFillData* p0) { return default; }
+	internal static float GetTextureOffsetY(TextureFillData* p0) { return default; }
+	internal static float GetTextureOffsetX(TextureFillData* p0) { return default; }
+	internal static float GetTextureOffsetBottom(TextureFillData* p0) { return default; }
+	internal static float GetTextureOffsetRight(TextureFillData* p0) { return default; }
+	internal static float GetTextureOffsetTop(TextureFillData* p0) { return default; }
+	internal static float GetTextureOffsetLeft(TextureFillData* p0) { return default; }
+	internal static bool GetTextureTile(TextureFillData* p0) { return default; }
+	internal static System.Drawing.Drawing2D.HatchStyle GetHatchStyle(FillStyleData* p0) { return default; }
+	internal static byte GetHatchHoleAlpha(FillStyleData* p0) { return default; }
+	internal static byte GetHatchFillAlpha(FillStyleData* p0) { return default; }
+	internal static uint GetHatchForegroundColor(FillStyleData* p0) { return default; }
+	internal static uint GetHatchBackgroundColor(FillStyleData* p0) { return default; }
+	internal static byte* GetGradientAlphaMap(GradientFillData* p0) { return default; }
+	internal static float* GetGradientPositions(GradientFillData* p0) { return default; }
+	internal static uint* GetGradientColors(GradientFillData* p0) { return default; }
+	internal static int GetGradientColorCount(GradientFillData* p0) { return default; }
+	internal static int GetGradientAngle(GradientFillData* p0) { return default; }
+	internal static int GetGradientType(GradientFillData* p0) { return default; }
+	internal static uint GetSolidColor(FillStyleData* p0) { return default; }
+	internal static int GetFillStyleType(FillStyleData* p0) { return default; }
+	internal static byte GetFillAlpha(FillStyleData* p0) { return default; }
+	internal static void CopyFillStyle(FillStyleData* p0, FillStyleData* p1) { }
 	internal static void krp(XMLReturnPrintDataSingleton* p0, int p1, int p2) { }
 	internal static bool krq(XMLReturnPrintDataSingleton* p0) { return default; }
 	internal static XMLReturnPrintDataSingleton* krr() { return default; }
@@ -738,8 +738,8 @@ internal unsafe partial class Module1
 	internal static void ksz(int p0, System.Exception p1) { }
 	internal static void ktb(System.Exception p0, System.Exception p1) { }
 	internal static void ktc(System.EventHandler p0) { }
-	internal static TextureFillData* kuf(FillStyleData* p0) { return default; }
-	internal static GradientFillData* kug(FillStyleData* p0) { return default; }
+	internal static TextureFillData* GetTextureFill(FillStyleData* p0) { return default; }
+	internal static GradientFillData* GetGradientFill(FillStyleData* p0) { return default; }
 	internal static int lstrlenW(char* p0) { return default; }
 	internal static sbyte* malloc(uint p0) { return default; }
 	internal static int memcpy_s(void* p0, uint p1, void* p2, uint p3) { return default; }
