@@ -34,7 +34,7 @@ unsafe internal partial class Module1
         // The scale settings are read before the control is configured, because auto-capture,
         // print-after-capture and the notify window all come from them.
         ScaleSettings configurationSettings =
-            ScaleSettings.Deserialize(new String(kgc(pData)));
+            ScaleSettings.Deserialize(new String(GetScaleSettingsXml(pData)));
 
         ((ScaleControl)((scaleControlViewPtr->m_pScaleControl == null) ? null : hmc(scaleControlViewPtr->m_pScaleControl))).AutoCaptureStableWeight = configurationSettings.AutoCaptureStableWeight;
         ((ScaleControl)((scaleControlViewPtr->m_pScaleControl == null) ? null : hmc(scaleControlViewPtr->m_pScaleControl))).PrintAfterCapture = configurationSettings.PrintAfterCapture;
@@ -160,7 +160,7 @@ unsafe internal partial class Module1
     internal static int SelectEdition(HWND__* parent, bool atStartup, int* rFormatLevelRequired, int globalLevelRequired)
     {
         int rc;
-        BtwVersion* pBtwVersion = hts();
+        BtwVersion* pBtwVersion = GetBtwVersion();
         if (pBtwVersion == null)
         {
             return 0;
@@ -184,7 +184,7 @@ unsafe internal partial class Module1
                                                   HWND__* parent, int* rFormatLevelRequired, int globalLevelRequired)
 
     {
-        BtwVersion* pBtwVersion = hts();
+        BtwVersion* pBtwVersion = GetBtwVersion();
         if (pBtwVersion == null)
         {
             return 0;
@@ -251,7 +251,7 @@ unsafe internal partial class Module1
     internal static void ListFeaturesCallback(int selectedEdition, List<FeatureInfo> features)
     {
         bool ok = false;
-        BtwVersion* pBtwVersion = hts();
+        BtwVersion* pBtwVersion = GetBtwVersion();
         if (pBtwVersion != null)
         {
             ok = true;

@@ -567,7 +567,7 @@ internal unsafe partial class Module1
 	internal static void hqp(CheckboxControlData* p0, SDotNetCheckBox* p1) { }
 	internal static void hqq(CheckboxControlData* p0, SDotNetCheckBox* p1) { }
 	internal static SDotNetCheckBox* hqr(CWnd* p0, CRect* p1, int p2) { return default; }
-	internal static BtwVersion* hts() { return default; }
+	internal static BtwVersion* GetBtwVersion() { return default; }
 	internal static XMLReturnPrintDataSingleton* htv() { return default; }
 	internal static AFX_MSGMAP* hul() { return default; }
 	internal static bool huy(CornersPage* p0) { return default; }
@@ -693,7 +693,7 @@ internal unsafe partial class Module1
 	internal static void kfs(ScreenFont* p0) { }
 	internal static void kfw(HandleRect* p0, int p1) { }
 	internal static void kfx(HandleRect* p0, int p1, int p2) { }
-	internal static char* kgc(ScaleControlData* p0) { return default; }
+	internal static char* GetScaleSettingsXml(ScaleControlData* p0) { return default; }
 	internal static void kgh(int p0, uint p1) { }
 	internal static SelectionManager* kgn(uint p0) { return default; }
 	internal static TextControlData.Placement kgq(uint p0) { return default; }
