@@ -39,8 +39,7 @@ namespace Seagull.BtSystem.Server
 			BtFormatFileNamesEntity entity = iEntity as BtFormatFileNamesEntity;
 			if (entity == null)
 				return null;
-			StringKeyInfo item = new StringKeyInfo(entity.FileNameID, entity.Name);
-			return item;
+			return new StringKeyInfo(entity.FileNameID, entity.Name);
 		}
 
 

@@ -44,8 +44,7 @@ namespace Seagull.BtSystem.Server
 				return null;
 			}
 
-			StringKeyInfo item = new StringKeyInfo(entity.ObjectPropertyValueID, entity.String);
-			return item;
+			return new StringKeyInfo(entity.ObjectPropertyValueID, entity.String);
 		}
 
 		/// <summary>Copy the given string key information and the string to the database entity.</summary>

@@ -50,8 +50,7 @@ namespace Seagull.BtSystem.Server
 
 			// The database ID and the stored string become the cached pair; SecondaryKey is not
 			// read back here.
-			StringKeyInfo item = new StringKeyInfo(entity.SubStringValueID, entity.String);
-			return item;
+			return new StringKeyInfo(entity.SubStringValueID, entity.String);
 		}
 
 		/// <summary>Copy the given string key information and the string to the database entity.</summary>

@@ -46,8 +46,7 @@ namespace Seagull.BtSystem.Server
 			}
 
 			// The job name is used as the cached string, in place of a String property.
-			StringKeyInfo item = new StringKeyInfo(entity.PrintJobNameID, entity.Name);
-			return item;
+			return new StringKeyInfo(entity.PrintJobNameID, entity.Name);
 		}
 
 		/// <summary>Copy the given string key information and the string to the database entity.</summary>

@@ -43,8 +43,7 @@ namespace Seagull.BtSystem.Server
 			if (entity == null)
 				return null;
 
-			StringKeyInfo newItem = new StringKeyInfo(entity.PrinterStatusID, entity.Status);
-			return newItem;
+			return new StringKeyInfo(entity.PrinterStatusID, entity.Status);
 		}
 
 		/// <summary>
