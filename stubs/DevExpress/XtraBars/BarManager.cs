@@ -52,8 +52,7 @@ namespace DevExpress.XtraBars
 
         internal virtual ToolStripItem CreateStripItem(BarManager manager)
         {
-            ToolStripLabel label = new ToolStripLabel(_caption);
-            return label;
+            return new ToolStripLabel(_caption);
         }
 
         public void PerformClick() { if (ItemClick != null) ItemClick(this, new ItemClickEventArgs(this)); }
