@@ -136,10 +136,10 @@ namespace BatchMaker {
                     m_openFileDialog.DefaultExt = "btbat";
                     m_openFileDialog.Filter = Properties.Resources.IdsFilterBtBat;
                     m_openFileDialog.ShowVault = true;
-                    string customDie = Properties.Resources.IdsBatchFiles;
+                    string customDocName = Properties.Resources.IdsBatchFiles;
                     string path = LocationManager.GetLocation("BarTender", "BarTender Batch Files");
                     System.Drawing.Image thumbnail = Properties.Resources.BatchMakerDoc.ToBitmap();
-                    m_openFileDialog.CustomDocShortcutButton = new ShortcutFolderButton(customDie, path, thumbnail);
+                    m_openFileDialog.CustomDocShortcutButton = new ShortcutFolderButton(customDocName, path, thumbnail);
                 }
                 return m_openFileDialog;
             }
@@ -153,10 +153,10 @@ namespace BatchMaker {
                     m_saveFileDialog.DefaultExt = "btbat";
                     m_saveFileDialog.Filter = Properties.Resources.IdsFilterBtBat;
                     m_saveFileDialog.ShowVault = true;
-                    string customDie = Properties.Resources.IdsBatchFiles;
+                    string customDocName = Properties.Resources.IdsBatchFiles;
                     string path = LocationManager.GetLocation("BarTender", "BarTender Batch Files");
                     System.Drawing.Image thumbnail = Properties.Resources.BatchMakerDoc.ToBitmap();
-                    m_saveFileDialog.CustomDocShortcutButton = new ShortcutFolderButton(customDie, path, thumbnail);
+                    m_saveFileDialog.CustomDocShortcutButton = new ShortcutFolderButton(customDocName, path, thumbnail);
                 }
                 return m_saveFileDialog;
             }
@@ -170,10 +170,10 @@ namespace BatchMaker {
                     m_openBtFileDialog.DefaultExt = "btw";
                     m_openBtFileDialog.Filter = Properties.Resources.IdsFilterBtw;
                     m_openBtFileDialog.ShowVault = true;
-                    string customDie = Properties.Resources.IdsLabelFormats;
+                    string customDocName = Properties.Resources.IdsLabelFormats;
                     string path = LocationManager.GetLocation("BarTender", "Label Formats");
                     System.Drawing.Image thumbnail = Properties.Resources.FormatDoc.ToBitmap();
-                    m_openBtFileDialog.CustomDocShortcutButton = new ShortcutFolderButton(customDie, path, thumbnail);
+                    m_openBtFileDialog.CustomDocShortcutButton = new ShortcutFolderButton(customDocName, path, thumbnail);
                 }
                 return m_openBtFileDialog;
             }
