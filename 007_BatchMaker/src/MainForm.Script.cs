@@ -712,9 +712,9 @@ namespace BatchMaker {
         /// last.
         /// </summary>
         private void UpdateUI() {
-            bool flag = this.formatsList.Items.Count == 0;
-            bool flag2 = this.CurrentPrintCommand != null;
-            if (!flag2) {
+            bool listEmpty = this.formatsList.Items.Count == 0;
+            bool hasPrintCommand = this.CurrentPrintCommand != null;
+            if (!hasPrintCommand) {
                 this.btFormatNameText.Text = null;
                 this.saveAfterPrintingCheck.Checked = false;
                 this.specifyPrinterComboBox.Text = null;
@@ -735,17 +735,17 @@ namespace BatchMaker {
             this.formatsList.GetMinAndMaxSelectedIndices(out minSelectedIndex, out maxSelectedIndex);
             // An empty list forces the label tab, which is the only tab that makes sense with no
             // entries.
-            if (flag) {
+            if (listEmpty) {
                 this.tabControl.SelectedTab = this.labelTabPage;
             }
-            this.repeatCountLabel.Enabled = !flag;
-            this.repeatCountUpDownEx.Enabled = !flag;
-            this.tabControl.Enabled = flag2;
-            this.removeToolStripButton.Enabled = (this.removeToolStripMenuItem.Enabled = (this.removeContextMenuItem.Enabled = flag2));
-            this.moveUpToolStripButton.Enabled = (this.moveUpToolStripMenuItem.Enabled = (this.moveUpContextMenuItem.Enabled = (flag2 && minSelectedIndex > 0)));
-            this.moveDownToolStripButton.Enabled = (this.moveDownToolStripMenuItem.Enabled = (this.moveDownContextMenuItem.Enabled = (flag2 && maxSelectedIndex < this.formatsList.Items.Count - 1)));
-            this.cutToolStripButton.Enabled = (this.cutToolStripMenuItem.Enabled = (this.cutContextMenuItem.Enabled = flag2));
-            this.copyToolStripButton.Enabled = (this.copyToolStripMenuItem.Enabled = (this.copyContextMenuItem.Enabled = flag2));
+            this.repeatCountLabel.Enabled = !listEmpty;
+            this.repeatCountUpDownEx.Enabled = !listEmpty;
+            this.tabControl.Enabled = hasPrintCommand;
+            this.removeToolStripButton.Enabled = (this.removeToolStripMenuItem.Enabled = (this.removeContextMenuItem.Enabled = hasPrintCommand));
+            this.moveUpToolStripButton.Enabled = (this.moveUpToolStripMenuItem.Enabled = (this.moveUpContextMenuItem.Enabled = (hasPrintCommand && minSelectedIndex > 0)));
+            this.moveDownToolStripButton.Enabled = (this.moveDownToolStripMenuItem.Enabled = (this.moveDownContextMenuItem.Enabled = (hasPrintCommand && maxSelectedIndex < this.formatsList.Items.Count - 1)));
+            this.cutToolStripButton.Enabled = (this.cutToolStripMenuItem.Enabled = (this.cutContextMenuItem.Enabled = hasPrintCommand));
+            this.copyToolStripButton.Enabled = (this.copyToolStripMenuItem.Enabled = (this.copyContextMenuItem.Enabled = hasPrintCommand));
             this.runScriptToolStripButton.Enabled = (this.runScriptToolStripMenuItem.Enabled = (this.formatsList.Items.Count > 0));
         }
 
