@@ -463,8 +463,7 @@ namespace Seagull.DataViewer.BarTender
 				// The local machine name is lowercased and then matched with a case-insensitive
 				// invariant comparison against cached server names.
 				s.Name = Seagull.BtSystem.Support.Utils.LocalMachineName.ToLowerInvariant();
-				var s1 = m_serverCache.LookupBySecondaryKey<string>(s, "Name", ReflectionUtility.CompareStringsInvariantIgnore);
-				return s1 != null;
+				return m_serverCache.LookupBySecondaryKey<string>(s, "Name", ReflectionUtility.CompareStringsInvariantIgnore) != null;
 			}catch {
 				// Any lookup failure is reported as "not available" instead of throwing.
 				return false;
