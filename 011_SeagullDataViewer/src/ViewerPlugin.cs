@@ -132,15 +132,15 @@ namespace Seagull.DataViewer
         {
             // The icon index given for each filter is passed with its link. The ThisComputer link
             // is kept so it can be enabled or disabled later.
-            NavBarLinkEventHandler myClickeEventHandler = new NavBarLinkEventHandler(OnLinkClicked);
-            CreateNavBarLinkItem(FilterTypes.All, 2, myClickeEventHandler);
-            CreateNavBarLinkItem(FilterTypes.Cancelled, 10, myClickeEventHandler);
-            CreateNavBarLinkItem(FilterTypes.WithError, 14, myClickeEventHandler);
-            CreateNavBarLinkItem(FilterTypes.ByPrinter, 9, myClickeEventHandler);
-            CreateNavBarLinkItem(FilterTypes.ByLabelFormat, 13, myClickeEventHandler);
-            CreateNavBarLinkItem(FilterTypes.ByComputer, 8, myClickeEventHandler);
-            m_thisComputerItem = CreateNavBarLinkItem(FilterTypes.ThisComputer, 12, myClickeEventHandler);
-            CreateNavBarLinkItem(FilterTypes.Custom, 0, myClickeEventHandler);
+            NavBarLinkEventHandler handler = new NavBarLinkEventHandler(OnLinkClicked);
+            CreateNavBarLinkItem(FilterTypes.All, 2, handler);
+            CreateNavBarLinkItem(FilterTypes.Cancelled, 10, handler);
+            CreateNavBarLinkItem(FilterTypes.WithError, 14, handler);
+            CreateNavBarLinkItem(FilterTypes.ByPrinter, 9, handler);
+            CreateNavBarLinkItem(FilterTypes.ByLabelFormat, 13, handler);
+            CreateNavBarLinkItem(FilterTypes.ByComputer, 8, handler);
+            m_thisComputerItem = CreateNavBarLinkItem(FilterTypes.ThisComputer, 12, handler);
+            CreateNavBarLinkItem(FilterTypes.Custom, 0, handler);
         }
 
         protected override string GetViewSelectorName(object filterType)
