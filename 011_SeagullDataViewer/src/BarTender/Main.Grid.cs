@@ -557,7 +557,7 @@ namespace Seagull.DataViewer.BarTender
 			}
 		}
 
-		private void UpdatePrinterVisiblity()
+		private void UpdatePrinterVisibility()
 		{
 			if(m_view.SelectedIndex == IndexFilterSentToPrinter)
 				m_printerLayout.ContentVisible = true;
@@ -680,7 +680,7 @@ namespace Seagull.DataViewer.BarTender
 				emptySpaceItem1.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
 			}
 
-			UpdatePrinterVisiblity();
+			UpdatePrinterVisibility();
 		}
 
 		private void OnPrinterSelectedIndexChanged(object sender, EventArgs e)

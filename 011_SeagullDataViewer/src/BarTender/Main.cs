@@ -239,7 +239,7 @@ namespace Seagull.DataViewer.BarTender
 			_filterManager.FilterUpdateNeeded += new EventHandler(OnFilterUpdateNeeded);
 			_filterManager.Update();
 
-			UpdatePrinterVisiblity();
+			UpdatePrinterVisibility();
 
 			m_searchComboEdit.IdleText = BtStrings.IDS_OBJECTVALUESEARCH;
 			// The search box starts out on the all-jobs view (index 0).
