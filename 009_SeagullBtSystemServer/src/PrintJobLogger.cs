@@ -1055,7 +1055,7 @@ namespace Seagull.BtSystem.Server
         {
             if (String.IsNullOrEmpty(sOption) || m_mediaHandlingOptions.Count == 0)
             {
-                return 0;
+                return cnNoneEnum;
             }
 
             string opt = sOption.ToLowerInvariant();
@@ -1065,7 +1065,7 @@ namespace Seagull.BtSystem.Server
             }
             catch
             {
-                return 0;
+                return cnNoneEnum;
             }
         }
 
@@ -1076,7 +1076,7 @@ namespace Seagull.BtSystem.Server
         {
             if (String.IsNullOrEmpty(sOption) || m_objectPrintMethod.Count == 0)
             {
-                return 0;
+                return cnNoneEnum;
             }
 
             string opt = sOption.ToLowerInvariant();
@@ -1086,7 +1086,7 @@ namespace Seagull.BtSystem.Server
             }
             catch
             {
-                return 0;
+                return cnNoneEnum;
             }
         }
 
@@ -1110,7 +1110,7 @@ namespace Seagull.BtSystem.Server
             // ======================
             //
 
-            m_mediaHandlingOptions.Add("none", 0);
+            m_mediaHandlingOptions.Add("none", cnNoneEnum);
             m_mediaHandlingOptions.Add("btmhafterdatachange", 1);
             m_mediaHandlingOptions.Add("btmhaftereverypage", 2);
             m_mediaHandlingOptions.Add("btmhaftereveryrecord", 3);
@@ -1132,7 +1132,7 @@ namespace Seagull.BtSystem.Server
             // ===============================
             //
 
-            m_objectPrintMethod.Add("none", 0);
+            m_objectPrintMethod.Add("none", cnNoneEnum);
             m_objectPrintMethod.Add("auto", 1);
             m_objectPrintMethod.Add("rastergraphics", 2);
             m_objectPrintMethod.Add("deviceellipse", 3);
