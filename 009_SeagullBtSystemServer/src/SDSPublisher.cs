@@ -20,7 +20,7 @@ namespace Seagull.BtSystem.Server
 
 			_notifyClientsEvent = new AutoResetEvent(false);
 			_publishThread = new TemplateThread();
-			_nofityCodes = new Stack<int>();
+			_notifyCodes = new Stack<int>();
 
 			_publishThread.Worker = this;
 			_publishThread.Name = "SDS Purge Publisher";
@@ -163,16 +163,16 @@ namespace Seagull.BtSystem.Server
 
 		private void AddCode(int notifyCode)
 		{
-			lock (_nofityCodes) { _nofityCodes.Push(notifyCode); }
+			lock (_notifyCodes) { _notifyCodes.Push(notifyCode); }
 		}
 		private int GetNextCode()
 		{
-			lock (_nofityCodes)
+			lock (_notifyCodes)
 			{
 				// int.MinValue marks an empty stack, so a caller that pushes int.MinValue ends the
 				// drain early and that code is never sent.
-				if (_nofityCodes.Count == 0) { return int.MinValue; }
-				return _nofityCodes.Pop();
+				if (_notifyCodes.Count == 0) { return int.MinValue; }
+				return _notifyCodes.Pop();
 			}
 		}
 
@@ -183,6 +183,6 @@ namespace Seagull.BtSystem.Server
 
 		private List<ServerPipeConnection> _connections = null;
 		private AutoResetEvent _notifyClientsEvent = null;
-		private Stack<int> _nofityCodes = null;
+		private Stack<int> _notifyCodes = null;
 	}
 }
