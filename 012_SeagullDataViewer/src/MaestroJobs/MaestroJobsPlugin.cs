@@ -173,13 +173,13 @@ namespace Seagull.DataViewer.MaestroJobs
             // One handler serves all links; the filter type is read back from each item's Tag on
             // click. The second argument appears to pick each link's image, and the call order
             // sets the link order (All, Warnings, Errors, by computer, by printer, Custom).
-            NavBarLinkEventHandler links = new NavBarLinkEventHandler(OnLinkClicked);
-            CreateNavBarLinkItem(MaestroJobFilterTypes.All, 2, links);
-            CreateNavBarLinkItem(MaestroJobFilterTypes.JobsWithWarnings, 3, links);
-            CreateNavBarLinkItem(MaestroJobFilterTypes.JobsWithErrors, 1, links);
-            CreateNavBarLinkItem(MaestroJobFilterTypes.JobsByComputer, 8, links);
-            CreateNavBarLinkItem(MaestroJobFilterTypes.JobsByComputerAndPrinter, 9, links);
-            CreateNavBarLinkItem(MaestroJobFilterTypes.Custom, 0, links);
+            NavBarLinkEventHandler handler = new NavBarLinkEventHandler(OnLinkClicked);
+            CreateNavBarLinkItem(MaestroJobFilterTypes.All, 2, handler);
+            CreateNavBarLinkItem(MaestroJobFilterTypes.JobsWithWarnings, 3, handler);
+            CreateNavBarLinkItem(MaestroJobFilterTypes.JobsWithErrors, 1, handler);
+            CreateNavBarLinkItem(MaestroJobFilterTypes.JobsByComputer, 8, handler);
+            CreateNavBarLinkItem(MaestroJobFilterTypes.JobsByComputerAndPrinter, 9, handler);
+            CreateNavBarLinkItem(MaestroJobFilterTypes.Custom, 0, handler);
         }
 
         /// <summary>
