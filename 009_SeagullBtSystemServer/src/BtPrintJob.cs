@@ -1078,8 +1078,8 @@ namespace Seagull.BtSystem.Server
                     throw new Exception(BtStrings.IDS_SUBMISSION_INFORMATION_IS_UNAVAILABLE);
                 }
 
-                int labelRows = (int)pje.LabelRows;
-                int labelCols = (int)pje.LabelColumns;
+                int labelRows = pje.LabelRows;
+                int labelCols = pje.LabelColumns;
                 // Rows times columns is the most labels one page can hold; zero means the job's
                 // layout was never logged, so pages cannot be rebuilt.
                 int batchSize = labelRows * labelCols;

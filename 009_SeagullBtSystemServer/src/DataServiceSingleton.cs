@@ -309,7 +309,7 @@ namespace Seagull.BtSystem.Server
 					perfPub.Stop();
 
 					// Stop the peer discovery server.
-					((PeerDiscovery)m_peerServerMonitor).Stop();
+					m_peerServerMonitor.Stop();
 					// Cleared so that StartPeerDiscoveryServer later builds a new server instead
 					// of stopping an old one.
 					m_peerServerMonitor = null;
@@ -338,14 +338,14 @@ namespace Seagull.BtSystem.Server
 			// twice keeps only one server.
 			if (m_peerServerMonitor != null)
 			{
-				((PeerDiscovery)m_peerServerMonitor).Stop();
+				m_peerServerMonitor.Stop();
 				m_peerServerMonitor = null;
 			}
 
 			m_peerServerMonitor = new PeerDiscoveryServer(BtStringResources.IDS_DATASERVICE_NAME, 
 				ServiceProperties.DataServiceOptions.Settings.ServerPort,
 				ServiceProperties.DataServiceOptions.Settings.ClientPort);
-			((PeerDiscovery)m_peerServerMonitor).Start();
+			m_peerServerMonitor.Start();
 		}
 
 		/// <summary>

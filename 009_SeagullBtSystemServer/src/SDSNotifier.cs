@@ -149,7 +149,7 @@ namespace Seagull.BtSystem.Server
 			{
 				// Each connection is added to the shared list before Connect, so the publisher can
 				// write to it as soon as a client attaches.
-				_latestConnection = new ServerPipeConnection(PortName, (uint)cnBufferSize, (uint)cnBufferSize, cnMaxReadBytes);
+				_latestConnection = new ServerPipeConnection(PortName, cnBufferSize, cnBufferSize, cnMaxReadBytes);
 				lock (_connections) { _connections.Add(_latestConnection); }
 				_latestConnection.Connect();
 			}
