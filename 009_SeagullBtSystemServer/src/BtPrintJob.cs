@@ -862,21 +862,21 @@ namespace Seagull.BtSystem.Server
         {
             XmlPrinters result = new XmlPrinters();
             DriverAutomationLibrary.PrintServer ps = null;
-            Printers ppp = null;
+            Printers printers = null;
 
             try
             {
                 ps = new PrintServer();
-                ppp = new Printers();
-                ps.EnumeratePrinters(ppp, null);
+                printers = new Printers();
+                ps.EnumeratePrinters(printers, null);
 
                 result.PrintersList = new PrintersPrintersList[1];
                 result.PrintersList[0] = new PrintersPrintersList();
                 // Sized from the enumerated count; entries whose properties throw leave null slots
                 // at the end.
-                result.PrintersList[0].Printer = new PrintersPrintersListPrinter[ppp.Count];
+                result.PrintersList[0].Printer = new PrintersPrintersListPrinter[printers.Count];
                 int i = 0;
-                foreach (DriverAutomationLibrary.Printer pp in ppp)
+                foreach (DriverAutomationLibrary.Printer pp in printers)
                 {
                     try
                     {
@@ -909,8 +909,8 @@ namespace Seagull.BtSystem.Server
             {
                 if (ps != null)
                     Marshal.ReleaseComObject(ps);
-                if (ppp != null)
-                    Marshal.ReleaseComObject(ppp);
+                if (printers != null)
+                    Marshal.ReleaseComObject(printers);
             }
 
             return XmlPrinters.Serialize(result);
