@@ -181,11 +181,11 @@ namespace Seagull.DataViewer.BarTender
 			m_grid.FocusedViewChanged += OnGridFocusedViewChanged;
 			m_grid.EditorKeyDown += OnGridEditorKeyDown;
 
-			var z = m_grid.MainView as SGridView;
+			var mainView = m_grid.MainView as SGridView;
 			// Rows are identified by PrintJobID. The child views' foreign keys below link through
 			// this same field, so renaming it here breaks the master-detail link.
-			if (z != null)
-				z.KeyFieldName = "PrintJobID";
+			if (mainView != null)
+				mainView.KeyFieldName = "PrintJobID";
 
 			gridJobStatus.KeyFieldName = "JobStatusID";
 			gridPrintMessages.KeyFieldName = "MessageEventID";
