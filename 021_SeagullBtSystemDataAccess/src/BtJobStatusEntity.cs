@@ -87,9 +87,7 @@ namespace Seagull.BtSystem.DataAccess
 
 		public int SaveUnique(out bool bExisted)
 		{
-			// The 3 is the key flag passed to InsertIfNotFound; SaveEntityUnique lets a caller
-			// pass its own flag instead.
-			m_jobStatusID.Val = InsertIfNotFound(true, 3, out bExisted);
+			m_jobStatusID.Val = InsertIfNotFound(true, FindMode.FindBySelected, out bExisted);
 			return m_jobStatusID.Val;
 		}
 

@@ -46,9 +46,7 @@ namespace Seagull.BtSystem.DataAccess
 
 		public int SaveUnique(out bool bExisted)
 		{
-			// The 3 is the key flag passed to InsertIfNotFound, and bExisted reports which path
-			// was taken.
-			m_templateNameID.Val = InsertIfNotFound(true, 3, out bExisted);
+			m_templateNameID.Val = InsertIfNotFound(true, FindMode.FindBySelected, out bExisted);
 			return m_templateNameID.Val;
 		}
 

@@ -80,9 +80,7 @@ namespace Seagull.BtSystem.DataAccess
 
 		public int SaveUnique(out bool bExisted)
 		{
-			// The 3 is the key flag passed to InsertIfNotFound; bExisted reports whether a
-			// matching row was already stored.
-			m_licenseServerID.Val = InsertIfNotFound(true, 3, out bExisted);
+			m_licenseServerID.Val = InsertIfNotFound(true, FindMode.FindBySelected, out bExisted);
 			return m_licenseServerID.Val;
 		}
 

@@ -68,9 +68,7 @@ namespace Seagull.BtSystem.DataAccess
 
 		public int SaveUnique(out bool bExisted)
 		{
-			// The 3 is the key flag passed to InsertIfNotFound; SaveEntityUnique takes the flag
-			// from the caller instead.
-			m_checksumID.Val = InsertIfNotFound(true, 3, out bExisted);
+			m_checksumID.Val = InsertIfNotFound(true, FindMode.FindBySelected, out bExisted);
 			return m_checksumID.Val;
 		}
 

@@ -58,9 +58,7 @@ namespace Seagull.BtSystem.DataAccess
 
 		public int SaveUnique(out bool bExisted)
 		{
-			// The 3 is the key flag passed to InsertIfNotFound; bExisted tells the caller whether
-			// the row was already stored.
-			m_objectPropertyID.Val = InsertIfNotFound(true, 3, out bExisted);
+			m_objectPropertyID.Val = InsertIfNotFound(true, FindMode.FindBySelected, out bExisted);
 			return m_objectPropertyID.Val;
 		}
 

@@ -50,9 +50,7 @@ namespace Seagull.BtSystem.DataAccess
 
 		public int SaveUnique(out bool bExisted)
 		{
-			// The 3 is the key flag passed to InsertIfNotFound; bExisted tells the caller whether
-			// the row was already stored.
-			m_commandLineID.Val = InsertIfNotFound(true, 3, out bExisted);
+			m_commandLineID.Val = InsertIfNotFound(true, FindMode.FindBySelected, out bExisted);
 			return m_commandLineID.Val;
 		}
 

@@ -50,8 +50,7 @@ namespace Seagull.BtSystem.DataAccess
 
 		public int SaveUnique(out bool bExisted)
 		{
-			// The 3 is the key flag passed to InsertIfNotFound.
-			m_printJobNameID.Val = InsertIfNotFound(true, 3, out bExisted);
+			m_printJobNameID.Val = InsertIfNotFound(true, FindMode.FindBySelected, out bExisted);
 			return m_printJobNameID.Val;
 		}
 

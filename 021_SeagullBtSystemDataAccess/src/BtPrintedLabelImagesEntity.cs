@@ -56,9 +56,7 @@ namespace Seagull.BtSystem.DataAccess
 
 		public int SaveUnique(out bool bExisted)
 		{
-			// The 3 is the key flag passed to InsertIfNotFound; bExisted tells the caller whether
-			// a matching row was already stored.
-			m_labelImageID.Val = InsertIfNotFound(true, 3, out bExisted);
+			m_labelImageID.Val = InsertIfNotFound(true, FindMode.FindBySelected, out bExisted);
 			return m_labelImageID.Val;
 		}
 

@@ -84,9 +84,7 @@ namespace Seagull.BtSystem.DataAccess
 
 		public int SaveUnique(out bool bExisted)
 		{
-			// The 3 is the key flag passed to InsertIfNotFound; SaveEntityUnique lets the caller
-			// choose the flag instead.
-			m_printedLabelID.Val = InsertIfNotFound(true, 3, out bExisted);
+			m_printedLabelID.Val = InsertIfNotFound(true, FindMode.FindBySelected, out bExisted);
 			return m_printedLabelID.Val;
 		}
 

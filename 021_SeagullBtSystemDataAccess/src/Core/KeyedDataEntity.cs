@@ -29,7 +29,7 @@ namespace Seagull.BtSystem.DataAccess
 
 		public int SaveUnique(out bool bExisted)
 		{
-			Key.Val = InsertIfNotFound(true, 3, out bExisted);
+			Key.Val = InsertIfNotFound(true, FindMode.FindBySelected, out bExisted);
 			return Key.Val;
 		}
 
