@@ -311,10 +311,9 @@ public partial class PrintOptionsControl : System.Web.UI.UserControl
         // fill parallel and serial ports port list
         if (useCOMPorts)
         {
-            // Despite its name, this flag is true when the user agent is not a Mac; ports are
-            // listed only for non-Mac clients, and a null user agent counts as not a Mac.
-            bool bisMac = request.UserAgent == null || !request.UserAgent.Contains("Macintosh");
-            if (bisMac)
+            // Ports are listed only for non-Mac clients, and a null user agent counts as not a Mac.
+            bool bIsNotMac = request.UserAgent == null || !request.UserAgent.Contains("Macintosh");
+            if (bIsNotMac)
             {
                 bool bIsLinux = request.UserAgent != null && (request.UserAgent.IndexOf("Linux") != -1 || request.UserAgent.IndexOf("X11") != -1);
                 string parallelFormat = string.Empty;
