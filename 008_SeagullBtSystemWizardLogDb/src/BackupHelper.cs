@@ -172,7 +172,7 @@ namespace Seagull.BtSystem.Wizard.LogDb
             {
                 // This depends on the enum order. Statuses before Complete count as still running,
                 // and Complete, InfoRequested or Aborted ends polling.
-                int intValue = (int)(DbMaintenanceInfo.RunningStatus)m_info.RunStatus;
+                int intValue = (int)m_info.RunStatus;
                 int nLimitVal = (int)DbMaintenanceInfo.RunningStatus.Complete;
                 m_bComplete = (intValue >= nLimitVal);
             }

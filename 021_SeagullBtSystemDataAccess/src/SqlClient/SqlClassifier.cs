@@ -273,7 +273,7 @@ namespace Seagull.BtSystem.DataAccess.SqlClient
 			command.CommandText = SysAdminSql;
 			object rightsObject = command.ExecuteScalar();
 			if (rightsObject != null && rightsObject != System.DBNull.Value &&
-				System.Convert.ToInt32(rightsObject) > (int)0)
+				System.Convert.ToInt32(rightsObject) > 0)
 			{
 				_facets.UserIsSysAdmin = true;
 				_facets.UserCanCreate = true;
@@ -283,7 +283,7 @@ namespace Seagull.BtSystem.DataAccess.SqlClient
 				command.CommandText = CreateRightsSql;
 				rightsObject = command.ExecuteScalar();
 				if (rightsObject != null && rightsObject != System.DBNull.Value &&
-					System.Convert.ToInt32(rightsObject) > (int)0)
+					System.Convert.ToInt32(rightsObject) > 0)
 				{
 					_facets.UserCanCreate = true;
 				}
