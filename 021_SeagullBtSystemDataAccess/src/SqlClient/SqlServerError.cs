@@ -12,54 +12,30 @@ namespace Seagull.BtSystem.DataAccess.SqlClient
         public static bool IsNoConnectionError(int error)
         {
             return
-            // SqlError.ERROR_BAD_NAME
-            error == -1 ||
-            // SqlError.ERROR_FILE_NOT_FOUND
-            error == 2 ||
-            // SqlError.ERROR_BAD_NETPATH
-            error == 53 ||
-            // SqlError.ERROR_NETNAME_DELETED
-            error == 64 ||
-            // SqlError.WSAECONNREFUSED
-            error == 10061 ||
-            // SqlError.NOALLOCPG
-            error == 1101 ||
-            // SqlError.NO_MORE_SPACE_IN_FG
-            error == 1105 ||
-            // SqlError.LK_NOT
-            error == 1203 ||
-            // SqlError.LK_OUTOF
-            error == 1204 ||
-            // SqlError.LK_VICTIM
-            error == 1205 ||
-            // SqlError.DMPIO_BUFFER_OVERFLOW
-            error == 3260 ||
-            // SqlError.DBCC4_TABLE_LOCK_TIMEOUT_EXCEEDED
-            error == 5245 ||
-            // SqlError.EXCHNGSTART_ERR
-            error == 8642 ||
-            // SqlError.LOG_IS_FULL
-            error == 9002 ||
-            // SqlError.MSSQL_ERROR_10060
-            error == 10060 ||
-            // SqlError.MSSQL_ERROR_11001
-            error == 11001 ||
-            // SqlError.MSSQL_ERROR_233
-            error == 233 ||
-            // SqlError.NOSYSMEM
-            error == 701 ||
-            // SqlError.BUF_LONG_IO
-            error == 833 ||
-            // SqlError.DB_IS_SHUTDOWN
-            error == 945 ||
-            // SqlError.MSSQL_ERROR_948
-            error == 948 ||
-            // SqlError.MSSQL_ERROR_4060
-            error == 4060 ||
-            // SqlError.MSSQL_ERROR_87
-            error == 87 ||
-            // SqlError.MSSQL_ERROR_18456
-            error == 18456;
+            error == SQLWin32ErrorCodes.ERROR_BAD_NAME ||
+            error == SQLWin32ErrorCodes.ERROR_FILE_NOT_FOUND ||
+            error == SQLWin32ErrorCodes.ERROR_BAD_NETPATH ||
+            error == SQLWin32ErrorCodes.ERROR_NETNAME_DELETED ||
+            error == SQLWin32ErrorCodes.WSAECONNREFUSED ||
+            error == SQLWin32ErrorCodes.NOALLOCPG ||
+            error == SQLWin32ErrorCodes.NO_MORE_SPACE_IN_FG ||
+            error == SQLWin32ErrorCodes.LK_NOT ||
+            error == SQLWin32ErrorCodes.LK_OUTOF ||
+            error == SQLWin32ErrorCodes.LK_VICTIM ||
+            error == SQLWin32ErrorCodes.DMPIO_BUFFER_OVERFLOW ||
+            error == SQLWin32ErrorCodes.DBCC4_TABLE_LOCK_TIMEOUT_EXCEEDED ||
+            error == SQLWin32ErrorCodes.EXCHNGSTART_ERR ||
+            error == SQLWin32ErrorCodes.LOG_IS_FULL ||
+            error == SQLWin32ErrorCodes.MSSQL_ERROR_10060 ||
+            error == SQLWin32ErrorCodes.MSSQL_ERROR_11001 ||
+            error == SQLWin32ErrorCodes.MSSQL_ERROR_233 ||
+            error == SQLWin32ErrorCodes.NOSYSMEM ||
+            error == SQLWin32ErrorCodes.BUF_LONG_IO ||
+            error == SQLWin32ErrorCodes.DB_IS_SHUTDOWN ||
+            error == SQLWin32ErrorCodes.MSSQL_ERROR_948 ||
+            error == SQLWin32ErrorCodes.MSSQL_ERROR_4060 ||
+            error == SQLWin32ErrorCodes.MSSQL_ERROR_87 ||
+            error == SQLWin32ErrorCodes.MSSQL_ERROR_18456;
         }
 
         /// <summary>
@@ -67,17 +43,14 @@ namespace Seagull.BtSystem.DataAccess.SqlClient
         /// </summary>
         public static bool IsDuplicateError(int error)
         {
-            // SqlError.MSSQL_ERROR_2627
-            return error == 2627;
+            return error == SQLWin32ErrorCodes.MSSQL_ERROR_2627;
         }
 
         public static bool IsDeadlockError(int error)
         {
             return
-             // SqlError.LK_VICTIM
-            error == 1205 ||
-             // SqlError.LK_TIMEOUT
-            error == 1222;
+            error == SQLWin32ErrorCodes.LK_VICTIM ||
+            error == SQLWin32ErrorCodes.LK_TIMEOUT;
         }
 
         #region class SQLWin32ErrorCodes
