@@ -156,7 +156,7 @@ public partial class BTDataEntryControl : UserControl {
 
             btUpdateFormatTask.EventTaskComplete += new Seagull.BtPool.TaskCompleteEventHandler(TaskComplete);
             success = Common.BtPool.SubmitTaskAsyncWait(btUpdateFormatTask, taskTimeOutSeconds);
-            if (btUpdateFormatTask.Status == 1)
+            if (btUpdateFormatTask.Status == Seagull.BtPool.BtTask.TaskError)
             {
                 Session["ErrorString"] = Resources.resource.Error_BarTender;
                 Response.Redirect(ErrorURL);
@@ -256,7 +256,7 @@ public partial class BTDataEntryControl : UserControl {
     private void TaskComplete(object sender, EventArgs e)
     {
         BtTask_UpdateFormatData btUpdateFormatTask = (BtTask_UpdateFormatData)sender;
-        if (btUpdateFormatTask.Status != 0)
+        if (btUpdateFormatTask.Status != Seagull.BtPool.BtTask.TaskOK)
         {
             Session["ErrorString"] = btUpdateFormatTask.BtException.Message;
             hasError = true;
