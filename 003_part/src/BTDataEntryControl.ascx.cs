@@ -139,7 +139,7 @@ public partial class BTDataEntryControl : UserControl {
         formatData.DataChanged = false;
 
         BtTask_UpdateFormatData btUpdateFormatTask = null;
-        int taskTimeOutSeconds = Int32.Parse(ConfigurationManager.AppSettings["BTTaskTimeout"]);
+        int taskTimeOutMs = Int32.Parse(ConfigurationManager.AppSettings["BTTaskTimeout"]);
         bool success = false;
         if (!Page.IsPostBack || Session.IsNewSession || reloadFormat)
         {
@@ -155,7 +155,7 @@ public partial class BTDataEntryControl : UserControl {
                                                              config, false);
 
             btUpdateFormatTask.EventTaskComplete += new Seagull.BtPool.TaskCompleteEventHandler(TaskComplete);
-            success = Common.BtPool.SubmitTaskAsyncWait(btUpdateFormatTask, taskTimeOutSeconds);
+            success = Common.BtPool.SubmitTaskAsyncWait(btUpdateFormatTask, taskTimeOutMs);
             if (btUpdateFormatTask.Status == Seagull.BtPool.BtTask.TaskError)
             {
                 Session["ErrorString"] = Resources.resource.Error_BarTender;
@@ -205,7 +205,7 @@ public partial class BTDataEntryControl : UserControl {
         btUpdateFormatTask = new BtTask_UpdateFormatData(formatData, ResourcePath + m_sFileName, 
                                                          config, !printingControl.IsPrintButtonPressed);
         btUpdateFormatTask.EventTaskComplete += new Seagull.BtPool.TaskCompleteEventHandler(TaskComplete);
-        success = Common.BtPool.SubmitTaskAsyncWait(btUpdateFormatTask, taskTimeOutSeconds);
+        success = Common.BtPool.SubmitTaskAsyncWait(btUpdateFormatTask, taskTimeOutMs);
         if (!success)
         {
             Session["ErrorString"] = Resources.resource.Error_BarTender;
