@@ -14,9 +14,6 @@ namespace Seagull.BtSystem.Support
         }
 
         /// <summary>
-        /// Database ids are positive; int.MinValue and 0 mean "none".
-        /// </summary>
-        /// <summary>
         /// The folder for archives and backups (created when missing), with a trailing separator.
         /// </summary>
         public static void GetArchivePath(out string path)
@@ -26,6 +23,9 @@ namespace Seagull.BtSystem.Support
             path += System.IO.Path.DirectorySeparatorChar;
         }
 
+        /// <summary>
+        /// Database ids are positive; int.MinValue and 0 mean "none".
+        /// </summary>
         public static bool IsValidID(int id)
         {
             return id > 0;
