@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class ApplicationsEntity : KeyedDataEntity
 	{
-		private DbField<int> m_applicationID = new DbField<int>("ApplicationID", -2147483648, 1);
+		private DbField<int> m_applicationID = new DbField<int>("ApplicationID", int.MinValue, FindMode.FindByKey);
 		private DbField<string> m_name = new DbField<string>("Name", 0);
 		private DbField<string> m_version = new DbField<string>("Version", 0);
 		private DbField<int> m_versionId = new DbField<int>("VersionId", 0);

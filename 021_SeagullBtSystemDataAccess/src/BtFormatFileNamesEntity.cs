@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class BtFormatFileNamesEntity : KeyedDataEntity
 	{
-		private DbField<int> m_fileNameID = new DbField<int>("FileNameID", -2147483648, 1);
+		private DbField<int> m_fileNameID = new DbField<int>("FileNameID", int.MinValue, FindMode.FindByKey);
 		private DbField<string> m_name = new DbField<string>("Name", 0);
 		private DbBlob m_secondaryKey = new DbBlob("SecondaryKey", 0);
 

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class BtFormatsEntity : KeyedDataEntity
 	{
-		private DbField<int> m_formatID = new DbField<int>("FormatID", -2147483648, 1);
+		private DbField<int> m_formatID = new DbField<int>("FormatID", int.MinValue, FindMode.FindByKey);
 		private DbField<Guid> m_gUID = new DbField<Guid>("GUID", 0);
 		private DbField<int> m_checksumAll = new DbField<int>("ChecksumAll", 0);
 		private DbField<int> m_fileNameID = new DbField<int>("FileNameID", 0);

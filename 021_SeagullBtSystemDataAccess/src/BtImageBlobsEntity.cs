@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class BtImageBlobsEntity : KeyedDataEntity
 	{
-		private DbField<int> m_imageBlobID = new DbField<int>("ImageBlobID", -2147483648, 1);
+		private DbField<int> m_imageBlobID = new DbField<int>("ImageBlobID", int.MinValue, FindMode.FindByKey);
 		private DbBlob m_secondaryKey = new DbBlob("SecondaryKey", 0);
 		private DbBlob m_blob = new DbBlob("Blob", 0);
 		private DbField<string> m_type = new DbField<string>("Type", 0);

@@ -3,7 +3,7 @@ namespace Seagull.BtSystem.DataAccess
 	public class BtLabelTemplateNamesEntity : BaseDataEntity
 	{
 		// define the fields in the entity
-		private DbField<int>	m_templateNameID	= new DbField<int>("TemplateNameID",-2147483648, 1); 
+		private DbField<int>	m_templateNameID	= new DbField<int>("TemplateNameID",int.MinValue, FindMode.FindByKey); 
 		/// <summary>
 		/// The key field above is the only one built with int.MinValue and a trailing 1; this field
 		/// takes only a name and 0.

@@ -3,12 +3,12 @@ namespace Seagull.BtSystem.DataAccess
 	public class BtLicenseServerCheckEntity : BaseDataEntity
 	{
 		// define the fields in the entity
-		private DbField<int> m_licenseServerID		= new DbField<int>("LicenseServerID",-2147483648, 1); 
+		private DbField<int> m_licenseServerID		= new DbField<int>("LicenseServerID",int.MinValue, FindMode.FindByKey); 
 		/// <summary>
 		/// PrintJobID is built exactly like LicenseServerID, with int.MinValue and a trailing 1,
 		/// unlike every other field here, which takes only a name and 0.
 		/// </summary>
-		private DbField<int> m_printJobID			= new DbField<int>("PrintJobID",-2147483648, 1); 
+		private DbField<int> m_printJobID			= new DbField<int>("PrintJobID",int.MinValue, FindMode.FindByKey); 
 		private DbBit	m_asyncCheck				= new DbBit("AsyncCheck", 0); 
 		private DbField<int> m_checkResultID		= new DbField<int>("CheckResultID", 0); 
 		private DbField<int> m_checkTypeReasonStringID	= new DbField<int>("CheckTypeReasonStringID", 0); 

@@ -3,7 +3,7 @@ namespace Seagull.BtSystem.DataAccess
 	public class BtObjectChecksumsEntity : BaseDataEntity
 	{
 		// define the fields in the entity
-		private DbField<int> m_checksumID			= new DbField<int>("ChecksumID",-2147483648, 1); 
+		private DbField<int> m_checksumID			= new DbField<int>("ChecksumID",int.MinValue, FindMode.FindByKey); 
 		/// <summary>
 		/// ChecksumID is the only field built with int.MinValue and a trailing 1; this and the
 		/// fields below take only a name and 0.

@@ -3,7 +3,7 @@ namespace Seagull.BtSystem.DataAccess
 	public class BtObjectNamesEntity : BaseDataEntity
 	{
 		// define the fields in the entity
-		private DbField<int> m_objectNameID	= new DbField<int>("ObjectNameID",-2147483648, 1); 
+		private DbField<int> m_objectNameID	= new DbField<int>("ObjectNameID",int.MinValue, FindMode.FindByKey); 
 		private DbField<string> m_name		= new DbField<string>("Name", 0); 
 		/// <summary>
 		/// SecondaryKey is a byte array column kept next to the name.

@@ -3,7 +3,7 @@ namespace Seagull.BtSystem.DataAccess
 	public class BtObjectPropertiesEntity : BaseDataEntity
 	{
 		// define the fields in the entity
-		private DbField<int>	m_objectPropertyID		= new DbField<int>("ObjectPropertyID",-2147483648, 1); 
+		private DbField<int>	m_objectPropertyID		= new DbField<int>("ObjectPropertyID",int.MinValue, FindMode.FindByKey); 
 		/// <summary>
 		/// ObjectID, ObjectNameID and ObjectPropertyValueID hold numbers typed as int, taking only
 		/// a name and 0, unlike the key above.

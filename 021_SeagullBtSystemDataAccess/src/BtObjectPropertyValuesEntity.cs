@@ -5,7 +5,7 @@ namespace Seagull.BtSystem.DataAccess
 	public class BtObjectPropertyValuesEntity : BaseDataEntity
 	{
 		// define the fields in the entity
-		private DbField<int>	m_objectPropertyValueID	= new DbField<int>("ObjectPropertyValueID",-2147483648, 1); 
+		private DbField<int>	m_objectPropertyValueID	= new DbField<int>("ObjectPropertyValueID",int.MinValue, FindMode.FindByKey); 
 		/// <summary>
 		/// SecondaryKey is a byte array stored alongside the String value.
 		/// </summary>

@@ -3,7 +3,7 @@ namespace Seagull.BtSystem.DataAccess
 	public class BtObjectsEntity : BaseDataEntity
 	{
 		// define the fields in the entity
-		private DbField<int>	m_objectID					= new DbField<int>("ObjectID",-2147483648, 1); 
+		private DbField<int>	m_objectID					= new DbField<int>("ObjectID",int.MinValue, FindMode.FindByKey); 
 		/// <summary>
 		/// ImageKey is a byte array column; the other columns below hold numbers typed as int.
 		/// </summary>

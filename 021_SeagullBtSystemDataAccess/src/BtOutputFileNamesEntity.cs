@@ -3,7 +3,7 @@ namespace Seagull.BtSystem.DataAccess
 	public class BtOutputFileNamesEntity : BaseDataEntity
 	{
 		// define the fields in the entity
-		private DbField<int>	m_fileNameID	= new DbField<int>("FileNameID",-2147483648, 1); 
+		private DbField<int>	m_fileNameID	= new DbField<int>("FileNameID",int.MinValue, FindMode.FindByKey); 
 		private DbField<string>	m_name			= new DbField<string>("Name", 0); 
 		/// <summary>
 		/// SecondaryKey is a byte array stored next to the file name.

@@ -3,7 +3,7 @@ namespace Seagull.BtSystem.DataAccess
 	public class BtPrintJobCommandLinesEntity : BaseDataEntity
 	{
 		// define the fields in the entity
-		private DbField<int>	m_commandLineID		= new DbField<int>("CommandLineID",-2147483648, 1); 
+		private DbField<int>	m_commandLineID		= new DbField<int>("CommandLineID",int.MinValue, FindMode.FindByKey); 
 		private DbField<string> m_commandLine		= new DbField<string>("CommandLine", 0); 
 		/// <summary>
 		/// SecondaryKey is a byte array stored next to the command line text.

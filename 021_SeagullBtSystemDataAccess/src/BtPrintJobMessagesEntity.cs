@@ -3,7 +3,7 @@ namespace Seagull.BtSystem.DataAccess
 	public class BtPrintJobMessagesEntity : BaseDataEntity
 	{
 		// define the fields in the entity
-		private DbField<int>	m_printJobMessageID		= new DbField<int>("PrintJobMessageID",-2147483648, 1); 
+		private DbField<int>	m_printJobMessageID		= new DbField<int>("PrintJobMessageID",int.MinValue, FindMode.FindByKey); 
 		/// <summary>
 		/// MessageEventID and PrintJobID are plain int columns, built with only a name and 0,
 		/// unlike the key above.

@@ -3,7 +3,7 @@ namespace Seagull.BtSystem.DataAccess
 	public class BtPrintJobNamesEntity : BaseDataEntity
 	{
 		// define the fields in the entity
-		private DbField<int>	m_printJobNameID	= new DbField<int>("PrintJobNameID",-2147483648, 1); 
+		private DbField<int>	m_printJobNameID	= new DbField<int>("PrintJobNameID",int.MinValue, FindMode.FindByKey); 
 		private DbField<string> m_name				= new DbField<string>("Name", 0); 
 		/// <summary>
 		/// SecondaryKey is a byte array stored next to the job name.

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class BtPrintJobOptionsEntity : KeyedDataEntity
 	{
-		private DbField<int> m_printJobOptionID = new DbField<int>("PrintJobOptionID", -2147483648, 1);
+		private DbField<int> m_printJobOptionID = new DbField<int>("PrintJobOptionID", int.MinValue, FindMode.FindByKey);
 		private DbField<int> m_printJobID = new DbField<int>("PrintJobID", 0);
 		private DbBit m_allowFormatCaching = new DbBit("AllowFormatCaching", 0);
 		private DbBit m_allowGraphicCaching = new DbBit("AllowGraphicCaching", 0);

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class BtPrintJobsEntity : KeyedDataEntity
 	{
-		private DbField<int> m_printJobID = new DbField<int>("PrintJobID", -2147483648, 1);
+		private DbField<int> m_printJobID = new DbField<int>("PrintJobID", int.MinValue, FindMode.FindByKey);
 		private DbField<Guid> m_gUID = new DbField<Guid>("GUID", 0);
 		private DbField<int> m_applicationID = new DbField<int>("ApplicationID", 0);
 		private DbField<int> m_serverID = new DbField<int>("ServerID", 0);

@@ -3,7 +3,7 @@ namespace Seagull.BtSystem.DataAccess
 	public class BtPrintedLabelImagesEntity : BaseDataEntity
 	{
 		// define the fields in the entity
-		private DbField<int> m_labelImageID		= new DbField<int>("LabelImageID",-2147483648, 1); 
+		private DbField<int> m_labelImageID		= new DbField<int>("LabelImageID",int.MinValue, FindMode.FindByKey); 
 		/// <summary>
 		/// ImageBlob holds the raw image bytes, and ImageType is a string stored alongside them.
 		/// </summary>

@@ -3,7 +3,7 @@ namespace Seagull.BtSystem.DataAccess
 	public class BtPrintedLabelsEntity : BaseDataEntity
 	{
 		// define the fields in the entity
-		private DbField<int>	m_printedLabelID		= new DbField<int>("PrintedLabelID",-2147483648, 1); 
+		private DbField<int>	m_printedLabelID		= new DbField<int>("PrintedLabelID",int.MinValue, FindMode.FindByKey); 
 		private DbField<int>	m_printJobID			= new DbField<int>("PrintJobID", 0); 
 		/// <summary>
 		/// PrintedPageNumber, LabelNumber and JobLabelNumber are three separate int columns, each

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class BtSubStringsEntity : KeyedDataEntity
 	{
-		private DbField<int> m_subStringID = new DbField<int>("SubStringID", -2147483648, 1);
+		private DbField<int> m_subStringID = new DbField<int>("SubStringID", int.MinValue, FindMode.FindByKey);
 		private DbField<int> m_objectID = new DbField<int>("ObjectID", 0);
 		private DbField<int> m_objectNameID = new DbField<int>("ObjectNameID", 0);
 		private DbField<int> m_objectTypeStringID = new DbField<int>("ObjectTypeStringID", 0);

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class DsMaintenancePlansEntity : KeyedDataEntity
 	{
-		private DbField<int> m_planID = new DbField<int>("PlanID", -2147483648, 1);
+		private DbField<int> m_planID = new DbField<int>("PlanID", int.MinValue, FindMode.FindByKey);
 		private DbField<string> m_categories = new DbField<string>("Categories", 0);
 		private DbField<string> m_deviceName = new DbField<string>("DeviceName", 0);
 		private DbBit m_doBackup = new DbBit("DoBackup", 0);

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class DsScheduledTasksEntity : KeyedDataEntity
 	{
-		private DbField<int> m_taskID = new DbField<int>("TaskID", -2147483648, 1);
+		private DbField<int> m_taskID = new DbField<int>("TaskID", int.MinValue, FindMode.FindByKey);
 		private DbField<int> m_planID = new DbField<int>("PlanID", 0);
 		private DbField<string> m_name = new DbField<string>("Name", 0);
 		private DbField<string> m_errorMessage = new DbField<string>("ErrorMessage", 0);

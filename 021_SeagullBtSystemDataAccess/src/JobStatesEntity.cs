@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class JobStatesEntity : KeyedDataEntity
 	{
-		private DbField<int> m_jobStateID = new DbField<int>("JobStateID", -2147483648, 1);
+		private DbField<int> m_jobStateID = new DbField<int>("JobStateID", int.MinValue, FindMode.FindByKey);
 		private DbField<string> m_code = new DbField<string>("Code", 0);
 		private DbField<string> m_description = new DbField<string>("Description", 0);
 

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class LsCheckResultsEntity : KeyedDataEntity
 	{
-		private DbField<int> m_checkResultID = new DbField<int>("CheckResultID", -2147483648, 1);
+		private DbField<int> m_checkResultID = new DbField<int>("CheckResultID", int.MinValue, FindMode.FindByKey);
 		private DbBit m_result = new DbBit("Result", 0);
 
 		public LsCheckResultsEntity() : base("LsCheckResults")

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class LsLicenseServersEntity : KeyedDataEntity
 	{
-		private DbField<int> m_licenseServerID = new DbField<int>("LicenseServerID", -2147483648, 1);
+		private DbField<int> m_licenseServerID = new DbField<int>("LicenseServerID", int.MinValue, FindMode.FindByKey);
 		private DbField<string> m_address = new DbField<string>("Address", 0);
 		private DbField<string> m_port = new DbField<string>("Port", 0);
 

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class MessageLogEntity : KeyedDataEntity
 	{
-		private DbField<int> m_messageEventID = new DbField<int>("MessageEventID", -2147483648, 1);
+		private DbField<int> m_messageEventID = new DbField<int>("MessageEventID", int.MinValue, FindMode.FindByKey);
 		private DbField<Guid> m_gUID = new DbField<Guid>("GUID", 0);
 		private DbField<int> m_applicationID = new DbField<int>("ApplicationID", 0);
 		private DbField<int> m_serverID = new DbField<int>("ServerID", 0);

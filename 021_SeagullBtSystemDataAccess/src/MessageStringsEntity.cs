@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class MessageStringsEntity : KeyedDataEntity
 	{
-		private DbField<int> m_messageStringID = new DbField<int>("MessageStringID", -2147483648, 1);
+		private DbField<int> m_messageStringID = new DbField<int>("MessageStringID", int.MinValue, FindMode.FindByKey);
 		private DbField<string> m_string = new DbField<string>("String", 0);
 		private DbBlob m_secondaryKey = new DbBlob("SecondaryKey", 0);
 

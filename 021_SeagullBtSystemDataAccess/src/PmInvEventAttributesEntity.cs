@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class PmInvEventAttributesEntity : KeyedDataEntity
 	{
-		private DbField<int> m_id = new DbField<int>("Id", -2147483648, 1);
+		private DbField<int> m_id = new DbField<int>("Id", int.MinValue, FindMode.FindByKey);
 		private DbField<int> m_eventId = new DbField<int>("EventId", 0);
 		private DbField<int> m_nameId = new DbField<int>("NameId", 0);
 		private DbField<int> m_valueId = new DbField<int>("ValueId", 0);

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class PmInvItemAttributesEntity : KeyedDataEntity
 	{
-		private DbField<int> m_id = new DbField<int>("Id", -2147483648, 1);
+		private DbField<int> m_id = new DbField<int>("Id", int.MinValue, FindMode.FindByKey);
 		private DbField<int> m_itemId = new DbField<int>("ItemId", 0);
 		private DbField<string> m_name = new DbField<string>("Name", 0);
 		private DbField<string> m_value = new DbField<string>("Value", 0);

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class PmInvItemsEntity : KeyedDataEntity
 	{
-		private DbField<int> m_id = new DbField<int>("Id", -2147483648, 1);
+		private DbField<int> m_id = new DbField<int>("Id", int.MinValue, FindMode.FindByKey);
 		private DbField<Guid> m_guid = new DbField<Guid>("Guid", 0);
 		private DbField<int> m_typeId = new DbField<int>("TypeId", 0);
 		private DbField<int> m_categoryId = new DbField<int>("CategoryId", 0);

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class PmPrinterEventsEntity : KeyedDataEntity
 	{
-		private DbField<int> m_id = new DbField<int>("Id", -2147483648, 1);
+		private DbField<int> m_id = new DbField<int>("Id", int.MinValue, FindMode.FindByKey);
 		private DbField<Guid> m_guid = new DbField<Guid>("Guid", 0);
 		private DbField<int> m_eventId = new DbField<int>("EventId", 0);
 		private DbField<int> m_applicationId = new DbField<int>("ApplicationId", 0);

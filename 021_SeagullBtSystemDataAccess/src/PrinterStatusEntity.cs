@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class PrinterStatusEntity : KeyedDataEntity
 	{
-		private DbField<int> m_printerStatusID = new DbField<int>("PrinterStatusID", -2147483648, 1);
+		private DbField<int> m_printerStatusID = new DbField<int>("PrinterStatusID", int.MinValue, FindMode.FindByKey);
 		private DbField<string> m_status = new DbField<string>("Status", 0);
 		private DbBlob m_secondaryKey = new DbBlob("SecondaryKey", 0);
 

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class PrintersEntity : KeyedDataEntity
 	{
-		private DbField<int> m_printerID = new DbField<int>("PrinterID", -2147483648, 1);
+		private DbField<int> m_printerID = new DbField<int>("PrinterID", int.MinValue, FindMode.FindByKey);
 		private DbField<string> m_name = new DbField<string>("Name", 0);
 		private DbField<string> m_model = new DbField<string>("Model", 0);
 		private DbField<string> m_host = new DbField<string>("Host", 0);

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class ScSecurityEventsEntity : KeyedDataEntity
 	{
-		private DbField<int> m_securityEventID = new DbField<int>("SecurityEventID", -2147483648, 1);
+		private DbField<int> m_securityEventID = new DbField<int>("SecurityEventID", int.MinValue, FindMode.FindByKey);
 		private DbField<int> m_application = new DbField<int>("Application", 0);
 		private DbField<int> m_permission = new DbField<int>("Permission", 0);
 		private DbField<int> m_userID = new DbField<int>("UserID", 0);

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class ServersEntity : KeyedDataEntity
 	{
-		private DbField<int> m_serverID = new DbField<int>("ServerID", -2147483648, 1);
+		private DbField<int> m_serverID = new DbField<int>("ServerID", int.MinValue, FindMode.FindByKey);
 		private DbField<string> m_name = new DbField<string>("Name", 0);
 		private DbField<string> m_domain = new DbField<string>("Domain", 0);
 		private DbField<string> m_workgroup = new DbField<string>("Workgroup", 0);

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class StringResourcesEntity : KeyedDataEntity
 	{
-		private DbField<int> m_stringID = new DbField<int>("StringID", -2147483648, 1);
+		private DbField<int> m_stringID = new DbField<int>("StringID", int.MinValue, FindMode.FindByKey);
 		private DbField<int> m_categoryID = new DbField<int>("CategoryID", 0);
 		private DbField<int> m_enumeration = new DbField<int>("Enumeration", 0);
 		private DbField<string> m_string = new DbField<string>("String", 0);

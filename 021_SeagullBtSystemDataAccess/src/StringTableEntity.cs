@@ -7,7 +7,7 @@ namespace Seagull.BtSystem.DataAccess
 	/// </summary>
 	public abstract class StringTableEntity : KeyedDataEntity
 	{
-		private DbField<int> m_id = new DbField<int>("Id", -2147483648, 1);
+		private DbField<int> m_id = new DbField<int>("Id", int.MinValue, FindMode.FindByKey);
 		private DbField<string> m_text = new DbField<string>("Text", 0);
 		private DbBlob m_secondaryKey = new DbBlob("SecondaryKey", 0);
 

@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class SystemDataEntity : KeyedDataEntity
 	{
-		private DbField<int> m_systemDataID = new DbField<int>("SystemDataID", -2147483648, 1);
+		private DbField<int> m_systemDataID = new DbField<int>("SystemDataID", int.MinValue, FindMode.FindByKey);
 		private DbField<string> m_name = new DbField<string>("Name", 0);
 		private DbBlob m_data = new DbBlob("Data", 0);
 		private DbField<DateTime> m_lastWriteTime = new DbField<DateTime>("LastWriteTime", 0);

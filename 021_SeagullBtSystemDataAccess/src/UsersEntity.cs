@@ -4,7 +4,7 @@ namespace Seagull.BtSystem.DataAccess
 {
 	public class UsersEntity : KeyedDataEntity
 	{
-		private DbField<int> m_userID = new DbField<int>("UserID", -2147483648, 1);
+		private DbField<int> m_userID = new DbField<int>("UserID", int.MinValue, FindMode.FindByKey);
 		private DbField<string> m_name = new DbField<string>("Name", 0);
 
 		public UsersEntity() : base("Users")
