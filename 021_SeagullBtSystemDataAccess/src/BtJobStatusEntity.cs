@@ -7,7 +7,7 @@ namespace Seagull.BtSystem.DataAccess
 		// define the fields in the entity
 		private DbField<int>	m_jobStatusID		= new DbField<int>("JobStatusID",int.MinValue, FindMode.FindByKey); 
 		/// <summary>
-		/// The key field alone is built with int.MinValue and a trailing 1; every other field takes
+		/// The key field alone is built with int.MinValue and FindMode.FindByKey; every other field takes
 		/// only a name and 0, so the key's extra arguments are what set it apart.
 		/// </summary>
 		private DbField<long>	m_changeDateTime	= new DbField<long>("ChangeDateTime", 0); 

@@ -5,7 +5,7 @@ namespace Seagull.BtSystem.DataAccess
 		// define the fields in the entity
 		private DbField<int>	m_templateNameID	= new DbField<int>("TemplateNameID",int.MinValue, FindMode.FindByKey); 
 		/// <summary>
-		/// The key field above is the only one built with int.MinValue and a trailing 1; this field
+		/// The key field above is the only one built with int.MinValue and FindMode.FindByKey; this field
 		/// takes only a name and 0.
 		/// </summary>
 		private DbField<string>	m_name	= new DbField<string>("Name", 0); 

@@ -5,7 +5,7 @@ namespace Seagull.BtSystem.DataAccess
 		// define the fields in the entity
 		private DbField<int> m_licenseServerID		= new DbField<int>("LicenseServerID",int.MinValue, FindMode.FindByKey); 
 		/// <summary>
-		/// PrintJobID is built exactly like LicenseServerID, with int.MinValue and a trailing 1,
+		/// PrintJobID is built exactly like LicenseServerID, with int.MinValue and FindMode.FindByKey,
 		/// unlike every other field here, which takes only a name and 0.
 		/// </summary>
 		private DbField<int> m_printJobID			= new DbField<int>("PrintJobID",int.MinValue, FindMode.FindByKey); 

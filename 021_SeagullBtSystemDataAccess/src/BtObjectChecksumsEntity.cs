@@ -5,7 +5,7 @@ namespace Seagull.BtSystem.DataAccess
 		// define the fields in the entity
 		private DbField<int> m_checksumID			= new DbField<int>("ChecksumID",int.MinValue, FindMode.FindByKey); 
 		/// <summary>
-		/// ChecksumID is the only field built with int.MinValue and a trailing 1; this and the
+		/// ChecksumID is the only field built with int.MinValue and FindMode.FindByKey; this and the
 		/// fields below take only a name and 0.
 		/// </summary>
 		private DbField<int> m_formatID				= new DbField<int>("FormatID", 0); 
