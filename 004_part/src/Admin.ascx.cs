@@ -432,8 +432,7 @@
                 return current;
             }
             try {
-                string str = this.Request.Form.Get(control.UniqueID);
-                return (str != null);
+                return (this.Request.Form.Get(control.UniqueID) != null);
             }
             catch (System.Exception ) {
                 return current;
@@ -445,8 +444,7 @@
                 return current;
             }
             try {
-                string str = this.Request.Form.Get(controlName);
-                return (str != null);
+                return (this.Request.Form.Get(controlName) != null);
             }
             catch (System.Exception ) {
                 return current;
