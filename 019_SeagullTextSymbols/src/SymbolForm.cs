@@ -1120,7 +1120,7 @@ namespace Seagull.Text.Symbols
                 key = parent.OpenSubKey(subkey, false);
                 if (key != null)
                 {
-                    string mruString = key.GetValue("MRU", (string)string.Empty) as string;
+                    string mruString = key.GetValue("MRU", string.Empty) as string;
                     if (!String.IsNullOrEmpty(mruString))
                     {
                         foreach (string mruValue in mruString.Split('|'))

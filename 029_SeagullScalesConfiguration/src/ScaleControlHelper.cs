@@ -608,7 +608,7 @@ namespace Seagull.Scales.Configuration
                     {
                         // This message goes out even if no window handle was set, in which case
                         // the handle is zero.
-                        SendMessage(_hWndToNotify, (Int32)(WM_FINISH_WIZARD), 0, 0);
+                        SendMessage(_hWndToNotify, WM_FINISH_WIZARD, 0, 0);
 
                     }
                 }

@@ -265,7 +265,7 @@ namespace PrintStation.Support
         public double PrintDialogScale
         {
             get { return (double)this["PrintDialogScale"]; }
-            set { this["PrintDialogScale"] = (double)value; }
+            set { this["PrintDialogScale"] = value; }
         }
 
         [ApplicationScopedSettingAttribute()]
@@ -305,7 +305,7 @@ namespace PrintStation.Support
         {
             get { return (int)this["OpenDocumentLimit"]; }
             // Values of zero or less are stored as 1, e.g. -3 becomes 1.
-            set { this["OpenDocumentLimit"] = (int)((value > 0) ? value : 1); }
+            set { this["OpenDocumentLimit"] = (value > 0) ? value : 1; }
         }
 
         [ApplicationScopedSettingAttribute()]
@@ -322,7 +322,7 @@ namespace PrintStation.Support
         {
             get { return (int)this["OpenDocumentIdleTime"]; }
             // Values of zero or less are stored as 1, so the idle time is never zero.
-            set { this["OpenDocumentIdleTime"] = (int)((value > 0) ? value : 1); }
+            set { this["OpenDocumentIdleTime"] = (value > 0) ? value : 1; }
         }
 
         [ApplicationScopedSettingAttribute()]
@@ -342,7 +342,7 @@ namespace PrintStation.Support
         public double ZoomLevel
         {
             get { return (double)this["ZoomLevel"]; }
-            set { this["ZoomLevel"] = (double)value; }
+            set { this["ZoomLevel"] = value; }
         }
 
         [UserScopedSettingAttribute()]
@@ -374,7 +374,7 @@ namespace PrintStation.Support
        public double LastMessageWindowWidth
         {
             get { return (double)this["LastMessageWindowWidth"]; }
-            set { this["LastMessageWindowWidth"] = (double)value; }
+            set { this["LastMessageWindowWidth"] = value; }
         }
 
         /// <summary>

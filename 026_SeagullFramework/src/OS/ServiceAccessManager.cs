@@ -186,7 +186,7 @@ namespace Seagull.Framework.OS
                     offset = Marshal.SizeOf(typeof(SC_ACTION)) * i;
                     // The address arithmetic goes through long so offsets stay correct for 64-bit
                     // pointers.
-                    Marshal.StructureToPtr(action, ((IntPtr)((long)(IntPtr)pActions + offset)), false);
+                    Marshal.StructureToPtr(action, ((IntPtr)((long)pActions + offset)), false);
                 }
 
                 SERVICE_FAILURE_ACTIONS failure = new SERVICE_FAILURE_ACTIONS();
