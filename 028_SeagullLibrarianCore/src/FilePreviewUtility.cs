@@ -140,8 +140,7 @@ namespace Seagull.Librarian.Core
                         // The stream is disposed after the Bitmap is built from it.
                         using (Bitmap source = new Bitmap(ms))
                         {
-                            Bitmap preview = new Bitmap(source);
-                            return preview;
+                            return new Bitmap(source);
                         }
                     }
                 }
@@ -170,8 +169,7 @@ namespace Seagull.Librarian.Core
                     {
                         using (Bitmap source = new Bitmap(ms))
                         {
-                            Bitmap preview = new Bitmap(source);
-                            return preview;
+                            return new Bitmap(source);
                         }
                     }
                 }

@@ -158,8 +158,7 @@ namespace Seagull.Scales.Configuration
             XmlSerializer serializer = new XmlSerializer(typeof(ScaleModelsDepot));
             using (TextReader reader = new StringReader(xml))
             {
-                ScaleModelsDepot o = (ScaleModelsDepot)serializer.Deserialize(reader);
-                return o;
+                return (ScaleModelsDepot)serializer.Deserialize(reader);
             }
         }
 

@@ -342,8 +342,7 @@ namespace Librarian.History
                 VaultItem item = DataManager.GetVaultItem(record.Tag as string);
                 if (item.ModifiedTime == _lastModified)
                 {
-                    string path = item.Path;
-                    return path;
+                    return item.Path;
                 }
             }
 

@@ -37,8 +37,7 @@ namespace Seagull.Framework.IPC.NamedPipes
             CheckIfDisposed();
             // Failure is reported by the return value instead of an exception; _handle receives
             // whatever the wrapper writes to the out parameter.
-            bool connected = NamedPipeWrapper.TryConnectToPipe(_name, Server, out _handle);
-            return connected;
+            return NamedPipeWrapper.TryConnectToPipe(_name, Server, out _handle);
         }
 
         #endregion
