@@ -670,9 +670,8 @@ namespace Librarian.Files
         /// Returns the icon index for the file's extension with one state bit ORed on, so every
         /// extension has a plain icon and three flagged variants in one index space. For an
         /// extension whose base index is 7, the checked flag gives 7 | 1048576 = 1048583 and the
-        /// dimmed flag gives 7 | 65536 = 65543. Whatever the local variable names say, each of the
-        /// three flags always yields the base index ORed with that same flag; any other state value
-        /// yields 0.
+        /// dimmed flag gives 7 | 65536 = 65543. Each of the three flags yields the base index ORed
+        /// with that same flag; any other state value yields 0.
         /// </summary>
         private int GetIconIndexForItemState(string itemName, int state)
         {
@@ -681,19 +680,19 @@ namespace Librarian.Files
             bool wasAdded;
             int originalIconIndex = ImageManager.GetIconIndex(Path.GetExtension(itemName), 4, out wasAdded);
 
-            int lockedIconIndex = originalIconIndex | dimmedIconBitFlag;
+            int dimmedIconIndex = originalIconIndex | dimmedIconBitFlag;
             int checkedIconIndex = originalIconIndex | checkedIconBitFlag;
-            int dimmedIconIndex = originalIconIndex | lockedIconBitFlag;
+            int lockedIconIndex = originalIconIndex | lockedIconBitFlag;
 
             if (!wasAdded)
             {
-                _reportHelper.AddSmallIcon(originalIconIndex, dimmedIconIndex, lockedIconIndex, checkedIconIndex);
+                _reportHelper.AddSmallIcon(originalIconIndex, lockedIconIndex, dimmedIconIndex, checkedIconIndex);
             }
 
             switch (state)
             {
                 case dimmedIconBitFlag:
-                    iconIndex = lockedIconIndex;
+                    iconIndex = dimmedIconIndex;
                     break;
 
                 case checkedIconBitFlag:
@@ -701,7 +700,7 @@ namespace Librarian.Files
                     break;
 
                 case lockedIconBitFlag:
-                    iconIndex = dimmedIconIndex;
+                    iconIndex = lockedIconIndex;
                     break;
             }
 
