@@ -204,8 +204,8 @@ namespace Librarian.Files
             _reportHelper.AttachContextMenu(fileMenu);
             _reportHelper.InitializeFieldsMenu(fileMenu_Fields, Properties.Resources._FileFields);
 
-            _reportHelper.AddIcon(4);
-            _reportHelper.AddIcon(5);
+            _reportHelper.AddIcon(ImageManager.Document);
+            _reportHelper.AddIcon(ImageManager.Folder);
 
             fileReportControl.OLEDropMode = OLEDropConstants.xtpReportOLEDropManual;
 
@@ -678,7 +678,7 @@ namespace Librarian.Files
             int iconIndex = 0;
 
             bool wasAdded;
-            int originalIconIndex = ImageManager.GetIconIndex(Path.GetExtension(itemName), 4, out wasAdded);
+            int originalIconIndex = ImageManager.GetIconIndex(Path.GetExtension(itemName), ImageManager.Document, out wasAdded);
 
             int dimmedIconIndex = originalIconIndex | dimmedIconBitFlag;
             int checkedIconIndex = originalIconIndex | checkedIconBitFlag;
