@@ -14,20 +14,17 @@ namespace PrintStation.Support
 
 		public static bool HasRunPermission()
 		{
-			SecurityPermission securityPermission = SecurityPermission.ApplicationRun;
-			return (HasPermission(securityPermission));
+			return HasPermission(SecurityPermission.ApplicationRun);
 		}
 
 		public static bool HasAdministerPermission()
 		{
-			SecurityPermission securityPermission = SecurityPermission.ApplicationAdministerSecurity;
-			return (HasPermission(securityPermission));
+			return HasPermission(SecurityPermission.ApplicationAdministerSecurity);
 		}
 
 		public static bool HasExitFullScreenPermission()
 		{
-			SecurityPermission securityPermission = SecurityPermission.ApplicationExitFullscreen;
-			return (HasPermission(securityPermission));
+			return HasPermission(SecurityPermission.ApplicationExitFullscreen);
 		}
 
 		private static bool HasPermission(SecurityPermission permission)

@@ -333,8 +333,7 @@ namespace Seagull.Framework.About.Presentation
 						_textPanelHeight = (int)value;
 						break;
 					case "TopMost":
-						bool bTopMost = (bool)value;
-						TopMost = bTopMost;
+						TopMost = (bool)value;
 						break;
 					default:
 						OnSetProperty(name, value);
