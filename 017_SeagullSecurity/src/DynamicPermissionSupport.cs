@@ -71,15 +71,7 @@ namespace Seagull.Security
                 // asks the database again.
                 if (_fileStates == null)
                 {
-                    try
-                    {
-                        FillWorkflowTables();
-                    }
-                    catch
-                    {
-                        _fileStates = null;
-                        throw;
-                    }
+                    FillWorkflowTables();
                 }
                 return _fileStates;
             }
