@@ -39,6 +39,7 @@ namespace Seagull.Framework.IPC
       Release();
 
       IntPtr pSecurityAttributes = IntPtr.Zero;
+      IntPtr pDacl = IntPtr.Zero;
       SECURITY_ATTRIBUTES securityAttributes = new SECURITY_ATTRIBUTES();
       try
       {
@@ -46,9 +47,16 @@ namespace Seagull.Framework.IPC
         {
           SECURITY_DESCRIPTOR securityDescriptor = new SECURITY_DESCRIPTOR();
 
-          // Set a NULL DACL in the security descriptor
+          // A DACL for SYSTEM and every authenticated login, not anonymous ones. Each login opens
+          // the mapping through CreateFileMapping, which asks for all standard rights.
+          RawAcl dacl = new RawSecurityDescriptor("D:(A;;GA;;;SY)(A;;GA;;;AU)").DiscretionaryAcl;
+          byte[] daclBytes = new byte[dacl.BinaryLength];
+          dacl.GetBinaryForm(daclBytes, 0);
+          pDacl = Marshal.AllocHGlobal(daclBytes.Length);
+          Marshal.Copy(daclBytes, 0, pDacl, daclBytes.Length);
+
           if (Advapi32.InitializeSecurityDescriptor(out securityDescriptor, /*SECURITY_DESCRIPTOR_REVISION*/ 1) &&
-              Advapi32.SetSecurityDescriptorDacl(ref securityDescriptor, true, /*pDacl*/ IntPtr.Zero, false))
+              Advapi32.SetSecurityDescriptorDacl(ref securityDescriptor, true, pDacl, false))
           {
             securityAttributes.nLength = Marshal.SizeOf(securityAttributes);
             securityAttributes.lpSecurityDescriptor = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(SECURITY_DESCRIPTOR)));
@@ -94,7 +102,7 @@ namespace Seagull.Framework.IPC
             bool createdNew = false;
 
             MutexSecurity sec = new MutexSecurity();
-            sec.AddAccessRule(new MutexAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), MutexRights.FullControl, AccessControlType.Allow));
+            sec.AddAccessRule(new MutexAccessRule(new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null), MutexRights.Synchronize | MutexRights.Modify, AccessControlType.Allow));
             _mutex = new Mutex(false, mutexName, out createdNew, sec);
           }
         }
@@ -114,6 +122,11 @@ namespace Seagull.Framework.IPC
         if (securityAttributes.lpSecurityDescriptor != IntPtr.Zero)
         {
           Marshal.FreeHGlobal(securityAttributes.lpSecurityDescriptor);
+        }
+
+        if (pDacl != IntPtr.Zero)
+        {
+          Marshal.FreeHGlobal(pDacl);
         }
       }
     }
