@@ -38,6 +38,11 @@ namespace Seagull.Scales.Configuration
             // for a circular scale.
             DigitalScaleProperties digitalScaleProperties; 
             _scaleInput.GetScaleTypeProperties(out circularScaleProperties, out digitalScaleProperties);
+            circularScaleProperties.MinValue = MinimumValue;
+            circularScaleProperties.MaxValue = MaximumValue;
+            circularScaleProperties.MajorTickDivisions = MajorTickDivisions;
+            circularScaleProperties.MinorTickDivisions = MinorTickDivisions;
+            circularScaleProperties.TickMarkTextPointSize = TickMarkTextPointSize;
             appearanceSettings.CircularScaleProperties = circularScaleProperties;
         }
 
