@@ -378,12 +378,13 @@ namespace SupportCollector
           if (File.Exists(zipPathTextBox.Text))
             File.Delete(zipPathTextBox.Text);
 
-          // Any failure here is ignored and the temp archive stays where it is.
+          // On a failure the temp archive stays where it is and the user picks another path.
           File.Move(zipTempFile, zipPathTextBox.Text);
         }
-        catch
+        catch (Exception ex)
         {
-          // the user will get a notification when we zip the file
+          MessageBox.Show(ex.Message);
+          e.Valid = false;
         }
       }
     }

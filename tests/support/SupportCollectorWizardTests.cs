@@ -280,6 +280,12 @@ namespace Seagull.Tests.Support
             Assert.Same(Get<WizardPage>("nameAndLocationPage"), Wizard.SelectedPage);
             string target = Path.Combine(_dir, "saved", "case.zip");
             Directory.CreateDirectory(Path.GetDirectoryName(target));
+            // The package can't be moved onto a folder: the page says so and stays.
+            int shown = _messages.Count;
+            Get<TextBox>("zipPathTextBox").Text = Path.GetDirectoryName(target);
+            Next();
+            Assert.Same(Get<WizardPage>("nameAndLocationPage"), Wizard.SelectedPage);
+            Assert.Equal(shown + 1, _messages.Count);
             Get<TextBox>("zipPathTextBox").Text = target;
             Next();
             Assert.Same(Get<CompletionWizardPage>("completionWizardPage1"), Wizard.SelectedPage);
