@@ -247,7 +247,7 @@ namespace Seagull.BtSystem.Server
 				{
                     // Startup work runs on a separate TemplateThread through
                     // DataServiceStartupWorker, so Start returns without waiting for DoStartup to
-                    // finish.
+                    // finish; DoStartup sets the state to Running at its end.
                     m_startupThread = new TemplateThread();
 					m_startupThread.SyncroTimeout = TimeSpan.FromMilliseconds(100d);
 					m_startupThread.Worker = m_startupWorker;
@@ -259,9 +259,6 @@ namespace Seagull.BtSystem.Server
 				DataServiceTrace.TraceError(MsgNum.Msg10078W, DataServiceTrace.CategoryBtSystemService,
 					BtStringResources.IDS_STARTING_SERVER_ERROR + ": ", ex);
 			}
-			// Reached even when the startup thread failed to launch or the server was already
-			// running, so State becomes Running in every case.
-			ServerState.State	= ServerState.States.Running;
 		}
 
 		/// <summary>
@@ -393,6 +390,9 @@ namespace Seagull.BtSystem.Server
 
 			// Start the Peer Discovery Server
 			StartPeerDiscoveryServer();
+
+			// Running only once the queues and the events monitor exist.
+			ServerState.State	= ServerState.States.Running;
 		}
 	}
 }

@@ -82,6 +82,9 @@ namespace Seagull.Tests.SysDb
             _host.BeginOutputReadLine();
             _host.BeginErrorReadLine();
             Assert.Equal("started", Next());
+            // The services answer once the startup thread has started the queues.
+            for (int i = 0; i < 300 && Services.GetMessageLog() == null; i++)
+                Thread.Sleep(100);
         }
 
         /// <summary>
