@@ -150,9 +150,9 @@ public class FormatData
     /// </summary>
     public void SetPrompt(string objectName, string value)
     {
-        // A prompt seen for the first time does not mark the data as changed; only a different
-        // value for a known prompt does.
-        if (m_promptObjects.Contains(objectName) && !m_promptObjects[objectName].Equals(value))
+        // A prompt seen for the first time, or a different value for a known prompt, marks the
+        // data as changed.
+        if (!m_promptObjects.Contains(objectName) || !m_promptObjects[objectName].Equals(value))
         {
             m_dataChanged = true;
         }

@@ -83,6 +83,19 @@ namespace Seagull.Tests.Web
         }
 
         [Fact]
+        public void PromptValuesMarkTheFormatDataChanged()
+        {
+            site::FormatData data = new site::FormatData();
+            data.SetPrompt("Order", "555");
+            Assert.True(data.DataChanged);
+            data.DataChanged = false;
+            data.SetPrompt("Order", "555");
+            Assert.False(data.DataChanged);
+            data.SetPrompt("Order", "556");
+            Assert.True(data.DataChanged);
+        }
+
+        [Fact]
         public void PoolRunsTasksOnAnEngineAndRecordsTheirFaults()
         {
             new BtPool().Close();
