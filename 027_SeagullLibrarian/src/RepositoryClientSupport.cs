@@ -988,9 +988,17 @@ namespace Seagull.Librarian
 	        if (bCanDisposeManaged && _securityManager != null)
 	            _securityManager.Dispose();
 
-            // Remove the temporary files.
+            // Remove the temporary files; one still open in another program stays.
             foreach (string path in _fileSystemPaths.Keys)
-                File.Delete(_fileSystemPaths[path]);
+            {
+                try
+                {
+                    File.Delete(_fileSystemPaths[path]);
+                }
+                catch (IOException)
+                {
+                }
+            }
 
             _disposed = true;
 	    }
